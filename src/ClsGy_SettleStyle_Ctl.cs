@@ -1,0 +1,93 @@
+using System;
+using System.Data;
+using SQLHelper;
+using System.Windows.Forms;
+using Pub_Class;
+using DBUtility;
+using  Model;
+namespace DAL
+{
+	 public class  ClsGy_SettleStyle_Ctl : ClsGy_Base_Ctl 
+    {
+		SQLHelper.ClsCN   oCn = new SQLHelper.ClsCN  ();
+         public Model.ClsGy_SettleStyle_Model oModel = new Model.ClsGy_SettleStyle_Model();
+       //修改前记录
+       public string HOldNumber;
+               
+    public ClsGy_SettleStyle_Ctl()
+    {
+        MvarItemKey = "Gy_SettleStyle";
+         MvarReportTitle = "结算方式设置";
+        oModel = new ClsGy_SettleStyle_Model();
+    }
+
+        private static string SqlText(string sValue)
+        {
+            return sValue == null ? null : sValue.Replace("'", "''");
+        }
+
+          public override bool AddNew()
+              {
+                    try
+                    {
+                        // The insert and the parent flag update succeed or fail together.
+                        oCn.BeginTran();
+                        //增加Gy_Base记录
+                         oCn.RunProc ("Insert into " + MvarItemKey + "  (HNumber,HName,HHelpCode,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark)  Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "')", ref ClsPub.sExeReturnInfo);
+                         //修改上级记录的末级标记
+                         oCn.RunProc ("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref ClsPub.sExeReturnInfo);
+                         oCn.Commit();
+                        return true;
+                    }
+                    catch (Exception e)
+                    {
+                        oCn.RollBack();
+                        throw e;
+                    }
+              }
+        public override bool ModifyByID (long sItemID ) 
+        {
+                     try
+                    {
+                        oCn.BeginTran();
+                        // HOldNumber must be the code held before the edit, because the call below
+                        // relies on it to rename the stored records.
+                        oCn.RunProc ("Update " + MvarItemKey + " set  HNumber='" + SqlText(oModel.HNumber) + "',HName='" + SqlText(oModel.HName) + "',HShortNumber='" + SqlText(oModel.HShortNumber) + "',HHelpCode='" + SqlText(oModel.HHelpCode) + "',HLevel=" +oModel.HLevel .ToString ()+ ",HParentID=" +oModel.HParentID .ToString()+ ",HEndflag=" +Convert.ToString(oModel.HEndFlag ==true ? 1 : 0) + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",HRemark= '" + SqlText(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                         //基本表中修改编码
+                        oCn.RunProc("exec h_p_Gy_UpdateNumber '" + MvarItemKey + "','" + SqlText(oModel.HNumber) + ".','" + SqlText(HOldNumber) + ".'", ref ClsPub.sExeReturnInfo);
+
+                         //修改上级记录的末级标记
+                         oCn.RunProc ("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref ClsPub.sExeReturnInfo);
+
+                         oCn.Commit();
+                        return true;
+                    }
+                    catch (Exception e)
+                    {
+                        oCn.RollBack();
+                        throw e;
+                    }
+        }
+        /// <summary>
+        /// Finds an active record with this code whose id is not sItemID. Its id goes into
+        /// oModel.HItemID for the caller.
+        /// </summary>
+        public override bool HavParentCode(string sCode, long  sItemID)
+        {
+            try
+            {
+                DataSet objDs = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                if (objDs.Tables[0].Rows.Count == 0) return false;
+                oModel.HItemID = Convert.ToInt64(objDs.Tables[0].Rows[0]["HItemID"]);
+                return true;
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+        }
+
+        
+
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using DBUtility;
+using Pub_Class;
+using System.Windows.Forms;
+using Model;
+namespace DAL
+{
+    /// <summary>
+    /// ClsSc_CheckToolsDotCheckRuleBill
+    /// </summary>
+	public class ClsSc_CheckToolsDotCheckRuleBill:ClsXt_BaseBill
+	{
+        /// <summary>
+        /// Holds the rule header of the last bill ShowBill found. A failed lookup leaves the
+        /// earlier values in place.
+        /// </summary>
+        public Model.ClsSc_CheckToolsDotCheckRuleBillMain omodel = new Model.ClsSc_CheckToolsDotCheckRuleBillMain();
+        /// <summary>
+        /// Rule lines of the loaded bill in HEntryID order. Reloading replaces them, and a bill not
+        /// found leaves them unchanged.
+        /// </summary>
+        public List<Model.ClsSc_CheckToolsDotCheckRuleBillSub> DetailColl = new List<Model.ClsSc_CheckToolsDotCheckRuleBillSub>();
+
+        public ClsSc_CheckToolsDotCheckRuleBill()
+        {
+            // CheckBill builds its UPDATE from MvarItemKey. It must name the same header table
+            // that ShowBill queries, or the stamp lands on another table.
+            MvarItemKeySub = "Sc_CheckToolsDotCheckRuleBillSub";
+            MvarItemKeySub2 = "";
+            MvarItemKeySub3 = "";
+            MvarItemKeySub4 = "";
+            MvarItemKey = "Sc_CheckToolsDotCheckRuleBillMain";
+            MvarReportTitle = "检具点检规程";
+            BillType = "4110";
+            HBillSubType = "4110";
+        }
+
+        ~ClsSc_CheckToolsDotCheckRuleBill()
+        {
+
+            DetailColl = null;
+        }
+
+        public override bool ShowBill(long lngBillKey, ref string sReturn)
+        {
+            try
+            {
+                DataSet ds = ((ClsSqlHelper)oCn).RunProcReturn("Select * from Sc_CheckToolsDotCheckRuleBillMain Where HInterID=" + lngBillKey.ToString(), "Sc_CheckToolsDotCheckRuleBillMain");
+                // This return comes before DetailColl.Clear, so a missing rule keeps the lines of
+                // whatever rule was shown before.
+                if (ds.Tables[0].Rows.Count == 0)
+                {
+                    sReturn = "单据未找到！";
+                    return false;
+                }
+
+                // Only the first row is read, so HInterID is expected to identify one header row.
+                omodel.HInterID = ClsPub.isLong(ds.Tables[0].Rows[0]["HInterID"]);
+                // ToString().Trim() turns a DBNull column into an empty string rather than
+                // failing.
+                omodel.HBillNo = ds.Tables[0].Rows[0]["HBillNo"].ToString().Trim();
+                omodel.HDate = ClsPub.isDate(ds.Tables[0].Rows[0]["HDate"]);
+                omodel.HYear = ClsPub.isLong(ds.Tables[0].Rows[0]["HYear"]);
+                omodel.HPeriod = ClsPub.isLong(ds.Tables[0].Rows[0]["HPeriod"]);
+                omodel.HCheckItemNowID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckItemNowID"]);
+                omodel.HCheckItemNextID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckItemNextID"]);
+                omodel.HCheckFlowID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckFlowID"]);
+                omodel.HRemark = ds.Tables[0].Rows[0]["HRemark"].ToString().Trim();
+                omodel.HBillStatus = ClsPub.isInt(ds.Tables[0].Rows[0]["HBillStatus"]);
+                omodel.HBillType = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HBillType"]);
+                omodel.HBillSubType = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HBillSubType"]);
+                omodel.HMaker = ds.Tables[0].Rows[0]["HMaker"].ToString().Trim();
+                omodel.HMakeDate = ds.Tables[0].Rows[0]["HMakeDate"].ToString().Trim();
+                omodel.HUpDateDate = ds.Tables[0].Rows[0]["HUpDateDate"].ToString().Trim();
+                omodel.HUpDater = ds.Tables[0].Rows[0]["HUpDater"].ToString().Trim();
+                omodel.HBackDate = ds.Tables[0].Rows[0]["HBackDate"].ToString().Trim();
+                omodel.HBacker = ds.Tables[0].Rows[0]["HBacker"].ToString().Trim();
+                omodel.HCheckDate = ds.Tables[0].Rows[0]["HCheckDate"].ToString().Trim();
+                omodel.HChecker = ds.Tables[0].Rows[0]["HChecker"].ToString().Trim();
+                omodel.HCloseDate = ds.Tables[0].Rows[0]["HCloseDate"].ToString().Trim();
+                omodel.HCloseMan = ds.Tables[0].Rows[0]["HCloseMan"].ToString().Trim();
+                omodel.HDeleteDate = ds.Tables[0].Rows[0]["HDeleteDate"].ToString().Trim();
+                omodel.HDeleteMan = ds.Tables[0].Rows[0]["HDeleteMan"].ToString().Trim();
+                 omodel.HCheckToolsID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckToolsID"]);
+                             omodel.HCycleUnit = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HCycleUnit"]);
+                             omodel.HCheckCycle = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckCycle"]);
+                             omodel.HExplanation = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HExplanation"]);
+                             omodel.HInnerBillNo = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HInnerBillNo"]);
+                             omodel.HBeginDate = ClsPub.isDate(ds.Tables[0].Rows[0]["HBeginDate"]);
+                             omodel.HEndDate = ClsPub.isDate(ds.Tables[0].Rows[0]["HEndDate"]);
+                               //显示表身
+                DataSet ds2 = ((ClsSqlHelper)oCn).RunProcReturn("Select * from Sc_CheckToolsDotCheckRuleBillSub Where HInterID=" + lngBillKey.ToString() + " order by HEntryID ", "Sc_CheckToolsDotCheckRuleBillSub");
+                // The list is cleared before filling, so showing a rule twice does not double its
+                // lines.
+                DetailColl.Clear();
+                for (int i = 0; i < ds2.Tables[0].Rows.Count; i++)
+                 {
+                     Model.ClsSc_CheckToolsDotCheckRuleBillSub d = new Model.ClsSc_CheckToolsDotCheckRuleBillSub();
+                     d.HInterID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HInterID"]);
+                     d.HEntryID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HEntryID"]);
+                     d.HBillNo_bak = ClsPub.isStrNull(ds2.Tables[0].Rows[i]["HBillNo_bak"]);
+                     d.HCloseMan = ClsPub.isStrNull(ds2.Tables[0].Rows[i]["HCloseMan"]);
+                     d.HEntryCloseDate = ClsPub.isDate(ds2.Tables[0].Rows[i]["HEntryCloseDate"]);
+                     d.HCloseType = ClsPub.isBool(ds2.Tables[0].Rows[i]["HCloseType"]);
+                     d.HRemark = ds2.Tables[0].Rows[i]["HRemark"].ToString().Trim();
+                     d.HSourceInterID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HSourceInterID"]);
+                     d.HSourceEntryID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HSourceEntryID"]);
+                     d.HSourceBillType = ds2.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
+                     d.HSourceBillNo = ds2.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
+                     d.HRelationQty = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HRelationQty"]);
+                     d.HRelationMoney = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HRelationMoney"]);
+                      				 d.HDotCheckItemID = ClsPub.isLong( ds2.Tables[0].Rows[i]["HDotCheckItemID"]);
+					 d.HDotCheckItem = ClsPub.isStrNull( ds2.Tables[0].Rows[i]["HDotCheckItem"]);
+					 d.HDotCheckPart = ClsPub.isStrNull( ds2.Tables[0].Rows[i]["HDotCheckPart"]);
+					 d.HClaim = ClsPub.isStrNull( ds2.Tables[0].Rows[i]["HClaim"]);
+					 d.HManagerID = ClsPub.isLong( ds2.Tables[0].Rows[i]["HManagerID"]);
+					         DetailColl.Add(d);
+                 }
+
+                sReturn = "显示单据成功！";
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // sReturn is set before rethrowing, so a caller holding the ref string still gets
+                // the message while the exception propagates.
+                sReturn = ex.Message;
+                throw ex;
+            }
+        }
+        public bool CheckBill(long lngBillKey, ref string sReturn)
+        {
+            try
+            {
+                string sUserID = ClsPub.CurUserName;
+                // The date comes from the database server rather than the client clock, so check
+                // dates agree across workstations.
+                string sDate =ClsPub.GetServerDate(-1);
+
+                ((ClsSqlHelper)oCn).RunProc(" Update " + MvarItemKey + " set HChecker='" + (sUserID ?? "").Replace("'", "''") + "',HCheckDate='" + sDate + "' Where HInterID=" + lngBillKey.ToString());
+                sReturn = "";
+                return true;
+            }
+            catch (Exception ex)
+            {
+                sReturn = ex.Message;
+                throw ex;
+            }
+        }
+	}
+}

@@ -1,0 +1,31 @@
+using DBUtility;
+using System.Data.SqlClient;
+using Pub_Class;
+
+namespace DAL
+{
+    /// <summary>
+    /// 收料通知单
+    /// </summary>
+    public class Cls_S_IF_POInStockBill : Cls_S_Xt_BaseBill
+    {
+
+        #region 声明变量
+        #endregion
+        /// <summary>
+        /// 构造函数，装载默认值
+        /// </summary>
+        public Cls_S_IF_POInStockBill()
+        {
+
+            ViewName = "h_v_IF_POInStockBillList";
+            mvarReportTitle = "收料通知单";
+            mvarItemKey = "1103";
+            // Only reviewed bills are listed, with neither the header nor the row closed.
+            sCondtion = "   and isnull(审核人,'')<>'' and isnull(关闭人,'')='' and isnull(行关闭人,'')='' ";
+            sOrderSql = " order by 单据号 desc,hsubid ";
+
+            sKeyCol = "供应商";
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using DBUtility;
+using System.Data.SqlClient;
+using Pub_Class;
+
+namespace DAL
+{
+    /// <summary>
+    /// 采购订单列表
+    /// </summary>
+    public class Cls_S_IF_POOrderBillList : Cls_S_Xt_BaseBill
+    {
+        
+        #region 声明变量
+        #endregion
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public Cls_S_IF_POOrderBillList()
+        {
+
+            ViewName = "h_v_IF_POOrderBillList_Source";
+            mvarReportTitle = "采购订单";
+            mvarItemKey = "1102";
+            // The filter is blank. Rows group by bill number.
+            sCondtion = "    ";
+            sOrderSql = "  order by 单据号 desc,hsubid ";
+
+            sKeyCol = "单据号";
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using DBUtility;
+using System.Data.SqlClient;
+using Pub_Class;
+
+namespace DAL
+{
+    /// <summary>
+    /// 生产投料单-简
+    /// </summary>
+    public class Cls_S_IF_PPBomBillList_Lite : Cls_S_Xt_BaseBill
+    {
+
+        #region 声明变量        
+        #endregion
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public Cls_S_IF_PPBomBillList_Lite()
+        {
+            ViewName = "h_v_IF_PPBomBillList_Lite";
+            sShowItemSql = " * ";//缺省的一些参数
+            sCondtion = "";
+            // The sort is empty, so row order is whatever the view returns.
+            sOrderSql = "";
+        }
+    }
+}
