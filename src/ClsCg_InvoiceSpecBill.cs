@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using DBUtility;
-using DAL.Pub_Interface;
 using Pub_Class;
 using Model;
 using Pub_Control;

@@ -3,6 +3,7 @@ using System.Data;
 //引用自定义类
 using SQLHelper;
 using Pub_Class;
+using DBUtility;
 using Model;
 using System.Windows.Forms;
 using System.Data.SqlClient;

@@ -12,7 +12,7 @@ namespace DAL
     /// quotes, so each embedded quote is doubled to keep the literal closed, e.g. O'Neil becomes
     /// O''Neil. A null value becomes an empty string, so null and empty are stored the same way.
     /// </summary>
-    internal static class ClsSqlText
+    internal static partial class ClsSqlText
     {
         /// <summary>
         /// Only quotes are handled; numeric and boolean values are concatenated by callers without

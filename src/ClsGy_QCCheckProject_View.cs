@@ -14,7 +14,7 @@ namespace DAL
         /// </summary>
         ClsCN oCn = new ClsCN();
         //Model
-        public ClsGy_QCCheckProjectMain omodel = new ClsGy_QCCheckProjectMain();
+        public Model.ClsGy_QCCheckProjectMain omodel = new Model.ClsGy_QCCheckProjectMain();
         //构造函数
         public ClsGy_QCCheckProject_View()
         {
@@ -76,7 +76,7 @@ namespace DAL
             try
             {
                 // New model per load so stale values never carry over.
-                omodel = new ClsGy_QCCheckProjectMain();
+                omodel = new Model.ClsGy_QCCheckProjectMain();
                 // Only ID, code and name are filled; other scheme fields stay at their defaults.
                 omodel.HInterID = System.Convert.ToInt64(DS.Tables[0].Rows[0]["HInterID"]);
                 omodel.HBillNo = DS.Tables[0].Rows[0]["HBillNo"].ToString().Trim();

@@ -20,6 +20,7 @@ using Model;
 
 namespace DAL
 {
+#if false // a repeat of ClsSqlText.Esc (ClsGy_Process_Ctl.cs), kept out of the build
     internal static class ClsSqlText
     {
         /// <summary>
@@ -32,6 +33,7 @@ namespace DAL
             return sValue == null ? "" : sValue.Replace("'", "''");
         }
     }
+#endif
 
     /// <summary>
     /// Writes purchase-method records to the Gy_PoStockStyle table. It fills the table name in the

@@ -98,5 +98,75 @@ namespace DAL
                 throw (ex);
             }
         }
+		#region  RefreshViewByWh
+        /// <summary>
+        /// Shows the lookup dialog for the locations of one warehouse. It returns true only when
+        /// the user confirms with a row selected, and in that case oModel holds that row's id, code
+        /// and name.
+        /// </summary>
+        public bool RefreshViewByWh(long HWhID)
+        {
+            try
+            {
+                frmHlpInfo_View o = new frmHlpInfo_View();
+
+                // The warehouse filter is built from the numeric id, so no quoting is needed. It
+                // is stored in SQLWhere, where it stays for later uses of this instance.
+                SQLWhere = " and HWhID=" + HWhID.ToString();
+                String S = SQLName + SQLWhere + SQLOrder;
+                o.sTitle = MvarReportTitle;
+                o.sBill = MvarItemKey;
+                o.txtFindInfo.Text = WherePart;
+                DataSet ds;
+                ClsSqlHelper CSq = new ClsSqlHelper();
+                ds = CSq.RunProcReturn(S, MvarItemKey);
+                // An empty result returns false before the dialog is shown, so the user never sees
+                // an empty picker.
+                if (ds == null || ds.Tables[0].Rows.Count == 0)
+                {
+                    return false;
+                }
+                else
+                {
+                    o.grdShow.DataSource = ds.Tables[0].DefaultView;
+                    // The grid keeps the DefaultView, so the DataTable stays reachable after the
+                    // DataSet is disposed here.
+                    ds.Dispose();
+                    ds = null;
+                }
+                o.grdShow.SuspendLayout();
+                // Hides HItemID. It is still read from cell 0 after the dialog closes.
+                o.grdShow.Columns[0].Visible = false;
+
+                o.ShowDialog();
+                // Cell positions match the select list: 0 is HItemID, 1 is the code and 2 is the
+                // name.
+                int n0 = 0, n1 = 1, n2 = 2;
+                if (o.OKTag == ClsPub.Enum_OKTag.OK)
+                {
+                    // The user can confirm with no row selected. That case is treated like a
+                    // cancel.
+                    if (o.grdShow.CurrentRow == null)
+                    {
+                        return false;
+                    }
+                    oModel = new Model.ClsGy_StockPlace_Model();
+                    oModel.HItemID = ClsPub.isLong(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n0].Value);
+                    oModel.HNumber = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n1].Value);
+                    oModel.HName = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n2].Value);
+                }
+                else
+                    return false;
+
+                o.Dispose();
+                o = null;
+                return true;
+            }
+            catch (Exception Err)
+            {
+                throw Err;
+            }
+        }
+        #endregion
     }
 }

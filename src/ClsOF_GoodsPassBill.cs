@@ -6,7 +6,6 @@ using Pub_Class;
 using Pub_Control;
 using System.Windows.Forms;
 using Model;
-using DbAccess;
 
 namespace DAL
 {

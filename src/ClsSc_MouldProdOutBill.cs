@@ -213,7 +213,7 @@ namespace DAL
         {
             try
             {
-                ((oCn as ClsSqlHelper).BeginTran());
+                (oCn as ClsSqlHelper).BeginTran();
 
                 //主表
                 (oCn as ClsSqlHelper).RunProc("Delete From Sc_MouldStockBillMain  where HInterID=" + omodel.HInterID.ToString());

@@ -2,7 +2,7 @@ using System;
 
 namespace DAL
 {
-    internal static class ClsSqlText
+    internal static partial class ClsSqlText
     {
         //SQL字符串常量中的单引号转义
         internal static string Quote(string sValue)

@@ -114,6 +114,7 @@ namespace DAL
 
     }
 
+#if false // a repeat of ClsSqlText.Esc (ClsGy_Process_Ctl.cs), kept out of the build
     /// <summary>
     /// Doubles single quotes so a value can sit inside a '...' SQL literal, for example O'Brien
     /// becomes O''Brien. Null stays null, which concatenates as an empty literal.
@@ -125,6 +126,7 @@ namespace DAL
             return sValue == null ? null : sValue.Replace("'", "''");
         }
     }
+#endif
 
    
 }
