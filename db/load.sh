@@ -11,7 +11,7 @@ load() {
     asPg "dropdb --if-exists $1 && createdb -O dal $1"
     shift
     for f in "$@"; do
-        [ -f "$f" ] && PGPASSWORD=dal psql -h localhost -U dal -d "${target}" -v ON_ERROR_STOP=1 -q -f "$f" >/dev/null
+        if [ -f "$f" ]; then PGPASSWORD=dal psql -h localhost -U dal -d "$target" -v ON_ERROR_STOP=1 -q -f "$f" >/dev/null; fi
     done
 }
 target=$db; load "$db" "$here"/*.sql

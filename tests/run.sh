@@ -2,7 +2,7 @@
 # The README's test command: builds, makes the test database from db/, runs the xunit tests under Mono and Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-dotnet build tests/DAL.Tests/DAL.Tests.csproj -c Release -nologo -v q
+dotnet build tests/DAL.Tests/DAL.Tests.csproj -c Release -nologo -v q -clp:ErrorsOnly
 bash db/load.sh dal_test
 out=tests/DAL.Tests/bin/Release/net48
 export MONO_IOMAP=all

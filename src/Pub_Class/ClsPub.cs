@@ -70,8 +70,7 @@ namespace Pub_Class
                 }
             }
             double d;
-            if (double.TryParse(o.ToString().Trim(), NumberStyles.Any, CultureInfo.CurrentCulture, out d)
-                || double.TryParse(o.ToString().Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d))
+            if (double.TryParse(o.ToString().Trim(), out d))
             {
                 return d;
             }
@@ -186,9 +185,9 @@ namespace Pub_Class
             DateTime d = isDate(ds.Tables[0].Rows[0][0]);
             if (iType == 0)
             {
-                return d.ToString("yyyy-MM-dd");
+                return d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             }
-            return d.ToString("yyyy-MM-dd HH:mm:ss");
+            return d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         // Takes the next number of the bill type from Xt_BillNumber, on its own connection, so

@@ -30,7 +30,7 @@ namespace Pub_Class
 
         private void Open()
         {
-            if (oFactory == null)
+            if (oConn == null)
             {
                 ConnectionStringSettings oSet = ConfigurationManager.ConnectionStrings[sCnName];
                 if (oSet == null)
@@ -43,11 +43,8 @@ namespace Pub_Class
                     sProvider = "System.Data.SqlClient";
                 }
                 oFactory = DbProviderFactories.GetFactory(sProvider);
-            }
-            if (oConn == null)
-            {
                 oConn = oFactory.CreateConnection();
-                oConn.ConnectionString = ConfigurationManager.ConnectionStrings[sCnName].ConnectionString;
+                oConn.ConnectionString = oSet.ConnectionString;
             }
             if (oConn.State != ConnectionState.Open)
             {
@@ -182,10 +179,16 @@ namespace Pub_Class
             {
                 return;
             }
-            oTran.Commit();
-            oTran.Dispose();
-            oTran = null;
-            Done();
+            try
+            {
+                oTran.Commit();
+            }
+            finally
+            {
+                oTran.Dispose();
+                oTran = null;
+                Done();
+            }
         }
 
         // Catch blocks call this even when BeginTran never ran, so it does nothing then.
@@ -195,13 +198,19 @@ namespace Pub_Class
             {
                 return;
             }
-            if (oTran.Connection != null)
+            try
             {
-                oTran.Rollback();
+                if (oTran.Connection != null)
+                {
+                    oTran.Rollback();
+                }
             }
-            oTran.Dispose();
-            oTran = null;
-            Done();
+            finally
+            {
+                oTran.Dispose();
+                oTran = null;
+                Done();
+            }
         }
 
         public void CnClose()

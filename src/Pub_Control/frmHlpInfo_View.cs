@@ -68,7 +68,6 @@ namespace Pub_Control
             this.txtFindInfo.Name = "txtFindInfo";
             this.txtFindInfo.Size = new Size(300, 21);
             this.txtFindInfo.TabIndex = 0;
-            this.txtFindInfo.KeyDown += new KeyEventHandler(this.txtFindInfo_KeyDown);
             // 
             // cmdFind
             // 
@@ -92,7 +91,6 @@ namespace Pub_Control
             this.grdShow.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.grdShow.TabIndex = 2;
             this.grdShow.CellDoubleClick += new DataGridViewCellEventHandler(this.grdShow_CellDoubleClick);
-            this.grdShow.KeyDown += new KeyEventHandler(this.grdShow_KeyDown);
             // 
             // pBottom
             // 
@@ -162,7 +160,7 @@ namespace Pub_Control
                     if (sFilter.Length > 0) sFilter = sFilter + " or ";
                     sFilter = sFilter + "[" + col.ColumnName.Replace("]", "\\]") + "] like '%" + sValue + "%'";
                 }
-                if (sFilter.Length == 0) sFilter = "false";
+                if (sFilter.Length == 0) sFilter = "1=0";
             }
             dv.RowFilter = sFilter;
         }
@@ -188,27 +186,28 @@ namespace Pub_Control
             this.Close();
         }
 
-        private void txtFindInfo_KeyDown(object sender, KeyEventArgs e)
+        // Enter searches in the find box and picks in the grid.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (e.KeyCode == Keys.Enter)
+            if (keyData == Keys.Enter)
             {
-                e.Handled = true;
-                Sub_Find();
+                if (txtFindInfo.Focused)
+                {
+                    Sub_Find();
+                    return true;
+                }
+                if (grdShow.ContainsFocus)
+                {
+                    Sub_OK();
+                    return true;
+                }
             }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void cmdFind_Click(object sender, EventArgs e)
         {
             Sub_Find();
-        }
-
-        private void grdShow_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.Enter)
-            {
-                e.Handled = true;
-                Sub_OK();
-            }
         }
 
         private void grdShow_CellDoubleClick(object sender, DataGridViewCellEventArgs e)

@@ -1,0 +1,46 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 费用单主表
+    /// </summary>
+    public class ClsCB_ItemMoneyBillMain
+    {
+        public string HMainSourceBillType;
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HEmpID;
+        public long HDeptID;
+        public long HICMOInterID;
+        public long HMaterID;
+        public string HICMOBillNo;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public DateTime HBeginDate;
+        public DateTime HEndDate;
+        public string HFrom;
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Model
+{
+    public class ClsCg_ContractBillScheme
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public DateTime HDate;
+        public double HMoney;
+        public long HCurID;
+        public double HExRate;
+    }
+}

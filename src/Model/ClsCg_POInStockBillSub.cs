@@ -1,0 +1,37 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 收料通知单明细
+    /// </summary>
+    public class ClsCg_POInStockBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public double HQty;
+        public double HPassQty;
+        public double HBadQty;
+        public double HCheckQty;
+        public double HPrice;
+        public double HMoney;
+        public double HTaxPrice;
+        public double HTaxMoney;
+        public long HWHID;
+        public long HPOOrderInterID;
+        public long HPOOrderEntryID;
+        public string HPOOrderBillNo;
+    }
+}

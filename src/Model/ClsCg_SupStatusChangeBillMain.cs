@@ -1,0 +1,37 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 客户信用额度申请单主表
+    /// </summary>
+    public class ClsCg_SupStatusChangeBillMain
+    {
+        public string HBillNo;
+        public long HDeptID;
+        public long HEmpID;
+        public long HSupID;
+        public DateTime HDate;
+        public string HChangeStatus;
+        public string HReason;
+        public string HFinanceCheck;
+        public string HFinanceCheckStatus;
+        public string HGeneralManager;
+        public string HGeneralManagerStatus;
+        public string HUpDater;
+        public string HUpDateDate;
+        public long HInterID;
+        public long HYear;
+        public long HPeriod;
+        public string HMaker;
+        public string HMakeDate;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HCloseDate;
+        public string HCloseMan;
+        public string HDeleteDate;
+        public string HDeleteMan;
+    }
+}

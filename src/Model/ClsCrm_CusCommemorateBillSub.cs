@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// 客户纪念日明细
+    /// </summary>
+    public class ClsCrm_CusCommemorateBillSub
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 市场调查单主表
+    /// </summary>
+    public class ClsCrm_MarketSurveyBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HEmpID;
+        public long HDeptID;
+        public long HSumMark;
+        public long HMaxMark;
+        public long HMinMark;
+        public long HAvgMark;
+        public long HSumQuestion;
+        public long HUsequestion;
+        public string HSurveyContext;
+        public string HNowStatus;
+        public string HSurveyNote;
+    }
+}

@@ -1,0 +1,17 @@
+namespace Model
+{
+    public class ClsGy_AreaSet_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public string HEnglishName;
+        public long HItemID;
+    }
+}

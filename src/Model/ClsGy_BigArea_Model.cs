@@ -1,0 +1,20 @@
+namespace Model
+{
+    /// <summary>
+    /// 大区设置
+    /// </summary>
+    public class ClsGy_BigArea_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HAreaID;
+        public long HItemID;
+    }
+}

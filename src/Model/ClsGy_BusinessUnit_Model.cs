@@ -1,0 +1,22 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 事业部设置
+    /// </summary>
+    public class ClsGy_BusinessUnit_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HItemID;
+        public DateTime HMakeTime;
+    }
+}

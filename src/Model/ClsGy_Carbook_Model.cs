@@ -1,0 +1,21 @@
+using System;
+
+namespace Model
+{
+    public class ClsGy_Carbook_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public string HModel;
+        public string HColor;
+        public DateTime HBuyDate;
+        public long HItemID;
+    }
+}

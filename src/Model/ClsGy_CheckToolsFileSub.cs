@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// 检具档案明细
+    /// </summary>
+    public class ClsGy_CheckToolsFileSub
+    {
+    }
+}

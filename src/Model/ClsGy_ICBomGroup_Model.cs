@@ -1,0 +1,16 @@
+namespace Model
+{
+    public class ClsGy_ICBomGroup_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HItemID;
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace Model
+{
+    public class ClsGy_MouldRoutingBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public string HName;
+        public long HMaterID;
+        public string HMaterNumber;
+        public long HUnitID;
+        public string HUnitNumber;
+        public string HUseFlag;
+        public string HUseMan;
+        public string HUseDate;
+    }
+}

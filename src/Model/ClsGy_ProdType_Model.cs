@@ -1,0 +1,19 @@
+namespace Model
+{
+    /// <summary>
+    /// 生产类型设置
+    /// </summary>
+    public class ClsGy_ProdType_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HItemID;
+    }
+}

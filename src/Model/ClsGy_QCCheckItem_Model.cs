@@ -1,0 +1,18 @@
+namespace Model
+{
+    public class ClsGy_QCCheckItem_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public string HUseFlag;
+        public long HQCCheckClassID;
+        public long HItemID;
+    }
+}

@@ -1,0 +1,21 @@
+namespace Model
+{
+    /// <summary>
+    /// 薪资等级设置
+    /// </summary>
+    public class ClsGy_SalaryLev_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HPostID;
+        public float HSalary;
+        public long HItemID;
+    }
+}

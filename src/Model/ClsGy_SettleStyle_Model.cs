@@ -1,0 +1,20 @@
+namespace Model
+{
+    /// <summary>
+    /// 结算方式设置
+    /// </summary>
+    public class ClsGy_SettleStyle_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public long HItemID;
+        public string HBarCode;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class ClsGy_UserDeptRelation_Model
+    {
+        public long HDeptID;
+        public string HUserID;
+    }
+}

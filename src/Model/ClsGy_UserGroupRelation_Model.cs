@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class ClsGy_UserGroupRelation_Model
+    {
+        public long HGroupID;
+        public string HUserID;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model
+{
+    public class ClsGy_UserMaterRelation_Model
+    {
+        public long HMaterID;
+        public string HUserID;
+        public long HItemID;
+    }
+}

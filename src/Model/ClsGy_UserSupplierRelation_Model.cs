@@ -1,0 +1,8 @@
+namespace Model
+{
+    public class ClsGy_UserSupplierRelation_Model
+    {
+        public long HSupID;
+        public string HUserID;
+    }
+}

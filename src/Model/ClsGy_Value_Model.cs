@@ -1,0 +1,19 @@
+namespace Model
+{
+    /// <summary>
+    /// 产值项目设置
+    /// </summary>
+    public class ClsGy_Value_Model
+    {
+        public long HItemID;
+        public string HNumber;
+        public string HName;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public string HHelpCode;
+    }
+}

@@ -1,0 +1,20 @@
+namespace Model
+{
+    /// <summary>
+    /// 加工设备设置
+    /// </summary>
+    public class ClsGy_WorkEquipment_Model
+    {
+        public string HNumber;
+        public string HName;
+        public string HHelpCode;
+        public string HShortNumber;
+        public long HParentID;
+        public long HLevel;
+        public bool HEndFlag;
+        public bool HStopflag;
+        public string HRemark;
+        public string HMakeTime;
+        public long HItemID;
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 委外工序出库单明细
+    /// </summary>
+    public class ClsKf_EntrustProcOutBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HPropertyID;
+        public long HSecUnitID;
+        public float HSecUnitRate;
+        public long HProcID;
+        public long HUnitID;
+        public double HQtyMust;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public long HWHID;
+        public long HSCWHID;
+        public long HSPID;
+        public long HSCSPID;
+        public long HSPGroupID;
+        public string HBatchNo;
+        public long HPOOrderInterID;
+        public long HPOOrderEntryID;
+        public string HPOOrderBillNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+    }
+}

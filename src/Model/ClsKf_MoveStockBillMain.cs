@@ -1,0 +1,56 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 调拨单主表
+    /// </summary>
+    public class ClsKf_MoveStockBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public string HAuxClassType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HSupID;
+        public long HWHID;
+        public long HSCWHID;
+        public long HEmpID;
+        public long HManagerID;
+        public long HSecManagerID;
+        public long HKeeperID;
+        public long HDeptID;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public string HAddress;
+        public string HLinkMan;
+        public string HLinkPhone;
+        public long HConveyCompID;
+        public long HConveyTypeID;
+        public double HConveyMoney;
+        public bool HRedBlueFlag;
+        public string HMainSourceBillType;
+        public long HBillerID;
+    }
+}

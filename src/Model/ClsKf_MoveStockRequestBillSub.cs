@@ -1,0 +1,45 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 调拨申请单明细
+    /// </summary>
+    public class ClsKf_MoveStockRequestBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HPropertyID;
+        public long HSecUnitID;
+        public float HSecUnitRate;
+        public long HUnitID;
+        public double HQtyMust;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public double HOutPrice;
+        public double HOutMoney;
+        public long HWHID;
+        public long HSCWHID;
+        public long HPOOrderInterID;
+        public long HPOOrderEntryID;
+        public string HPOOrderBillNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+        public long HICMOInterID;
+        public long HICMOEntryID;
+        public string HICMOBillNo;
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 销售出库单明细
+    /// </summary>
+    public class ClsKf_SellOutBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HPropertyID;
+        public long HSecUnitID;
+        public float HSecUnitRate;
+        public long HUnitID;
+        public double HQtyMust;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public double HSalePrice;
+        public double HCostMoney;
+        public double HCostPrice;
+        public long HWHID;
+        public long HSCWHID;
+        public long HSPID;
+        public long HSCSPID;
+        public long HSPGroupID;
+        public string HBatchNo;
+        public string HEngineNum;
+        public string HUnderPanNum;
+        public string HLeaveFactCard;
+        public long HPOOrderInterID;
+        public long HPOOrderEntryID;
+        public string HPOOrderBillNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+    }
+}

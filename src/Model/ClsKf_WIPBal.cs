@@ -1,0 +1,33 @@
+namespace Model
+{
+    public class ClsKf_WIPBal
+    {
+        public long HYear;
+        public long HPeriod;
+        public long HCostCenterID;
+        public long HWorkShopID;
+        public long HCostObjID;
+        public long HMaterID;
+        public string HBatchNo;
+        public float HBeginQty;
+        public double HReceive;
+        public string HSend;
+        public double HYtdReceive;
+        public double HYtdSend;
+        public float HEndQty;
+        public double HEndQty_Rel;
+        public double HBeginBal;
+        public double HDebit;
+        public double HCredit;
+        public double HEndBal;
+        public double HEndBal_Rel;
+        public double HYtdDebit;
+        public double HYtdCredit;
+        public double HBeginDiff;
+        public double HReceiveDiff;
+        public double HSendDiff;
+        public double HEndDiff;
+        public double HYtdReceiveDiff;
+        public double HYtdSendDiff;
+    }
+}

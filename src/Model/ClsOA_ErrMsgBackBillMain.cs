@@ -1,0 +1,51 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 异常反馈单主表
+    /// </summary>
+    public class ClsOA_ErrMsgBackBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HDeptID;
+        public string HContext;
+        public string HDescription;
+        public string HSendMan;
+        public string HReceiveMan;
+        public string HCopyMan;
+        public string HLevel;
+        public string HReTransmitMan;
+        public string HBillTypeName;
+        public string HPlanBillNo;
+        public string HMaterName;
+        public string HMaterModel;
+        public string HSendType;
+        public long HHasten;
+        public long HQty;
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 工作联系单明细
+    /// </summary>
+    public class ClsOA_WorkLinkBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HSendStatus;
+        public string HSendMan;
+        public string HDescription;
+        public DateTime HDate;
+    }
+}

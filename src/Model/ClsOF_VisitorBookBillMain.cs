@@ -1,0 +1,53 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 来客登记单主表
+    /// </summary>
+    public class ClsOF_VisitorBookBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public string HName;
+        public string HCompName;
+        public string HLinkPhone;
+        public string HIDCard;
+        public long HEmpCount;
+        public string HEmpName;
+        public string HTakeThings;
+        public string HCarNo;
+        public long HDeptID;
+        public long HEmpID;
+        public string HReason;
+        public DateTime HInComDate;
+        public DateTime HOutComDate;
+        public string HMainSourceBillType;
+        public long HMainSourceInterID;
+        public long HMainSourceEntryID;
+        public string HMainSourceBillNo;
+    }
+}

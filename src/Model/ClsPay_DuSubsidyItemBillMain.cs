@@ -1,0 +1,42 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 扣补项目费用单主表
+    /// </summary>
+    public class ClsPay_DuSubsidyItemBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HGroupID;
+        public long HDeptID;
+        public long HDuSubsidyItemID;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public bool HAutoSaveFlag;
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 工资结算单（班组）明细
+    /// </summary>
+    public class ClsPay_GroupBalBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public long HProcID;
+        public long HSourceID;
+        public double HTimes;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public long HICMOInterID;
+        public string HICMOBillNo;
+        public long HProcReportInterID;
+        public long HProcReportEntryID;
+        public string HProcReportBillNo;
+        public long HProcPlanInterID;
+        public long HProcPlanEntryID;
+        public string HProcPlanBillNo;
+        public double HSqty;
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+namespace Model
+{
+    /// <summary>
+    /// 工资单主表
+    /// </summary>
+    public class ClsPay_PayMentBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HDeptID;
+        public long HGroupID;
+        public string HGroupName;
+        public string HDeptName;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public List<ClsGy_SelfEntry> oSelf = new List<ClsGy_SelfEntry>();
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 产品入库检验单明细
+    /// </summary>
+    public class ClsQC_LastPieceCheckBillSub
+    {
+        public long HInterID;
+        public string HBillNo_bak;
+        public long HEntryID;
+        public string HCloseMan;
+        public DateTime HEntryCloseDate;
+        public bool HCloseType;
+        public string HRemark;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public long HQCCheckClassID;
+        public long HQCCheckItemID;
+        public string HQCStd;
+        public string HQCRelValue;
+        public string HResult;
+        public long HProcCheckEmp;
+        public DateTime HProcCheckTime;
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 设备事故登记表明细
+    /// </summary>
+    public class ClsSb_EquipConkBookBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HConkReasonID;
+        public string HConkExplanation;
+        public long HManagerID;
+    }
+}

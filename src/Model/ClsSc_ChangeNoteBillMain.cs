@@ -1,0 +1,41 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 变更记录单主表
+    /// </summary>
+    public class ClsSc_ChangeNoteBillMain
+    {
+        public string HBillNo;
+        public DateTime HDate;
+        public long HYear;
+        public long HPeriod;
+        public string HRemark;
+        public string HChangeNote;
+        public string HChangeTools;
+        public string HFlagNo;
+        public string HChangeTime;
+        public string HChangeMan;
+        public long HInterID;
+        public string HBillType;
+        public string HBillSubType;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+    }
+}

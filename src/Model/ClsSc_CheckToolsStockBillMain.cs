@@ -1,0 +1,43 @@
+using System;
+
+namespace Model
+{
+    public class ClsSc_CheckToolsStockBillMain
+    {
+        public long HInterID;
+        public string HBillNo;
+        public DateTime HDate;
+        public long HYear;
+        public long HPeriod;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public int HBillStatus;
+        public string HBillType;
+        public string HBillSubType;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HCloseDate;
+        public string HCloseMan;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HSCWHID;
+        public long HSupID;
+        public long HEmpID;
+        public long HManagerID;
+        public long HWHID;
+        public long HSecManagerID;
+        public long HKeeperID;
+        public long HDeptID;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public bool HRedBlueFlag;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// 生产计划变更申请单明细
+    /// </summary>
+    public class ClsSc_ICMOSortChangeBillSub
+    {
+    }
+}

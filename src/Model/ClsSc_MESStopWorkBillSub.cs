@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// 停工单明细
+    /// </summary>
+    public class ClsSc_MESStopWorkBillSub
+    {
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 上料单主表
+    /// </summary>
+    public class ClsSc_MaterToSourceBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public string HMainSourceBillType;
+        public long HMainSourceInterID;
+        public long HMainSourceEntryID;
+        public string HMainSourceBillNo;
+        public long HPrintQty;
+        public long HProcExchInterID;
+        public long HProcExchEntryID;
+        public string HProcExchBillNo;
+        public long HICMOInterID;
+        public string HICMOBillNo;
+        public long HSourceID;
+        public long HProcID;
+        public long HMaterID;
+        public string HSourceBarCode;
+        public long HEquipID;
+        public long HWorkerID;
+        public string HWorkerBarCode;
+        public long HGroupID;
+    }
+}

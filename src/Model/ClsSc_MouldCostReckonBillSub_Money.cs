@@ -1,0 +1,24 @@
+using System;
+
+namespace Model
+{
+    public class ClsSc_MouldCostReckonBillSub_Money
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HItMoneyID;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 模具设计申请单明细
+    /// </summary>
+    public class ClsSc_MouldDesignRequestBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+    }
+}

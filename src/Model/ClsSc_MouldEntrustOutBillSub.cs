@@ -1,0 +1,43 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 模具外加工单明细
+    /// </summary>
+    public class ClsSc_MouldEntrustOutBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HPropertyID;
+        public long HSecUnitID;
+        public long HSecUnitRate;
+        public long HUnitID;
+        public string HBatchNo;
+        public double HQtyMust;
+        public double HQty;
+        public double HPrice;
+        public double HEntrustPrice;
+        public double HEntrustMoney;
+        public double HMoney;
+        public long HDesignLife;
+        public long HLeaveLife;
+        public long HWHID;
+        public long HSCWHID;
+        public long HSPID;
+        public long HSCSPID;
+        public long HSPGroupID;
+        public long HProcID;
+    }
+}

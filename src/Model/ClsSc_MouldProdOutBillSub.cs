@@ -1,0 +1,12 @@
+namespace Model
+{
+    public class ClsSc_MouldProdOutBillSub
+    {
+        public double HMoney;
+        public double HPrice;
+        public double HQty;
+        public string HBarCode;
+        public string HBatchNo;
+        public long HMaterID;
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 模具报废申请单明细
+    /// </summary>
+    public class ClsSc_MouldScrapRequestBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HPropertyID;
+        public long HSecUnitID;
+        public float HSecUnitRate;
+        public long HUnitID;
+        public double HQtyMust;
+        public double HQty;
+        public double HMoney;
+        public float HDesignLife;
+        public float HLeaveLife;
+        public long HWHID;
+        public double HPrice;
+    }
+}

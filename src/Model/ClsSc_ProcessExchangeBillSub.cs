@@ -1,0 +1,78 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 工序流转卡明细
+    /// </summary>
+    public class ClsSc_ProcessExchangeBillSub
+    {
+        public long HInterID;
+        public string HBillNo_bak;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public double HRelationQty_In;
+        public double HRelationQty_Out;
+        public double HRelationQty_WWOrder;
+        public double HRelationQty_Bad;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HProcNo;
+        public long HProcID;
+        public string HProcNumber;
+        public string HWorkRemark;
+        public long HCenterID;
+        public long HDeptID;
+        public string HDeptNumber;
+        public long HGroupID;
+        public string HGroupNumber;
+        public long HWorkerID;
+        public string HWorkerNumber;
+        public long HSourceID;
+        public double HQty;
+        public string HTimeUnit;
+        public float HPlanWorkTimes;
+        public DateTime HPlanBeginDate;
+        public DateTime HPlanEndDate;
+        public DateTime HRelBeginDate;
+        public DateTime HRelEndDate;
+        public float HReadyTime;
+        public float HQueueTime;
+        public float HMoveTime;
+        public float HBeginDayQty;
+        public float HBeginFixQty;
+        public float HFixWorkDays;
+        public float HTrunWorkDays;
+        public float HReadyTimes;
+        public float HMyWorkDays;
+        public float HOutPrice;
+        public float HOutMoney;
+        public string HLastProc;
+        public string HFstProc;
+        public string HKeyProc;
+        public long HICMOInterID;
+        public string HICMOBillNo;
+        public long HWWOrderInterID;
+        public long HWWOrderEntryID;
+        public string HWWOrderBillNo;
+        public double HReportQty;
+        public float HPassRate;
+        public int HSupID;
+        public bool HSupFlag;
+        public long HICMOEntryID;
+        public bool HBackProc;
+        public double HOverRate;
+        public double HMaxQty;
+        public string HTechnologyParameter;
+        public string HPicNum;
+        public string HProcCheckNote;
+        public double HLeftQty;
+    }
+}

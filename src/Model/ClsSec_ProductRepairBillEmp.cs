@@ -1,0 +1,22 @@
+using System;
+
+namespace Model
+{
+    public class ClsSec_ProductRepairBillEmp
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HEmpID;
+        public double HMoney;
+    }
+}

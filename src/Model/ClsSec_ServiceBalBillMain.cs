@@ -1,0 +1,49 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 服务结算单主表
+    /// </summary>
+    public class ClsSec_ServiceBalBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HCusID;
+        public long HWorkCompID;
+        public long HEmpID;
+        public long HDeptID;
+        public long HSSID;
+        public double HSumMoney;
+        public string HSumMoneyBig;
+        public string HInnerBillNo;
+        public double HRebate;
+        public double HRelMoney;
+        public string HName;
+        public string HArea;
+        public long HMangerID;
+    }
+}

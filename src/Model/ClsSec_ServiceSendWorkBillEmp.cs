@@ -1,0 +1,23 @@
+using System;
+
+namespace Model
+{
+    public class ClsSec_ServiceSendWorkBillEmp
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HEmpID;
+        public string HManagerFlag;
+        public string HArea;
+    }
+}

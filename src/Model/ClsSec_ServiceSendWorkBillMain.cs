@@ -1,0 +1,50 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 服务派工单主表
+    /// </summary>
+    public class ClsSec_ServiceSendWorkBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HCusID;
+        public long HDeptID;
+        public long HMaterID;
+        public long HUnitID;
+        public long HSecTypeID;
+        public long HEmpID;
+        public long HMangerID;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public string HBarCode;
+        public string HFileCardNo;
+        public string HAddress;
+        public string HLinkPhone;
+        public string HFax;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Model
+{
+    public class ClsSourceValues
+    {
+        public long iSourceID;
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 供应商报价单主表
+    /// </summary>
+    public class ClsSup_QuotePriceBillMain
+    {
+        public long HYear;
+        public long HPeriod;
+        public string HBillType;
+        public string HBillSubType;
+        public long HInterID;
+        public DateTime HDate;
+        public string HBillNo;
+        public int HBillStatus;
+        public long HCheckItemNowID;
+        public long HCheckItemNextID;
+        public long HCheckFlowID;
+        public string HRemark;
+        public string HBackDate;
+        public string HBacker;
+        public string HCheckDate;
+        public string HChecker;
+        public string HMaker;
+        public string HMakeDate;
+        public string HUpDateDate;
+        public string HUpDater;
+        public string HCloseDate;
+        public string HCloseMan;
+        public bool HCloseType;
+        public string HDeleteDate;
+        public string HDeleteMan;
+        public long HSupID;
+        public string HQuoteEmp;
+        public string HQuoteDept;
+        public string HBeginDate;
+        public string HEndDate;
+        public long HPayConditionID;
+        public long HCurID;
+        public string HExplanation;
+        public string HInnerBillNo;
+    }
+}

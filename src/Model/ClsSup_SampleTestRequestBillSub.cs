@@ -1,0 +1,28 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 样品试制申请单明细
+    /// </summary>
+    public class ClsSup_SampleTestRequestBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public double HQty;
+        public string HDate;
+        public double HPoQty;
+    }
+}

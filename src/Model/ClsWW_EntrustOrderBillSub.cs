@@ -1,0 +1,42 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 委外订单明细
+    /// </summary>
+    public class ClsWW_EntrustOrderBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public long HBomID;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public float HTaxPrice;
+        public double HDiscountRate;
+        public double HRelTaxPrice;
+        public float HTaxRate;
+        public double HTaxMoney;
+        public double HlineTotal;
+        public double HlineTotalBB;
+        public DateTime HDate;
+        public double HInStockQty;
+        public double HInvoiceQty;
+        public string HSeOrderBillNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 补折让酒单明细
+    /// </summary>
+    public class ClsXs_FillBeerDiscountBillSub
+    {
+        public long HInterID;
+        public string HBillNo_bak;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public string HReason;
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 下架通知单明细
+    /// </summary>
+    public class ClsXs_SeDownStockBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public double HQtyMust;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public long HWHID;
+        public long HSPID;
+        public long HSPGroupID;
+        public string HBatchNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// 发货通知单明细
+    /// </summary>
+    public class ClsXs_SeOutStockBillSub
+    {
+        public long HInterID;
+        public long HEntryID;
+        public long HSourceInterID;
+        public long HSourceEntryID;
+        public string HSourceBillType;
+        public string HSourceBillNo;
+        public double HRelationQty;
+        public double HRelationMoney;
+        public string HCloseMan;
+        public bool HCloseType;
+        public DateTime HEntryCloseDate;
+        public string HRemark;
+        public long HMaterID;
+        public long HUnitID;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public long HWHID;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+    }
+}

@@ -1,0 +1,31 @@
+namespace Model
+{
+    /// <summary>
+    /// 付款单主表
+    /// </summary>
+    public class ClsYF_PayMentBillMain : DBUtility.ClsXt_BaseBillMain
+    {
+        public string HAccDate;
+        public long HSupID;
+        public long HAccSupID;
+        public long HSSID;
+        public long HCurID;
+        public float HExRate;
+        public long HDeptID;
+        public long HEmpID;
+        public double HSumMoney;
+        public long HBankID;
+        public string HBankNo;
+        public string HExplanation;
+        public string HInnerBillNo;
+        public float HCheckMoney;
+        public float HCheckMoneyFor;
+        public float HRemainMoney;
+        public long HCheckStatus;
+        public string HSSNum;
+        public float HDiscountRate;
+        public float HRelSumMoney;
+        public float HSumMoneyBB;
+        public float HRelSumMoneyBB;
+    }
+}

@@ -1,0 +1,38 @@
+namespace Model
+{
+    /// <summary>
+    /// 付款单明细
+    /// </summary>
+    public class ClsYF_PayMentBillSub : DBUtility.ClsXt_BaseBillSub
+    {
+        public long HMaterID;
+        public long HUnitID;
+        public double HQty;
+        public double HPrice;
+        public double HMoney;
+        public long HPOOrderInterID;
+        public long HPOOrderEntryID;
+        public string HPOOrderBillNo;
+        public long HSeOrderInterID;
+        public long HSeOrderEntryID;
+        public string HSeOrderBillNo;
+        public long HPOContractInterID;
+        public long HPOContractEntryID;
+        public string HPOContractBillNo;
+        public long HSeContractInterID;
+        public long HSeContractEntryID;
+        public string HSeContractBillNo;
+        public string HReceiveBillNo;
+        public long HReceiveBillInterID;
+        public long HReceiveBillEntryID;
+        public string HSourceDate;
+        public float HSourceMoney;
+        public float HSourceMoneyBB;
+        public float HReadyCheckMoney;
+        public float HUnCheckMoney;
+        public float HCheckMoney;
+        public float HCheckMoneyBB;
+        public float HInovceExRate;
+        public string HSourceRemark;
+    }
+}
