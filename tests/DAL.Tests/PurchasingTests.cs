@@ -1,0 +1,14 @@
+using Xunit;
+
+namespace DAL.Tests
+{
+    // Job 9: purchasing, supplier, outsourcing.
+    public class PurchasingTests
+    {
+        [Fact]
+        public void EveryBillSavesAndLoads()
+        {
+            Sweep.Check(Sweep.Bills(Jobs.Purchasing));
+        }
+    }
+}
