@@ -7,7 +7,7 @@ dotnet build tests/DAL.Tests/DAL.Tests.csproj -c Release -nologo -v q -clp:Error
 db=${DAL_DB:-dal_test}
 bash db/load.sh "$db"
 out=tests/DAL.Tests/bin/Release/net48
-sed -i "s/Database=dal_test/Database=$db/" "$out/DAL.Tests.dll.config"
+sed -i -E "/\"ClsCN\"/s/Database=\w+/Database=$db/; /\"ClsCNK3\"/s/Database=\w+/Database=${db}_k3/" "$out/DAL.Tests.dll.config"
 export MONO_IOMAP=all
 xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe "$out/DAL.Tests.dll" -noshadow -parallel none -xml "$out/results.xml" "$@" || rc=$?
 python3 - "$out/results.xml" <<'PY'
