@@ -9,3 +9,7 @@ AS $$SELECT statement_timestamp()::timestamp(3)$$;
 -- newid(): a new uniqueidentifier as text (used in ORDER BY newid())
 CREATE OR REPLACE FUNCTION newid() RETURNS varchar LANGUAGE sql VOLATILE
 AS $$SELECT gen_random_uuid()::varchar$$;
+
+-- sqlbit: SQL Server's bit. Stored as 0/1 (so the SQL's flag tests and assignments work as written);
+-- the stand-in hands a column of this type back as a boolean, as SqlClient does.
+CREATE DOMAIN sqlbit AS smallint;

@@ -12,6 +12,8 @@ namespace SqlServerStandIn
         // 'N' number, 'D' date, 'T' anything else
         public Dictionary<string, List<KeyValuePair<string, char>>> Tables = new Dictionary<string, List<KeyValuePair<string, char>>>();
         public Dictionary<string, List<char[]>> Functions = new Dictionary<string, List<char[]>>();
+        // names of the columns declared as sqlbit (SQL Server's bit): read back as booleans, as SqlClient gives them
+        public HashSet<string> BitColumns = new HashSet<string>();
         public DateTime LoadedAt;
 
         static readonly Dictionary<string, SchemaInfo> cache = new Dictionary<string, SchemaInfo>();
@@ -39,7 +41,7 @@ namespace SqlServerStandIn
         {
             SchemaInfo info = new SchemaInfo();
             using (NpgsqlCommand cmd = new NpgsqlCommand(
-                "select table_name::text, column_name::text, data_type::text from information_schema.columns " +
+                "select table_name::text, column_name::text, data_type::text, coalesce(domain_name::text, '') from information_schema.columns " +
                 "where table_schema = any(current_schemas(false)) order by table_name, ordinal_position", cn))
             using (NpgsqlDataReader r = cmd.ExecuteReader())
             {
@@ -50,6 +52,8 @@ namespace SqlServerStandIn
                     if (!info.Tables.TryGetValue(table, out cols))
                         info.Tables[table] = cols = new List<KeyValuePair<string, char>>();
                     cols.Add(new KeyValuePair<string, char>(r.GetString(1).ToLowerInvariant(), Category(r.GetString(2))));
+                    if (r.GetString(3) == "sqlbit")
+                        info.BitColumns.Add(r.GetString(1).ToLowerInvariant());
                 }
             }
             using (NpgsqlCommand cmd = new NpgsqlCommand(

@@ -74,7 +74,7 @@ namespace SqlServerStandIn
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            List<DataTable> tables = Run(ReadAll, true);
+            List<DataTable> tables = Run(c => ReadAll(c, SchemaInfo.Get(c.Connection, false)), true);
             if ((behavior & CommandBehavior.CloseConnection) != 0)
                 connection.Close();
             if (tables.Count == 0)
@@ -129,12 +129,12 @@ namespace SqlServerStandIn
             return result;
         }
 
-        static List<DataTable> ReadAll(NpgsqlCommand c)
+        static List<DataTable> ReadAll(NpgsqlCommand c, SchemaInfo schema)
         {
             List<DataTable> tables;
             bool cursors;
             using (NpgsqlDataReader r = c.ExecuteReader())
-                tables = Read(r, out cursors);
+                tables = Read(r, schema, out cursors);
             if (!cursors)
                 return tables;
             List<string> names = new List<string>();
@@ -146,11 +146,11 @@ namespace SqlServerStandIn
             foreach (string name in names)
                 using (NpgsqlCommand fetch = new NpgsqlCommand("fetch all from \"" + name.Replace("\"", "\"\"") + "\"", c.Connection, c.Transaction))
                 using (NpgsqlDataReader r = fetch.ExecuteReader())
-                    result.AddRange(Read(r, out cursors));
+                    result.AddRange(Read(r, schema, out cursors));
             return result;
         }
 
-        static List<DataTable> Read(NpgsqlDataReader r, out bool cursors)
+        static List<DataTable> Read(NpgsqlDataReader r, SchemaInfo schema, out bool cursors)
         {
             List<DataTable> tables = new List<DataTable>();
             cursors = false;
@@ -160,13 +160,15 @@ namespace SqlServerStandIn
                     continue;
                 DataTable dt = new DataTable();
                 bool allCursors = true;
+                bool[] bits = new bool[r.FieldCount];
                 for (int i = 0; i < r.FieldCount; i++)
                 {
+                    bits[i] = r.GetDataTypeName(i) == "smallint" && schema.BitColumns.Contains(r.GetName(i).ToLowerInvariant());
                     string name = r.GetName(i);
                     string unique = name;
                     for (int k = 1; dt.Columns.Contains(unique); k++)
                         unique = name + k;
-                    dt.Columns.Add(unique, FieldType(r, i));
+                    dt.Columns.Add(unique, bits[i] ? typeof(bool) : FieldType(r, i));
                     if (r.GetDataTypeName(i) != "refcursor")
                         allCursors = false;
                 }
@@ -174,6 +176,9 @@ namespace SqlServerStandIn
                 while (r.Read())
                 {
                     r.GetValues(values);
+                    for (int i = 0; i < values.Length; i++)
+                        if (bits[i] && values[i] is short)
+                            values[i] = (short)values[i] != 0;
                     dt.Rows.Add(values);
                 }
                 tables.Add(dt);
