@@ -15,4 +15,4 @@ load() {
     done
 }
 target=$db; load "$db" "$here"/*.sql
-target=${db}_k3; load "${db}_k3" "$here"/../stubs/K3/*.sql
+target=${db}_k3; load "${db}_k3" "$here"/00_functions.sql "$here"/../stubs/K3/*.sql

@@ -7,7 +7,7 @@ namespace Model
         public long HInterID;
         public string HBillNo;
         public string HBillType;
-        public bool HRedBlueFlag;
+        public long HRedBlueFlag;
         public DateTime HDate;
         public long HSupID;
         public long HSecManagerID;
