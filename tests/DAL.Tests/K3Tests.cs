@@ -27,7 +27,7 @@ namespace DAL.Tests
                 }
             // the task-order header is written for version 12.1 only
             Assert.Equal(1, K3("select * from ICMO where FInterID>" + (lID - 16)).Rows.Count);
-            Assert.Equal(6, K3("select * from ICStockBill where FInterID>" + (lID - 16)).Rows.Count);
+            Assert.Equal(8, K3("select * from ICStockBill where FInterID>" + (lID - 16)).Rows.Count);
         }
 
         [Fact]
