@@ -249,3 +249,10 @@ language sql as $$
     update POInStock set FStatus = 1, FCheckerID = p_CheckerID, FCheckDate = getdate()
     where FInterID = p_InterID;
 $$;
+
+-- K3's users, as the view h_v_K3_User shows them (ClsK3_User_View).
+create table t_User (
+    FUserID bigint primary key,
+    FName varchar,
+    FDescription varchar
+);

@@ -8,9 +8,15 @@ namespace DAL.Tests
     // Job 17: the linked K3 system, over the K3 stand-in (stubs/K3) through SQLHelper.ClsCNK3.
     public class K3Tests
     {
-        static DataTable K3(string sSql)
+        // runs sSql on the K3 database with the values as @p0, @p1, ...
+        static DataTable K3(string sSql, params object[] values)
         {
-            return new SQLHelper.ClsCNK3().RunProcReturn(sSql, "t").Tables[0];
+            SQLHelper.ClsCNK3 oCn = new SQLHelper.ClsCNK3();
+            var para = new System.Data.SqlClient.SqlParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+                para[i] = oCn.MakeInParam("@p" + i, values[i] is string ? SqlDbType.VarChar : SqlDbType.BigInt, 50, values[i]);
+            DataSet ds = oCn.RunProcReturn(sSql, para, "t");
+            return ds.Tables.Count == 0 ? null : ds.Tables[0];
         }
 
         [Fact]
@@ -26,8 +32,8 @@ namespace DAL.Tests
                     new SQLHelper.ClsCNK3().RunProc((string)m.Invoke(null, new[] { oModel, sVersion }));
                 }
             // the task-order header is written for version 12.1 only
-            Assert.Equal(1, K3("select * from ICMO where FInterID>" + (lID - 16)).Rows.Count);
-            Assert.Equal(8, K3("select * from ICStockBill where FInterID>" + (lID - 16)).Rows.Count);
+            Assert.Equal(1, K3("select * from ICMO where FInterID>@p0", lID - 16).Rows.Count);
+            Assert.Equal(8, K3("select * from ICStockBill where FInterID>@p0", lID - 16).Rows.Count);
         }
 
         [Fact]
@@ -40,29 +46,42 @@ namespace DAL.Tests
             string s = "";
             Assert.True(oBill.AddBill(ref s));
             long lID = oBill.omodel1.HInterID;
-            Assert.Equal("P1", K3("select pname from Product_Base where id=" + lID).Rows[0][0]);
-            Assert.Equal("cut", K3("select strg1 from Product_gyjd where product_id=" + lID).Rows[0][0]);
-            Assert.Equal("steel", K3("select strm1 from Product_material where product_id=" + lID).Rows[0][0]);
+            Assert.Equal("P1", K3("select pname from Product_Base where id=@p0", lID).Rows[0][0]);
+            Assert.Equal("cut", K3("select strg1 from Product_gyjd where product_id=@p0", lID).Rows[0][0]);
+            Assert.Equal("steel", K3("select strm1 from Product_material where product_id=@p0", lID).Rows[0][0]);
         }
 
         [Fact]
         public void ReceiptNoticeNumbersAuditAndBarcodes()
         {
             long lID = Environment.TickCount;
-            new SQLHelper.ClsCNK3().RunProc("insert into POInStock (FInterID,FTranType,FBillNo) values (" + lID + ",'72','PN" + lID + "')");
+            K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lID, "PN" + lID);
             ClsWeb_BarCodeBill oBill = new ClsWeb_BarCodeBill();
             string s = "";
             Assert.True(oBill.IsExistBillNo(ref s, "PN" + lID, Pub_Class.ClsPub.Enum_BillStatus.isAdd, 0));
             Assert.False(oBill.IsExistBillNo(ref s, "PN" + lID, Pub_Class.ClsPub.Enum_BillStatus.Edit, lID));
 
             Assert.True(oBill.CheckBill(lID, 7, ref s));
-            Assert.Equal(7L, Convert.ToInt64(K3("select FCheckerID from POInStock where FInterID=" + lID).Rows[0][0]));
+            Assert.Equal(7L, Convert.ToInt64(K3("select FCheckerID from POInStock where FInterID=@p0", lID).Rows[0][0]));
 
             Assert.True(oBill.CheckBarCode(lID, 1));
             oBill.SaveBarCode(5, 1, 25, 10, lID, 1, "PN" + lID, "72");
             Assert.False(oBill.CheckBarCode(lID, 1));
-            DataTable dt = new SQLHelper.ClsCN().RunProcReturn("select HQty from Gy_BarCodeBill where HSourceInterID=" + lID + " order by HBarCode", "t").Tables[0];
+            DataTable dt = new SQLHelper.ClsCN().RunProcReturn("select HQty from Gy_BarCodeBill where HSourceInterID=@p order by HBarCode",
+                new[] { new System.Data.SqlClient.SqlParameter("@p", lID) }, "t").Tables[0];
             Assert.Equal(new object[] { 10m, 10m, 5m }, new[] { dt.Rows[0][0], dt.Rows[1][0], dt.Rows[2][0] });
+        }
+    
+        [Fact]
+        public void K3UserIsReadThroughTheLinkedView()
+        {
+            long lID = Environment.TickCount;
+            K3("insert into t_User (FUserID,FName,FDescription) values (@p0,'li',@p1)", lID, "K3" + lID);
+            ClsK3_User_View oView = new ClsK3_User_View();
+            Assert.True(oView.GetInfoByNumber("K3" + lID));
+            Assert.Equal("li", oView.omodel.HName);
+            Assert.True(oView.GetInfoByID(lID));
+            Assert.False(oView.GetInfoByNumber("none"));
         }
     }
 }
