@@ -298,7 +298,7 @@ create table CB_UnQualiFiedCheckBillSub (
 create table CB_WIPChangeMoneyBillMain (
     HInterID      bigint,
     HBillNo       varchar default '',
-    HDate         timestamp,
+    HDate         timestamp default getdate(),
     HYear         bigint default 0,
     HPeriod       bigint default 0,
     HRemark       varchar default '',

@@ -167,12 +167,14 @@ namespace DAL.Tests
                     ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     if ((Get(oBill, "omodel") ?? Get(oBill, "oModel")) == null || oBill.MvarItemKey == "") continue;
                     if (Field(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HBillNo") == null) continue; // a record with no bill number, not a bill
+                    if (t.GetMethod("ShowBill", new[] { typeof(long), typeof(string).MakeByRefType() }).DeclaringType == typeof(ClsXt_BaseBill)) continue; // loaded by other means (its own test)
                     long lID = NewBill(oBill, sNo);
                     bool bOwnAdd = t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill);
                     if (bOwnAdd)
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
                         lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID") ?? lID); // AddBill may give the bill a new ID
+                        sNo = Convert.ToString(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HBillNo")).Trim(); // and a number of its own
                     }
                     else
                     {
