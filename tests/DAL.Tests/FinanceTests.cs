@@ -10,5 +10,11 @@ namespace DAL.Tests
         {
             Sweep.Check(Sweep.Bills(Jobs.Finance));
         }
+
+        [Fact]
+        public void EveryBillModifies()
+        {
+            Sweep.Check(TradeBills.Modify(Jobs.Finance));
+        }
     }
 }

@@ -10,5 +10,11 @@ namespace DAL.Tests
         {
             Sweep.Check(Sweep.Bills(Jobs.Purchasing));
         }
+
+        [Fact]
+        public void EveryBillModifies()
+        {
+            Sweep.Check(TradeBills.Modify(Jobs.Purchasing));
+        }
     }
 }
