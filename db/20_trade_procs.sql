@@ -227,14 +227,13 @@ END $$;
 
 -- h_p_Xs_SeSampleBill_Extend_Check(HBillNo, money, step, note, checker): the step (one of the four
 -- column names above) is signed by the checker with the note and today's date; a money other than 0
--- is the received money (HReceiveMoney). Answers one message row.
+-- is the received money (HReceiveMoney). Answers one message row; none for a step not in the chain.
 CREATE OR REPLACE FUNCTION h_p_Xs_SeSampleBill_Extend_Check(p_HBillNo varchar, p_HMoney numeric, p_HCheckItem varchar, p_HNote varchar, p_HChecker varchar)
 RETURNS TABLE(HMessage varchar) LANGUAGE plpgsql AS $$
 DECLARE
     c varchar := lower(p_HCheckItem);
 BEGIN
     IF c NOT IN ('hmanager', 'haccmanager', 'hlstmanager', 'hprodman') THEN
-        RETURN QUERY SELECT ('审核项目' || p_HCheckItem || '不存在！')::varchar;
         RETURN;
     END IF;
     EXECUTE format('UPDATE Xs_SeSampleBill_Extend SET %I = $1, %I = getdate(), %I = $2,
