@@ -281,7 +281,7 @@ BEGIN
     SELECT p_HInterID, '3720', p_HBillNo, getdate(), m.HDeptID, p_Maker FROM WW_EntrustOrderBillMain m WHERE m.HInterID = p_HSourceInterID;
     INSERT INTO Sc_PPBomBillSub (HInterID, HEntryID, HMaterID, HQtyMust, HQty, HSourceInterID, HSourceEntryID)
     SELECT p_HInterID, row_number() OVER (ORDER BY b.HEntryID), b.HMaterID,
-        w.HQty * coalesce(b.HQty, 0) / coalesce(nullif(m.HQty, 0), 1) * (1 + coalesce(b.HWasteRate, 0) / 100), 0, w.HInterID, w.HEntryID
+        round(w.HQty * coalesce(b.HQty, 0) / coalesce(nullif(m.HQty, 0), 1) * (1 + coalesce(b.HWasteRate, 0) / 100.0), 10), 0, w.HInterID, w.HEntryID
     FROM WW_EntrustOrderBillSub w JOIN Gy_ICBomBillMain m ON m.HInterID = w.HBomID JOIN Gy_ICBomBillSub b ON b.HInterID = m.HInterID
     WHERE w.HInterID = p_HSourceInterID AND w.HEntryID = p_HSourceEntryID;
 END $$;

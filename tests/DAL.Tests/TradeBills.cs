@@ -30,11 +30,12 @@ namespace DAL.Tests
             return t.Rows.Count == 0 ? null : t.Rows[0][0];
         }
 
-        /// <summary>A header (with its own bill type and a new ID) in the bill's table, as its form saves it.</summary>
+        /// <summary>A header of the bill type, with a new ID, in the bill's table, as its form saves it.</summary>
         public static long Header(string sTable, string sBillType, string sColumns = "", params object[] values)
         {
             string s = "";
-            long lID = ClsPub.CreateBillID(sBillType, ref s);
+            // Several bill types share a table and each draws its IDs from its own counter: these are kept far from theirs.
+            long lID = 900000000 + ClsPub.CreateBillID("TradeTests", ref s);
             string sParams = string.Concat(values.Select((v, i) => ",@p" + (i + 3)));
             Sql("insert into " + sTable + "(HInterID,HBillNo,HBillType" + sColumns + ") values(@p0,@p1,@p2" + sParams + ")",
                 new object[] { lID, No("T"), sBillType }.Concat(values).ToArray());
