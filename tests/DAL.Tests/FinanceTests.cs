@@ -1,4 +1,7 @@
+using System;
+using Pub_Class;
 using Xunit;
+using static DAL.Tests.TradeBills;
 
 namespace DAL.Tests
 {
@@ -15,6 +18,72 @@ namespace DAL.Tests
         public void EveryBillModifies()
         {
             Sweep.Check(TradeBills.Modify(Jobs.Finance));
+        }
+
+        // Splitting a cost bill's line moves the quantity (and its money) to a new bill of the given number; the old line keeps
+        // the rest. A split of all the line (or more) is refused.
+        [Fact]
+        public void CostBillLineIsSplit()
+        {
+            string s = "", sNo = No("SP");
+            ClsPub.CurUserName = "cost";
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HMaterID", 77L);
+            Sql("insert into CB_ItemMoneyBillSub(HInterID,HEntryID,HMaterID,HQty,HPrice,HMoney) values(@p0,1,77,@p1,@p2,@p3)", lID, 10.0, 2.0, 20.0);
+
+            Assert.True(oBill.SplitQty(lID, 1, sNo, 4));
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(6, oBill.DetailColl[0].HQty);
+            Assert.Equal(12, oBill.DetailColl[0].HMoney);
+            long lNew = Convert.ToInt64(Value("select HInterID from CB_ItemMoneyBillMain where HBillNo=@p0", sNo));
+            ClsCB_ItemMoneyBill oNew = new ClsCB_ItemMoneyBill();
+            Assert.True(oNew.ShowBill(lNew, ref s), s);
+            Assert.Equal(77, oNew.omodel.HMaterID);
+            Assert.Equal("cost", oNew.omodel.HMaker);
+            Assert.Single(oNew.DetailColl);
+            Assert.Equal(4, oNew.DetailColl[0].HQty);
+            Assert.Equal(8, oNew.DetailColl[0].HMoney);
+
+            Assert.ThrowsAny<Exception>(() => oBill.SplitQty(lID, 1, No("SP"), 6));
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(6, oBill.DetailColl[0].HQty);
+        }
+
+        // A cost bill may not be saved for a material and batch whose complaint was disposed of as a wrong-order return;
+        // a complaint disposed of otherwise, or none, lets it be saved.
+        [Fact]
+        public void CostBillIsRefusedForAWrongOrderReturn()
+        {
+            string s = "", sBatch = No("B");
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            Assert.True(oBill.IsSave(78, sBatch, ref s));
+            long lAppeal = Header("Crm_CusAppealBillMain", "1471");
+            Sql("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,78,@p1)", lAppeal, sBatch);
+            long lDispose = Header("Crm_CusAppealDisposeBillMain", "1472", ",HSourceInterID,HSourceEntryID,HBackType", lAppeal, 1L, "质量退回");
+            Assert.True(oBill.IsSave(78, sBatch, ref s));
+            Sql("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lDispose);
+            Assert.False(oBill.IsSave(78, sBatch, ref s));
+            Assert.Contains("订错退回", s);
+        }
+
+        // A product's cost: its material cost, and material with labour and outsourcing together; none for a product without
+        // a material cost.
+        [Fact]
+        public void ProductCostIsMaterialLabourAndOutsourcing()
+        {
+            long lProduct = 810000 + Environment.TickCount % 100000;
+            double dMater = -1, dAll = -1;
+            ClsCB_UnQualiFiedCheckBill oBill = new ClsCB_UnQualiFiedCheckBill();
+            Assert.False(oBill.GetPriceCostByHMaterID(lProduct, ref dMater, ref dAll));
+            Assert.Equal(0, dMater);
+
+            Sql("insert into CB_MaterMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 30.0);
+            Sql("insert into CB_MaterMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 12.0);
+            Sql("insert into CB_PayMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 5.0);
+            Sql("insert into CB_EntrustMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 3.0);
+            Assert.True(oBill.GetPriceCostByHMaterID(lProduct, ref dMater, ref dAll));
+            Assert.Equal(42, dMater);
+            Assert.Equal(50, dAll);
         }
     }
 }
