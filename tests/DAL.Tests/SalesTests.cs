@@ -112,6 +112,23 @@ namespace DAL.Tests
             Assert.Equal(1, Convert.ToInt32(Value("select HPrintQty from Xs_SeOrderBillMain where HInterID=@p0", lOrder)));
         }
 
+        // A quotation is found by the source it was drawn from: the latest of its quotations, with its lines.
+        [Fact]
+        public void QuotationIsFoundByItsSource()
+        {
+            string s = "", sSource = No("");
+            ClsXs_SeQuotationBill oBill = new ClsXs_SeQuotationBill();
+            long lOld = Header(oBill.MvarItemKey, oBill.BillType), lNew = Header(oBill.MvarItemKey, oBill.BillType);
+            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lOld, sSource, 1.0);
+            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lNew, sSource, 2.0);
+            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,2,@p1,@p2)", lNew, sSource, 3.0);
+
+            Assert.True(oBill.ShowBill_SourceInterID(sSource, ref s), s);
+            Assert.Equal(lNew, oBill.omodel.HInterID);
+            Assert.Equal(2, oBill.DetailColl.Count);
+            Assert.False(new ClsXs_SeQuotationBill().ShowBill_SourceInterID(sSource + "9", ref s));
+        }
+
         // The price-cut bill is audited by CheckBill: the current user and the server date.
         [Fact]
         public void PriceCutIsAudited()
