@@ -2267,8 +2267,8 @@ create table Gy_Process (
     HHelpCode       varchar default '',
     HShortNumber    varchar default '',
     HParentID       bigint default 0,
-    HTypeFlow       smallint default 0,
-    HTypeCount      smallint default 0,
+    HTypeFlow       sqlbit   default 0,
+    HTypeCount      sqlbit   default 0,
     HDeptNumber     varchar default '',
     HSNo            bigint default 0,
     HLevel          bigint default 0,
@@ -2279,7 +2279,7 @@ create table Gy_Process (
     HBarCodeForBase varchar default '',
     HProcessID_K3   bigint default 0,
     HBillSubType    varchar default '',
-    HAutoTrunFlag   smallint default 0,
+    HAutoTrunFlag   sqlbit   default 0,
     HFixPrice       numeric default 0,
     HOverFixPrice   numeric default 0,
     HProcMulID      bigint default 0,
@@ -3506,7 +3506,7 @@ create table Gy_VirtualWarehouse (
     HPhone            varchar default '',
     HSPFlag           sqlbit   default 0,
     HVirtualSPGroupID bigint default 0,
-    HMakeTime         timestamp
+    HMakeTime         timestamp default getdate()
 );
 
 create table Gy_Warehouse (

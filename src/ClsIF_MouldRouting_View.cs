@@ -116,7 +116,7 @@ namespace DAL
                 // A new header object is built on each load, so stale fields are not kept.
                 omodel = new ClsGy_MouldRoutingBillMain();
                 omodel.HInterID=Convert.ToInt64(DS.Tables[0].Rows[0]["HItemID"]);
-                omodel.HInterID=Convert.ToInt64(DS.Tables[0].Rows[0]["HNumber"]);
+                omodel.HBillNo=DS.Tables[0].Rows[0]["HNumber"].ToString().Trim();
                 omodel.HName=DS.Tables[0].Rows[0]["HName"].ToString().Trim();
                 return true;
             }

@@ -1,0 +1,220 @@
+-- Views of the base-data records and pickers (jobs 2 and 3): h_v_IF_* present the base data to the
+-- rest of the code; in their plainest form they read this database's own base-data tables (t.*),
+-- with the columns the callers read that the table lacks (a name looked up, or a constant).
+
+create or replace view h_v_IF_Area as
+select t.*
+from Gy_AreaSet t;
+
+create or replace view h_v_IF_BadReason as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_BadReason t;
+
+create or replace view h_v_IF_ConveyComp as
+select t.*
+from Gy_ConveyComp t;
+
+create or replace view h_v_IF_ConveyType as
+select t.*
+from Gy_ConveyType t;
+
+create or replace view h_v_IF_Currency as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_Currency t;
+
+create or replace view h_v_IF_Customer as
+select t.*,
+       ''::varchar as HBarCode,
+       0 as HUSEORGID
+from Gy_Customer t;
+
+create or replace view h_v_IF_Department as
+select t.*,
+       t.HBarCodeForBase as HBarCode,
+       0 as HUSEORGID
+from Gy_Department t;
+
+create or replace view h_v_IF_Emp as
+select t.*,
+       ''::varchar as HBarCode,
+       coalesce((select g.HName from Gy_Group g where g.HItemID=t.HGroupID),'') as HGroupName
+from Gy_Employee t;
+
+create or replace view h_v_IF_Group as
+select t.*,
+       t.HBarCodeForBase as HBarCode
+from Gy_Group t;
+
+create or replace view h_v_IF_Item30JiTai as
+select t.*,
+       ''::varchar as HAddress,
+       t.HBarCodeForBase as HBarCode
+from Gy_Source t;
+
+create or replace view h_v_IF_MaterType as
+select t.*
+from Gy_MaterType t;
+
+create or replace view h_v_IF_Material as
+select t.*,
+       ''::varchar as HBarCode,
+       0 as HErpclsID,
+       0 as HMinPickQty,
+       ''::varchar as HPicNo,
+       coalesce((select u.HName from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitName,
+       coalesce((select u.HNumber from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitNumber
+from Gy_Material t;
+
+create or replace view h_v_IF_MaterialList as
+select t.*,
+       coalesce((select u.HName from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitName,
+       coalesce((select u.HNumber from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitNumber,
+       ''::varchar as HPicNo
+from Gy_Material t;
+
+create or replace view h_v_IF_Mould as
+select t.*,
+       0 as HDesignLife,
+       ''::varchar as HModel,
+       ''::varchar as HPicNo
+from Gy_Mould t;
+
+create or replace view h_v_IF_MouldStock as
+select t.*
+from Gy_MouldStock t;
+
+create or replace view h_v_IF_PoStockStyle as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_PoStockStyle t;
+
+create or replace view h_v_IF_ProcPrice as
+select t.*,
+       0 as HWorkCenterID
+from Gy_ProcPrice t;
+
+create or replace view h_v_IF_Process as
+select t.*,
+       t.HBarCodeForBase as HBarCode
+from Gy_Process t;
+
+create or replace view h_v_IF_Property as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_Property t;
+
+create or replace view h_v_IF_SellStyle as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_SellStyle t;
+
+create or replace view h_v_IF_SettleStyle as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_SettleStyle t;
+
+create or replace view h_v_IF_Source as
+select t.*,
+       t.HBarCodeForBase as HBarCode
+from Gy_Source t;
+
+create or replace view h_v_IF_StockPlaceGroup as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_StockPlaceGroup t;
+
+create or replace view h_v_IF_StockPlace as
+select t.*,
+       ''::varchar as HBarCode,
+       coalesce((select w.HName from Gy_Warehouse w where w.HItemID=t.HWHID),'') as HWhName,
+       coalesce((select w.HNumber from Gy_Warehouse w where w.HItemID=t.HWHID),'') as HWhNumber
+from Gy_StockPlace t;
+
+create or replace view h_v_IF_StockPlaceByWH as
+select t.*,
+       ''::varchar as HBarCode,
+       coalesce((select w.HName from Gy_Warehouse w where w.HItemID=t.HWHID),'') as HWhName,
+       coalesce((select w.HNumber from Gy_Warehouse w where w.HItemID=t.HWHID),'') as HWhNumber
+from Gy_StockPlace t;
+
+create or replace view h_v_IF_Supplier as
+select t.*,
+       ''::varchar as HBarCode,
+       0 as HUSEORGID
+from Gy_Supplier t;
+
+create or replace view h_v_IF_Unit as
+select t.*,
+       ''::varchar as HBarCode
+from Gy_Unit t;
+
+create or replace view h_v_IF_Warehouse as
+select t.*,
+       ''::varchar as HBarCode,
+       0::sqlbit as HIsStockMgr,
+       0 as HSPGroupID,
+       0 as HUSEORGID
+from Gy_Warehouse t;
+
+create or replace view h_v_IF_WorkCenter as
+select t.*,
+       t.HBarCodeForBase as HBarCode
+from Gy_WorkCenter t;
+
+create or replace view h_v_IF_WorkType as
+select t.*
+from Gy_WorkType t;
+
+create or replace view h_v_Xt_ORGANIZATIONSList as
+select t.*
+from Xt_ORGANIZATIONS t;
+
+create or replace view h_v_Gy_Mould as
+select t.*,
+       ''::varchar as HModel,
+       0 as HParentID,
+       0 as HLevel
+from Gy_Mould t;
+
+create or replace view h_v_Gy_Material as
+select t.*,
+       coalesce((select u.HName from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitName,
+       coalesce((select u.HNumber from Gy_Unit u where u.HItemID=t.HUnitID),'') as HUnitNumber
+from Gy_Material t;
+
+create or replace view h_v_Gy_WorkShift as
+select t.*,
+       t.HInterID as HItemID
+from Gy_WorkShift t;
+
+create or replace view h_v_Gy_VirtualStockPlace as
+select t.*
+from Gy_VirtualStockPlace t;
+-- The mould routings (their bills' headers) as records: the bill's ID and number are its ID and code.
+create or replace view h_v_IF_MouldRouting as
+select t.HInterID as HItemID, t.HBillNo as HNumber, t.HName, t.HRemark, t.HMaterID, t.HBillStatus
+from Gy_MouldRoutingBillMain t;
+
+-- The users (operators) as records: code and name; the ID is the code's place in code order.
+create or replace view h_v_IF_User as
+select row_number() over (order by t.Czybm) as HItemID, t.Czybm as HNumber, t.Czymc as HName
+from Gy_Czygl t;
+
+-- Bar codes with the names of their material, unit, supplier, group (the report form is the same).
+create or replace view h_v_Gy_BarCodeBill as
+select t.*,
+       coalesce(m.HNumber, '') as HMaterNumber, coalesce(m.HName, '') as HMaterName, coalesce(m.HModel, '') as HMaterModel,
+       coalesce(u.HName, '') as HUnitName, coalesce(s.HName, '') as HSupName, coalesce(g.HName, '') as HGroupName,
+       0::bigint as HDeptID, ''::varchar as HDeptName, 0::bigint as HWhID, ''::varchar as HWhName,
+       cast(null as timestamp) as HDate, 0::bigint as HInstructID, ''::varchar as HInstructNo,
+       0::bigint as HSeOrderBillID, ''::varchar as HSeOrderBillNo, 0::bigint as HAuxPropID, ''::varchar as HAuxPropName,
+       0::bigint as HSTOCKORGID, 0::bigint as HOWNERID
+from Gy_BarCodeBill t
+left join Gy_Material m on m.HItemID = t.HMaterID
+left join Gy_Unit u on u.HItemID = t.HUnitID
+left join Gy_Supplier s on s.HItemID = t.HSupID
+left join Gy_Group g on g.HItemID = t.HGroupID;
+
+create or replace view h_v_Gy_BarCodeBillForReport as select * from h_v_Gy_BarCodeBill;
