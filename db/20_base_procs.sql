@@ -54,19 +54,19 @@ CREATE OR REPLACE FUNCTION h_p_Gy_ProcPriceStopflag(HItemID bigint) RETURNS void
 $$ SELECT h_p_Gy_StopOthers('Gy_ProcPrice', HItemID, array['HMaterID','HProcID','HSourceID']) $$;
 
 -- Price of a material from a supplier (Gy_MatePriceSup) or for a customer (Gy_MatePriceCus), as
--- 单价: the approved rows of the material and the partner (HRelationID) in force today, the latest
+-- 单价: the approved rows (HCheckDate set by CheckBill) of the material and the partner (HRelationID) in force today, the latest
 -- begin date first; no row when there is none.
 CREATE OR REPLACE FUNCTION h_p_Gy_GetMatePrice_Sup(HMaterID bigint, HSupID bigint)
 RETURNS TABLE(单价 numeric) LANGUAGE sql AS $$
     SELECT p.HPrice FROM Gy_MatePriceSup p
-    WHERE p.HMaterID = $1 AND p.HRelationID = $2 AND coalesce(p.HChecker, '') <> ''
+    WHERE p.HMaterID = $1 AND p.HRelationID = $2 AND p.HCheckDate IS NOT NULL
       AND coalesce(p.HBeginDate, '1900-01-01') <= getdate() AND (p.HEndDate IS NULL OR p.HEndDate >= cast(getdate() as date))
     ORDER BY p.HBeginDate DESC NULLS LAST, p.HItemID DESC LIMIT 1
 $$;
 CREATE OR REPLACE FUNCTION h_p_Gy_GetMatePrice_Cus(HMaterID bigint, HCusID bigint)
 RETURNS TABLE(单价 numeric) LANGUAGE sql AS $$
     SELECT p.HPrice FROM Gy_MatePriceCus p
-    WHERE p.HMaterID = $1 AND p.HRelationID = $2 AND coalesce(p.HChecker, '') <> ''
+    WHERE p.HMaterID = $1 AND p.HRelationID = $2 AND p.HCheckDate IS NOT NULL
       AND coalesce(p.HBeginDate, '1900-01-01') <= getdate() AND (p.HEndDate IS NULL OR p.HEndDate >= cast(getdate() as date))
     ORDER BY p.HBeginDate DESC NULLS LAST, p.HItemID DESC LIMIT 1
 $$;

@@ -664,7 +664,13 @@ namespace SqlServerStandIn
         static bool Candidate(SqlToken s)
         {
             string v = s.StringValue.Trim();
-            return v.Length == 0 || v.Equals("true", StringComparison.OrdinalIgnoreCase) || v.Equals("false", StringComparison.OrdinalIgnoreCase);
+            return v.Length == 0 || v.Equals("true", StringComparison.OrdinalIgnoreCase) || v.Equals("false", StringComparison.OrdinalIgnoreCase) || TimeOnly(v);
+        }
+
+        // a time of day alone ('08:00', '8:00 PM'): SQL Server puts it on 1900-01-01 in a date column
+        static bool TimeOnly(string v)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch(v, @"^\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?(\s*[AaPp][Mm])?$");
         }
 
         static SqlToken Fix(char type, SqlToken s)
@@ -679,6 +685,8 @@ namespace SqlServerStandIn
             }
             if (type == 'D' && v.Length == 0)
                 return S("1900-01-01");
+            if (type == 'D' && TimeOnly(v))
+                return S("1900-01-01 " + v);
             return null;
         }
 

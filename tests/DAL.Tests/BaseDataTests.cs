@@ -1,3 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using DBUtility;
+using Model;
 using Xunit;
 
 namespace DAL.Tests
@@ -5,10 +12,267 @@ namespace DAL.Tests
     // Job 2: base-data records.
     public class BaseDataTests
     {
+        static int iSeed = Environment.TickCount % 100000 + 300000;
+        static string NewCode(string sPrefix) { return sPrefix + (++iSeed); }
+
+        // Lists of lines (DetailColl, one table row a line, approved and stopped row by row): no
+        // code/name record for the sweep's AddNew/GetInfoByNumber; EveryLineListSavesAndShowsBack.
+        static readonly string[] LineLists = {
+            "ClsGy_CostCenterDeptRelation_Ctl", "ClsGy_CostItemAccount_Ctl", "ClsGy_CusNumberRelation_Ctl",
+            "ClsGy_MateMouldInfo_Ctl", "ClsGy_MatePriceCus_Ctl", "ClsGy_MatePriceProperty_Ctl", "ClsGy_MatePriceSup_Ctl",
+            "ClsGy_MaterStockPlace_Ctl", "ClsGy_ProcPrice_Ctl", "ClsGy_SalePresentRate_Ctl", "ClsGy_SourceShift_Ctl",
+            "ClsGy_StdPack_Ctl", "ClsGy_UserCustomerRelation_Ctl", "ClsGy_UserDeptRelation_Ctl",
+            "ClsGy_UserEmployeeRelation_Ctl", "ClsGy_UserGroupRelation_Ctl", "ClsGy_UserMaterRelation_Ctl",
+            "ClsGy_UserStockRelation_Ctl", "ClsGy_UserSupplierRelation_Ctl",
+        };
+        // Not a code/name record either: the shift is a header with time slots (AddBill, below);
+        // the bar codes are made by the bills (AddNew writes nothing, below: printing); the IC cards
+        // (card number), the group pay lines (year, period) and the net weights (bill lines) have no
+        // code and name; a BOM group is found by code only as a leaf and a deduction item's data
+        // type must be a SQL type (their rules, below).
+        static readonly string[] OwnShape = {
+            "ClsGy_WorkShift_Ctl", "ClsGy_BarCodeBill_Ctl", "ClsGy_ICCard_Ctl", "ClsGy_ClassTimePrjSub_Ctl",
+            "ClsGy_NetWeight_Ctl", "ClsGy_ICBomGroup_Ctl", "ClsGy_DuSubsidyItem_Ctl",
+        };
+
         [Fact]
         public void EveryCtlSavesAndEveryViewReadsBack()
         {
-            Sweep.Check(Sweep.BaseData(Jobs.BaseData));
+            Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
+        }
+
+        static SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+
+        static DataTable Rows(string sSql, params object[] values)
+        {
+            SqlParameterList p = new SqlParameterList(values);
+            return oCn.RunProcReturn(sSql, p.Items, "t").Tables[0];
+        }
+
+        static void Exec(string sSql, params object[] values)
+        {
+            oCn.RunProcReturn(sSql, new SqlParameterList(values).Items, "t");
+        }
+
+        class SqlParameterList
+        {
+            public System.Data.SqlClient.SqlParameter[] Items;
+            public SqlParameterList(object[] values)
+            {
+                Items = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
+            }
+        }
+
+        [Fact]
+        public void EveryLineListSavesApprovesAndShowsBack()
+        {
+            List<string> lFail = new List<string>();
+            foreach (string sName in LineLists)
+            {
+                try
+                {
+                    ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(Sweep.Find(sName));
+                    IList lLines = (IList)Sweep.Get(oCtl, "DetailColl");
+                    lLines.Add(Sweep.Fill(Activator.CreateInstance(lLines.GetType().GetGenericArguments()[0]), "L"));
+                    oCtl.AddNew();
+                    long lID = Convert.ToInt64(Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
+                    string s = "";
+                    var mShow = oCtl.GetType().GetMethod("ShowBill");
+                    var mCheck = oCtl.GetType().GetMethod("CheckBill");
+                    if (mCheck != null && !(bool)mCheck.Invoke(oCtl, new object[] { lID, s })) { lFail.Add(sName + ": CheckBill"); continue; }
+                    oCtl.ModifyByID(lID);
+                    lID = Convert.ToInt64(Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
+                    if (mShow != null)
+                    {
+                        ClsGy_Base_Ctl oLoad = (ClsGy_Base_Ctl)Activator.CreateInstance(oCtl.GetType());
+                        if (!(bool)mShow.Invoke(oLoad, new object[] { lID, s }) || ((IList)Sweep.Get(oLoad, "DetailColl")).Count != 1)
+                        { lFail.Add(sName + ": line not shown back"); continue; }
+                    }
+                    oCtl.DeleteByID(lID);
+                    if (Rows("select HItemID from " + oCtl.MvarItemKey + " where HItemID=@p0", lID).Rows.Count != 0) lFail.Add(sName + ": still there after DeleteByID");
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(sName + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        // A department with a child: the parent's new code reaches the child (and no other code
+        // that only starts with the same characters).
+        [Fact]
+        public void NewCodeOfParentReachesItsChildren()
+        {
+            string sOld = NewCode("RN"), sNew = NewCode("RN");
+            long lParent = AddDepartment(sOld, 0, false);
+            long lChild = AddDepartment(sOld + ".01", lParent, false);
+            long lOther = AddDepartment(sOld + "9", 0, false);
+
+            ClsGy_Department_Ctl oCtl = new ClsGy_Department_Ctl();
+            oCtl.oModel = Department(lParent).omodel;
+            oCtl.HOldNumber = sOld;
+            oCtl.oModel.HNumber = sNew;
+            oCtl.ModifyByID(lParent);
+
+            Assert.Equal(sNew, Department(lParent).omodel.HNumber);
+            Assert.Equal(sNew + ".01", Department(lChild).omodel.HNumber);
+            Assert.Equal(sOld + "9", Department(lOther).omodel.HNumber);
+        }
+
+        static long AddDepartment(string sCode, long lParent, bool bStop)
+        {
+            ClsGy_Department_Ctl oCtl = new ClsGy_Department_Ctl();
+            oCtl.oModel.HNumber = sCode;
+            oCtl.oModel.HName = "部门" + sCode;
+            oCtl.oModel.HParentID = lParent;
+            oCtl.oModel.HLevel = lParent == 0 ? 1 : 2;
+            oCtl.oModel.HEndFlag = true;
+            oCtl.oModel.HStopflag = bStop;
+            oCtl.AddNew();
+            ClsGy_Department_View oView = new ClsGy_Department_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            return oView.omodel.HItemID;
+        }
+
+        static ClsGy_Department_View Department(long lID)
+        {
+            ClsGy_Department_View oView = new ClsGy_Department_View();
+            Assert.True(oView.GetInfoByID(lID));
+            return oView;
+        }
+
+        [Fact]
+        public void DuplicateCodeIsFoundUnlessStoppedOrItself()
+        {
+            string sCode = NewCode("DP"), sStopped = NewCode("DP");
+            long lID = AddDepartment(sCode, 0, false);
+            AddDepartment(sStopped, 0, true);
+            ClsGy_Department_Ctl oCtl = new ClsGy_Department_Ctl();
+
+            Assert.True(oCtl.HavParentCode(sCode, 0));
+            Assert.Equal(lID, oCtl.oModel.HItemID);
+            Assert.False(oCtl.HavParentCode(sCode, lID));
+            Assert.False(oCtl.HavParentCode(sStopped, 0));
+        }
+
+        // Prices by supplier and by customer: the approved price in force today, none before approval.
+        [Fact]
+        public void PriceOfMaterialBySupplierAndCustomerOnceApproved()
+        {
+            long lMater = ++iSeed, lPartner = ++iSeed;
+            ClsGy_MatePriceSup_Ctl oSup = new ClsGy_MatePriceSup_Ctl();
+            oSup.DetailColl.Add(new ClsGy_MatePriceSup_Model { HMaterID = lMater, HRelationID = lPartner, HPrice = 12.5,
+                HBeginDate = DateTime.Today.AddDays(-1), HEndDate = DateTime.Today.AddDays(30), HMakeDate = DateTime.Today });
+            oSup.AddNew();
+            Assert.Equal(0, oSup.GetMatePriceBySup(lMater, lPartner));
+            string s = "";
+            Assert.True(oSup.CheckBill(Convert.ToInt64(Rows("select HItemID from Gy_MatePriceSup where HMaterID=@p0", lMater).Rows[0][0]), ref s));
+            Assert.Equal(12.5, oSup.GetMatePriceBySup(lMater, lPartner));
+            Assert.Equal(0, oSup.GetMatePriceBySup(lMater, lPartner + 1));
+
+            ClsGy_MatePriceCus_Ctl oCus = new ClsGy_MatePriceCus_Ctl();
+            oCus.DetailColl.Add(new ClsGy_MatePriceCus_Model { HMaterID = lMater, HRelationID = lPartner, HPrice = 20,
+                HBeginDate = DateTime.Today.AddDays(-1), HEndDate = DateTime.Today.AddDays(30), HMakeDate = DateTime.Today });
+            oCus.AddNew();
+            Assert.True(oCus.CheckBill(Convert.ToInt64(Rows("select HItemID from Gy_MatePriceCus where HMaterID=@p0", lMater).Rows[0][0]), ref s));
+            Assert.Equal(20, oCus.GetMatePriceByCus(lMater, lPartner));
+        }
+
+        // Approving a user's department row stops the user's earlier row for the same department.
+        [Fact]
+        public void ApprovedRelationStopsTheEarlierOneOfTheSameKey()
+        {
+            string sUser = NewCode("U");
+            long lDept = ++iSeed;
+            ClsGy_UserDeptRelation_Ctl oCtl = new ClsGy_UserDeptRelation_Ctl();
+            oCtl.DetailColl.Add(new ClsGy_UserDeptRelation_Model { HUserID = sUser, HDeptID = lDept });
+            oCtl.DetailColl.Add(new ClsGy_UserDeptRelation_Model { HUserID = sUser, HDeptID = lDept + 1 });
+            oCtl.AddNew();
+            oCtl.AddNew();
+            DataTable t = Rows("select HItemID, HDeptID from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser);
+            string s = "";
+            Assert.True(oCtl.CheckBill(Convert.ToInt64(t.Rows[2][0]), ref s));
+            Assert.Equal(new[] { 1, 0, 0, 0 }, Rows("select HStopflag from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser)
+                .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
+        }
+
+        // A shift: a header with its time slots, saved, read back (also through its View), deleted.
+        [Fact]
+        public void ShiftIsSavedWithItsSlots()
+        {
+            string sCode = NewCode("SH"), s = "";
+            ClsGy_WorkShift_Ctl oCtl = new ClsGy_WorkShift_Ctl();
+            oCtl.omodel.HNumber = sCode;
+            oCtl.omodel.HName = "白班";
+            oCtl.omodel.HWorkTimes = 8;
+            for (int i = 1; i <= 2; i++)
+                oCtl.DetailColl.Add(new ClsGy_WorkShiftSub { HEntryID = i, HSno = i, HStartDate = DateTime.Today.AddHours(4 * i + 4), HEndDate = DateTime.Today.AddHours(4 * i + 8) });
+            Assert.True(oCtl.AddBill(ref s), s);
+
+            ClsGy_WorkShift_Ctl oLoad = new ClsGy_WorkShift_Ctl();
+            Assert.True(oLoad.ShowBill(oCtl.omodel.HInterID, ref s), s);
+            Assert.Equal(2, oLoad.DetailColl.Count);
+            ClsGy_WorkShift_View oView = new ClsGy_WorkShift_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            Assert.Equal("白班", oView.omodel.HName);
+            Assert.True(oLoad.DeleteBill(oCtl.omodel.HInterID, ref s), s);
+            Assert.False(new ClsGy_WorkShift_View().GetInfoByNumber(sCode));
+        }
+
+        // A bar code is printed once: before printing it is let through (false), after printing
+        // it is refused with a message, as is an unknown bar code.
+        [Fact]
+        public void BarCodeIsPrintedOnce()
+        {
+            string sCode = NewCode("BC"), s = "";
+            Exec("insert into Gy_BarCodeBill (HBarCode, HNumber, HName) values (@p0, @p0, @p0)", sCode);
+            ClsGy_BarCodeBill_Ctl oCtl = new ClsGy_BarCodeBill_Ctl();
+            Assert.False(oCtl.Set_BPrintQty(sCode, ref s), s);
+            Assert.True(new ClsGy_BarCodeBill_Ctl().Set_EPrintQty(sCode));
+            Assert.True(new ClsGy_BarCodeBill_Ctl().Set_BPrintQty(sCode, ref s));
+            Assert.Contains(sCode, s);
+            Assert.True(new ClsGy_BarCodeBill_Ctl().Set_BPrintQty(sCode + "X", ref s));
+            ClsGy_BarCodeBill_View oView = new ClsGy_BarCodeBill_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+        }
+
+        // A BOM group is found by its code only as a leaf group.
+        [Fact]
+        public void BomGroupIsFoundByCodeOnlyAsLeaf()
+        {
+            string sLeaf = NewCode("BG"), sNode = NewCode("BG");
+            foreach (string sCode in new[] { sLeaf, sNode })
+            {
+                ClsGy_ICBomGroup_Ctl oCtl = new ClsGy_ICBomGroup_Ctl();
+                oCtl.oModel.HNumber = sCode;
+                oCtl.oModel.HName = sCode;
+                oCtl.oModel.HLevel = 1;
+                oCtl.oModel.HEndFlag = sCode == sLeaf;
+                oCtl.AddNew();
+            }
+            Assert.True(new ClsGy_ICBomGroup_View().GetInfoByNumber(sLeaf));
+            Assert.False(new ClsGy_ICBomGroup_View().GetInfoByNumber(sNode));
+        }
+
+        // A deduction item adds its column to the payroll lines; a data type that is no SQL type
+        // is refused, and nothing is saved.
+        [Fact]
+        public void DeductionItemAddsItsColumnToPayrollLines()
+        {
+            string sCode = NewCode("DI");
+            ClsGy_DuSubsidyItem_Ctl oCtl = new ClsGy_DuSubsidyItem_Ctl();
+            Sweep.Fill(oCtl.oModel, sCode);
+            oCtl.oModel.HSQLColumnName = "HDu" + sCode;
+            Assert.Throws<ArgumentException>(() => oCtl.AddNew());
+            Assert.False(new ClsGy_DuSubsidyItem_View().GetInfoByNumber(sCode));
+
+            oCtl.oModel.HDataType = "varchar";
+            oCtl.oModel.HLength = 50;
+            oCtl.AddNew();
+            Assert.True(new ClsGy_DuSubsidyItem_View().GetInfoByNumber(sCode));
+            Assert.Equal(1, Rows("select column_name from information_schema.columns where table_name='pay_paymentbillsub' and column_name=@p0", ("HDu" + sCode).ToLower()).Rows.Count);
         }
     }
 }
