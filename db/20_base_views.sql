@@ -90,10 +90,12 @@ select t.*,
        ''::varchar as HBarCode
 from Gy_PoStockStyle t;
 
+-- Process prices in force, with the work center of their resource.
 create or replace view h_v_IF_ProcPrice as
 select t.*,
-       0 as HWorkCenterID
-from Gy_ProcPrice t;
+       coalesce((select s.HCenterID from Gy_Source s where s.HItemID=t.HSourceID),0) as HWorkCenterID
+from Gy_ProcPrice t
+where t.HStopflag=0;
 
 create or replace view h_v_IF_Process as
 select t.*,
@@ -218,3 +220,16 @@ left join Gy_Supplier s on s.HItemID = t.HSupID
 left join Gy_Group g on g.HItemID = t.HGroupID;
 
 create or replace view h_v_Gy_BarCodeBillForReport as select * from h_v_Gy_BarCodeBill;
+
+-- Production resources by material: the resources of the work centers on the material's
+-- process routings (Gy_RoutingBill), with the material's ID.
+create or replace view h_v_Sc_GetSource as
+select distinct s.*, m.HMaterID
+from Gy_Source s
+join Gy_RoutingBillSub r on r.HCenterID = s.HCenterID
+join Gy_RoutingBillMain m on m.HInterID = r.HInterID;
+
+create or replace view h_v_Sc_GetSource2 as select * from h_v_Sc_GetSource;
+
+-- The departments of the linked K3 system as this database keeps them: its own departments.
+create or replace view h_v_K3_Department as select * from Gy_Department;

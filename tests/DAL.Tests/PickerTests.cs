@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DBUtility;
+using Xunit;
+
+namespace DAL.Tests
+{
+    // Job 3: base-data pickers (RefreshView -> frmHlpInfo_View) and the ClsIF_* lookups.
+    public class PickerTests
+    {
+        static int iSeed = Environment.TickCount % 100000 + 600000;
+
+        static long AddDepartment(string sCode)
+        {
+            ClsGy_Department_Ctl oCtl = new ClsGy_Department_Ctl();
+            oCtl.oModel.HNumber = sCode;
+            oCtl.oModel.HName = "部门" + sCode;
+            oCtl.oModel.HLevel = 1;
+            oCtl.oModel.HEndFlag = true;
+            oCtl.AddNew();
+            ClsGy_Department_View oView = new ClsGy_Department_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            return oView.omodel.HItemID;
+        }
+
+        // Runs RefreshView while a timer, once the picker is open, puts the current cell on the row
+        // of sCode and clicks the button (cmdOK / cmdCancel); gives RefreshView's result.
+        static bool Pick(ClsGy_Base_View oView, string sCode, string sButton)
+        {
+            bool bShown = false;
+            Timer oTimer = new Timer { Interval = 50 };
+            oTimer.Tick += delegate
+            {
+                Pub_Control.frmHlpInfo_View oFrm = Application.OpenForms.OfType<Pub_Control.frmHlpInfo_View>().FirstOrDefault();
+                if (oFrm == null || !oFrm.Visible) return;
+                oTimer.Stop();
+                bShown = true;
+                DataGridViewRow oRow = oFrm.grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
+                oFrm.grdShow.CurrentCell = oRow.Cells[1];
+                ((Button)typeof(Pub_Control.frmHlpInfo_View).GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
+            };
+            oTimer.Start();
+            try
+            {
+                return oView.RefreshView();
+            }
+            finally
+            {
+                oTimer.Stop();
+                oTimer.Dispose();
+                Assert.True(bShown, "the picker was not shown");
+            }
+        }
+
+        [Fact]
+        public void PickedRowOfLookupViewComesBackInModel()
+        {
+            string sCode = "PK" + (++iSeed);
+            AddDepartment("PK" + (++iSeed));
+            long lID = AddDepartment(sCode);
+            AddDepartment("PK" + (++iSeed));
+
+            ClsIF_Department_View oView = new ClsIF_Department_View();
+            Assert.True(Pick(oView, sCode, "cmdOK"));
+            Assert.Equal(lID, oView.oModel.HItemID);
+            Assert.Equal(sCode, oView.oModel.HNumber);
+            Assert.Equal("部门" + sCode, oView.oModel.HName);
+        }
+
+        [Fact]
+        public void CancelLeavesModelAsItWas()
+        {
+            string sCode = "PK" + (++iSeed);
+            AddDepartment(sCode);
+            ClsIF_Department_View oView = new ClsIF_Department_View();
+            Model.ClsGy_Base_Model oBefore = oView.oModel;
+            oBefore.HNumber = "before";
+
+            Assert.False(Pick(oView, sCode, "cmdCancel"));
+            Assert.Same(oBefore, oView.oModel);
+            Assert.Equal("before", oView.oModel.HNumber);
+        }
+
+        // A supplier saved through its Ctl class is found by the IF lookup by its number and ID.
+        [Fact]
+        public void LookupLoadsSupplierByNumber()
+        {
+            string sCode = "SP" + (++iSeed);
+            ClsGy_Supplier_Ctl oCtl = new ClsGy_Supplier_Ctl();
+            Sweep.Fill(oCtl.oModel, sCode);
+            oCtl.oModel.HName = "供应商" + sCode;
+            oCtl.AddNew();
+
+            ClsIF_Supplier_View oView = new ClsIF_Supplier_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            Assert.Equal("供应商" + sCode, oView.omodel.HName);
+            ClsIF_Supplier_View oByID = new ClsIF_Supplier_View();
+            Assert.True(oByID.GetInfoByID(oView.omodel.HItemID));
+            Assert.Equal(sCode, oByID.omodel.HNumber);
+            Assert.False(new ClsIF_Supplier_View().GetInfoByNumber(sCode + "X"));
+        }
+
+        // Every lookup: its picker list and drop-down queries run, and a missing ID or number is
+        // no match.
+        [Fact]
+        public void EveryLookupRunsItsQueries()
+        {
+            List<string> lFail = new List<string>();
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            foreach (Type t in Sweep.Of<ClsGy_Base_View>(Jobs.Pickers))
+            {
+                try
+                {
+                    ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(t);
+                    foreach (string sSql in new[] { oView.SQLName + oView.SQLWhere + oView.SQLOrder,
+                        oView.SQLNameForDown + oView.SQLWhereForDown + oView.SQLOrderForDown, oView.SQLNameByRelation })
+                    {
+                        if (sSql.Trim() != "") oCn.RunProcReturn(sSql, new System.Data.SqlClient.SqlParameter[0], "t");
+                    }
+                    if (oView.GetInfoByID(-1) || oView.GetInfoByNumber("-no-such-code-")) lFail.Add(t.Name + ": found what is not there");
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(t.Name + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        // The process price of a material and process at a work center: the price in force, read
+        // through the lookup.
+        [Fact]
+        public void ProcessPriceIsLookedUpByWorkCenter()
+        {
+            long lMater = ++iSeed, lProc = ++iSeed, lCenter = ++iSeed;
+            string sSource = "SR" + (++iSeed);
+            ClsGy_Source_Ctl oSource = new ClsGy_Source_Ctl();
+            Sweep.Fill(oSource.oModel, sSource);
+            oSource.oModel.HCenterID = lCenter;
+            oSource.AddNew();
+            ClsGy_Source_View oSourceView = new ClsGy_Source_View();
+            Assert.True(oSourceView.GetInfoByNumber(sSource));
+
+            ClsGy_ProcPrice_Ctl oPrice = new ClsGy_ProcPrice_Ctl();
+            oPrice.DetailColl.Add(new Model.ClsGy_ProcPrice_Model { HMaterID = lMater, HProcID = lProc, HSourceID = oSourceView.omodel.HItemID,
+                HPrice = 3.25, HBeginDate = DateTime.Today, HEndDate = DateTime.Today.AddDays(30) });
+            oPrice.AddNew();
+
+            ClsIF_ProcPrice_Ctl oLookup = new ClsIF_ProcPrice_Ctl();
+            Assert.Equal(3.25, oLookup.LoadProcPrice(lMater, lProc, lCenter));
+            Assert.Equal(0, oLookup.LoadProcPrice(lMater, lProc, lCenter + 1));
+        }
+    }
+}
