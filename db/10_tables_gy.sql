@@ -3269,7 +3269,8 @@ create table Gy_TechnologyParameter (
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
     HMakeTime    timestamp,
-    HMakeEmp     varchar default ''
+    HMakeEmp     varchar default '',
+    HWhID        bigint default 0
 );
 
 create table Gy_TechnologyParameterUnit (
@@ -3284,7 +3285,8 @@ create table Gy_TechnologyParameterUnit (
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
     HMakeTime    timestamp,
-    HMakeEmp     varchar default ''
+    HMakeEmp     varchar default '',
+    HWhID        bigint default 0
 );
 
 create table Gy_TechParamByProc (
@@ -3471,7 +3473,8 @@ create table Gy_VirtualStockPlace (
     HStopflag         sqlbit   default 0,
     HRemark           varchar default '',
     HVirtualSPGroupID bigint default 0,
-    HStandard         smallint default 0
+    HStandard         smallint default 0,
+    HWhID             bigint default 0
 );
 
 create table Gy_VirtualStockPlaceGroup (

@@ -233,3 +233,29 @@ create or replace view h_v_Sc_GetSource2 as select * from h_v_Sc_GetSource;
 
 -- The departments of the linked K3 system as this database keeps them: its own departments.
 create or replace view h_v_K3_Department as select * from Gy_Department;
+
+-- Bar codes on the stock bills' lines (Kf_ICStockBillSub_WMS), with their material.
+create or replace view h_v_Kf_StockBarCodeList as
+select s.*, coalesce(m.HNumber, '') as HMaterNumber, coalesce(m.HName, '') as HMaterName, coalesce(m.HModel, '') as HMaterModel
+from Kf_ICStockBillSub_WMS s
+left join Gy_Material m on m.HItemID = s.HMaterID;
+
+-- Mould counts (模具盘点单, 3822): the lines with the moulds' lives, the latest count first.
+create or replace view h_v_Sc_MouldProdCheckStockBillList as
+select m.HInterID, s.HEntryID, m.HBillNo as 单据号, m.HDate as 日期, s.HMaterID, s.HWHID, s.HSPID,
+       s.HDesignLife as 设计寿命, s.HUseLife as 使用寿命, s.HLeaveLife as 剩余寿命, s.HQty as 数量
+from Sc_MouldStockBillMain m
+join Sc_MouldStockBillSub s on s.HInterID = m.HInterID
+where m.HBillType = '3822'
+order by m.HDate desc nulls last, m.HInterID desc;
+
+-- Moulds on hand by warehouse and place (即时库存): the mould stock bills' lines, in-bills
+-- (入库 3795, 退库 3803, 改制入库 3826, 其他入库 3827, 暂借入库 3829, 报废入库 3831) less out-bills
+-- (领用 3796, 改制领用 3896, 改制出库 3825, 其他出库 3828, 暂借出库 3830, 处理出库 3832).
+create or replace view h_v_KF_ICInventoryList_Mould as
+select s.HMaterID, s.HWHID, s.HSPID,
+       sum(case when m.HBillType in ('3795','3803','3826','3827','3829','3831') then s.HQty else -s.HQty end) as 即时库存
+from Sc_MouldStockBillMain m
+join Sc_MouldStockBillSub s on s.HInterID = m.HInterID
+where m.HBillType in ('3795','3803','3826','3827','3829','3831','3796','3896','3825','3828','3830','3832')
+group by s.HMaterID, s.HWHID, s.HSPID;

@@ -22,7 +22,9 @@ namespace DAL
         {            
             MvarReportTitle = "仓位设置";
             MvarItemKey = "Gy_StockPlace";
-            SQLName = "select HItemID,HNumber 库位代码,HName 库位 from Gy_StockPlace where HStopflag=0 Order by HItemID";
+            // The order stands in SQLOrder, so that RefreshViewByWh's " and HWhID=..." follows the where clause.
+            SQLName = "select HItemID,HNumber 库位代码,HName 库位 from Gy_StockPlace where HStopflag=0 ";
+            SQLOrder = " Order by HItemID";
             // The drop-down query is split into select, where and order parts that the base class
             // joins together.
             SQLNameForDown = " Select top 30 HItemID,HNumber 仓位代码,HName 仓位 from Gy_StockPlace ";
