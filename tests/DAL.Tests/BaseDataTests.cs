@@ -274,5 +274,59 @@ namespace DAL.Tests
             Assert.True(new ClsGy_DuSubsidyItem_View().GetInfoByNumber(sCode));
             Assert.Equal(1, Rows("select column_name from information_schema.columns where table_name='pay_paymentbillsub' and column_name=@p0", ("HDu" + sCode).ToLower()).Rows.Count);
         }
+            // A mould's place comes from the mould stock bills (in less out) and its lives from its
+        // latest count.
+        [Fact]
+        public void MouldPlaceAndLivesComeFromItsStockBills()
+        {
+            long lMould = ++iSeed, lWh = ++iSeed, lSp = ++iSeed;
+            string[] types = { "3795", "3796", "3822" };
+            double[] qtys = { 2, 1, 1 };
+            for (int i = 0; i < 3; i++)
+            {
+                long lID = ++iSeed;
+                Exec("insert into Sc_MouldStockBillMain (HInterID, HBillType, HBillNo, HDate) values (@p0, @p1, @p1, getdate())", lID, types[i]);
+                Exec("insert into Sc_MouldStockBillSub (HInterID, HEntryID, HMaterID, HWHID, HSPID, HQty, HDesignLife, HUseLife, HLeaveLife)"
+                    + " values (@p0, 1, @p1, @p2, @p3, @p4, 1000, 300, 700)", lID, lMould, lWh, lSp, (long)qtys[i]);
+            }
+            ClsGy_Mould_View oView = new ClsGy_Mould_View();
+            Assert.True(oView.get_StockAndSPInfoByMould(lMould, 1));
+            Assert.Equal(lWh, oView.omodel.HWHID);
+            Assert.Equal(lSp, oView.omodel.HSPID);
+            Assert.False(new ClsGy_Mould_View().get_StockAndSPInfoByMould(lMould, 2));
+            Assert.True(oView.GetMouldLife(lMould));
+            Assert.Equal(new long[] { 1000, 300, 700 }, new[] { oView.omodel.HDesignLife, oView.omodel.HUseLife, oView.omodel.HLeaveLife });
+        }
+            // A group's pay for a period: its piece-work money over its members' hours.
+        [Fact]
+        public void GroupPayPerHourOfAPeriod()
+        {
+            long lGroup = ++iSeed, lBal = ++iSeed, lTimes = ++iSeed;
+            Exec("insert into Pay_GroupBalBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lBal, lGroup);
+            Exec("insert into Pay_GroupBalBillSub (HInterID, HEntryID, HMoney) values (@p0, 1, 300), (@p0, 2, 100)", lBal);
+            Exec("insert into Pay_WorkTimesBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lTimes, lGroup);
+            Exec("insert into Pay_WorkTimesBillSub (HInterID, HEntryID, HBaseTimes, HOverTimes) values (@p0, 1, 150, 10), (@p0, 2, 40, 0)", lTimes);
+            ClsGy_ClassTimePrjSub_Ctl oCtl = new ClsGy_ClassTimePrjSub_Ctl();
+            Assert.True(oCtl.GetAvgMoney(2026, 11, lGroup));
+            Assert.Equal(new[] { 400.0, 200, 2 }, new[] { oCtl.oModel.HSumMoney, oCtl.oModel.HSumWorkTimes, oCtl.oModel.HRate });
+        }
+
+        // The resources of a material: those of the work centers on its routing.
+        [Fact]
+        public void ResourceOfMaterialIsOneOfItsRoutingsWorkCenters()
+        {
+            long lMater = ++iSeed, lCenter = ++iSeed, lRouting = ++iSeed;
+            string sSource = NewCode("RS");
+            ClsGy_Source_Ctl oSource = new ClsGy_Source_Ctl();
+            Sweep.Fill(oSource.oModel, sSource);
+            oSource.oModel.HCenterID = lCenter;
+            oSource.AddNew();
+            Assert.False(new ClsGy_Source_View().GetInfoByMater(lMater));
+            Exec("insert into Gy_RoutingBillMain (HInterID, HMaterID) values (@p0, @p1)", lRouting, lMater);
+            Exec("insert into Gy_RoutingBillSub (HInterID, HEntryID, HCenterID) values (@p0, 1, @p1)", lRouting, lCenter);
+            ClsGy_Source_View oView = new ClsGy_Source_View();
+            Assert.True(oView.GetInfoByMater(lMater));
+            Assert.Equal(sSource, oView.omodel.HNumber);
+        }
     }
 }
