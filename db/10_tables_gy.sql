@@ -244,7 +244,7 @@ create table Gy_BusinessUnit (
     HEndFlag     sqlbit   default 0,
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CampaignType (
@@ -587,7 +587,7 @@ create table Gy_ConveyType (
     HEndFlag     sqlbit   default 0,
     HRemark      varchar default '',
     HHelpCode    varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostAverageType (
@@ -602,7 +602,7 @@ create table Gy_CostAverageType (
     HStopflag      sqlbit   default 0,
     HRemark        varchar default '',
     HAverageRemark varchar default '',
-    HMakeTime      timestamp
+    HMakeTime      timestamp default getdate()
 );
 
 create table Gy_CostCenter (
@@ -616,7 +616,7 @@ create table Gy_CostCenter (
     HEndFlag     sqlbit   default 0,
     HRemark      varchar default '',
     HHelpCode    varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostCenterDeptRelation (
@@ -648,7 +648,7 @@ create table Gy_CostItem (
     HAccountID   bigint default 0,
     HCostType    varchar default '',
     HCostObj     varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostItemAccount (
@@ -2158,7 +2158,7 @@ create table Gy_PackType (
     HRemark       varchar default '',
     HHelpCode     varchar default '',
     HUseFlag      varchar default '',
-    HMakeTime     timestamp,
+    HMakeTime     timestamp default getdate(),
     HMakeEmp      varchar default '',
     HPackMaterial varchar default '',
     HLenhth       bigint default 0,

@@ -41,6 +41,60 @@ namespace DAL.Tests
             Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
         }
 
+        // What a View reads back of a record saved through its Ctl is what was saved: every field
+        // of the Ctl's model that the View's model has and reads (not empty); flags set, dates as
+        // dates. HUseFlag is not written by AddNew (the table's default comes back).
+        [Fact]
+        public void EveryRecordComesBackWithTheValuesSaved()
+        {
+            List<string> lFail = new List<string>();
+            foreach (Type t in Sweep.Of<ClsGy_Base_Ctl>(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()))
+            {
+                Type tView = t.Assembly.GetType("DAL." + t.Name.Replace("_Ctl", "_View"));
+                if (tView == null) continue;
+                try
+                {
+                    string sNumber = NewCode("VR");
+                    ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(t);
+                    object oModel = Sweep.Get(oCtl, "oModel") ?? Sweep.Get(oCtl, "omodel");
+                    Sweep.Fill(oModel, sNumber);
+                    foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag");
+                    oCtl.AddNew();
+                    ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(tView);
+                    Assert.True(oView.GetInfoByNumber(sNumber));
+                    object oRead = Sweep.Get(oView, "omodel") ?? oView.oModel;
+                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag")
+                        .Select(f => new { f.Name, Saved = f.GetValue(oModel), Read = oRead.GetType().GetField(f.Name) })
+                        .Where(x => x.Read != null && !Empty(x.Read.GetValue(oRead)) && !Equals(Plain(x.Saved), Plain(x.Read.GetValue(oRead))))
+                        .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();
+                    if (lDiff.Count > 0) lFail.Add(t.Name + ": " + string.Join(", ", lDiff));
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(t.Name + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        static bool Empty(object o)
+        {
+            return o == null || o is string && ((string)o).Trim() == "" || o is DateTime && ((DateTime)o).Year <= 1900
+                || o.GetType().IsValueType && o.Equals(Activator.CreateInstance(o.GetType()));
+        }
+
+        static object Plain(object o)
+        {
+            DateTime d;
+            if (o is string && ((string)o).Length >= 10 && DateTime.TryParse((string)o, out d)) return d.Date;
+            if (o is string) return ((string)o).Trim();
+            if (o is DateTime) return ((DateTime)o).Date;
+            if (o is float || o is double || o is decimal) return Math.Round(Convert.ToDouble(o), 4);
+            if (o is int || o is long || o is short) return Convert.ToInt64(o);
+            return o;
+        }
+
         static SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
 
         static DataTable Rows(string sSql, params object[] values)
