@@ -81,6 +81,14 @@ create table Kf_ICBal (
     HBillType       varchar default ''
 );
 
+create table Kf_ICInventory (
+    HMaterID bigint default 0,
+    HWHID    bigint default 0,
+    HSPID    bigint default 0,
+    HBatchNo varchar default '',
+    HQty     numeric default 0
+);
+
 create table Kf_ICInventory_FIFO_Tmp (
     HInterID        bigint,
     HlineStatus     integer default 0,
@@ -104,7 +112,7 @@ create table Kf_ICStockBillMain (
     HBillType           varchar default '',
     HBillSubType        varchar default '',
     HBillNo             varchar default '',
-    HDate               timestamp,
+    HDate               timestamp default getdate(),
     HMainSourceBillType varchar default '',
     HYear               bigint default 0,
     HPeriod             bigint default 0,

@@ -8,7 +8,7 @@ namespace Model
         public string HBatchNo;
         public float HBeginQty;
         public double HReceive;
-        public string HSend;
+        public double HSend;
         public double HYtdReceive;
         public double HYtdSend;
         public float HEndQty;

@@ -1,0 +1,108 @@
+-- Warehouse (Kf): views and procedures (as PL/pgSQL functions) of the stock bills.
+
+-- Stock on hand by material, warehouse and batch (即时库存), over Kf_ICInventory.
+create view h_v_KF_ICInventoryList as
+select i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo as 批次, sum(i.HQty) as 即时库存
+from Kf_ICInventory i
+group by i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo;
+
+-- Stock of a material in a warehouse, all batches.
+create function h_p_Kf_Get_ICInventoryQty(p_HMaterID bigint, p_HWHID bigint)
+returns table(HQty numeric) language sql as $$
+    select coalesce(sum(i.HQty), 0) from Kf_ICInventory i where i.HMaterID = p_HMaterID and i.HWHID = p_HWHID;
+$$;
+
+-- Whether the stock covers the lines of a stock bill (per material, warehouse and batch):
+-- HBack 'N' and the first short line's message when it does not, 'Y' when it does.
+create function h_p_Kf_ICStockBill_CheckKF(p_HInterID bigint, p_Type integer)
+returns table(HBack varchar, HRemark varchar) language plpgsql as $$
+declare r record;
+begin
+    for r in
+        select s.HMaterID, s.HWHID, s.HBatchNo, sum(s.HQty) as HQty,
+               (select coalesce(sum(i.HQty), 0) from Kf_ICInventory i
+                 where i.HMaterID = s.HMaterID and i.HWHID = s.HWHID and i.HBatchNo = s.HBatchNo) as HStockQty
+        from Kf_ICStockBillSub s where s.HInterID = p_HInterID
+        group by s.HMaterID, s.HWHID, s.HBatchNo
+        order by s.HMaterID
+    loop
+        if r.HQty > r.HStockQty then
+            return query select 'N'::varchar, ('物料' || r.HMaterID || '库存不足：数量' || r.HQty || '，库存' || r.HStockQty)::varchar;
+            return;
+        end if;
+    end loop;
+    return query select 'Y'::varchar, '库存充足'::varchar;
+end $$;
+
+-- Relation quantities: a stock bill's lines (Kf_ICStockBillSub, HSourceInterID/HSourceEntryID)
+-- add their HQty to the source lines' HRelationQty (_Add), or take it back (_Del).
+-- Receiving notice (收料通知单) and return notice (退料通知单) lines: Cg_POInStockBillSub.
+create function h_p_Cg_UpDatePOInStockRelation_Add(p_HInterID bigint) returns void language sql as $$
+    update Cg_POInStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+create function h_p_Cg_UpDatePOInStockRelation_Del(p_HInterID bigint) returns void language sql as $$
+    update Cg_POInStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+create function h_p_Cg_UpDatePOInStockRelation_Back_Add(p_HInterID bigint) returns void language sql as $$
+    select h_p_Cg_UpDatePOInStockRelation_Add(p_HInterID);
+$$;
+
+create function h_p_Cg_UpDatePOInStockRelation_Back_Del(p_HInterID bigint) returns void language sql as $$
+    select h_p_Cg_UpDatePOInStockRelation_Del(p_HInterID);
+$$;
+
+-- Delivery notice (发货通知单) lines: Xs_SeOutStockBillSub.
+create function h_p_Xs_UpDateSeOutStockRelation_Add(p_HInterID bigint) returns void language sql as $$
+    update Xs_SeOutStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+create function h_p_Xs_UpDateSeOutStockRelation_Del(p_HInterID bigint) returns void language sql as $$
+    update Xs_SeOutStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+-- Sales return notice (退货通知单) lines: Xs_SeOutStockBackBillSub.
+create function h_p_Xs_UpDateSeOutStockRelation_Back_Add(p_HInterID bigint) returns void language sql as $$
+    update Xs_SeOutStockBackBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+create function h_p_Xs_UpDateSeOutStockRelation_Back_Del(p_HInterID bigint) returns void language sql as $$
+    update Xs_SeOutStockBackBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+-- Deleting an outsourced-process receipt (1232) takes its quantities back from the issue lines
+-- (1233, Kf_ICStockBillSub) it was received against.
+create function h_p_Kf_EntrustProcInUpdateToProcOutDelete(p_HInterID bigint) returns void language sql as $$
+    update Kf_ICStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+-- Deleting an outsourced-process issue (1233) takes its quantities back from the process report
+-- lines (Sc_ProcessReportSub) it was issued against.
+create function h_p_Kf_EntrustProcInUpdateToProcessReportListDelete(p_HInterID bigint) returns void language sql as $$
+    update Sc_ProcessReportSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
