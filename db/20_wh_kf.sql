@@ -106,3 +106,10 @@ create function h_p_Kf_EntrustProcInUpdateToProcessReportListDelete(p_HInterID b
           where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
     where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
 $$;
+
+-- Material requisitions, a row a line, for the requisition picker (ClsKf_MateOutRequestBill_View).
+create view h_v_Kf_MateOutRequestBillList as
+select m.HInterID as hmainid, s.HEntryID as hsubid, m.HBillNo as 单据号, m.HBillType, m.HDate as 日期,
+       s.HMaterID, s.HQty as 数量, m.HCloseMan as 关闭人
+from Kf_MateOutRequestBillMain m
+join Kf_MateOutRequestBillSub s on s.HInterID = m.HInterID;

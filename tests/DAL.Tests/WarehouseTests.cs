@@ -93,5 +93,98 @@ namespace DAL.Tests
             Assert.Equal(0, Qty("select HRelationQty from Sc_ProcessReportSub where HInterID=@p0", lReport));
             Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillMain where HInterID in (@p0,@p1)", lIn, lOut).Rows.Count);
         }
+
+        [Fact]
+        public void StockChecksFollowTheStockOnHand()
+        {
+            string s = "", sQty = "";
+            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',3)", lMater);
+
+            // A stock-out of 4 against 3 on hand is refused with the check's message, and passes once there are 5.
+            ClsKf_SellOutBill oOut = new ClsKf_SellOutBill();
+            long lID = StockBill(oOut, "", 0);
+            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
+            Assert.False(oOut.CheckKF(lID, 1, ref s));
+            Assert.Contains("库存不足", s);
+            Sql("update Kf_ICInventory set HQty=5 where HMaterID=@p0", lMater);
+            Assert.True(new ClsKf_MoveStockBill().CheckKF(lID, 1, ref s), s);
+            Assert.True(oOut.DeleteBill(lID, ref s), s);
+
+            Assert.True(new ClsKf_CheckStockBill().Get_ICInventoryQty(lMater, 8, ref sQty, ref s));
+            Assert.Equal(5, Convert.ToDouble(sQty));
+            Assert.True(new ClsKf_SellOutBill().CheckStockQty(lMater, 8, "B1"));
+            Assert.True(new ClsKf_ProductInBill().CheckStockQty(lMater, 8, "B1"));
+            Assert.True(new ClsKf_AuxProductInBill().CheckStockQty(lMater, 8, "B1"));
+            Assert.False(new ClsKf_MoveStockBill().CheckStockQty(lMater, 8, "B2"));
+            Assert.False(new ClsKf_MoveStockBill().CheckStockQty(lMater, 9, "B1"));
+        }
+
+        [Fact]
+        public void BillsAreRefusedOutsideAPeriodAndOnATakenNumber()
+        {
+            string s = "";
+            // No accounting period holds 2001: the handheld save is refused before anything is written.
+            ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
+            oBill.omodel.HInterID = ClsPub.CreateBillID("WarehouseTests", ref s);
+            oBill.omodel.HDate = new DateTime(2001, 3, 5);
+            Assert.False(oBill.AddBill_PDA(ref s));
+            Assert.Contains("会计期间", s);
+            Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillMain where HInterID=@p0", oBill.omodel.HInterID).Rows.Count);
+
+            // A period row for the date gives the bill its year and period.
+            int iYear = 0, iPeriod = 0;
+            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2001,3,'2001-03-01','2001-03-31')");
+            Assert.True(Xt_BaseBillFun.Fun_AllowYearPeriod(oBill.omodel.HDate, ref iYear, ref iPeriod, ref s), s);
+            Assert.Equal(new[] { 2001, 3 }, new[] { iYear, iPeriod });
+
+            // A bill number is taken within its own bill type only, and not by the bill itself on modify.
+            long lID = StockBill(oBill, "", 0);
+            Assert.True(oBill.IsExistBillNo(ref s, "WH" + lID, ClsPub.Enum_BillStatus.isAdd, 0));
+            Assert.False(oBill.IsExistBillNo(ref s, "WH" + lID, ClsPub.Enum_BillStatus.Edit, lID));
+            Assert.False(new ClsKf_POStockInBill().IsExistBillNo(ref s, "WH" + lID, ClsPub.Enum_BillStatus.isAdd, 0));
+            Assert.True(oBill.DeleteBill(lID, ref s), s);
+        }
+
+        [Fact]
+        public void OpeningBalancesAreSavedOncePerPeriod()
+        {
+            string s = "";
+            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            ClsKf_ICBal oBal = new ClsKf_ICBal();
+            oBal.omodel.HYear = 2001; oBal.omodel.HPeriod = 4; oBal.omodel.HMaterID = lMater; oBal.omodel.HBeginQty = 6;
+            Assert.False(oBal.HavBillCode(2001, 4, lMater));
+            Assert.True(oBal.AddBill(ref s), s);
+            Assert.True(oBal.HavBillCode(2001, 4, lMater));
+            Assert.False(oBal.HavBillCode(2001, 5, lMater));
+
+            ClsKf_WIPBal oWip = new ClsKf_WIPBal();
+            oWip.omodel.HYear = 2001; oWip.omodel.HPeriod = 4; oWip.omodel.HMaterID = lMater; oWip.omodel.HEndQty = 2;
+            Assert.False(oWip.HavBillCode(2001, 4, lMater));
+            Assert.True(oWip.AddBill(ref s), s);
+            Assert.True(oWip.HavBillCode(2001, 4, lMater));
+        }
+
+        [Fact]
+        public void RequisitionCardIsWrittenOnce()
+        {
+            string s = "";
+            int iID = (int)ClsPub.CreateBillID("WarehouseTests", ref s);
+            Sql("insert into Kf_MateOutRequestBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1245')", iID, "MR" + iID);
+            Sql("insert into Kf_MateOutRequestBillSub(HInterID,HEntryID,HQty) values(@p0,1,3)", iID);
+            ClsKf_MateOutRequestBill oBill = new ClsKf_MateOutRequestBill();
+            Assert.True(oBill.CXCardNo(iID, ref s));
+            Assert.True(oBill.AddCardNo(iID, "C-01", ref s), s);
+            Assert.False(oBill.CXCardNo(iID, ref s));
+            Assert.True(oBill.ShowBill(iID, ref s), s);
+            Assert.Equal(1, oBill.DetailColl.Count);
+
+            // The picker finds the open requisition by number and by ID.
+            ClsKf_MateOutRequestBill_View oView = new ClsKf_MateOutRequestBill_View();
+            Assert.True(oView.GetInfoByNumber("MR" + iID));
+            Assert.Equal(iID, oView.omodel.HInterID);
+            Assert.True(oView.GetInfoByID(iID));
+            Assert.Equal("MR" + iID, oView.omodel.HBillNo);
+        }
     }
 }
