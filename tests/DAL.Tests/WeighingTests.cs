@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -5,10 +8,116 @@ namespace DAL.Tests
     // Job 5: weighing and box change.
     public class WeighingTests
     {
+        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+
+        static void Sql(string sSql, long lID)
+        {
+            oCn.RunProcReturn(sSql, new[] { oCn.MakeInParam("@p0", SqlDbType.BigInt, 8, lID) }, "t");
+        }
+
         [Fact]
         public void EveryBillSavesAndLoads()
         {
-            Sweep.Check(Sweep.Bills(Jobs.Weighing));
+            // The box change slip is the job's one bill. Its class writes and reads the header only
+            // (KF_ChangeBoxBillSub is never filled by it), so the two-line sweep does not fit: the
+            // same calls are made here on the header.
+            string s = "";
+            ClsKF_ChangeBoxBill oBill = new ClsKF_ChangeBoxBill();
+            oBill.omodel.HBillNo = "CB-1";
+            oBill.omodel.HDate = DateTime.Today;
+            oBill.omodel.HMaterID = 12;
+            oBill.omodel.HBatchNo = "B7";
+            oBill.omodel.HPlanQty = 40;
+            Assert.True(oBill.AddBill(ref s), s);
+            long lID = oBill.omodel.HInterID;
+
+            ClsKF_ChangeBoxBill oLoad = new ClsKF_ChangeBoxBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal("CB-1", oLoad.omodel.HBillNo);
+            Assert.Equal("B7", oLoad.omodel.HBatchNo);
+            Assert.Equal(40, oLoad.omodel.HPlanQty);
+            Assert.Equal(DateTime.Today, oLoad.omodel.HDate);
+
+            oLoad.omodel.HPlanQty = 36;
+            oLoad.omodel.HBillNo = "CB-2";
+            Assert.True(oLoad.ModifyBill(lID, ref s), s);
+            oBill = new ClsKF_ChangeBoxBill();
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(new object[] { "CB-2", 36.0 }, new object[] { oBill.omodel.HBillNo, oBill.omodel.HPlanQty });
+
+            Assert.True(oBill.DeleteBill(lID, ref s), s);
+            Assert.False(new ClsKF_ChangeBoxBill().ShowBill(lID, ref s));
+        }
+
+        [Fact]
+        public void ScansAgainstASourceLineStopAtItsQuantity()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s);
+            Sql("insert into Gy_BarCodeBill(HBarCode,HBarCodeType,HQty) values('WB' || @p0,'批次条码',10)", lID);
+
+            // The source line: 10 wanted, nothing scanned.
+            ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
+            oCtl.oModel.HInterID = lID; oCtl.oModel.HBillType = "1201"; oCtl.oModel.HMaterID = 12;
+            oCtl.oModel.HSourceInterID = 500; oCtl.oModel.HSourceEntryID = 1; oCtl.oModel.HQtyMust = 10;
+            Assert.True(oCtl.AddNew_Source(ref s), s);
+
+            // A scan of 6, then a scan with no quantity takes the 4 left, then a third is refused.
+            string sBarCode = "WB" + lID;
+            Assert.True(oCtl.IsBarCode(sBarCode, lID, "1201"));
+            oCtl.oModel.HBarCode = sBarCode;
+            oCtl.oModel.HQtyMust = 10;
+            Assert.True(oCtl.AddNew_Source(6, ref s), s);
+            Assert.False(oCtl.IsBarCode(sBarCode, lID, "1201"));
+            oCtl.oModel.HQtyMust = 10;
+            Assert.True(oCtl.AddNew_Source(0, ref s), s);
+            Assert.Equal(4, oCtl.oModel.HQty);
+            oCtl.oModel.HQtyMust = 10;
+            Assert.False(oCtl.AddNew_Source(0, ref s));
+            Assert.Contains("不能大于", s);
+
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            DataRow r = oView.GetInfoByID_View_Sum(lID, "1201", "").Tables[0].Rows[0];
+            Assert.Equal(new[] { 10.0, 10.0 }, new[] { Convert.ToDouble(r["HQtyMust"]), Convert.ToDouble(r["HQty"]) });
+            Assert.Equal(3, oView.GetInfoByID_View(lID, "1201", "").Tables[0].Rows.Count);
+            Assert.True(oView.GetInfoByNumber(sBarCode));
+            Assert.Equal(500, oView.omodel.HSourceInterID);
+
+            Assert.True(oCtl.DeleteByBarCode(lID, sBarCode, "1201"));
+            Assert.True(oCtl.IsBarCode(sBarCode, lID, "1201"));
+            Assert.True(oCtl.DeleteByInterID(lID, "1201"));
+            Assert.Null(oView.GetInfoByID_View(lID, "1201", ""));
+        }
+
+        [Fact]
+        public void AuditScansStopAtTheSourceQuantityAndAuditedBillsAreKnown()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s);
+            ClsKF_PonderationBillMain_Audit_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Audit_Temp_Ctl();
+            oCtl.oModel.HInterID = lID; oCtl.oModel.HBillType = "1202"; oCtl.oModel.HMaterID = 12;
+            oCtl.oModel.HSourceInterID = lID + 700000; oCtl.oModel.HSourceEntryID = 1;
+            oCtl.oModel.HBarCode = "AB" + lID;
+            Assert.True(oCtl.IsBarCode(oCtl.oModel.HBarCode, lID, "1202"));
+            oCtl.oModel.HQtyMust = 5;
+            Assert.True(oCtl.AddNew_Source(0, ref s), s);
+            Assert.Equal(5, oCtl.oModel.HQty);
+            Assert.False(oCtl.IsBarCode(oCtl.oModel.HBarCode, lID, "1202"));
+            oCtl.oModel.HQtyMust = 5;
+            Assert.False(oCtl.AddNew_Source(2, ref s));
+            Assert.Contains("不能大于", s);
+
+            ClsKF_PonderationBillMain_Audit_Temp_View oView = new ClsKF_PonderationBillMain_Audit_Temp_View();
+            Assert.Equal(5, Convert.ToDouble(oView.GetInfoByID_View_Sum(lID, "1202", "").Tables[0].Rows[0]["HQty"]));
+            Assert.True(oView.GetInfoByNumber(oCtl.oModel.HBarCode));
+
+            // A bill with rows in the audit table counts as audited.
+            Assert.True(oCtl.IsAuditBill(lID, "1202"));
+            Sql("insert into Kf_ICStockBillSub_Audit_WMS(HInterID,HBillType) values(@p0,'1202')", lID);
+            Assert.False(oCtl.IsAuditBill(lID, "1202"));
+
+            Assert.True(oCtl.DeleteBillList(lID));
+            Assert.Null(oView.GetInfoByID_View(lID, "1202", ""));
         }
     }
 }
