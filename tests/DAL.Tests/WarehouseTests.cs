@@ -42,9 +42,7 @@ namespace DAL.Tests
         [Fact]
         public void EveryBillSavesAndLoads()
         {
-            // The opening balances (ClsKf_ICBal, ClsKf_WIPBal) are rows, not bills: no bill number, and
-            // their ShowBill loads nothing; they have their own test below.
-            Sweep.Check(Sweep.Bills(Jobs.Warehouse.Except(new[] { "ClsKf_ICBal", "ClsKf_WIPBal" }).ToArray()));
+            Sweep.Check(Sweep.Bills(Jobs.Warehouse));
         }
 
         [Theory]

@@ -18,35 +18,28 @@ namespace DAL.Tests
         [Fact]
         public void EveryBillSavesAndLoads()
         {
-            // The box change slip is the job's one bill. Its class writes and reads the header only
-            // (KF_ChangeBoxBillSub is never filled by it), so the two-line sweep does not fit: the
-            // same calls are made here on the header.
+            Sweep.Check(Sweep.Bills(Jobs.Weighing));
+        }
+
+        [Fact]
+        public void BoxChangeSlipIsModified()
+        {
             string s = "";
             ClsKF_ChangeBoxBill oBill = new ClsKF_ChangeBoxBill();
             oBill.omodel.HBillNo = "CB-1";
             oBill.omodel.HDate = DateTime.Today;
-            oBill.omodel.HMaterID = 12;
-            oBill.omodel.HBatchNo = "B7";
             oBill.omodel.HPlanQty = 40;
             Assert.True(oBill.AddBill(ref s), s);
             long lID = oBill.omodel.HInterID;
 
+            oBill.omodel.HBillNo = "CB-2";
+            oBill.omodel.HBatchNo = "B7";
+            oBill.omodel.HPlanQty = 36;
+            Assert.True(oBill.ModifyBill(lID, ref s), s);
             ClsKF_ChangeBoxBill oLoad = new ClsKF_ChangeBoxBill();
             Assert.True(oLoad.ShowBill(lID, ref s), s);
-            Assert.Equal("CB-1", oLoad.omodel.HBillNo);
-            Assert.Equal("B7", oLoad.omodel.HBatchNo);
-            Assert.Equal(40, oLoad.omodel.HPlanQty);
-            Assert.Equal(DateTime.Today, oLoad.omodel.HDate);
-
-            oLoad.omodel.HPlanQty = 36;
-            oLoad.omodel.HBillNo = "CB-2";
-            Assert.True(oLoad.ModifyBill(lID, ref s), s);
-            oBill = new ClsKF_ChangeBoxBill();
-            Assert.True(oBill.ShowBill(lID, ref s), s);
-            Assert.Equal(new object[] { "CB-2", 36.0 }, new object[] { oBill.omodel.HBillNo, oBill.omodel.HPlanQty });
-
-            Assert.True(oBill.DeleteBill(lID, ref s), s);
-            Assert.False(new ClsKF_ChangeBoxBill().ShowBill(lID, ref s));
+            Assert.Equal(new object[] { "CB-2", "B7", 36.0, DateTime.Today }, new object[] { oLoad.omodel.HBillNo, oLoad.omodel.HBatchNo, oLoad.omodel.HPlanQty, oLoad.omodel.HDate });
+            Assert.True(oLoad.DeleteBill(lID, ref s), s);
         }
 
         [Fact]
