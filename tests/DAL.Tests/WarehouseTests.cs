@@ -45,6 +45,13 @@ namespace DAL.Tests
             Sweep.Check(Sweep.Bills(Jobs.Warehouse));
         }
 
+        [Fact]
+        public void BuildingRecordsSaveAndLoad()
+        {
+            // ClsGy_Building_Ctl (in the warehouse's Kf_ProcInOutBillBusinessLogicEx.cs); renumbering runs h_p_Gy_UpdateNumber.
+            Sweep.Check(Sweep.BaseData(Jobs.Warehouse));
+        }
+
         [Theory]
         [InlineData("ClsKf_POStockInBill", "收料通知单", "Cg_POInStockBillSub")]
         [InlineData("ClsKf_POStockInBill", "退料通知单", "Cg_POInStockBillSub")]
