@@ -113,3 +113,33 @@ select m.HInterID as hmainid, s.HEntryID as hsubid, m.HBillNo as 单据号, m.HB
        s.HMaterID, s.HQty as 数量, m.HCloseMan as 关闭人
 from Kf_MateOutRequestBillMain m
 join Kf_MateOutRequestBillSub s on s.HInterID = m.HInterID;
+
+-- Splits HSplitQty off line (HMainID, HSubID) of a stock bill into a new bill p_NewID numbered
+-- p_BillNo (a copy of the header, made by p_User, with that one line); the line keeps the rest.
+-- The split must leave something on both sides.
+create function h_p_Kf_ICStockBill_Split(p_HMainID bigint, p_HSubID bigint, p_BillNo varchar, p_SplitQty numeric, p_NewID bigint, p_User varchar)
+returns void language plpgsql as $$
+declare m Kf_ICStockBillMain; s Kf_ICStockBillSub;
+begin
+    select * into m from Kf_ICStockBillMain where HInterID = p_HMainID;
+    select * into s from Kf_ICStockBillSub where HInterID = p_HMainID and HEntryID = p_HSubID;
+    if s.HInterID is null then
+        raise exception '单据%的第%行不存在', p_HMainID, p_HSubID;
+    end if;
+    if p_SplitQty <= 0 or p_SplitQty >= s.HQty then
+        raise exception '拆分数量%须大于0且小于行数量%', p_SplitQty, s.HQty;
+    end if;
+    m.HInterID := p_NewID; m.HBillNo := p_BillNo; m.HMaker := p_User; m.HMakeDate := getdate();
+    insert into Kf_ICStockBillMain select (m).*;
+    s.HInterID := p_NewID; s.HEntryID := 1; s.HQty := p_SplitQty; s.HMoney := s.HPrice * p_SplitQty;
+    insert into Kf_ICStockBillSub select (s).*;
+    update Kf_ICStockBillSub set HQty = HQty - p_SplitQty, HMoney = HPrice * (HQty - p_SplitQty)
+    where HInterID = p_HMainID and HEntryID = p_HSubID;
+end $$;
+
+-- Gives line (HMainID, HSubID) a new price (and money), recording who changed the bill.
+create function h_p_Kf_ICStockBill_ChangePrice(p_HMainID bigint, p_HSubID bigint, p_Price numeric, p_User varchar)
+returns void language sql as $$
+    update Kf_ICStockBillSub set HPrice = p_Price, HMoney = HQty * p_Price where HInterID = p_HMainID and HEntryID = p_HSubID;
+    update Kf_ICStockBillMain set HUpDater = p_User, HUpDateDate = getdate() where HInterID = p_HMainID;
+$$;

@@ -191,5 +191,35 @@ namespace DAL.Tests
             Assert.True(oView.GetInfoByID(iID));
             Assert.Equal("MR" + iID, oView.omodel.HBillNo);
         }
+
+        [Fact]
+        public void SellOutLinesAreSplitRepricedAndTheirBarcodesDropped()
+        {
+            string s = "";
+            ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
+            long lID = StockBill(oBill, "", 0);
+            Sql("update Kf_ICStockBillSub set HQty=10,HPrice=2 where HInterID=@p0", lID);
+
+            // 3 of the 10 go to a new bill; a split of all or more is refused.
+            oBill.SplitQty(lID, 1, "WS" + lID, 3);
+            Assert.Equal(7, Qty("select HQty from Kf_ICStockBillSub where HInterID=@p0", lID));
+            DataTable t = Sql("select m.HInterID,s.HQty from Kf_ICStockBillMain m join Kf_ICStockBillSub s on s.HInterID=m.HInterID where m.HBillNo=@p0", "WS" + lID);
+            Assert.Equal(3, Convert.ToDouble(t.Rows[0]["HQty"]));
+            Assert.ThrowsAny<Exception>(() => oBill.SplitQty(lID, 1, "WT" + lID, 7));
+            Assert.True(oBill.DeleteBill(Convert.ToInt64(t.Rows[0]["HInterID"]), ref s), s);
+
+            oBill.ChangePrice(lID, 1, 2.5);
+            Assert.Equal(17.5, Qty("select HMoney from Kf_ICStockBillSub where HInterID=@p0", lID));
+
+            // The line's scanned barcodes: one is dropped.
+            for (int i = 1; i <= 2; i++)
+                Sql("insert into Kf_ICStockBillSub_WMS(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,@p2,5)", lID, oBill.BillType, "BC" + i);
+            Assert.True(oBill.ShowBill_Scheme(lID, ref s), s);
+            Assert.Equal(2, oBill.DetailSubColl.Count);
+            Assert.True(oBill.Sub_DelBarCode(oBill.DetailSubColl[0].HItemID, ref s), s);
+            Assert.True(oBill.ShowBill_Scheme(lID, ref s), s);
+            Assert.Equal("BC2", oBill.DetailSubColl.Single().HBarCode);
+            Assert.True(oBill.DeleteBill(lID, ref s), s);
+        }
     }
 }
