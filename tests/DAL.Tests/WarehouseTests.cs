@@ -221,5 +221,26 @@ namespace DAL.Tests
             Assert.Equal("BC2", oBill.DetailSubColl.Single().HBarCode);
             Assert.True(oBill.DeleteBill(lID, ref s), s);
         }
+
+        [Fact]
+        public void AuxProductReceiptIsModified()
+        {
+            string s = "";
+            ClsKf_AuxProductInBill oBill = new ClsKf_AuxProductInBill();
+            Sweep.NewBill(oBill, "AP1");
+            Assert.True(oBill.AddBill(ref s), s);
+            long lID = oBill.omodel.HInterID;
+
+            // One line dropped, the other given 9; the header's remark changed.
+            oBill.DetailColl.RemoveAt(1);
+            oBill.DetailColl[0].HQty = 9;
+            oBill.omodel.HRemark = "changed";
+            Assert.True(oBill.ModifyBill(lID, ref s), s);
+            ClsKf_AuxProductInBill oLoad = new ClsKf_AuxProductInBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal("changed", oLoad.omodel.HRemark);
+            Assert.Equal(9, oLoad.DetailColl.Single().HQty);
+            Assert.True(oLoad.DeleteBill(lID, ref s), s);
+        }
     }
 }
