@@ -57,7 +57,11 @@ namespace DAL.Tests
 
             // A scan of 6, then a scan with no quantity takes the 4 left, then a third is refused.
             string sBarCode = "WB" + lID;
+            double dLeft = 0;
             Assert.True(oCtl.IsBarCode(sBarCode, lID, "1201"));
+            Assert.True(oCtl.IsBarCode(sBarCode, lID, 0, "1201"));
+            Assert.True(oCtl.IsBarCode(sBarCode, "1201", false, ref dLeft, ref s), s);
+            Assert.Equal(10, dLeft);
             oCtl.oModel.HBarCode = sBarCode;
             oCtl.oModel.HQtyMust = 10;
             Assert.True(oCtl.AddNew_Source(6, ref s), s);
@@ -68,6 +72,9 @@ namespace DAL.Tests
             oCtl.oModel.HQtyMust = 10;
             Assert.False(oCtl.AddNew_Source(0, ref s));
             Assert.Contains("不能大于", s);
+            Assert.False(oCtl.IsBarCode(sBarCode, lID, 0, "1201"));
+            Assert.False(oCtl.IsBarCode(sBarCode, "1201", false, ref dLeft, ref s));
+            Assert.Contains("已被其他单据扫描", s);
 
             ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
             DataRow r = oView.GetInfoByID_View_Sum(lID, "1201", "").Tables[0].Rows[0];
