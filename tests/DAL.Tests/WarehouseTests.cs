@@ -242,5 +242,22 @@ namespace DAL.Tests
             Assert.Equal(9, oLoad.DetailColl.Single().HQty);
             Assert.True(oLoad.DeleteBill(lID, ref s), s);
         }
+
+        [Fact]
+        public void GoodsSentBackForAWrongOrderAreNotSoldAgain()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WarehouseTests", ref s), lMater = lID + 900000;
+            ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
+            Assert.True(oBill.IsSave(lMater, "B1", ref s), s);
+
+            // A complaint on the batch, disposed of as 订错退回 (ordered wrongly, sent back).
+            Sql("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,@p1,'B1')", lID, lMater);
+            Sql("insert into Crm_CusAppealDisposeBillMain(HInterID,HSourceInterID,HSourceEntryID,HBackType) values(@p0,@p0,1,'退货')", lID);
+            Assert.True(oBill.IsSave(lMater, "B1", ref s), s);
+            Sql("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lID);
+            Assert.False(oBill.IsSave(lMater, "B1", ref s));
+            Assert.Contains("订错退回", s);
+        }
     }
 }
