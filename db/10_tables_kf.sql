@@ -596,6 +596,13 @@ create table Kf_StockOutRequestBillSub (
     HICMOBillNo     varchar default ''
 );
 
+create table Kf_VirtualICInventory (
+    HMaterID bigint default 0,
+    HWHID    bigint default 0,
+    HBatchNo varchar default '',
+    HQty     numeric default 0
+);
+
 create table Kf_VirtualStockBillMain (
     HInterID             bigint,
     HBillType            varchar default '',

@@ -143,3 +143,36 @@ returns void language sql as $$
     update Kf_ICStockBillSub set HPrice = p_Price, HMoney = HQty * p_Price where HInterID = p_HMainID and HEntryID = p_HSubID;
     update Kf_ICStockBillMain set HUpDater = p_User, HUpDateDate = getdate() where HInterID = p_HMainID;
 $$;
+
+-- Audit (p_Type 1) or unaudit (any other) of a virtual-warehouse bill posts its lines to the
+-- virtual stock (Kf_VirtualICInventory) or takes them back: a receipt (1235) adds to HWHID, an
+-- issue (1236) takes from HWHID, a move (1237) takes from HSCWHID and adds to HWHID. Nothing is
+-- posted, and HBack is 'N', when a warehouse would be left short.
+create function h_p_Kf_VirtualStockBillSub_CheckKF(p_HInterID bigint, p_Type integer)
+returns table(HBack varchar, HRemark varchar) language plpgsql as $$
+declare sType varchar; iSign integer := case when p_Type = 1 then 1 else -1 end; r record;
+begin
+    select m.HBillType into sType from Kf_VirtualStockBillMain m where m.HInterID = p_HInterID;
+    create temp table if not exists t_VirtualPost (HMaterID bigint, HWHID bigint, HBatchNo varchar, HQty numeric) on commit drop;
+    delete from t_VirtualPost;
+    insert into t_VirtualPost
+    select s.HMaterID, s.HWHID, s.HBatchNo, iSign * s.HQty * case when sType = '1236' then -1 else 1 end
+    from Kf_VirtualStockBillSub s where s.HInterID = p_HInterID
+    union all
+    select s.HMaterID, s.HSCWHID, s.HBatchNo, -iSign * s.HQty
+    from Kf_VirtualStockBillSub s where s.HInterID = p_HInterID and sType = '1237';
+    for r in
+        select d.HMaterID, d.HWHID, d.HBatchNo, sum(d.HQty) as HQty,
+               (select coalesce(sum(i.HQty), 0) from Kf_VirtualICInventory i
+                 where i.HMaterID = d.HMaterID and i.HWHID = d.HWHID and i.HBatchNo = d.HBatchNo) as HStockQty
+        from t_VirtualPost d group by d.HMaterID, d.HWHID, d.HBatchNo
+    loop
+        if r.HStockQty + r.HQty < 0 then
+            return query select 'N'::varchar, ('物料' || r.HMaterID || '虚仓库存不足：库存' || r.HStockQty || '，需' || -r.HQty)::varchar;
+            return;
+        end if;
+    end loop;
+    insert into Kf_VirtualICInventory(HMaterID, HWHID, HBatchNo, HQty)
+    select d.HMaterID, d.HWHID, d.HBatchNo, d.HQty from t_VirtualPost d;
+    return query select 'Y'::varchar, '过账成功'::varchar;
+end $$;

@@ -259,5 +259,40 @@ namespace DAL.Tests
             Assert.False(oBill.IsSave(lMater, "B1", ref s));
             Assert.Contains("订错退回", s);
         }
+
+        // A virtual-warehouse bill of one line: qty of material lMater into (or out of) warehouse 8, or moved from 8 to 9.
+        static long VirtualBill(ClsXt_BaseBill oBill, long lMater, double dQty)
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WarehouseTests", ref s);
+            Sql("insert into Kf_VirtualStockBillMain(HInterID,HBillType,HBillNo) values(@p0,@p1,@p2)", lID, oBill.BillType, "WV" + lID);
+            Sql("insert into Kf_VirtualStockBillSub(HInterID,HEntryID,HMaterID,HWHID,HSCWHID,HQty) values(@p0,1,@p1,@p2,@p3,@p4)",
+                lID, lMater, oBill is ClsKf_VirtualStockMoveBill ? 9 : 8, 8, dQty);
+            return lID;
+        }
+
+        [Fact]
+        public void VirtualStockIsPostedOnAuditAndNeverLeftShort()
+        {
+            string s = "";
+            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            string sStock = "select coalesce(sum(HQty),0) from Kf_VirtualICInventory where HMaterID=@p0 and HWHID=@p1";
+            ClsKf_VirtualStockInBill oIn = new ClsKf_VirtualStockInBill();
+            long lIn = VirtualBill(oIn, lMater, 5);
+            Assert.True(oIn.CheckKF(lIn, 1, ref s), s);
+            Assert.Equal(5, Qty(sStock, lMater, 8));
+
+            // An issue of 8 is refused and posts nothing; a move of 3 to warehouse 9 goes through.
+            ClsKf_VirtualStockOutBill oOut = new ClsKf_VirtualStockOutBill();
+            Assert.False(oOut.CheckKF(VirtualBill(oOut, lMater, 8), 1, ref s));
+            Assert.Contains("库存不足", s);
+            ClsKf_VirtualStockMoveBill oMove = new ClsKf_VirtualStockMoveBill();
+            Assert.True(oMove.CheckKF(VirtualBill(oMove, lMater, 3), 1, ref s), s);
+            Assert.Equal(new[] { 2.0, 3.0 }, new[] { Qty(sStock, lMater, 8), Qty(sStock, lMater, 9) });
+
+            // Unauditing the receipt would leave warehouse 8 at -3: refused.
+            Assert.False(oIn.CheckKF(lIn, 0, ref s));
+            Assert.Equal(2, Qty(sStock, lMater, 8));
+        }
     }
 }
