@@ -12,26 +12,38 @@ returns table(HQty numeric) language sql as $$
     select coalesce(sum(i.HQty), 0) from Kf_ICInventory i where i.HMaterID = p_HMaterID and i.HWHID = p_HWHID;
 $$;
 
--- Whether the stock covers the lines of a stock bill (per material, warehouse and batch):
--- HBack 'N' and the first short line's message when it does not, 'Y' when it does.
+-- Audit (p_Type 2) or unaudit (p_Type 1) of a stock bill posts its lines to the stock
+-- (Kf_ICInventory) or takes them back: receipts add to the line's HWHID, issues (the out types
+-- below) take from it, a move (1207) takes from HSCWHID and adds to HWHID. Nothing is posted, and
+-- HBack is 'N' with the first short line's message, when a warehouse would be left short.
 create function h_p_Kf_ICStockBill_CheckKF(p_HInterID bigint, p_Type integer)
 returns table(HBack varchar, HRemark varchar) language plpgsql as $$
-declare r record;
+declare sType varchar; iSign integer := case when p_Type = 1 then -1 else 1 end; r record;
 begin
+    select m.HBillType into sType from Kf_ICStockBillMain m where m.HInterID = p_HInterID;
+    if sType in ('1204','1205','1206','1211','1213','1231','1233','1239','1245','1246','1248') then
+        iSign := -iSign;
+    end if;
+    create temp table if not exists t_StockPost (HMaterID bigint, HWHID bigint, HSPID bigint, HBatchNo varchar, HQty numeric) on commit drop;
+    delete from t_StockPost;
+    insert into t_StockPost
+    select s.HMaterID, s.HWHID, s.HSPID, s.HBatchNo, iSign * s.HQty from Kf_ICStockBillSub s where s.HInterID = p_HInterID
+    union all
+    select s.HMaterID, s.HSCWHID, s.HSCSPID, s.HBatchNo, -iSign * s.HQty from Kf_ICStockBillSub s where s.HInterID = p_HInterID and sType = '1207';
     for r in
-        select s.HMaterID, s.HWHID, s.HBatchNo, sum(s.HQty) as HQty,
+        select d.HMaterID, d.HWHID, d.HBatchNo, sum(d.HQty) as HQty,
                (select coalesce(sum(i.HQty), 0) from Kf_ICInventory i
-                 where i.HMaterID = s.HMaterID and i.HWHID = s.HWHID and i.HBatchNo = s.HBatchNo) as HStockQty
-        from Kf_ICStockBillSub s where s.HInterID = p_HInterID
-        group by s.HMaterID, s.HWHID, s.HBatchNo
-        order by s.HMaterID
+                 where i.HMaterID = d.HMaterID and i.HWHID = d.HWHID and i.HBatchNo = d.HBatchNo) as HStockQty
+        from t_StockPost d group by d.HMaterID, d.HWHID, d.HBatchNo order by d.HMaterID
     loop
-        if r.HQty > r.HStockQty then
-            return query select 'N'::varchar, ('物料' || r.HMaterID || '库存不足：数量' || r.HQty || '，库存' || r.HStockQty)::varchar;
+        if r.HStockQty + r.HQty < 0 then
+            return query select 'N'::varchar, ('物料' || r.HMaterID || '库存不足：库存' || r.HStockQty || '，需' || -r.HQty)::varchar;
             return;
         end if;
     end loop;
-    return query select 'Y'::varchar, '库存充足'::varchar;
+    insert into Kf_ICInventory(HMaterID, HWHID, HSPID, HBatchNo, HQty)
+    select d.HMaterID, d.HWHID, d.HSPID, d.HBatchNo, d.HQty from t_StockPost d;
+    return query select 'Y'::varchar, '过账成功'::varchar;
 end $$;
 
 -- Relation quantities: a stock bill's lines (Kf_ICStockBillSub, HSourceInterID/HSourceEntryID)

@@ -100,21 +100,38 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void StockChecksFollowTheStockOnHand()
+        public void AuditPostsStockAndNeverLeavesItShort()
         {
             string s = "", sQty = "";
             long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
             Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',3)", lMater);
 
-            // A stock-out of 4 against 3 on hand is refused with the check's message, and passes once there are 5.
+            // Auditing (2) a stock-out of 4 against 3 on hand is refused and posts nothing; with 5 on hand it
+            // posts, leaving 1; unauditing (1) gives the 4 back.
+            string sStock = "select sum(HQty) from Kf_ICInventory where HMaterID=@p0 and HWHID=@p1";
             ClsKf_SellOutBill oOut = new ClsKf_SellOutBill();
             long lID = StockBill(oOut, "", 0);
             Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
-            Assert.False(oOut.CheckKF(lID, 1, ref s));
+            Assert.False(oOut.CheckKF(lID, 2, ref s));
             Assert.Contains("库存不足", s);
-            Sql("update Kf_ICInventory set HQty=5 where HMaterID=@p0", lMater);
-            Assert.True(new ClsKf_MoveStockBill().CheckKF(lID, 1, ref s), s);
+            Assert.Equal(3, Qty(sStock, lMater, 8));
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',2)", lMater);
+            Assert.True(oOut.CheckKF(lID, 2, ref s), s);
+            Assert.Equal(1, Qty(sStock, lMater, 8));
+            Assert.True(oOut.CheckKF(lID, 1, ref s), s);
+            Assert.Equal(5, Qty(sStock, lMater, 8));
             Assert.True(oOut.DeleteBill(lID, ref s), s);
+
+            // A move of 4 from warehouse 8 to 9; a receipt of 4 into 8.
+            ClsKf_MoveStockBill oMove = new ClsKf_MoveStockBill();
+            lID = StockBill(oMove, "", 0);
+            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1',HSCWHID=8,HWHID=9 where HInterID=@p0", lID, lMater);
+            Assert.True(oMove.CheckKF(lID, 2, ref s), s);
+            Assert.Equal(new[] { 1.0, 4.0 }, new[] { Qty(sStock, lMater, 8), Qty(sStock, lMater, 9) });
+            ClsKf_OtherInBill oIn = new ClsKf_OtherInBill();
+            lID = StockBill(oIn, "", 0);
+            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
+            Assert.True(oIn.CheckKF(lID, 2, ref s), s);
 
             Assert.True(new ClsKf_CheckStockBill().Get_ICInventoryQty(lMater, 8, ref sQty, ref s));
             Assert.Equal(5, Convert.ToDouble(sQty));
@@ -122,7 +139,7 @@ namespace DAL.Tests
             Assert.True(new ClsKf_ProductInBill().CheckStockQty(lMater, 8, "B1"));
             Assert.True(new ClsKf_AuxProductInBill().CheckStockQty(lMater, 8, "B1"));
             Assert.False(new ClsKf_MoveStockBill().CheckStockQty(lMater, 8, "B2"));
-            Assert.False(new ClsKf_MoveStockBill().CheckStockQty(lMater, 9, "B1"));
+            Assert.False(new ClsKf_MoveStockBill().CheckStockQty(lMater, 7, "B1"));
         }
 
         [Fact]
