@@ -311,5 +311,29 @@ namespace DAL.Tests
             Assert.False(oIn.CheckKF(lIn, 0, ref s));
             Assert.Equal(2, Qty(sStock, lMater, 8));
         }
+
+        [Fact]
+        public void EveryBillLoadsItsScannedBarcodes()
+        {
+            var lFail = new System.Collections.Generic.List<string>();
+            foreach (Type t in Sweep.Of<ClsXt_BaseBill>(Jobs.Warehouse).Where(t => t.GetMethod("ShowBill_Scheme") != null))
+            {
+                string s = "";
+                ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
+                long lID = ClsPub.CreateBillID("WarehouseTests", ref s);
+                string sTable = oBill.MvarItemKeySub.Replace("Sub", "Sub_WMS");
+                Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,'BC',2)", lID, oBill.BillType);
+                Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,'other','BC',2)", lID);
+                try
+                {
+                    object[] args = { lID, s };
+                    t.GetMethod("ShowBill_Scheme").Invoke(oBill, args);
+                    int n = ((System.Collections.IList)Sweep.Get(oBill, "DetailSubColl")).Count;
+                    if (n != 1) lFail.Add(t.Name + ": " + n + " barcode lines");
+                }
+                catch (Exception e) { lFail.Add(t.Name + ": " + (e.InnerException ?? e).Message); }
+            }
+            Sweep.Check(lFail);
+        }
     }
 }
