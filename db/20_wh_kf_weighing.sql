@@ -4,6 +4,10 @@
 create view h_v_KF_PonderationBillMain_Temp as
 select t.* from KF_PonderationBillMain_Temp t;
 
+-- The scan lines one by one, for the latest-scans list (HQty <> 0, newest first).
+create view h_v_KF_PonderationBillMainDetails_Temp as
+select t.* from KF_PonderationBillMain_Temp t;
+
 -- Per source line of a bill: the quantity required and the quantity scanned.
 create view h_v_KF_PonderationBillMain_Temp_Sum as
 select t.HInterID, t.HBillType, t.HMaterID, t.HSourceInterID, t.HSourceEntryID,

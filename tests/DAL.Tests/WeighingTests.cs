@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Pub_Class;
 using Xunit;
 
@@ -80,6 +81,8 @@ namespace DAL.Tests
             DataRow r = oView.GetInfoByID_View_Sum(lID, "1201", "").Tables[0].Rows[0];
             Assert.Equal(new[] { 10.0, 10.0 }, new[] { Convert.ToDouble(r["HQtyMust"]), Convert.ToDouble(r["HQty"]) });
             Assert.Equal(3, oView.GetInfoByID_View(lID, "1201", "").Tables[0].Rows.Count);
+            DataTable tScans = oView.GetInfoByIDDetails_View(lID, "1201", "").Tables[0];
+            Assert.Equal(new[] { 4.0, 6.0 }, tScans.Rows.Cast<DataRow>().Select(x => Convert.ToDouble(x["HQty"])));
             Assert.True(oView.GetInfoByNumber(sBarCode));
             Assert.Equal(500, oView.omodel.HSourceInterID);
 
