@@ -690,14 +690,6 @@ create table Kf_VirtualStockBillSub_WMS (
     HSourceItemID   bigint default 0
 );
 
-create table Kf_VirtualStockMoveBillMain (
-    HInterID bigint
-);
-
-create table Kf_VirtualStockOutBillMain (
-    HInterID bigint
-);
-
 create table Kf_WIPBal (
     HInterID        bigint,
     HMaker          varchar default '',

@@ -188,3 +188,42 @@ begin
     select d.HMaterID, d.HWHID, d.HBatchNo, d.HQty from t_VirtualPost d;
     return query select 'Y'::varchar, '过账成功'::varchar;
 end $$;
+
+-- A handheld virtual-warehouse bill's lines from its scans (KF_PonderationBillMain_Temp rows of
+-- the bill's HInterID and type): a line per material, warehouses, batch and source line with the
+-- scanned quantity, and the barcodes under it (Kf_VirtualStockBillSub_WMS). Lines of an earlier
+-- copy of the bill are replaced.
+create function h_p_Kf_VirtualStockBillSub_FromScans(p_HInterID bigint, p_BillType varchar)
+returns void language plpgsql as $$
+begin
+    delete from Kf_VirtualStockBillSub where HInterID = p_HInterID;
+    delete from Kf_VirtualStockBillSub_WMS where HInterID = p_HInterID and HBillType = p_BillType;
+    insert into Kf_VirtualStockBillSub(HInterID, HEntryID, HMaterID, HWHID, HSPID, HSCWHID, HSCSPID, HBatchNo,
+                                       HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo, HQtyMust, HQty)
+    select p_HInterID, row_number() over (order by t.HMaterID, t.HWhID, t.HSCWHID, t.HBatchNo, t.HSourceInterID, t.HSourceEntryID),
+           t.HMaterID, t.HWhID, max(t.HStockPlaceID), t.HSCWHID, max(t.HOutStockPlaceID), t.HBatchNo,
+           t.HSourceInterID, t.HSourceEntryID, max(t.HSourceBillType), max(t.HSourceBillNo), sum(t.HQty), sum(t.HQty)
+    from KF_PonderationBillMain_Temp t
+    where t.HInterID = p_HInterID and t.HBillType = p_BillType and t.HQty <> 0
+    group by t.HMaterID, t.HWhID, t.HSCWHID, t.HBatchNo, t.HSourceInterID, t.HSourceEntryID;
+    insert into Kf_VirtualStockBillSub_WMS(HInterID, HEntryID, HBillType, HMaterID, HProcID, HWhID, HGroupID, HQty, HBarCode,
+                                           HAddr, HMaker, HMakeDate, HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo)
+    select p_HInterID, s.HEntryID, p_BillType, t.HMaterID, t.HProcID, t.HWhID, t.HGroupID, t.HQty, t.HBarCode,
+           t.HAddr, t.HMaker, t.HMakeDate, t.HSourceInterID, t.HSourceEntryID, t.HSourceBillType, t.HSourceBillNo
+    from KF_PonderationBillMain_Temp t
+    join Kf_VirtualStockBillSub s on s.HInterID = p_HInterID and s.HMaterID = t.HMaterID and s.HWHID = t.HWhID
+         and s.HSCWHID = t.HSCWHID and s.HBatchNo = t.HBatchNo and s.HSourceInterID = t.HSourceInterID and s.HSourceEntryID = t.HSourceEntryID
+    where t.HInterID = p_HInterID and t.HBillType = p_BillType and t.HQty <> 0;
+end $$;
+
+create function h_p_Kf_VirtualStockInBillSub_Insert(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
+    select h_p_Kf_VirtualStockBillSub_FromScans(p_HInterID, '1235');
+$$;
+
+create function h_p_Kf_VirtualStockOutBillSub_Insert(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
+    select h_p_Kf_VirtualStockBillSub_FromScans(p_HInterID, '1236');
+$$;
+
+create function h_p_Kf_VirtualStockMoveBillSub_Insert(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
+    select h_p_Kf_VirtualStockBillSub_FromScans(p_HInterID, '1237');
+$$;

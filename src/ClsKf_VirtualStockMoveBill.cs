@@ -225,7 +225,7 @@ namespace DAL
                 // The delete, the procedure call and the insert share one transaction, so a
                 // failure in any of them rolls back all three and the handheld can resend the same
                 // HInterID without leaving half a slip behind.
-                oCn.RunProc("Delete From Kf_VirtualStockMoveBillMain  where HInterID=" + omodel.HInterID.ToString());
+                oCn.RunProc("Delete From Kf_VirtualStockBillMain  where HInterID=" + omodel.HInterID.ToString());
                 // Bill number goes through SqlText so an apostrophe in it is doubled rather than
                 // closing the string literal; the numeric HInterID is concatenated directly.
                 oCn.RunProc("EXEC h_p_Kf_VirtualStockMoveBillSub_Insert " + omodel.HInterID.ToString() + ",'" + SqlText(omodel.HBillNo) + "'");

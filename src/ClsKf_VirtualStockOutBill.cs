@@ -204,7 +204,7 @@ namespace DAL
                 oCn.BeginTran();
                 // Clears any earlier copy under the same HInterID first, so that saving the same
                 // handheld submission again does not leave duplicates behind.
-                oCn.RunProc("Delete From Kf_VirtualStockOutBillMain  where HInterID=" + omodel.HInterID.ToString());
+                oCn.RunProc("Delete From Kf_VirtualStockBillMain  where HInterID=" + omodel.HInterID.ToString());
                 // The stored procedure builds the lines for this HInterID and bill number. It runs
                 // before the header insert, inside the same transaction.
                 oCn.RunProc("EXEC h_p_Kf_VirtualStockOutBillSub_Insert " + omodel.HInterID.ToString()

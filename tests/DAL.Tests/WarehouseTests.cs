@@ -21,6 +21,14 @@ namespace DAL.Tests
             return ds.Tables.Count > 0 ? ds.Tables[0] : null;
         }
 
+        // The test's bills take IDs far above the bill types' own counters (the types share the tables,
+        // and DeleteBill goes by HInterID alone).
+        static long NewID()
+        {
+            string s = "";
+            return ClsPub.CreateBillID("WarehouseTests", ref s) + 5000000;
+        }
+
         static double Qty(string sSql, params object[] values)
         {
             return Convert.ToDouble(Sql(sSql, values).Rows[0][0]);
@@ -30,9 +38,7 @@ namespace DAL.Tests
         // the source line (lSrc, 1).
         static long StockBill(ClsXt_BaseBill oBill, string sSourceType, long lSrc)
         {
-            // One counter for all the test's bills: the types share the tables, and DeleteBill goes by HInterID.
-            string s = "";
-            long lID = ClsPub.CreateBillID("WarehouseTests", ref s);
+            long lID = NewID();
             Sql("insert into Kf_ICStockBillMain(HInterID,HBillType,HBillNo,HMainSourceBillType) values(@p0,@p1,@p2,@p3)",
                 lID, oBill.BillType, "WH" + lID, sSourceType);
             Sql("insert into Kf_ICStockBillSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HQty,HMaterID,HWHID) values(@p0,1,@p1,1,4,7,8)", lID, lSrc);
@@ -62,7 +68,7 @@ namespace DAL.Tests
         public void SavingAndDeletingKeepTheSourceRelationQty(string sClass, string sSourceType, string sSourceTable)
         {
             string s = "";
-            long lSrc = ClsPub.CreateBillID(sSourceTable, ref s);
+            long lSrc = NewID();
             Sql("insert into " + sSourceTable + "(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,1)", lSrc);
             string sSrcQty = "select HRelationQty from " + sSourceTable + " where HInterID=@p0 and HEntryID=1";
 
@@ -84,7 +90,7 @@ namespace DAL.Tests
         {
             string s = "";
             // A process report line, an issue (1233) of 4 against it, and a receipt (1232) of 4 against the issue.
-            long lReport = ClsPub.CreateBillID("Sc_ProcessReport", ref s);
+            long lReport = NewID();
             Sql("insert into Sc_ProcessReportSub(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,4)", lReport);
             ClsKf_EntrustProcOutBill oOut = new ClsKf_EntrustProcOutBill();
             long lOut = StockBill(oOut, "", lReport);
@@ -103,7 +109,7 @@ namespace DAL.Tests
         public void AuditPostsStockAndNeverLeavesItShort()
         {
             string s = "", sQty = "";
-            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            long lMater = NewID() + 900000;
             Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',3)", lMater);
 
             // Auditing (2) a stock-out of 4 against 3 on hand is refused and posts nothing; with 5 on hand it
@@ -148,7 +154,7 @@ namespace DAL.Tests
             string s = "";
             // No accounting period holds 2001: the handheld save is refused before anything is written.
             ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
-            oBill.omodel.HInterID = ClsPub.CreateBillID("WarehouseTests", ref s);
+            oBill.omodel.HInterID = NewID();
             oBill.omodel.HDate = new DateTime(2001, 3, 5);
             Assert.False(oBill.AddBill_PDA(ref s));
             Assert.Contains("会计期间", s);
@@ -172,7 +178,7 @@ namespace DAL.Tests
         public void OpeningBalancesAreSavedOncePerPeriod()
         {
             string s = "";
-            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            long lMater = NewID() + 900000;
             ClsKf_ICBal oBal = new ClsKf_ICBal();
             oBal.omodel.HYear = 2001; oBal.omodel.HPeriod = 4; oBal.omodel.HMaterID = lMater; oBal.omodel.HBeginQty = 6;
             Assert.False(oBal.HavBillCode(2001, 4, lMater));
@@ -191,7 +197,7 @@ namespace DAL.Tests
         public void RequisitionCardIsWrittenOnce()
         {
             string s = "";
-            int iID = (int)ClsPub.CreateBillID("WarehouseTests", ref s);
+            int iID = (int)NewID();
             Sql("insert into Kf_MateOutRequestBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1245')", iID, "MR" + iID);
             Sql("insert into Kf_MateOutRequestBillSub(HInterID,HEntryID,HQty) values(@p0,1,3)", iID);
             ClsKf_MateOutRequestBill oBill = new ClsKf_MateOutRequestBill();
@@ -264,7 +270,7 @@ namespace DAL.Tests
         public void GoodsSentBackForAWrongOrderAreNotSoldAgain()
         {
             string s = "";
-            long lID = ClsPub.CreateBillID("WarehouseTests", ref s), lMater = lID + 900000;
+            long lID = NewID(), lMater = lID + 900000;
             ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
             Assert.True(oBill.IsSave(lMater, "B1", ref s), s);
 
@@ -281,7 +287,7 @@ namespace DAL.Tests
         static long VirtualBill(ClsXt_BaseBill oBill, long lMater, double dQty)
         {
             string s = "";
-            long lID = ClsPub.CreateBillID("WarehouseTests", ref s);
+            long lID = NewID();
             Sql("insert into Kf_VirtualStockBillMain(HInterID,HBillType,HBillNo) values(@p0,@p1,@p2)", lID, oBill.BillType, "WV" + lID);
             Sql("insert into Kf_VirtualStockBillSub(HInterID,HEntryID,HMaterID,HWHID,HSCWHID,HQty) values(@p0,1,@p1,@p2,@p3,@p4)",
                 lID, lMater, oBill is ClsKf_VirtualStockMoveBill ? 9 : 8, 8, dQty);
@@ -292,7 +298,7 @@ namespace DAL.Tests
         public void VirtualStockIsPostedOnAuditAndNeverLeftShort()
         {
             string s = "";
-            long lMater = ClsPub.CreateBillID("WarehouseTests", ref s) + 900000;
+            long lMater = NewID() + 900000;
             string sStock = "select coalesce(sum(HQty),0) from Kf_VirtualICInventory where HMaterID=@p0 and HWHID=@p1";
             ClsKf_VirtualStockInBill oIn = new ClsKf_VirtualStockInBill();
             long lIn = VirtualBill(oIn, lMater, 5);
@@ -320,7 +326,7 @@ namespace DAL.Tests
             {
                 string s = "";
                 ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
-                long lID = ClsPub.CreateBillID("WarehouseTests", ref s);
+                long lID = NewID();
                 string sTable = oBill.MvarItemKeySub.Replace("Sub", "Sub_WMS");
                 Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,'BC',2)", lID, oBill.BillType);
                 Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,'other','BC',2)", lID);
@@ -334,6 +340,41 @@ namespace DAL.Tests
                 catch (Exception e) { lFail.Add(t.Name + ": " + (e.InnerException ?? e).Message); }
             }
             Sweep.Check(lFail);
+        }
+
+        [Fact]
+        public void HandheldVirtualIssueIsSavedFromItsScans()
+        {
+            string s = "";
+            ClsKf_VirtualStockOutBill oBill = new ClsKf_VirtualStockOutBill();
+            long lID = NewID(), lMater = lID + 900000;
+            // Two barcodes of the material scanned for the issue from warehouse 8.
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            foreach (int i in new[] { 2, 3 })
+            {
+                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = oBill.BillType, HMaterID = lMater, HWhID = 8, HQty = i, HBarCode = "VB" + i };
+                Assert.True(oScan.AddNew_Source(ref s), s);
+            }
+
+            // Saved twice from the handheld: one bill, one line of 5 with its two barcodes.
+            oBill.omodel.HInterID = lID;
+            oBill.omodel.HBillNo = "VO" + lID;
+            oBill.omodel.HDate = DateTime.Today;
+            Assert.True(oBill.AddBill_PDA(ref s), s);
+            Assert.True(oBill.AddBill_PDA(ref s), s);
+            Assert.Equal(1, Sql("select HInterID from Kf_VirtualStockBillMain where HInterID=@p0", lID).Rows.Count);
+            ClsKf_VirtualStockOutBill oLoad = new ClsKf_VirtualStockOutBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal(5, oLoad.DetailColl.Single().HQty);
+            Assert.True(oLoad.ShowBill_Scheme(lID, ref s), s);
+            Assert.Equal(2, oLoad.DetailSubColl.Count);
+
+            // Audited against 4 in the virtual warehouse it is refused; against 6 it posts, leaving 1.
+            Sql("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,4)", lMater);
+            Assert.False(oLoad.CheckKF(lID, 1, ref s));
+            Sql("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,2)", lMater);
+            Assert.True(oLoad.CheckKF(lID, 1, ref s), s);
+            Assert.Equal(1, Qty("select sum(HQty) from Kf_VirtualICInventory where HMaterID=@p0", lMater));
         }
     }
 }

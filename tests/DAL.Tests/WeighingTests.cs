@@ -47,7 +47,7 @@ namespace DAL.Tests
         public void ScansAgainstASourceLineStopAtItsQuantity()
         {
             string s = "";
-            long lID = ClsPub.CreateBillID("WeighingTests", ref s);
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
             Sql("insert into Gy_BarCodeBill(HBarCode,HBarCodeType,HQty) values('WB' || @p0,'批次条码',10)", lID);
 
             // The source line: 10 wanted, nothing scanned.
@@ -96,7 +96,7 @@ namespace DAL.Tests
         public void AuditScansStopAtTheSourceQuantityAndAuditedBillsAreKnown()
         {
             string s = "";
-            long lID = ClsPub.CreateBillID("WeighingTests", ref s);
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
             ClsKF_PonderationBillMain_Audit_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Audit_Temp_Ctl();
             oCtl.oModel.HInterID = lID; oCtl.oModel.HBillType = "1202"; oCtl.oModel.HMaterID = 12;
             oCtl.oModel.HSourceInterID = lID + 700000; oCtl.oModel.HSourceEntryID = 1;
