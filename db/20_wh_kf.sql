@@ -227,3 +227,63 @@ $$;
 create function h_p_Kf_VirtualStockMoveBillSub_Insert(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
     select h_p_Kf_VirtualStockBillSub_FromScans(p_HInterID, '1237');
 $$;
+
+-- A handheld stock bill's lines from its scans (KF_PonderationBillMain_Temp rows of the bill's
+-- HInterID and type), as h_p_Kf_VirtualStockBillSub_FromScans does for the virtual warehouse:
+-- a line per material, warehouses, batch and source line, and the barcodes under it
+-- (Kf_ICStockBillSub_WMS). Lines of an earlier copy of the bill are replaced.
+create function h_p_Kf_ICStockBillSub_FromScans(p_HInterID bigint, p_BillType varchar)
+returns void language plpgsql as $$
+begin
+    delete from Kf_ICStockBillSub where HInterID = p_HInterID;
+    delete from Kf_ICStockBillSub_WMS where HInterID = p_HInterID and HBillType = p_BillType;
+    insert into Kf_ICStockBillSub(HInterID, HEntryID, HMaterID, HWHID, HSPID, HSCWHID, HSCSPID, HBatchNo,
+                                  HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo, HQtyMust, HQty)
+    select p_HInterID, row_number() over (order by t.HMaterID, t.HWhID, t.HSCWHID, t.HBatchNo, t.HSourceInterID, t.HSourceEntryID),
+           t.HMaterID, t.HWhID, max(t.HStockPlaceID), t.HSCWHID, max(t.HOutStockPlaceID), t.HBatchNo,
+           t.HSourceInterID, t.HSourceEntryID, max(t.HSourceBillType), max(t.HSourceBillNo), sum(t.HQty), sum(t.HQty)
+    from KF_PonderationBillMain_Temp t
+    where t.HInterID = p_HInterID and t.HBillType = p_BillType and t.HQty <> 0
+    group by t.HMaterID, t.HWhID, t.HSCWHID, t.HBatchNo, t.HSourceInterID, t.HSourceEntryID;
+    insert into Kf_ICStockBillSub_WMS(HInterID, HEntryID, HBillType, HMaterID, HProcID, HWhID, HGroupID, HQty, HBarCode,
+                                      HAddr, HMaker, HMakeDate, HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo)
+    select p_HInterID, s.HEntryID, p_BillType, t.HMaterID, t.HProcID, t.HWhID, t.HGroupID, t.HQty, t.HBarCode,
+           t.HAddr, t.HMaker, t.HMakeDate, t.HSourceInterID, t.HSourceEntryID, t.HSourceBillType, t.HSourceBillNo
+    from KF_PonderationBillMain_Temp t
+    join Kf_ICStockBillSub s on s.HInterID = p_HInterID and s.HMaterID = t.HMaterID and s.HWHID = t.HWhID
+         and s.HSCWHID = t.HSCWHID and s.HBatchNo = t.HBatchNo and s.HSourceInterID = t.HSourceInterID and s.HSourceEntryID = t.HSourceEntryID
+    where t.HInterID = p_HInterID and t.HBillType = p_BillType and t.HQty <> 0;
+end $$;
+
+-- A move (1207) scanned against move requests.
+create function h_p_Kf_MoveStockBillSub_Insert_MoveStockRequest(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
+    select h_p_Kf_ICStockBillSub_FromScans(p_HInterID, '1207');
+$$;
+
+-- Move request lines (Kf_MoveStockRequestBillSub) take the quantities moved against them.
+create function h_p_Kf_UpDateMoveStockRequestRelation_Add(p_HInterID bigint) returns void language sql as $$
+    update Kf_MoveStockRequestBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
+    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
+          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
+    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+$$;
+
+-- No stock may be left negative (不能出现负库存): HBack 1 when none of the stock of the bill's
+-- materials, warehouses and batches is below zero, else 0 with the first such one.
+create function h_p_KF_ICInventoryBarCodeQtyCtrl(p_HInterID bigint)
+returns table(HBack integer, HRemark varchar) language plpgsql as $$
+declare r record;
+begin
+    for r in
+        select i.HMaterID, i.HWHID, i.HBatchNo, sum(i.HQty) as HQty
+        from Kf_ICInventory i
+        where exists (select 1 from Kf_ICStockBillSub s where s.HInterID = p_HInterID and s.HMaterID = i.HMaterID
+                      and i.HWHID in (s.HWHID, s.HSCWHID) and s.HBatchNo = i.HBatchNo)
+        group by i.HMaterID, i.HWHID, i.HBatchNo having sum(i.HQty) < 0
+        order by i.HMaterID
+    loop
+        return query select 0, ('物料' || r.HMaterID || '在仓库' || r.HWHID || '的库存为' || r.HQty || '，不能出现负库存')::varchar;
+        return;
+    end loop;
+    return query select 1, ''::varchar;
+end $$;

@@ -160,11 +160,6 @@ namespace DAL.Tests
             Assert.Contains("会计期间", s);
             Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillMain where HInterID=@p0", oBill.omodel.HInterID).Rows.Count);
 
-            // A period row for the date gives the bill its year and period.
-            int iYear = 0, iPeriod = 0;
-            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2001,3,'2001-03-01','2001-03-31')");
-            Assert.True(Xt_BaseBillFun.Fun_AllowYearPeriod(oBill.omodel.HDate, ref iYear, ref iPeriod, ref s), s);
-            Assert.Equal(new[] { 2001, 3 }, new[] { iYear, iPeriod });
 
             // A bill number is taken within its own bill type only, and not by the bill itself on modify.
             long lID = StockBill(oBill, "", 0);
@@ -375,6 +370,39 @@ namespace DAL.Tests
             Sql("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,2)", lMater);
             Assert.True(oLoad.CheckKF(lID, 1, ref s), s);
             Assert.Equal(1, Qty("select sum(HQty) from Kf_VirtualICInventory where HMaterID=@p0", lMater));
+        }
+
+        [Fact]
+        public void HandheldMoveIsSavedInItsPeriodAgainstTheRequest()
+        {
+            string s = "";
+            long lReq = NewID(), lID = NewID(), lMater = lID + 900000;
+            Sql("insert into Kf_MoveStockRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "MQ" + lReq);
+            Sql("insert into Kf_MoveStockRequestBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,@p1,10)", lReq, lMater);
+            ClsKf_MoveStockBill oBill = new ClsKf_MoveStockBill();
+            // Two barcodes scanned against the request line, from warehouse 8 to 9.
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            foreach (int i in new[] { 2, 3 })
+            {
+                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = oBill.BillType, HMaterID = lMater,
+                    HSCWHID = 8, HWhID = 9, HQty = i, HBarCode = "MB" + i, HSourceInterID = lReq, HSourceEntryID = 1 };
+                Assert.True(oScan.AddNew_Source(ref s), s);
+            }
+            oBill.omodel.HInterID = lID;
+            oBill.omodel.HBillNo = "MV" + lID;
+            oBill.omodel.HDate = new DateTime(2002, 6, 10);
+
+            // Refused until June 2002 has an accounting period; then saved in it.
+            Assert.False(oBill.AddBill_PDA_MoveStockRequest(ref s));
+            Assert.Contains("会计期间", s);
+            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,6,'2002-06-01','2002-06-30')");
+            Assert.True(oBill.AddBill_PDA_MoveStockRequest(ref s), s);
+
+            ClsKf_MoveStockBill oLoad = new ClsKf_MoveStockBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal(new long[] { 2002, 6, 2 }, new long[] { oLoad.omodel.HYear, oLoad.omodel.HPeriod, oLoad.omodel.HBillStatus });
+            Assert.Equal(5, oLoad.DetailColl.Single().HQty);
+            Assert.Equal(5, Qty("select HRelationQty from Kf_MoveStockRequestBillSub where HInterID=@p0", lReq));
         }
     }
 }
