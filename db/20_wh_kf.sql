@@ -287,3 +287,13 @@ begin
     end loop;
     return query select 1, ''::varchar;
 end $$;
+
+-- A red (returned) sales issue scanned against sales return notices: the same lines as a blue
+-- one (HRedBlueFlag on the header tells them apart), and the notice lines take the quantities.
+create function h_p_Kf_SellOutBillSub_Red_Insert(p_HInterID bigint, p_HBillNo varchar) returns void language sql as $$
+    select h_p_Kf_ICStockBillSub_FromScans(p_HInterID, '1205');
+$$;
+
+create function h_p_Xs_UpDateSeOutStockBackRelation_Add(p_HInterID bigint) returns void language sql as $$
+    select h_p_Xs_UpDateSeOutStockRelation_Back_Add(p_HInterID);
+$$;

@@ -404,5 +404,37 @@ namespace DAL.Tests
             Assert.Equal(5, oLoad.DetailColl.Single().HQty);
             Assert.Equal(5, Qty("select HRelationQty from Kf_MoveStockRequestBillSub where HInterID=@p0", lReq));
         }
+
+        [Fact]
+        public void HandheldRedSalesIssueTakesAndGivesBackTheReturnNotice()
+        {
+            string s = "";
+            long lNotice = NewID(), lID = NewID();
+            Sql("insert into Xs_SeOutStockBackBillSub(HInterID,HEntryID,HQty) values(@p0,1,6)", lNotice);
+            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,7,'2002-07-01','2002-07-31')");
+            ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            foreach (int i in new[] { 1, 2 })
+            {
+                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = oBill.BillType, HMaterID = 5,
+                    HWhID = 8, HQty = i, HBarCode = "RB" + i, HSourceInterID = lNotice, HSourceEntryID = 1 };
+                Assert.True(oScan.AddNew_Source(ref s), s);
+            }
+            oBill.omodel.HInterID = lID;
+            oBill.omodel.HBillNo = "RS" + lID;
+            oBill.omodel.HDate = new DateTime(2002, 7, 3);
+            oBill.omodel.HRedBlueFlag = true;
+            oBill.omodel.HMainSourceBillType = "退货通知单";
+            Assert.True(oBill.AddBill_PDA_Red(ref s), s);
+            string sNoticeQty = "select HRelationQty from Xs_SeOutStockBackBillSub where HInterID=@p0";
+            Assert.Equal(3, Qty(sNoticeQty, lNotice));
+
+            ClsKf_SellOutBill oLoad = new ClsKf_SellOutBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.True(oLoad.omodel.HRedBlueFlag);
+            Assert.Equal(3, oLoad.DetailColl.Single().HQty);
+            Assert.True(oLoad.DeleteBill(lID, ref s), s);
+            Assert.Equal(0, Qty(sNoticeQty, lNotice));
+        }
     }
 }
