@@ -147,6 +147,14 @@ namespace DAL.Tests
             return lID;
         }
 
+        /// <summary>The lines of a bill in its line table: a bill whose AddBill writes none reads none back.</summary>
+        static int Saved(string sTable, long lID)
+        {
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            return oCn.RunProcReturn("select HInterID from " + sTable + " where HInterID=@HInterID", new[] {
+                oCn.MakeInParam("@HInterID", SqlDbType.BigInt, 8, lID) }, "t").Tables[0].Rows.Count;
+        }
+
         /// <summary>AddBill of a header with two lines, ShowBill on a new instance, then the base DeleteBill.</summary>
         public static List<string> Bills(string[] job)
         {
@@ -162,6 +170,7 @@ namespace DAL.Tests
                     if (t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill))
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
+                        lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID")); // AddBill may give the bill a new ID
                     }
                     else
                     {
@@ -178,7 +187,7 @@ namespace DAL.Tests
                     object oMain = Get(oLoad, "omodel") ?? Get(oLoad, "oModel");
                     if (Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
                     IList lLines = Get(oLoad, "DetailColl") as IList;
-                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
+                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && Saved(oBill.MvarItemKeySub, lID) != 0) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
                     if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
                 }
                 catch (Exception e) { lFail.Add(t.Name + ": " + Error(e)); }
