@@ -128,14 +128,14 @@ DeleteRelation (ref  sReturn, lngBillKey);
                   oCn.BeginTran();	
                   //单据主表插入
                   oCn.RunProc("Insert Into Sc_ICMOBillStatus_Tmp "+
-                  "(HYear,HPeriod,HBillType,HDate,HICMOInterID,"+
+                  "(HInterID,HYear,HPeriod,HBillType,HDate,HICMOInterID,"+
                   "HICMOBillNo,HSplitNO,HICMOStatus,HMaterID,HMaterNumber,"+
                   "HUnitID,HUnitNumber,HSourceID,HSourceNumber,HPlanQty,"+
                   "HSplitPlanQty,HSplitRelationQty,HDatePlanQty,HUnitFinishQty,HDateFinishQty,"+
                   "HBadQty,HUnitBadQty,HWasterQty,HSumTimes,HFinishFlag,"+
                   "HCurWorkFlag,HCurQualityFlag,HBeginDate,HEndDate,HRemark,"+
                   "HSourceInterID,HSourceEntryID,HSourceBillNo,HSourceBillType,HRelationInterID)"+
-                  "  values("+omodel.HYear.ToString()+","+omodel.HPeriod.ToString()+",'"+SqlText(omodel.HBillType)+"','"+omodel.HDate.ToShortDateString()+"',"+omodel.HICMOInterID.ToString()+
+                  "  values("+omodel.HInterID.ToString()+","+omodel.HYear.ToString()+","+omodel.HPeriod.ToString()+",'"+SqlText(omodel.HBillType)+"','"+omodel.HDate.ToShortDateString()+"',"+omodel.HICMOInterID.ToString()+
                   ",'"+SqlText(omodel.HICMOBillNo)+"','"+SqlText(omodel.HSplitNO)+"',"+omodel.HICMOStatus.ToString()+","+omodel.HMaterID.ToString()+",'"+SqlText(omodel.HMaterNumber)+"',"+omodel.HUnitID.ToString()+
                   ",'"+SqlText(omodel.HUnitNumber)+"',"+omodel.HSourceID.ToString()+",'"+SqlText(omodel.HSourceNumber)+"',"+omodel.HPlanQty.ToString()+","+omodel.HSplitPlanQty.ToString()+
                   ","+omodel.HSplitRelationQty.ToString()+","+omodel.HDatePlanQty.ToString()+","+omodel.HUnitFinishQty.ToString()+","+omodel.HDateFinishQty.ToString()+","+omodel.HBadQty.ToString()+

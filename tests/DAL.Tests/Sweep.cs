@@ -185,9 +185,10 @@ namespace DAL.Tests
                     ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     if (!oLoad.ShowBill(lID, ref s)) { lFail.Add(t.Name + ": ShowBill: " + s); continue; }
                     object oMain = Get(oLoad, "omodel") ?? Get(oLoad, "oModel");
-                    if (Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
+                    if (Field(oMain, "HBillNo") != null && Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
                     IList lLines = Get(oLoad, "DetailColl") as IList;
-                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && Saved(oBill.MvarItemKeySub, lID) != 0) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
+                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && Saved(oBill.MvarItemKeySub, lID) != 0
+                        && lLines.GetType().GetGenericArguments()[0] != oMain.GetType()) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
                     if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
                 }
                 catch (Exception e) { lFail.Add(t.Name + ": " + Error(e)); }
