@@ -213,3 +213,284 @@ BEGIN
     END IF;
     RETURN QUERY SELECT 99, ''::varchar;
 END $$;
+
+-- ---------------------------------------------------------------- flow cards, work orders, plans
+-- May a flow card (process exchange) be deleted: not once a station bill counts on one of its lines.
+CREATE OR REPLACE FUNCTION h_p_Mes_ProcExchDeleteCtrl(p_HInterID bigint)
+RETURNS TABLE(HBack integer, HBackRemark varchar) LANGUAGE plpgsql AS $$
+BEGIN
+    IF EXISTS (SELECT 1 FROM Sc_ProcessExchangeBillSub WHERE HInterID = p_HInterID
+               AND (coalesce(HRelationQty_In, 0) <> 0 OR coalesce(HRelationQty_Out, 0) <> 0 OR coalesce(HRelationQty_WWOrder, 0) <> 0))
+       OR EXISTS (SELECT 1 FROM Sc_StationInBillMain WHERE HProcExchInterID = p_HInterID)
+       OR EXISTS (SELECT 1 FROM Sc_StationOutBillMain WHERE HProcExchInterID = p_HInterID) THEN
+        RETURN QUERY SELECT 1, '流转卡已有进出站记录，不能删除！'::varchar; RETURN;
+    END IF;
+    RETURN QUERY SELECT 0, ''::varchar;
+END $$;
+
+-- May a work order be deleted: not once a flow card, process plan, report or feeding list refers to it.
+CREATE OR REPLACE FUNCTION h_p_Mes_ICMODeleteCtrl(p_HInterID bigint)
+RETURNS TABLE(HBack integer, HBackRemark varchar) LANGUAGE plpgsql AS $$
+BEGIN
+    IF EXISTS (SELECT 1 FROM Sc_ProcessExchangeBillMain WHERE HICMOInterID = p_HInterID AND coalesce(HDeleteMan, '') = '')
+       OR EXISTS (SELECT 1 FROM Sc_ProcessPlanMain WHERE HICMOInterID = p_HInterID AND coalesce(HDeleteMan, '') = '')
+       OR EXISTS (SELECT 1 FROM Sc_ProcessReportSub WHERE HICMOInterID = p_HInterID)
+       OR EXISTS (SELECT 1 FROM Sc_ICMOBillMain WHERE HInterID = p_HInterID AND coalesce(HRelationQty, 0) <> 0) THEN
+        RETURN QUERY SELECT 1, '生产任务单已被下游单据引用，不能删除！'::varchar; RETURN;
+    END IF;
+    RETURN QUERY SELECT 0, ''::varchar;
+END $$;
+
+-- Process back plan: the plan goes back to before it was released (its lines' relation quantities
+-- cleared).
+CREATE OR REPLACE FUNCTION h_p_Sc_ProcessPlanUpdateToPlanDelete(p_HInterID bigint)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_ProcessPlanSub SET HRelationQty = 0 WHERE HInterID = p_HInterID;
+END $$;
+
+-- ---------------------------------------------------------------- daily plans (ICMO / process-plan sort)
+-- Plan begin / end date of a daily plan row (of either kind).
+CREATE OR REPLACE FUNCTION h_p_K3_SetICMOSortBillBeginDate(p_HInterID bigint, p_Date timestamp)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_ICMOSortBillMain SET HPlanBeginDate = p_Date WHERE HInterID = p_HInterID;
+    UPDATE Sc_ProcPlanSortBillMain SET HPlanBeginDate = p_Date WHERE HInterID = p_HInterID;
+END $$;
+
+CREATE OR REPLACE FUNCTION h_p_K3_SetICMOSortBillEndDate(p_HInterID bigint, p_Date timestamp)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_ICMOSortBillMain SET HPlanEndDate = p_Date WHERE HInterID = p_HInterID;
+    UPDATE Sc_ProcPlanSortBillMain SET HPlanEndDate = p_Date WHERE HInterID = p_HInterID;
+END $$;
+
+-- A daily plan row is closed when closed itself or when its department's day is closed (日计划结案).
+CREATE OR REPLACE FUNCTION h_p_Sc_GetICMOSortClose(p_HInterID bigint)
+RETURNS TABLE(HInterID bigint) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY SELECT m.HInterID FROM Sc_ICMOSortBillMain m WHERE m.HInterID = p_HInterID
+        AND (coalesce(m.HCloseMan, '') <> '' OR EXISTS (SELECT 1 FROM Sc_ICMOSortCloseBillMain c
+             WHERE c.HDeptID = m.HDeptID AND c.HDate::date = m.HDate::date));
+END $$;
+
+-- Released (planned) and split quantities of a work order on a resource, over its undeleted daily plans.
+CREATE OR REPLACE FUNCTION h_p_Sc_SetSourceRelationQty(p_HICMOInterID bigint, p_HSourceID bigint)
+RETURNS TABLE(RelationQty numeric, SplitRelationQty numeric) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY SELECT coalesce(sum(HPlanQty), 0), coalesce(sum(HSplitPlanQty), 0) FROM Sc_ICMOSortBillMain
+        WHERE HICMOInterID = p_HICMOInterID AND HSourceID = p_HSourceID AND coalesce(HDeleteMan, '') = '';
+END $$;
+
+-- Scheduled (put in) quantities of a work order on a resource, over the undeleted scheduling rows.
+CREATE OR REPLACE FUNCTION h_p_Sc_SetSourceStockInQty(p_HICMOInterID bigint, p_HSourceID bigint)
+RETURNS TABLE(RelationQty numeric, SplitRelationQty numeric) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY SELECT coalesce(sum(q.HWorkQty), 0), coalesce(sum(q.HSplitRelationQty), 0) FROM (
+        SELECT a.HWorkQty, a.HSplitRelationQty FROM Sc_WorkBillAutoSortBillMain a
+         WHERE a.HICMOInterID = p_HICMOInterID AND a.HSourceID = p_HSourceID AND coalesce(a.Hdeleteman, '') = ''
+        UNION ALL
+        SELECT b.HWorkQty, b.HSplitRelationQty FROM Sc_WorkBillMonthSortBillMain b
+         WHERE b.HICMOInterID = p_HICMOInterID AND b.HSourceID = p_HSourceID AND coalesce(b.Hdeleteman, '') = '') q;
+END $$;
+
+-- Standard output of a material on a resource (the latest standard-work-quantity bill); the process
+-- is not kept on that bill.
+CREATE OR REPLACE FUNCTION h_p_Sc_SetSourceWorkQty(p_HMaterID bigint, p_HProcID bigint, p_HSourceID bigint)
+RETURNS TABLE(HWorkQty numeric) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY SELECT coalesce(HStdQty, 0) FROM Sc_StdWorkQtyBillMain
+        WHERE HMaterID = p_HMaterID AND HSourceID = p_HSourceID AND coalesce(HDeleteMan, '') = ''
+        ORDER BY HInterID DESC LIMIT 1;
+END $$;
+
+CREATE OR REPLACE FUNCTION h_p_Sc_SetSourceWorkQty_New(p_HMaterID bigint, p_HProcID bigint, p_HSourceID bigint)
+RETURNS TABLE(HWorkQty numeric) LANGUAGE sql AS $$
+    SELECT * FROM h_p_Sc_SetSourceWorkQty(p_HMaterID, p_HProcID, p_HSourceID)
+$$;
+
+CREATE OR REPLACE FUNCTION h_p_Sc_SetLineSourceWorkQty_New(p_HMaterID bigint, p_HProcID bigint, p_HSourceID bigint)
+RETURNS TABLE(HWorkQty numeric) LANGUAGE sql AS $$
+    SELECT * FROM h_p_Sc_SetSourceWorkQty(p_HMaterID, p_HProcID, p_HSourceID)
+$$;
+
+-- Work-order status on the scheduling rows of a work order on a resource: material ready (备料) and
+-- start (开工).
+CREATE OR REPLACE FUNCTION h_p_Sc_SetICMOStatus_ReadyMater(p_HSourceID bigint, p_HICMOInterID bigint, p_Date timestamp, p_HStatus bigint, p_User varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_WorkBillAutoSortBillMain SET HICMOStatus = p_HStatus WHERE HSourceID = p_HSourceID AND HICMOInterID = p_HICMOInterID;
+    UPDATE Sc_WorkBillMonthSortBillMain SET HICMOStatus = p_HStatus WHERE HSourceID = p_HSourceID AND HICMOInterID = p_HICMOInterID;
+END $$;
+
+CREATE OR REPLACE FUNCTION h_p_Sc_SetICMOStatus_ReadyStart(p_HSourceID bigint, p_HICMOInterID bigint, p_Date timestamp, p_HStatus bigint, p_User varchar)
+RETURNS void LANGUAGE sql AS $$
+    SELECT h_p_Sc_SetICMOStatus_ReadyMater(p_HSourceID, p_HICMOInterID, p_Date, p_HStatus, p_User)
+$$;
+
+-- Clears a department's scheduling rows that are not locked: with a date, the scheduling (排程)
+-- rows; without, the monthly ones (the monthly bill calls it with two arguments).
+CREATE OR REPLACE FUNCTION h_p_Sc_DeleteWorkAutoBillList(p_User varchar, p_HDeptID bigint, p_Date varchar DEFAULT NULL)
+RETURNS TABLE(HBack integer) LANGUAGE plpgsql AS $$
+BEGIN
+    IF p_Date IS NULL THEN
+        DELETE FROM Sc_WorkBillMonthSortBillSub s USING Sc_WorkBillMonthSortBillMain m
+         WHERE s.HInterID = m.HInterID AND m.HDeptID = p_HDeptID AND coalesce(m.HLocked, 0) = 0;
+        DELETE FROM Sc_WorkBillMonthSortBillMain WHERE HDeptID = p_HDeptID AND coalesce(HLocked, 0) = 0;
+    ELSE
+        DELETE FROM Sc_WorkBillAutoSortBillSub s USING Sc_WorkBillAutoSortBillMain m
+         WHERE s.HInterID = m.HInterID AND m.HDeptID = p_HDeptID AND coalesce(m.HLocked, 0) = 0;
+        DELETE FROM Sc_WorkBillAutoSortBillMain WHERE HDeptID = p_HDeptID AND coalesce(HLocked, 0) = 0;
+    END IF;
+    RETURN QUERY SELECT 0;
+END $$;
+
+-- A daily-plan change bill applied to its daily plan row: the new quantity (HChangeQty) replaces
+-- the old one.
+CREATE OR REPLACE FUNCTION h_p_Sc_ICMOSortBill_UPDATE(p_HInterID bigint)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_ICMOSortBillMain s SET HPlanQty = c.HChangeQty
+    FROM Sc_ICMOSortChangeBillMain c
+    WHERE c.HInterID = p_HInterID AND s.HInterID = c.HSourceInterID;
+END $$;
+
+-- ---------------------------------------------------------------- production report (barcodes)
+-- A barcode checked before it is reported: first result its barcode row, second (HBack,
+-- HBackRemark): 0 may be reported, 1 unknown barcode, 2 already reported.
+CREATE OR REPLACE FUNCTION h_p_Sc_CheckICMOReportBill(p_HBarCode varchar)
+RETURNS SETOF refcursor LANGUAGE plpgsql AS $$
+DECLARE c1 refcursor; c2 refcursor; sStatus varchar; bFound boolean;
+BEGIN
+    OPEN c1 FOR SELECT b.HItemID, b.HBarCode, b.HBarCodeStatus, b.HQty, b.HReadyQty, b.HinitQty, b.HMaterID, b.HUnitID,
+        b.HBatchNo, b.HSourceInterID, b.HSourceEntryID, b.HSourceBillNo, b.HSourceBillType
+        FROM Gy_BarCodeBill b WHERE b.HBarCode = p_HBarCode;
+    RETURN NEXT c1;
+    SELECT b.HBarCodeStatus INTO sStatus FROM Gy_BarCodeBill b WHERE b.HBarCode = p_HBarCode;
+    bFound := FOUND;
+    IF NOT bFound THEN
+        OPEN c2 FOR SELECT 1 HBack, '条码不存在！'::varchar HBackRemark;
+    ELSIF coalesce(sStatus, '') = '汇报' THEN
+        OPEN c2 FOR SELECT 2 HBack, '条码已汇报！'::varchar HBackRemark;
+    ELSE
+        OPEN c2 FOR SELECT 0 HBack, ''::varchar HBackRemark;
+    END IF;
+    RETURN NEXT c2;
+END $$;
+
+-- The handheld's scanned report rows (Sc_ICMOReportBillSub_WMS) of a work order (HSource) not yet
+-- reported become the lines of report HInterID, and are marked as taken by it.
+CREATE OR REPLACE FUNCTION h_p_Sc_ICMOReportBillSub_Insert(p_HInterID bigint, p_HSource bigint, p_HBillNo varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO Sc_ICMOReportBillSub (HInterID, HEntryID, HBarCode, HQty, HSourceInterID, HSourceEntryID, HSourceBillNo, HSourceBillType,
+        HICMOInterID, HICMOBillNo)
+    SELECT p_HInterID, row_number() OVER (ORDER BY w.HInterID), w.HBarCode, w.HQty, w.HSourceInterID, w.HSourceEntryID, w.HSourceBillNo,
+        w.HSourceBillType, w.HSourceInterID, w.HSourceBillNo
+    FROM Sc_ICMOReportBillSub_WMS w WHERE w.HSourceInterID = p_HSource AND coalesce(w.HRelationInterID, 0) = 0;
+    UPDATE Sc_ICMOReportBillSub_WMS SET HRelationInterID = p_HInterID, HRelationBillNo = p_HBillNo
+     WHERE HSourceInterID = p_HSource AND coalesce(HRelationInterID, 0) = 0;
+END $$;
+
+-- After a report is saved: a line whose barcode is unknown, or whose barcode has been reported beyond
+-- its quantity, refuses it (first column 2, second the reason).
+CREATE OR REPLACE FUNCTION h_p_Sc_ICMOReportBill_Check(p_HInterID bigint, p_Maker varchar)
+RETURNS TABLE(HBack integer, HBackRemark varchar) LANGUAGE plpgsql AS $$
+DECLARE sBarCode varchar;
+BEGIN
+    SELECT s.HBarCode INTO sBarCode FROM Sc_ICMOReportBillSub s LEFT JOIN Gy_BarCodeBill b ON b.HBarCode = s.HBarCode
+     WHERE s.HInterID = p_HInterID AND b.HBarCode IS NULL LIMIT 1;
+    IF FOUND THEN
+        RETURN QUERY SELECT 2, ('条码不存在：' || coalesce(sBarCode, ''))::varchar; RETURN;
+    END IF;
+    SELECT b.HBarCode INTO sBarCode FROM Gy_BarCodeBill b JOIN Sc_ICMOReportBillSub s ON s.HBarCode = b.HBarCode
+     WHERE s.HInterID = p_HInterID AND coalesce(b.HinitQty, 0) > 0 AND b.HQty > b.HinitQty LIMIT 1;
+    IF FOUND THEN
+        RETURN QUERY SELECT 2, ('条码汇报数量超出条码数量：' || sBarCode)::varchar; RETURN;
+    END IF;
+    RETURN QUERY SELECT 0, ''::varchar;
+END $$;
+
+-- Splits (拆) a reported barcode: a new report HInterID / HBillNo of the given status (合格 / 不合格)
+-- with the barcode's line at the given quantity, the header taken from the source report.
+CREATE OR REPLACE FUNCTION h_p_Sc_CaiICMOReportBill(p_HBarCode varchar, p_HInterID bigint, p_HQty numeric, p_Status varchar,
+    p_HBillNo varchar, p_HSourceInterID bigint)
+RETURNS TABLE(HInterID bigint) LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO Sc_ICMOReportBillMain (HBillType, HBillSubType, HInterID, HBillNo, HDate, HMaker, HMakeDate, HYear, HPeriod, HRemark,
+        HEmpID, HGroupID, HDeptID, HCheckType, HWorkShift)
+    SELECT m.HBillType, m.HBillSubType, p_HInterID, p_HBillNo, getdate(), m.HMaker, getdate(), m.HYear, m.HPeriod, m.HRemark,
+        m.HEmpID, m.HGroupID, m.HDeptID, p_Status, m.HWorkShift
+    FROM Sc_ICMOReportBillMain m WHERE m.HInterID = p_HSourceInterID;
+    INSERT INTO Sc_ICMOReportBillSub (HInterID, HEntryID, HBarCode, HQty, HSourceInterID, HSourceEntryID, HSourceBillNo, HSourceBillType,
+        HICMOInterID, HICMOBillNo, HMaterID, HUnitID)
+    SELECT p_HInterID, 1, s.HBarCode, p_HQty, s.HSourceInterID, s.HSourceEntryID, s.HSourceBillNo, s.HSourceBillType,
+        s.HICMOInterID, s.HICMOBillNo, s.HMaterID, s.HUnitID
+    FROM Sc_ICMOReportBillSub s WHERE s.HInterID = p_HSourceInterID AND s.HBarCode = p_HBarCode LIMIT 1;
+    RETURN QUERY SELECT p_HInterID;
+END $$;
+
+-- Is a work order finished on the handheld's report rows: HBool non-empty when what they report
+-- reaches its planned quantity.
+CREATE OR REPLACE FUNCTION h_p_Sc_ICMOReportBill_WMSQty(p_HInterID bigint)
+RETURNS TABLE(HBool varchar, HQty numeric, HPlanQty numeric) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY SELECT (CASE WHEN coalesce(i.HPlanQty, 0) > 0 AND q.n >= i.HPlanQty THEN '是' ELSE '' END)::varchar, q.n, i.HPlanQty
+    FROM Sc_ICMOBillMain i,
+         (SELECT coalesce(sum(w.HQty), 0) n FROM Sc_ICMOReportBillSub_WMS w WHERE w.HSourceInterID = p_HInterID) q
+    WHERE i.HInterID = p_HInterID;
+END $$;
+
+-- ---------------------------------------------------------------- others
+-- Standard work quantity saved: the earlier bills for the same work order, resource and group give way
+-- to it (marked deleted).
+CREATE OR REPLACE FUNCTION h_p_Sc_StdWorkQtyBill_Check(p_HInterID bigint, p_Maker varchar, p_HICMOBillNo varchar, p_HSourceID bigint,
+    p_HGroupID bigint, p_Date varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_StdWorkQtyBillMain SET HDeleteMan = p_Maker, HDeleteDate = getdate()
+     WHERE HInterID <> p_HInterID AND HICMOBillNo = p_HICMOBillNo AND HSourceID = p_HSourceID AND HGroupID = p_HGroupID
+       AND coalesce(HDeleteMan, '') = '';
+END $$;
+
+-- Process stock-take lines come from the handheld's count rows, which this database does not keep:
+-- the lines a resubmission brings replace nothing here.
+CREATE OR REPLACE FUNCTION h_p_Sc_WIPStockCheckBillSub_Insert(p_HInterID bigint, p_HBillNo varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+END $$;
+
+-- Audit of a pack-union bill: the pack barcode becomes a barcode of its own holding the packed
+-- quantity, and its lines are marked packed.
+CREATE OR REPLACE FUNCTION h_p_WMS_PackUnionToBarCode(p_HInterID bigint)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO Gy_BarCodeBill (HBarCode, HBarCodeType, HMaterID, HUnitID, HQty, HinitQty, HSourceInterID, HSourceBillType, HStopflag)
+    SELECT m.HBarCode_Pack, '箱码', m.HMaterID, m.HUnitID, (SELECT coalesce(sum(s.HQty), 0) FROM Sc_PackUnionBillSub s WHERE s.HInterID = m.HInterID),
+        (SELECT coalesce(sum(s.HQty), 0) FROM Sc_PackUnionBillSub s WHERE s.HInterID = m.HInterID), m.HInterID, m.HBillType, 0
+    FROM Sc_PackUnionBillMain m
+    WHERE m.HInterID = p_HInterID AND NOT EXISTS (SELECT 1 FROM Gy_BarCodeBill b WHERE b.HBarCode = m.HBarCode_Pack);
+    UPDATE Sc_PackUnionBillSub SET HStatus = 1 WHERE HInterID = p_HInterID;
+END $$;
+
+-- Audit of a scrap request (or of a mould maintenance plan, whose lines are not kept here): a stock
+-- move bill (1207) of its lines from the production warehouse to the scrap warehouse.
+CREATE OR REPLACE FUNCTION h_p_Kf_MoveStockBill_Add(p_HSourceInterID bigint, p_HInterID bigint, p_HBillNo varchar, p_Maker varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM Sc_MateWasterRequestBillMain WHERE HInterID = p_HSourceInterID) THEN
+        RETURN;
+    END IF;
+    INSERT INTO Kf_ICStockBillMain (HInterID, HBillType, HBillSubType, HBillNo, HDate, HYear, HPeriod, HRemark, HMaker, HMakeDate,
+        HWHID, HSCWHID, HEmpID, HDeptID, HMainSourceBillType)
+    SELECT p_HInterID, '1207', '1207', p_HBillNo, getdate(), m.HYear, m.HPeriod, m.HRemark, p_Maker, getdate(),
+        m.HWHID, m.HSCWHID, m.HEmpID, m.HDeptID, m.HBillType
+    FROM Sc_MateWasterRequestBillMain m WHERE m.HInterID = p_HSourceInterID;
+    INSERT INTO Kf_ICStockBillSub (HInterID, HEntryID, HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo, HMaterID, HUnitID,
+        HQty, HQtyMust, HPrice, HMoney, HBatchNo, HWHID, HSCWHID)
+    SELECT p_HInterID, s.HEntryID, s.HInterID, s.HEntryID, m.HBillType, m.HBillNo, s.HMaterID, s.HUnitID,
+        s.HQty, s.HQty, s.HPrice, s.HMoney, s.HBatchNo, m.HWHID, m.HSCWHID
+    FROM Sc_MateWasterRequestBillSub s JOIN Sc_MateWasterRequestBillMain m ON m.HInterID = s.HInterID
+    WHERE s.HInterID = p_HSourceInterID;
+    UPDATE Sc_MateWasterRequestBillSub SET HRelationQty = coalesce(HRelationQty, 0) + coalesce(HQty, 0) WHERE HInterID = p_HSourceInterID;
+END $$;

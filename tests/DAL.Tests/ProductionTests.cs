@@ -1,3 +1,7 @@
+using System;
+using System.Data;
+using System.Linq;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -8,7 +12,194 @@ namespace DAL.Tests
         [Fact]
         public void EveryBillSavesAndLoads()
         {
-            Sweep.Check(Sweep.Bills(Jobs.Production));
+            // The two scheduling bills are saved and loaded by batch, not by bill: ScheduleIsSavedByBatch.
+            Sweep.Check(Sweep.Bills(Jobs.Production.Except(new[] { "ClsSc_WorkBillAutoSortBill", "ClsSc_WorkBillMonthSortBill" }).ToArray()));
+        }
+
+        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+
+        static DataTable Run(string sSql, params object[] oValues)
+        {
+            DataSet ds = oCn.RunProcReturn(sSql, oValues.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.Decimal, 50, v)).ToArray(), "t");
+            return ds.Tables.Count == 0 ? null : ds.Tables[0];
+        }
+
+        static object Value(string sSql, params object[] oValues)
+        {
+            return Run(sSql, oValues).Rows[0][0];
+        }
+
+        // A flow card (no AddBill of its own: its rows put in plainly) with one line of 10.
+        static long NewFlowCard()
+        {
+            string s = "";
+            long lCard = ClsPub.CreateBillID("3772", ref s);
+            Run("insert into Sc_ProcessExchangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lCard, "FC" + lCard);
+            Run("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lCard);
+            return lCard;
+        }
+
+        static ClsSc_StationInBill StationIn(long lCard, double dQty)
+        {
+            ClsSc_StationInBill o = new ClsSc_StationInBill();
+            o.omodel.HBillNo = "SI" + lCard;
+            o.omodel.HSourceName = "";
+            o.omodel.HProcExchInterID = lCard;
+            o.omodel.HProcExchEntryID = 1;
+            o.omodel.HQty = dQty;
+            return o;
+        }
+
+        static double InQty(long lCard)
+        {
+            return Convert.ToDouble(Value("select HRelationQty_In from Sc_ProcessExchangeBillSub where HInterID=@p0 and HEntryID=1", lCard));
+        }
+
+        [Fact]
+        public void StationInIsCountedOnTheFlowCardLineWithinItsQuantity()
+        {
+            string s = "";
+            long lCard = NewFlowCard();
+            ClsSc_StationInBill oIn = StationIn(lCard, 6);
+            Assert.True(oIn.AddBill(ref s), s);
+            Assert.Equal(6, InQty(lCard));
+
+            // 6 + 5 would pass the line's 10: refused, and nothing of it is kept.
+            ClsSc_StationInBill oOver = StationIn(lCard, 5);
+            Assert.False(oOver.AddBill(ref s));
+            Assert.Contains("超出", s);
+            Assert.Equal(6, InQty(lCard));
+            Assert.False(new ClsSc_StationInBill().ShowBill(oOver.omodel.HInterID, ref s));
+
+            oIn.omodel.HQty = 4;
+            Assert.True(oIn.ModifyBill(oIn.omodel.HInterID, ref s), s);
+            Assert.Equal(4, InQty(lCard));
+
+            // The flow card cannot go while a station bill counts on it.
+            ClsSc_ProcessExchangeBill oCard = new ClsSc_ProcessExchangeBill();
+            Assert.False(oCard.Fun_AllowDeleteBill(lCard, ref s));
+            Assert.True(oIn.DeleteBill(oIn.omodel.HInterID, lCard, 1, ref s), s);
+            Assert.Equal(0, InQty(lCard));
+            Assert.True(oCard.Fun_AllowDeleteBill(lCard, ref s), s);
+        }
+
+        [Fact]
+        public void AuditedStationInCannotBeDeleted()
+        {
+            string s = "";
+            ClsPub.CurUserName = "tester";
+            ClsSc_StationInBill oIn = StationIn(NewFlowCard(), 1);
+            Assert.True(oIn.AddBill(ref s), s);
+            long lID = oIn.omodel.HInterID;
+            Assert.True(oIn.DeleteCheck(lID, "进站", ref s), s);
+
+            Assert.True(oIn.CheckBill(lID, ref s), s);
+            Assert.Equal("tester", Value("select HChecker from Sc_StationInBillMain where HInterID=@p0", lID));
+            Assert.False(oIn.DeleteCheck(lID, "进站", ref s));
+            Assert.Contains("审核", s);
+
+            Assert.True(oIn.AbandonCheck(lID, ref s), s);
+            Assert.True(oIn.DeleteCheck(lID, "进站", ref s), s);
+        }
+
+        [Fact]
+        public void ProcessReportKeepsWorkOrderQuantityInStep()
+        {
+            string s = "";
+            ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
+            Sweep.Fill(oIcmo.omodel, "WO");
+            oIcmo.omodel.HPlanQty = 100;
+            oIcmo.omodel.HRelationQty = 0;
+            Assert.True(oIcmo.AddBill(ref s), s);
+            long lIcmo = oIcmo.omodel.HInterID;
+            Func<double> fRelation = () => { ClsSc_ICMOBill o = new ClsSc_ICMOBill(); o.ShowBill(lIcmo, ref s); return o.omodel.HRelationQty; };
+
+            // The report has no AddBill of its own: its rows are put in as its form saves them, then
+            // the form calls AddNewRelation.
+            long lRep = ClsPub.CreateBillID("3714", ref s);
+            Run("insert into Sc_ProcessReportMain(HInterID,HBillNo) values(@p0,@p1)", lRep, "PR" + lRep);
+            Run("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,1,@p1,30)", lRep, lIcmo);
+            Run("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,2,@p1,20)", lRep, lIcmo);
+            ClsSc_ProcessReport oRep = new ClsSc_ProcessReport();
+            oRep.AddNewRelation(ref s, lRep);
+            Assert.Equal(50, fRelation());
+            Assert.False(oIcmo.Fun_AllowDeleteBill(lIcmo, ref s));
+
+            Assert.True(oRep.ShowBill(lRep, ref s) && oRep.DeleteBill(lRep, ref s), s);
+            Assert.Equal(0, fRelation());
+            Assert.True(oIcmo.Fun_AllowDeleteBill(lIcmo, ref s), s);
+        }
+
+        [Fact]
+        public void ReportedBarcodeIsCountedAndRefusedASecondTime()
+        {
+            string s = "", sBar = "BC" + Environment.TickCount;
+            Run("insert into Gy_BarCodeBill(HBarCode,HQty,HinitQty) values(@p0,0,8)", sBar);
+            DataSet ods = new ClsSc_ICMOReportBill().GetInfo(sBar, ref s);
+            Assert.Equal(sBar, ods.Tables[0].Rows[0]["HBarCode"]);
+            Assert.Equal(0, Convert.ToInt32(ods.Tables[1].Rows[0][0]));
+            Assert.Equal(0, new ClsSc_ICMOReportBill().GetInfo("NO" + sBar, ref s).Tables[0].Rows.Count);
+
+            // A handheld scan of 5 on the barcode, reported for its work order.
+            long lIcmo = ClsPub.CreateBillID("3710", ref s);
+            ClsSc_ICMOReportBillSub_WMS oScan = new ClsSc_ICMOReportBillSub_WMS();
+            oScan.omodel.HBarCode = sBar;
+            oScan.omodel.HQty = 5;
+            oScan.omodel.HSourceInterID = lIcmo;
+            Assert.True(oScan.AddBill(ref s), s);
+            ClsSc_ICMOReportBill oRep = new ClsSc_ICMOReportBill();
+            oRep.omodel.HInterID = ClsPub.CreateBillID(oRep.BillType, ref s);
+            oRep.omodel.HBillNo = oRep.GetNewBillNo();
+            oRep.omodel.HCheckType = "合格";
+            Assert.True(oRep.AddBillMul_PDA(lIcmo, ref s), s);
+            Assert.Equal(5, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+
+            s = "";
+            new ClsSc_ICMOReportBill().GetInfo(sBar, ref s);
+            Assert.Equal("条码已汇报！", s);
+
+            oRep.DeleteRelation(oRep.omodel.HInterID);
+            Assert.Equal(8, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+            Assert.Equal("", Convert.ToString(Value("select HBarCodeStatus from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+        }
+
+        [Fact]
+        public void ScheduleIsSavedByBatch()
+        {
+            string s = "";
+            long lDept = 900000 + Environment.TickCount % 100000;
+
+            ClsSc_WorkBillAutoSortBill oAuto = new ClsSc_WorkBillAutoSortBill();
+            Model.ClsSc_WorkBillAutoSortBillMain oMain = (Model.ClsSc_WorkBillAutoSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillMain(), "AS");
+            oMain.HInterID = ClsPub.CreateBillID(oAuto.BillType, ref s);
+            oMain.HDeptID = lDept;
+            oMain.HICMOInterID = lDept;
+            oMain.HLocked = false;
+            oAuto.MainColl.Add(oMain);
+            oAuto.DetailColl.Add((Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS"));
+            Assert.True(oAuto.AddBill(lDept, oMain.HInterID, ref s), s);
+            Assert.Equal(oMain.HInterID, oAuto.GetRelationInterIDByDept(lDept));
+            ClsSc_WorkBillAutoSortBill oLoad = new ClsSc_WorkBillAutoSortBill();
+            Assert.True(oLoad.ShowBill(oMain.HInterID, ref s), s);
+            Assert.Equal("AS", oLoad.MainColl.Single().HBillNo);
+            Assert.Single(oLoad.DetailColl);
+            Assert.True(oAuto.SetICMOBill_HangUp(lDept));
+            Assert.True(oAuto.SetICMOBill_UnHangUp(lDept));
+
+            // The department's unlocked schedule is cleared.
+            Assert.True(oAuto.DeleteBillUnlock(lDept));
+            Assert.False(new ClsSc_WorkBillAutoSortBill().ShowBill(oMain.HInterID, ref s));
+
+            ClsSc_WorkBillMonthSortBill oMonth = new ClsSc_WorkBillMonthSortBill();
+            Model.ClsSc_WorkBillMonthSortBillMain oMonthMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "MS");
+            oMonthMain.HInterID = ClsPub.CreateBillID(oMonth.BillType, ref s);
+            oMonthMain.HDeptID = lDept;
+            oMonthMain.HLocked = false;
+            oMonth.MainColl.Add(oMonthMain);
+            Assert.True(oMonth.AddBill(lDept, oMonthMain.HInterID, ref s), s);
+            Assert.True(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s), s);
+            Assert.True(oMonth.DeleteBillUnlock(lDept));
+            Assert.False(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s));
         }
     }
 }
