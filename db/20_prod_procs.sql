@@ -494,3 +494,58 @@ BEGIN
     WHERE s.HInterID = p_HSourceInterID;
     UPDATE Sc_MateWasterRequestBillSub SET HRelationQty = coalesce(HRelationQty, 0) + coalesce(HQty, 0) WHERE HInterID = p_HSourceInterID;
 END $$;
+
+-- A process-plan change bill applied to the plan: each change line replaces the plan line it comes
+-- from (HSourceInterID / HSourceEntryID).
+CREATE OR REPLACE FUNCTION Sc_ProcessPlanChange_update(p_HInterID bigint)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Sc_ProcessPlanSub p SET HProcNo = c.HProcNo, HProcID = c.HProcID, HProcNumber = c.HProcNumber, HWorkRemark = c.HWorkRemark,
+        HCenterID = c.HCenterID, HDeptID = c.HDeptID, HDeptNumber = c.HDeptNumber, HGroupID = c.HGroupID, HGroupNumber = c.HGroupNumber,
+        HWorkerID = c.HWorkerID, HWorkerNumber = c.HWorkerNumber, HSourceID = c.HSourceID, HQty = c.HQty, HTimeUnit = c.HTimeUnit,
+        HPlanWorkTimes = c.HPlanWorkTimes, HPlanBeginDate = c.HPlanBeginDate, HPlanEndDate = c.HPlanEndDate, HRemark = c.HRemark
+    FROM Sc_ProcessPlanChangeSub c
+    WHERE c.HInterID = p_HInterID AND p.HInterID = c.HSourceInterID AND p.HEntryID = c.HSourceEntryID;
+END $$;
+
+-- ---------------------------------------------------------------- feeding lists (PPBOM)
+-- A feeding list (投料单, 3720) of a work order from its BOM: each BOM line's quantity per unit times
+-- the planned quantity. (The feeding-list columns come with the source-bill job's table edit.)
+CREATE OR REPLACE FUNCTION h_p_Sc_AddPPBomByICMO(p_HICMOInterID bigint, p_HInterID bigint, p_HBillNo varchar, p_Maker varchar)
+RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO Sc_ppbomBillmain (HInterID, HBillType, HBillNo, HDate, HDeptID, HMaker, HICMOInterID)
+    SELECT p_HInterID, '3720', p_HBillNo, getdate(), i.HDeptID, p_Maker, i.HInterID FROM Sc_ICMOBillMain i WHERE i.HInterID = p_HICMOInterID;
+    INSERT INTO Sc_PPBomBillSub (HInterID, HEntryID, HMaterID, HQtyMust, HQty, HSourceInterID, HSourceEntryID)
+    SELECT p_HInterID, row_number() OVER (ORDER BY b.HEntryID), b.HMaterID,
+        i.HPlanQty * coalesce(b.HQty, 0) / coalesce(nullif(m.HQty, 0), 1) * (1 + coalesce(b.HWasteRate, 0) / 100), 0, i.HInterID, b.HEntryID
+    FROM Sc_ICMOBillMain i JOIN Gy_ICBomBillMain m ON m.HInterID = i.HBomID JOIN Gy_ICBomBillSub b ON b.HInterID = m.HInterID
+    WHERE i.HInterID = p_HICMOInterID;
+END $$;
+
+-- Feeding quantities of a department's daily plans (called with exec, as a procedure): per plan and
+-- feeding-list line, the unit usage (DWYL), planned feed (JHTLS = 本日计划 x DWYL), picked (LLS) and
+-- not yet issued (WFS / YFSL).
+CREATE OR REPLACE FUNCTION h_v_Sc_GetICMOSortPPBOMQty(p_HDeptID bigint)
+RETURNS TABLE(SCRWDH varchar, TLDH varchar, RQ varchar, MainWLDM varchar, MainWLMC varchar, MainGGXH varchar,
+    WLDM varchar, WLMC varchar, GGXH varchar, JLDW varchar, DWYL numeric, JHTLS numeric, BLS numeric, LLS numeric,
+    WFS numeric, YFSL numeric, FAuxQty numeric, FqtyPick numeric, OrderAmount numeric, StockAmount numeric) LANGUAGE plpgsql AS $$
+BEGIN
+    RETURN QUERY
+    SELECT s.HICMOBillNo, p.HBillNo, to_char(s.HDate, 'YYYY-MM-DD')::varchar, pm.HNumber, pm.HName, pm.HModel,
+        cm.HNumber, cm.HName, cm.HModel, u.HName,
+        (ps.HQtyMust / coalesce(nullif(i.HPlanQty, 0), 1))::numeric,
+        (s.HSplitPlanQty * ps.HQtyMust / coalesce(nullif(i.HPlanQty, 0), 1))::numeric,
+        0::numeric, coalesce(ps.HRelationQty, 0)::numeric,
+        (ps.HQtyMust - coalesce(ps.HRelationQty, 0))::numeric, (ps.HQtyMust - coalesce(ps.HRelationQty, 0))::numeric,
+        ps.HQtyMust::numeric, coalesce(ps.HRelationQty, 0)::numeric, i.HPlanQty::numeric, 0::numeric
+    FROM Sc_ICMOSortBillMain s
+    JOIN Sc_ICMOBillMain i ON i.HInterID = s.HICMOInterID
+    JOIN Sc_ppbomBillmain p ON p.HICMOInterID = s.HICMOInterID
+    JOIN Sc_PPBomBillSub ps ON ps.HInterID = p.HInterID
+    LEFT JOIN Gy_Material pm ON pm.HItemID = i.HMaterID
+    LEFT JOIN Gy_Material cm ON cm.HItemID = ps.HMaterID
+    LEFT JOIN Gy_Unit u ON u.HItemID = cm.HUnitID
+    WHERE s.HDeptID = p_HDeptID AND coalesce(s.HDeleteMan, '') = ''
+    ORDER BY s.HDate, s.HICMOBillNo, ps.HEntryID;
+END $$;
