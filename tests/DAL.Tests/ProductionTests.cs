@@ -161,6 +161,13 @@ namespace DAL.Tests
             oRep.DeleteRelation(oRep.omodel.HInterID);
             Assert.Equal(8, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
             Assert.Equal("", Convert.ToString(Value("select HBarCodeStatus from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+
+            // Split (拆) into 3 good and 2 bad: two new reports of the barcode; the source one is voided.
+            Assert.True(oRep.AddBill_Cai_PDA(oRep.omodel.HInterID, sBar, 3, 2, ref s), s);
+            Assert.Equal("admin", Value("select HDeleteMan from Sc_ICMOReportBillMain where HInterID=@p0", oRep.omodel.HInterID));
+            Assert.Equal(5, Convert.ToDouble(Value("select sum(s.HQty) from Sc_ICMOReportBillSub s join Sc_ICMOReportBillMain m on m.HInterID=s.HInterID"
+                + " where s.HBarCode=@p0 and m.HCheckType in ('合格','不合格') and m.HInterID<>@p1", sBar, oRep.omodel.HInterID)));
+            Assert.Equal(3, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
         }
 
         [Fact]
