@@ -171,6 +171,35 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void DailyPlanClosesWithItsDepartmentsDay()
+        {
+            string s = "";
+            long lDept = 800000 + Environment.TickCount % 100000;
+            ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
+            Sweep.Fill(oIcmo.omodel, "WO");
+            Assert.True(oIcmo.AddBill(ref s), s);
+            // The daily plan has no save of its own here: its row put in as the planning form writes it.
+            long lPlan = ClsPub.CreateBillID("3708", ref s);
+            Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HDeptID,HSourceID,HDate,HPlanBeginDate,HPlanEndDate,HPlanQty,HDeleteMan)"
+                + " values(@p0,@p0,@p1,@p2,7,@p3,@p3,@p3,40,'')", lPlan, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
+            ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
+            Assert.True(oSort.ShowBill(lPlan, ref s), s);
+            float fPlanned = 0, fSplit = 0;
+            Assert.True(oSort.GetSourceRelationQty(oIcmo.omodel.HInterID, 7, ref fPlanned, ref fSplit));
+            Assert.Equal(40, fPlanned);
+            Assert.False(oSort.Sub_GetICMOSortClose(lPlan, ref s));
+
+            ClsSc_ICMOSortCloseBill oClose = new ClsSc_ICMOSortCloseBill();
+            oClose.DetailColl.Add(new Model.ClsSc_ICMOSortCloseBillMain { HBillType = oClose.BillType, HDate = DateTime.Today, HDeptID = lDept, HMakeDate = DateTime.Today.ToString("yyyy-MM-dd") });
+            Assert.True(oClose.AddBill(DateTime.Today, lDept, ref s), s);
+            Assert.True(oSort.Sub_GetICMOSortClose(lPlan, ref s));
+
+            // A closed work order's plans are no longer shown.
+            Run("update Sc_ICMOBillMain set HCloseMan='tester' where HInterID=@p0", oIcmo.omodel.HInterID);
+            Assert.False(new ClsSc_ICMOSortBill().ShowBill(lPlan, ref s));
+        }
+
+        [Fact]
         public void ScheduleIsSavedByBatch()
         {
             string s = "";
