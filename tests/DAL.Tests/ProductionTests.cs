@@ -84,6 +84,31 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void StationOutStaysWithinWhatCameInAndIsTakenBack()
+        {
+            string s = "";
+            long lCard = NewFlowCard();
+            Assert.True(StationIn(lCard, 10).AddBill(ref s), s);
+            // A station-out bill has no AddBill here: its row and its count on the line as its
+            // (handheld) save leaves them.
+            long lOut = ClsPub.CreateBillID("3793", ref s);
+            Run("insert into Sc_StationOutBillMain(HInterID,HBillNo,HBillType,HProcExchInterID,HProcExchEntryID,HQty) values(@p0,@p1,'3793',@p2,1,7)", lOut, "SO" + lOut, lCard);
+            Run("update Sc_ProcessExchangeBillSub set HRelationQty_Out=7 where HInterID=@p0", lCard);
+
+            ClsSc_StationEntrustOutBill oOut = new ClsSc_StationEntrustOutBill();
+            Assert.False(oOut.CheckQty(lOut, 4, 0, ref s));
+            Assert.True(oOut.CheckQty(lOut, 3, 0, ref s), s);
+            Assert.True(oOut.CheckBill(lOut, ref s), s);
+            Assert.Equal(7, Convert.ToDouble(Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.True(oOut.AbandonCheck(lOut, ref s), s);
+            Assert.Equal(0, Convert.ToDouble(Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+
+            Assert.True(new ClsSc_StationOutBill().DeleteBill(lOut, lCard, 1, ref s), s);
+            Assert.Equal(0, Convert.ToDouble(Value("select HRelationQty_Out from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.False(new ClsSc_StationOutBill().ShowBill(lOut, ref s));
+        }
+
+        [Fact]
         public void AuditedStationInCannotBeDeleted()
         {
             string s = "";
