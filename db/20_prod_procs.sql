@@ -241,12 +241,15 @@ BEGIN
     RETURN QUERY SELECT 0, ''::varchar;
 END $$;
 
--- Process back plan: the plan goes back to before it was released (its lines' relation quantities
--- cleared).
+-- A rework operation plan (返工工序) being deleted: the process-plan lines its lines came from no
+-- longer count its quantities.
 CREATE OR REPLACE FUNCTION h_p_Sc_ProcessPlanUpdateToPlanDelete(p_HInterID bigint)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
-    UPDATE Sc_ProcessPlanSub SET HRelationQty = 0 WHERE HInterID = p_HInterID;
+    UPDATE Sc_ProcessPlanSub p SET HRelationQty = coalesce(p.HRelationQty, 0) - b.HQty
+    FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty FROM Sc_ProcessBackPlanSub
+          WHERE HInterID = p_HInterID GROUP BY HSourceInterID, HSourceEntryID) b
+    WHERE p.HInterID = b.HSourceInterID AND p.HEntryID = b.HSourceEntryID;
 END $$;
 
 -- ---------------------------------------------------------------- daily plans (ICMO / process-plan sort)

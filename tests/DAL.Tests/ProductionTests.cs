@@ -196,6 +196,27 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void ProcessPlanChangeIsAppliedOnce()
+        {
+            string s = "";
+            // Plan and change bill have no AddBill here: their rows put in as their forms save them.
+            long lPlan = ClsPub.CreateBillID("3715", ref s), lChange = ClsPub.CreateBillID("3716", ref s);
+            Run("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + lPlan);
+            Run("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HQty) values(@p0,1,1,10)", lPlan);
+            Run("insert into Sc_ProcessPlanChangeMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "PC" + lChange);
+            Run("insert into Sc_ProcessPlanChangeSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HProcID,HQty) values(@p0,1,@p1,1,2,12)", lChange, lPlan);
+
+            ClsSc_ProcessPlanChange oChange = new ClsSc_ProcessPlanChange();
+            Assert.True(oChange.ChangeBill(lChange, ref s), s);
+            ClsSc_ProcessPlan oPlan = new ClsSc_ProcessPlan();
+            Assert.True(oPlan.ShowBill(lPlan, ref s), s);
+            Assert.Equal(12, oPlan.DetailColl.Single().HQty);
+            Assert.Equal(2, oPlan.DetailColl.Single().HProcID);
+            Assert.False(oChange.ChangeBill(lChange, ref s));
+            Assert.Equal("单据已变更,变更失败！", s);
+        }
+
+        [Fact]
         public void DailyPlanClosesWithItsDepartmentsDay()
         {
             string s = "";
