@@ -476,27 +476,8 @@ BEGIN
     UPDATE Sc_PackUnionBillSub SET HStatus = 1 WHERE HInterID = p_HInterID;
 END $$;
 
--- Audit of a scrap request (or of a mould maintenance plan, whose lines are not kept here): a stock
--- move bill (1207) of its lines from the production warehouse to the scrap warehouse.
-CREATE OR REPLACE FUNCTION h_p_Kf_MoveStockBill_Add(p_HSourceInterID bigint, p_HInterID bigint, p_HBillNo varchar, p_Maker varchar)
-RETURNS void LANGUAGE plpgsql AS $$
-BEGIN
-    IF NOT EXISTS (SELECT 1 FROM Sc_MateWasterRequestBillMain WHERE HInterID = p_HSourceInterID) THEN
-        RETURN;
-    END IF;
-    INSERT INTO Kf_ICStockBillMain (HInterID, HBillType, HBillSubType, HBillNo, HDate, HYear, HPeriod, HRemark, HMaker, HMakeDate,
-        HWHID, HSCWHID, HEmpID, HDeptID, HMainSourceBillType)
-    SELECT p_HInterID, '1207', '1207', p_HBillNo, getdate(), m.HYear, m.HPeriod, m.HRemark, p_Maker, getdate(),
-        m.HWHID, m.HSCWHID, m.HEmpID, m.HDeptID, m.HBillType
-    FROM Sc_MateWasterRequestBillMain m WHERE m.HInterID = p_HSourceInterID;
-    INSERT INTO Kf_ICStockBillSub (HInterID, HEntryID, HSourceInterID, HSourceEntryID, HSourceBillType, HSourceBillNo, HMaterID, HUnitID,
-        HQty, HQtyMust, HPrice, HMoney, HBatchNo, HWHID, HSCWHID)
-    SELECT p_HInterID, s.HEntryID, s.HInterID, s.HEntryID, m.HBillType, m.HBillNo, s.HMaterID, s.HUnitID,
-        s.HQty, s.HQty, s.HPrice, s.HMoney, s.HBatchNo, m.HWHID, m.HSCWHID
-    FROM Sc_MateWasterRequestBillSub s JOIN Sc_MateWasterRequestBillMain m ON m.HInterID = s.HInterID
-    WHERE s.HInterID = p_HSourceInterID;
-    UPDATE Sc_MateWasterRequestBillSub SET HRelationQty = coalesce(HRelationQty, 0) + coalesce(HQty, 0) WHERE HInterID = p_HSourceInterID;
-END $$;
+-- h_p_Kf_MoveStockBill_Add (audit of a scrap request, ClsSc_MateWasterRequestBill.CheckBill) is written
+-- once, with the mould maintenance plan it also serves, in db/20_eng_procs.sql.
 
 -- A process-plan change bill applied to the plan: each change line replaces the plan line it comes
 -- from (HSourceInterID / HSourceEntryID).
