@@ -84,6 +84,29 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void OutsourcedStationInIsCountedOnTheOutsourcingOrderToo()
+        {
+            string s = "";
+            long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("WWORDER", ref s);
+            Run("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lOrder);
+            ClsSc_StationEntrustInBill oIn = new ClsSc_StationEntrustInBill();
+            Sweep.Fill(oIn.omodel, "SE");
+            oIn.omodel.HProcExchInterID = lCard;
+            oIn.omodel.HProcExchEntryID = 1;
+            oIn.omodel.HWWWorkOrderInterID = lOrder;
+            oIn.omodel.HWWWorkOrderEntryID = 1;
+            oIn.omodel.HQty = 6;
+            Assert.True(oIn.AddBill(ref s), s);
+            Func<double> fOrderIn = () => Convert.ToDouble(Value("select HInQty from WW_EntrustWorkOrderBillSub where HInterID=@p0", lOrder));
+            Assert.Equal(6, fOrderIn());
+            Assert.Equal(6, InQty(lCard));
+
+            Assert.True(oIn.DeleteBill(oIn.omodel.HInterID, lCard, 1, ref s), s);
+            Assert.Equal(0, fOrderIn());
+            Assert.Equal(0, InQty(lCard));
+        }
+
+        [Fact]
         public void StationOutStaysWithinWhatCameInAndIsTakenBack()
         {
             string s = "";
