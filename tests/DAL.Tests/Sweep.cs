@@ -162,8 +162,7 @@ namespace DAL.Tests
                     if (t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill))
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
-                        object oKey = Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID"); // some AddBills take a new key of their own
-                        if (oKey != null && Convert.ToInt64(oKey) != 0) lID = Convert.ToInt64(oKey);
+                        lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID")); // AddBill may give the bill a new ID
                     }
                     else
                     {
