@@ -1,8 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Reflection;
 using DBUtility;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -54,6 +57,186 @@ namespace DAL.Tests
                 }
             }
             Sweep.Check(lFail);
+        }
+            static int iSeed = Environment.TickCount % 100000;
+
+        // A statement with its values as parameters (@p0, @p1, ...), on the project's own connection.
+        static DataTable Sql(string sSql, params object[] values)
+        {
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            DataSet ds = oCn.RunProcReturn(sSql, values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 50, v)).ToArray(), "t");
+            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
+        }
+
+        // A header-only bill for the classes without AddBill, as Sweep puts it in.
+        static long PlainBill(ClsXt_BaseBill oBill, string sNo)
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
+            Sql("insert into " + oBill.MvarItemKey + "(HInterID,HBillNo,HBillType) values(@p0,@p1,@p2)", lID, sNo, oBill.BillType);
+            return lID;
+        }
+
+        // The routing is approved and put in use by h_p_Gy_RoutingCheckAndUsed and taken back by h_p_Gy_RoutingUsed_Back;
+        // a routing is found by its material and its headers go with DeleteByMaterID. The SOP bill calls the same procedures.
+        [Fact]
+        public void RoutingIsApprovedAndUsedThenTakenBack()
+        {
+            ClsPub.CurUserName = "eng";
+            long lMater = 700000 + ++iSeed, lRouting = PlainBill(new ClsGy_RoutingBill(), "RT" + iSeed);
+            Sql("update Gy_RoutingBillMain set HMaterID=@p0 where HInterID=@p1", lMater, lRouting);
+            ClsGy_RoutingBill oRouting = new ClsGy_RoutingBill();
+            string s = "";
+            Assert.True(oRouting.IsExistRouting(lMater));
+            Assert.True(oRouting.Sub_RoutingCheckAndUsed(lRouting));
+            Assert.True(oRouting.ShowBill(lRouting, ref s));
+            Assert.True(oRouting.omodel.HUseFlag);
+            Assert.Equal("eng", oRouting.omodel.HChecker);
+            Assert.Equal("eng", oRouting.omodel.HUseMan);
+            Assert.True(oRouting.Sub_RoutingUsed_Back(lRouting));
+            Assert.True(oRouting.ShowBill(lRouting, ref s));
+            Assert.False(oRouting.omodel.HUseFlag);
+            Assert.Equal("", oRouting.omodel.HChecker);
+            Assert.True(oRouting.DeleteByMaterID(lMater));
+            Assert.False(oRouting.IsExistRouting(lMater));
+
+            ClsGy_SOPBill oSop = new ClsGy_SOPBill();
+            long lSop = PlainBill(oSop, "SOP" + iSeed);
+            Assert.True(oSop.Sub_RoutingCheckAndUsed(lSop));
+            Assert.True(oSop.ShowBill(lSop, ref s));
+            Assert.True(oSop.omodel.HUseFlag);
+            Assert.True(oSop.Sub_RoutingUsed_Back(lSop));
+            Assert.True(oSop.ShowBill(lSop, ref s));
+            Assert.False(oSop.omodel.HUseFlag);
+            oSop.DeleteBill(lSop, ref s);
+        }
+
+        // Add1 gives the life a mould has used: the sum of HUseLife over the lines of its bills; a deleted bill takes its part out.
+        [Fact]
+        public void MouldLifeUsedFollowsTheBills()
+        {
+            foreach (ClsXt_BaseBill oBill in new ClsXt_BaseBill[] { new ClsSc_MouldProdOutBill(), new ClsSc_MouldProdInBill(),
+                new ClsGy_MouldProdBOMChangeBill(), new ClsSc_CheckToolsLifeChangeBill() })
+            {
+                long lMould = 800000 + ++iSeed;
+                List<long> lBills = new List<long>();
+                foreach (int iLife in new[] { 100, 250 })
+                {
+                    lBills.Add(PlainBill(oBill, "LF" + iSeed));
+                    Sql("insert into " + oBill.MvarItemKeySub + "(HInterID,HEntryID,HMaterID,HUseLife) values(@p0,1,@p1,@p2)", lBills.Last(), lMould, (long)iLife);
+                }
+                MethodInfo oAdd1 = oBill.GetType().GetMethod("Add1");
+                Assert.Equal(350L, Convert.ToInt64(oAdd1.Invoke(oBill, new object[] { lMould })));
+                string s = "";
+                Assert.True(oBill.DeleteBill(lBills[0], ref s));
+                Assert.Equal(250L, Convert.ToInt64(oAdd1.Invoke(oBill, new object[] { lMould })));
+                Assert.True(oBill.DeleteBill(lBills[1], ref s));
+            }
+        }
+
+        // A scanned mould barcode gives its material, batch and quantity, with the price of the material's mould stock
+        // line; an unknown barcode gives nothing.
+        [Fact]
+        public void MouldBarcodeGivesItsMaterialAndPrice()
+        {
+            long lMater = 900000 + ++iSeed;
+            string sBarCode = "MB" + iSeed;
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',2)", sBarCode, lMater);
+            ClsSc_MouldProdOutBill oOut = new ClsSc_MouldProdOutBill();
+            long lID = PlainBill(oOut, "BC" + iSeed);
+            Sql("insert into Sc_MouldStockBillSub(HInterID,HEntryID,HMaterID,HPrice) values(@p0,1,@p1,30)", lID, lMater);
+
+            Model.ClsSc_MouldProdInBillSub oIn = new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode);
+            Assert.Equal(lMater, oIn.HMaterID);
+            Assert.Equal("B1", oIn.HBatchNo);
+            Assert.Equal(2, oIn.HQty);
+            Assert.Equal(30, oIn.HPrice);
+            Assert.Equal(60, oIn.HMoney);
+            Assert.Equal(lMater, oOut.get_MouldProdOutInfoByBarCode(sBarCode).HMaterID);
+            Assert.Equal(lMater, new ClsSc_MouldProdMoveBill().get_MouldProdMoveInfoByBarCode(sBarCode).HMaterID);
+            Assert.Null(new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode + "X"));
+            string s = "";
+            oOut.DeleteBill(lID, ref s);
+            Sql("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
+        }
+
+        // CheckBill stamps the checker on the bill: each bill of the job that has one (the mould maintenance plan also
+        // raises a stock transfer: its own test).
+        [Fact]
+        public void EveryCheckBillStampsTheChecker()
+        {
+            ClsPub.CurUserName = "eng";
+            List<string> lFail = new List<string>();
+            foreach (Type t in Sweep.Of<ClsXt_BaseBill>(Jobs.Engineering).Where(t => t.GetMethod("CheckBill") != null && t.Name != "ClsSc_MouldMaintainPlanBill"))
+            {
+                ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
+                string s = "";
+                try
+                {
+                    long lID = PlainBill(oBill, "CK" + ++iSeed);
+                    t.GetMethod("CheckBill").Invoke(oBill, new object[] { lID, s });
+                    if (Convert.ToString(Sql("select HChecker from " + oBill.MvarItemKey + " where HInterID=@p0", lID).Rows[0][0]) != "eng") lFail.Add(t.Name + ": no checker");
+                    oBill.DeleteBill(lID, ref s);
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(t.Name + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; DeleteBill removes it.
+        [Fact]
+        public void EveryRowSetSavesLoadsAndDeletes()
+        {
+            List<string> lFail = new List<string>();
+            foreach (Type t in DetailSets.Select(Sweep.Find))
+            {
+                ClsXt_BaseBill oSet = (ClsXt_BaseBill)Activator.CreateInstance(t);
+                IList lRows = (IList)Sweep.Get(oSet, "DetailColl");
+                lRows.Add(Sweep.Fill(Activator.CreateInstance(lRows.GetType().GetGenericArguments()[0]), "RS" + ++iSeed));
+                string s = "";
+                try
+                {
+                    oSet.AddBill(ref s);
+                    long lID = Convert.ToInt64(Sql("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
+                    ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);
+                    oLoad.ShowBill(lID, ref s);
+                    if (((IList)Sweep.Get(oLoad, "DetailColl")).Count != 1) { lFail.Add(t.Name + ": row not read back"); continue; }
+                    oLoad.DeleteBill(lID, ref s);
+                    oLoad.ShowBill(lID, ref s);
+                    if (((IList)Sweep.Get(oLoad, "DetailColl")).Count != 0) lFail.Add(t.Name + ": row still there after DeleteBill");
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(t.Name + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        // A mould file and a mould purchase contract are found by their key (GetByID), and not found by another.
+        [Fact]
+        public void MouldFileAndContractAreFoundByKey()
+        {
+            ClsGy_MouldFile oFile = new ClsGy_MouldFile();
+            int iID = 1000000 + ++iSeed;
+            Sql("insert into Gy_MouldFileMain(HInterID,HBillNo,HMaterID,HBarCode) values(@p0,@p1,@p2,@p1)", (long)iID, "MF" + iSeed, 77L);
+            Assert.True(oFile.GetByID(iID));
+            Assert.Equal(77, oFile.omodel.HMaterID);
+            Assert.Equal("MF" + iSeed, oFile.omodel.HBarCode);
+            Assert.False(oFile.GetByID(iID + 1));
+
+            ClsSc_MouldPOContractBill oContract = new ClsSc_MouldPOContractBill();
+            Sql("insert into Sc_MouldPOContractBillMain(HInterID,HBillNo) values(@p0,@p1)", (long)iID, "MC" + iSeed);
+            Assert.True(oContract.GetByID(iID));
+            Assert.False(oContract.GetByID(iID + 1));
+            string s = "";
+            oFile.DeleteBill(iID, ref s);
+            oContract.DeleteBill(iID, ref s);
         }
     }
 }
