@@ -187,6 +187,34 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
+        // Approving a mould maintenance plan raises a stock transfer (1207) with the plan's lines as its source
+        // (h_p_Kf_MoveStockBill_Add), and the plan's lines are then related for their whole quantity.
+        [Fact]
+        public void MouldMaintainPlanApprovalRaisesTransfer()
+        {
+            ClsPub.CurUserName = "eng";
+            ClsSc_MouldMaintainPlanBill oPlan = new ClsSc_MouldMaintainPlanBill();
+            long lPlan = PlainBill(oPlan, "MP" + ++iSeed);
+            for (int i = 1; i <= 2; i++)
+                Sql("insert into Sc_MouldMaintainPlanBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,@p1,@p2,@p1)", lPlan, (long)i, 500L + i);
+            string s = "";
+            Assert.True(oPlan.CheckBill(lPlan, ref s));
+            Assert.Equal("eng", Sql("select HChecker from Sc_MouldMaintainPlanBillMain where HInterID=@p0", lPlan).Rows[0][0]);
+            long lMove = Convert.ToInt64(Sql("select HInterID from Kf_ICStockBillSub where HSourceInterID=@p0 and HSourceBillType=@p1", lPlan, oPlan.BillType).Rows[0][0]);
+
+            ClsKf_MoveStockBill oMove = new ClsKf_MoveStockBill();
+            Assert.True(oMove.ShowBill(lMove, ref s));
+            Assert.Equal("1207", oMove.omodel.HBillType.Trim());
+            Assert.Equal(new[] { 501L, 502L }, oMove.DetailColl.Select(l => l.HMaterID).ToArray());
+            Assert.Equal(3, oMove.DetailColl.Sum(l => l.HQty));
+            Assert.All(oMove.DetailColl, l => Assert.Equal(lPlan, l.HSourceInterID));
+            Assert.Equal(0L, Sql("select count(*) from Sc_MouldMaintainPlanBillSub where HInterID=@p0 and HRelationQty<>HQty", lPlan).Rows[0][0]);
+
+            Sql("delete from Kf_ICStockBillSub where HInterID=@p0", lMove);
+            Sql("delete from Kf_ICStockBillMain where HInterID=@p0", lMove);
+            oPlan.DeleteBill(lPlan, ref s);
+        }
+
         // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; DeleteBill removes it.
         [Fact]
         public void EveryRowSetSavesLoadsAndDeletes()
