@@ -112,12 +112,13 @@ namespace DAL.Tests
         }
 
         // Add1 gives the life a mould has used: the sum of HUseLife over the lines of its bills; a deleted bill takes its part out.
+        // Each bill that has one.
         [Fact]
         public void MouldLifeUsedFollowsTheBills()
         {
-            foreach (ClsXt_BaseBill oBill in new ClsXt_BaseBill[] { new ClsSc_MouldProdOutBill(), new ClsSc_MouldProdInBill(),
-                new ClsGy_MouldProdBOMChangeBill(), new ClsSc_CheckToolsLifeChangeBill() })
+            foreach (Type t in Sweep.Of<ClsXt_BaseBill>(Jobs.Engineering).Where(t => t.GetMethod("Add1") != null))
             {
+                ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                 long lMould = 800000 + ++iSeed;
                 List<long> lBills = new List<long>();
                 foreach (int iLife in new[] { 100, 250 })
@@ -215,7 +216,7 @@ namespace DAL.Tests
             oPlan.DeleteBill(lPlan, ref s);
         }
 
-        // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; DeleteBill removes it.
+        // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; ModifyBill writes it again; DeleteBill removes it.
         [Fact]
         public void EveryRowSetSavesLoadsAndDeletes()
         {
@@ -233,8 +234,13 @@ namespace DAL.Tests
                     ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     oLoad.ShowBill(lID, ref s);
                     if (((IList)Sweep.Get(oLoad, "DetailColl")).Count != 1) { lFail.Add(t.Name + ": row not read back"); continue; }
-                    oLoad.DeleteBill(lID, ref s);
+                    // ModifyBill puts the set in again: a new row, with an ID of its own.
+                    oLoad.ModifyBill(lID, ref s);
+                    long lNew = Convert.ToInt64(Sql("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
                     oLoad.ShowBill(lID, ref s);
+                    if (lNew <= lID || ((IList)Sweep.Get(oLoad, "DetailColl")).Count != 0) { lFail.Add(t.Name + ": ModifyBill did not put the set in again"); continue; }
+                    oLoad.DeleteBill(lNew, ref s);
+                    oLoad.ShowBill(lNew, ref s);
                     if (((IList)Sweep.Get(oLoad, "DetailColl")).Count != 0) lFail.Add(t.Name + ": row still there after DeleteBill");
                 }
                 catch (Exception e)
@@ -246,9 +252,9 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
-        // A mould file and a mould purchase contract are found by their key (GetByID), and not found by another.
+        // A mould file and a mould purchase contract are found by their key (GetByID), a BOM's number by its key; not by another key.
         [Fact]
-        public void MouldFileAndContractAreFoundByKey()
+        public void RecordsAreFoundByKey()
         {
             ClsGy_MouldFile oFile = new ClsGy_MouldFile();
             int iID = 1000000 + ++iSeed;
@@ -265,6 +271,13 @@ namespace DAL.Tests
             string s = "";
             oFile.DeleteBill(iID, ref s);
             oContract.DeleteBill(iID, ref s);
+
+            ClsGy_ICBomBill oBom = new ClsGy_ICBomBill();
+            long lBom = PlainBill(oBom, "BOM" + iSeed);
+            Assert.True(oBom.GetICBomBillNo(lBom));
+            Assert.Equal("BOM" + iSeed, oBom.omodel.HBillNo);
+            Assert.False(oBom.GetICBomBillNo(lBom + 1));
+            oBom.DeleteBill(lBom, ref s);
         }
     }
 }
