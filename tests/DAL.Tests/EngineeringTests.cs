@@ -22,7 +22,7 @@ namespace DAL.Tests
         [Fact]
         public void EveryBillSavesAndLoads()
         {
-            Sweep.Check(Sweep.Bills(Jobs.Engineering.Except(DetailSets).Except(HeaderOnly).ToArray()));
+            Sweep.Check(Sweep.Bills(Jobs.Engineering.Except(DetailSets).ToArray()));
         }
 
         // AddBill, ModifyBill with a new bill number, ShowBill reads it back, DeleteBill: each bill with its own ModifyBill.
