@@ -33,7 +33,7 @@ namespace DAL.Tests
             foreach (Type t in Sweep.Of<ClsXt_BaseBill>(Jobs.Engineering.Except(DetailSets).ToArray()))
             {
                 if (t.GetMethod("ModifyBill").DeclaringType == typeof(ClsXt_BaseBill) || t.GetMethod("AddBill").DeclaringType == typeof(ClsXt_BaseBill)) continue;
-                string s = "", sNo = "MD" + Environment.TickCount % 100000 + t.Name.Length;
+                string s = "", sNo = "MD" + ++iSeed;
                 try
                 {
                     ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
@@ -58,7 +58,8 @@ namespace DAL.Tests
             }
             Sweep.Check(lFail);
         }
-            static int iSeed = Environment.TickCount % 100000;
+
+        static int iSeed = Environment.TickCount % 100000;
 
         // A statement with its values as parameters (@p0, @p1, ...), on the project's own connection.
         static DataTable Sql(string sSql, params object[] values)
