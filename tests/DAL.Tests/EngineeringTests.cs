@@ -217,6 +217,24 @@ namespace DAL.Tests
             oPlan.DeleteBill(lPlan, ref s);
         }
 
+        // The next step of a process plan after a given line (GetNextProcessPlan): its process and work centre; none after the last.
+        [Fact]
+        public void NextProcessPlanStepIsFound()
+        {
+            long lPlan = 1100000 + ++iSeed;
+            Sql("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + iSeed);
+            for (long i = 1; i <= 3; i++)
+                Sql("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HCenterID) values(@p0,@p1,@p2,@p3)", lPlan, i, 10 + i, 20 + i);
+            ClsGy_WorkTypeSub oSteps = new ClsGy_WorkTypeSub();
+            string s = "";
+            Assert.True(oSteps.GetNextProcessPlan(lPlan, 1, ref s));
+            Assert.Equal(12, oSteps.omodel.HInProcID);
+            Assert.Equal(22, oSteps.DetailColl.Single().HWorkCenterID);
+            Assert.False(oSteps.GetNextProcessPlan(lPlan, 3, ref s));
+            Sql("delete from Sc_ProcessPlanSub where HInterID=@p0", lPlan);
+            Sql("delete from Sc_ProcessPlanMain where HInterID=@p0", lPlan);
+        }
+
         // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; ModifyBill writes it again; DeleteBill removes it.
         [Fact]
         public void EveryRowSetSavesLoadsAndDeletes()
