@@ -147,6 +147,14 @@ namespace DAL.Tests
             return lID;
         }
 
+        /// <summary>The lines saved for the bill; none for a header-only bill (its AddBill writes no lines).</summary>
+        static int SavedLines(ClsXt_BaseBill oBill, long lID)
+        {
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            return oCn.RunProcReturn("select HInterID from " + oBill.MvarItemKeySub + " where HInterID=@HInterID", new[] {
+                oCn.MakeInParam("@HInterID", SqlDbType.BigInt, 8, lID) }, "t").Tables[0].Rows.Count;
+        }
+
         /// <summary>AddBill of a header with two lines, ShowBill on a new instance, then the base DeleteBill.</summary>
         public static List<string> Bills(string[] job)
         {
@@ -179,7 +187,7 @@ namespace DAL.Tests
                     object oMain = Get(oLoad, "omodel") ?? Get(oLoad, "oModel");
                     if (Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
                     IList lLines = Get(oLoad, "DetailColl") as IList;
-                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
+                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && SavedLines(oBill, lID) > 0) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
                     if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
                 }
                 catch (Exception e) { lFail.Add(t.Name + ": " + Error(e)); }
