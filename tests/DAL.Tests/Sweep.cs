@@ -147,7 +147,7 @@ namespace DAL.Tests
             return lID;
         }
 
-        /// <summary>The lines saved for the bill; none for a header-only bill (its AddBill writes no lines).</summary>
+        /// <summary>The lines saved for the bill; none for a header-only bill (its AddBill writes no lines, its ShowBill reads none).</summary>
         static int SavedLines(ClsXt_BaseBill oBill, long lID)
         {
             SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
@@ -167,7 +167,8 @@ namespace DAL.Tests
                     ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     if ((Get(oBill, "omodel") ?? Get(oBill, "oModel")) == null || oBill.MvarItemKey == "") continue;
                     long lID = NewBill(oBill, sNo);
-                    if (t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill))
+                    bool bOwnAdd = t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill);
+                    if (bOwnAdd)
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
                         lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID")); // AddBill may give the bill a new ID
@@ -187,7 +188,7 @@ namespace DAL.Tests
                     object oMain = Get(oLoad, "omodel") ?? Get(oLoad, "oModel");
                     if (Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
                     IList lLines = Get(oLoad, "DetailColl") as IList;
-                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && SavedLines(oBill, lID) > 0) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
+                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && (lLines.Count > 0 || bOwnAdd && SavedLines(oBill, lID) > 0)) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
                     if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
                 }
                 catch (Exception e) { lFail.Add(t.Name + ": " + Error(e)); }
