@@ -166,6 +166,7 @@ namespace DAL.Tests
                     string sNo = "SW" + (++iSeed), s = "";
                     ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     if ((Get(oBill, "omodel") ?? Get(oBill, "oModel")) == null || oBill.MvarItemKey == "") continue;
+                    if (Field(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HBillNo") == null) continue; // a record with no bill number, not a bill
                     long lID = NewBill(oBill, sNo);
                     bool bOwnAdd = t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill);
                     if (bOwnAdd)
