@@ -59,7 +59,7 @@ create table OA_ComFileBillSub (
 create table OA_EmpMessageBillMain (
     HInterID          bigint,
     HBillNo           varchar default '',
-    HDate             timestamp,
+    HDate             timestamp default getdate(),
     HYear             bigint default 0,
     HPeriod           bigint default 0,
     HRemark           varchar default '',
@@ -80,7 +80,9 @@ create table OA_EmpMessageBillMain (
     HCloseMan         varchar default '',
     HDeleteDate       timestamp,
     HDeleteMan        varchar default '',
-    HBillType         varchar default ''
+    HBillType         varchar default '',
+    HReadFlag         smallint default 0,
+    HReadDate         timestamp
 );
 
 create table OA_EmpMessageBillModMain (
@@ -603,7 +605,10 @@ create table OA_WorkLinkBillSub (
 
 create table OA_WorkLinkBillSub2 (
     HInterID bigint,
-    HEntryID bigint
+    HEntryID bigint,
+    HReceiveMan varchar default '',
+    HReadFlag smallint default 0,
+    HReadDate timestamp
 );
 
 create table OF_DormCheckBookBillMain (
