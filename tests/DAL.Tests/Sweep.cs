@@ -172,7 +172,7 @@ namespace DAL.Tests
                     if (bOwnAdd)
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
-                        lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID")); // AddBill may give the bill a new ID
+                        lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID") ?? lID); // AddBill may give the bill a new ID
                     }
                     else
                     {
