@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -9,6 +12,102 @@ namespace DAL.Tests
         public void EveryBillSavesAndLoads()
         {
             Sweep.Check(Sweep.Bills(Jobs.HR));
+        }
+
+        // An engage request makes the employee once (h_p_Gy_Employee_Add); an approved change bill
+        // moves the employee (h_p_Gy_Employee_Update); a dimission stops the employee.
+        [Fact]
+        public void EmployeeIsEngagedMovedAndDimissed()
+        {
+            string s = "";
+            ClsPub.CurUserName = "hr";
+            long lReq = PeopleDb.NewID("2301");
+            string sNo = "EMP" + lReq;
+            PeopleDb.Run("insert into HR_EmpEngageRequestBillMain(HInterID,HBillNo,HDate,HName,HSex,HIDCard) values(@p0,@p1,getdate(),'张三','男','110101')", lReq, sNo);
+            ClsHR_EmpEngageRequestBill oReq = new ClsHR_EmpEngageRequestBill();
+            Assert.True(oReq.InPutBill(lReq, ref s));
+            Assert.True(oReq.InPutBill(lReq, ref s));
+            DataTable t = PeopleDb.Rows("select HItemID,HName,HIDCard from Gy_Employee where HNumber=@p0", sNo);
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("张三", t.Rows[0]["HName"]);
+            long lEmp = Convert.ToInt64(t.Rows[0]["HItemID"]);
+
+            long lChange = PeopleDb.NewID("2310");
+            PeopleDb.Run("insert into HR_EmpChangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "CH" + lChange);
+            PeopleDb.Run("insert into HR_EmpChangeBillSub(HInterID,HEntryID,HEmpID,HDeptID,HGroupID,HPostID) values(@p0,1,@p1,21,22,23)", lChange, lEmp);
+            Assert.True(new ClsHR_EmpChangeBill().CheckBill(lChange, ref s));
+            Assert.Equal("hr", PeopleDb.Rows("select HChecker from HR_EmpChangeBillMain where HInterID=@p0", lChange).Rows[0][0]);
+            t = PeopleDb.Rows("select HDeptID,HGroupID,HPostID from Gy_Employee where HItemID=@p0", lEmp);
+            Assert.Equal(new object[] { 21L, 22L, 23L }, t.Rows[0].ItemArray);
+
+            long lDim = PeopleDb.NewID("2311");
+            PeopleDb.Run("insert into HR_EmpDimissionBillMain(HInterID,HBillNo,HEmpID,HDimissionDate,HDimissionType) values(@p0,@p1,@p2,'2026-11-30','辞职')", lDim, "DM" + lDim, lEmp);
+            Assert.True(new ClsHR_EmpDimissionBill().DimissionBill(lDim, ref s));
+            t = PeopleDb.Rows("select HStopflag,HDimissionReason,HDimissionDate from Gy_Employee where HItemID=@p0", lEmp);
+            Assert.Equal(true, t.Rows[0]["HStopflag"]);
+            Assert.Equal("辞职", t.Rows[0]["HDimissionReason"]);
+            Assert.Equal(new DateTime(2026, 11, 30), t.Rows[0]["HDimissionDate"]);
+        }
+
+        // A deduct/subsidy item adds its column to the payroll lines (Fun_AddField), which the
+        // payroll bill then reads per line; a line is marked paid, and unmarking is refused while
+        // the bill is drawn on.
+        [Fact]
+        public void PayrollItemAddsItsColumnAndLinesArePaid()
+        {
+            string s = "", sCol = "HSelf" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClsGy_DuSubsidyItem_Ctl oItem = new ClsGy_DuSubsidyItem_Ctl();
+            Sweep.Fill(oItem.oModel, sCol);
+            oItem.oModel.HLevel = 1;
+            oItem.oModel.HParentID = 0;
+            oItem.oModel.HDataType = "decimal";
+            oItem.oModel.HCaption = "夜班补贴";
+            Assert.True(oItem.AddNew());
+
+            long lBill = PeopleDb.NewID("2202");
+            PeopleDb.Run("insert into Pay_PayMentBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'2202')", lBill, "PAY" + lBill);
+            PeopleDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay," + sCol + ") values(@p0,1,'张三',3000,120.5)", lBill);
+            PeopleDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay) values(@p0,2,'李四',2800)", lBill);
+
+            ClsPay_PayMentBill oPay = new ClsPay_PayMentBill();
+            Assert.True(oPay.ShowBill(lBill, ref s));
+            Model.ClsGy_SelfEntryValue oValue = oPay.DetailColl[0].oSelfValue.Find(v => v.HSQLColumnName == sCol);
+            Assert.Equal("夜班补贴", oValue.HCaption);
+            Assert.Equal(120.5m, Convert.ToDecimal(oValue.HValue));
+
+            Assert.True(oPay.PayFlagBill(lBill, 1, "工行", ref s), s);
+            Assert.True(oPay.ShowBill(lBill, ref s));
+            Assert.True(oPay.DetailColl[0].HPayStatus);
+            Assert.False(oPay.DetailColl[1].HPayStatus);
+
+            PeopleDb.Run("update Pay_PayMentBillSub set HRelationQty=1 where HInterID=@p0 and HEntryID=2", lBill);
+            Assert.False(oPay.AbandonPayFlag(lBill, 1, "退回", ref s));
+            Assert.Equal(1, Convert.ToInt32(PeopleDb.Rows("select HPayStatus from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill).Rows[0][0]));
+            PeopleDb.Run("update Pay_PayMentBillSub set HRelationQty=0 where HInterID=@p0", lBill);
+            Assert.True(oPay.AbandonPayFlag(lBill, 1, "退回", ref s), s);
+            DataTable t = PeopleDb.Rows("select HPayStatus,HPayType,HUnPayRemark from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill);
+            Assert.Equal(new object[] { (short)0, "现金", "退回" }, t.Rows[0].ItemArray);
+        }
+
+        // An approved piece-rate request writes its prices into the process prices (h_p_Gy_ProcPrice_Update):
+        // the existing price of a material and process is replaced, a new one added.
+        [Fact]
+        public void ApprovedProcessPriceRequestSetsThePrices()
+        {
+            string s = "";
+            ClsPub.CurUserName = "pay";
+            long lMater = PeopleDb.NewID("PM");
+            PeopleDb.Run("insert into Gy_ProcPrice(HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,0,0.5,100)", lMater);
+            long lReq = PeopleDb.NewID("2219");
+            PeopleDb.Run("insert into Pay_ProcPriceRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "PR" + lReq);
+            PeopleDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,@p1,1,0,0.8,120)", lReq, lMater);
+            PeopleDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,2,@p1,2,0,1.2,80)", lReq, lMater);
+
+            Assert.True(new ClsPay_ProcPriceRequestBill().CheckBill(lReq, ref s));
+            DataTable t = PeopleDb.Rows("select HProcID,HPrice,HFixPrice,HChecker from Gy_ProcPrice where HMaterID=@p0 order by HProcID", lMater);
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal(new object[] { 1L, 0.8m, 120m, "pay" }, t.Rows[0].ItemArray);
+            Assert.Equal(new object[] { 2L, 1.2m, 80m, "pay" }, t.Rows[1].ItemArray);
         }
     }
 }
