@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -9,6 +12,69 @@ namespace DAL.Tests
         public void EveryBillSavesAndLoads()
         {
             Sweep.Check(Sweep.Bills(Jobs.Office));
+        }
+
+        // Opening a message marks it read only for its receiver (h_p_OA_EmpMessageBill_Read); opening a
+        // work-link bill records each reader once in its send status (h_p_OA_WorkLinkBill_Read).
+        [Fact]
+        public void OpeningMarksReadForTheReader()
+        {
+            string s = "";
+            long lMsg = PeopleDb.NewID("4510");
+            PeopleDb.Run("insert into OA_EmpMessageBillMain(HInterID,HBillNo,HSendMan,HReceiveMan,HDescription) values(@p0,@p1,'boss','clerk,ann','开会')", lMsg, "MSG" + lMsg);
+            ClsPub.CurUserName = "boss";
+            Assert.True(new ClsOA_EmpMessageBill().ShowBill(lMsg, ref s), s);
+            Assert.Equal(0, Convert.ToInt32(PeopleDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
+            ClsPub.CurUserName = "ann";
+            Assert.True(new ClsOA_EmpMessageBill().ShowBill(lMsg, ref s), s);
+            Assert.Equal(1, Convert.ToInt32(PeopleDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
+
+            long lLink = PeopleDb.NewID("4501");
+            PeopleDb.Run("insert into OA_WorkLinkBillMain(HInterID,HBillNo,HBillType,HSendMan,HReceiveMan) values(@p0,@p1,'4501','boss','ann')", lLink, "WL" + lLink);
+            Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
+            Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
+            ClsPub.CurUserName = "bob";
+            Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
+            DataTable t = PeopleDb.Rows("select HReceiveMan,HReadFlag from OA_WorkLinkBillSub2 where HInterID=@p0 order by HEntryID", lLink);
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal("ann", t.Rows[0]["HReceiveMan"]);
+            Assert.Equal("bob", t.Rows[1]["HReceiveMan"]);
+            Assert.Equal(1, Convert.ToInt32(t.Rows[0]["HReadFlag"]));
+        }
+
+        // An approved file change request stamps its checker and removes the company file it
+        // replaces (h_p_OA_FileBill_Del).
+        [Fact]
+        public void ApprovedFileChangeRemovesTheOldFile()
+        {
+            string s = "";
+            ClsPub.CurUserName = "oa";
+            long lFile = PeopleDb.NewID("4507"), lReq = PeopleDb.NewID("4520");
+            PeopleDb.Run("insert into OA_ComFileBillMain(HInterID,HBillNo,HBillType,HWord) values(@p0,@p1,'4507','旧制度')", lFile, "CF" + lFile);
+            PeopleDb.Run("insert into OA_ComFileBillSub(HInterID,HEntryID,HReceiveMan) values(@p0,1,5)", lFile);
+            PeopleDb.Run("insert into OA_FileChangeRequestBillMain(HInterID,HBillNo,HBillType,HFileInterID) values(@p0,@p1,'4520',@p2)", lReq, "FC" + lReq, lFile);
+            Assert.True(new ClsOA_ComFileBill().ShowBill(lFile, ref s), s);
+
+            Assert.True(new ClsOA_FileChangeRequestBill().CheckBill(lReq, lFile, ref s));
+            Assert.False(new ClsOA_ComFileBill().ShowBill(lFile, ref s));
+            Assert.Equal(0, PeopleDb.Rows("select HInterID from OA_ComFileBillSub where HInterID=@p0", lFile).Rows.Count);
+            Assert.Equal("oa", PeopleDb.Rows("select HChecker from OA_FileChangeRequestBillMain where HInterID=@p0", lReq).Rows[0][0]);
+        }
+
+        // A visitor is signed for by the current user and leaves at the server's time.
+        [Fact]
+        public void VisitorIsSignedForAndLeaves()
+        {
+            string s = "";
+            ClsPub.CurUserName = "guard";
+            long lVisit = PeopleDb.NewID(new ClsOF_VisitorBookBill().BillType);
+            PeopleDb.Run("insert into OF_VisitorBookBillMain(HInterID,HBillNo) values(@p0,@p1)", lVisit, "VB" + lVisit);
+            ClsOF_VisitorBookBill oVisit = new ClsOF_VisitorBookBill();
+            Assert.True(oVisit.SignBill(lVisit, ref s));
+            Assert.True(oVisit.CusOutBill(lVisit, ref s));
+            DataTable t = PeopleDb.Rows("select HSignName,HOutComDate from OF_VisitorBookBillMain where HInterID=@p0", lVisit);
+            Assert.Equal("guard", t.Rows[0]["HSignName"]);
+            Assert.True(Math.Abs((DateTime.Now - (DateTime)t.Rows[0]["HOutComDate"]).TotalMinutes) < 5);
         }
     }
 }
