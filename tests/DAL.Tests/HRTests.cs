@@ -109,5 +109,29 @@ namespace DAL.Tests
             Assert.Equal(new object[] { 1L, 0.8m, 120m, "pay" }, t.Rows[0].ItemArray);
             Assert.Equal(new object[] { 2L, 1.2m, 80m, "pay" }, t.Rows[1].ItemArray);
         }
+
+        // A month's payroll settings are set once: HavSameYearPeriod finds another row of the same
+        // year and month, but not the row itself.
+        [Fact]
+        public void PayrollMonthIsSetOnce()
+        {
+            long lYear = 2000 + new Random().Next(900);
+            ClsPay_PeriodInfoSet_Ctl oCtl = new ClsPay_PeriodInfoSet_Ctl();
+            oCtl.oModel.HYear = lYear;
+            oCtl.oModel.HPeriod = 11;
+            oCtl.oModel.HWorkTimes = 174;
+            oCtl.oModel.HBasePay = 2500;
+            Assert.False(oCtl.HavSameYearPeriod(0, lYear.ToString(), "11"));
+            Assert.True(oCtl.AddNew());
+            long lID = Convert.ToInt64(PeopleDb.Rows("select HItemID from Pay_PeriodInfoSet where HYear=@p0 and HPeriod=11", lYear).Rows[0][0]);
+            Assert.True(oCtl.HavSameYearPeriod(0, lYear.ToString(), "11"));
+            Assert.False(oCtl.HavSameYearPeriod(lID, lYear.ToString(), "11"));
+            Assert.False(oCtl.HavSameYearPeriod(0, lYear.ToString(), "12"));
+
+            ClsPay_PeriodInfoSet_View oView = new ClsPay_PeriodInfoSet_View();
+            Assert.True(oView.GetInfoByID(lID));
+            Assert.Equal(174f, oView.omodel.HWorkTimes);
+            Assert.Equal(2500f, oView.omodel.HBasePay);
+        }
     }
 }

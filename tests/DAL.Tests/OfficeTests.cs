@@ -76,5 +76,23 @@ namespace DAL.Tests
             Assert.Equal("guard", t.Rows[0]["HSignName"]);
             Assert.True(Math.Abs((DateTime.Now - (DateTime)t.Rows[0]["HOutComDate"]).TotalMinutes) < 5);
         }
+
+        // A user has one express-collection password: setting it again replaces the old one.
+        [Fact]
+        public void ExpressPasswordIsOneAUser()
+        {
+            string sUser = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClsOF_ReceiveExpressPassWord_Ctl oCtl = new ClsOF_ReceiveExpressPassWord_Ctl();
+            oCtl.oModel.HUserName = sUser;
+            oCtl.oModel.HExpressPsd = "1111";
+            Assert.True(oCtl.AddNew());
+            oCtl.oModel.HExpressPsd = "2222";
+            Assert.True(oCtl.AddNew());
+            DataTable t = PeopleDb.Rows("select HItemID,HExpressPsd from OF_ReceiveExpressPassWord where HUserName=@p0", sUser);
+            Assert.Equal(1, t.Rows.Count);
+            ClsOF_ReceiveExpressPassWord_View oView = new ClsOF_ReceiveExpressPassWord_View();
+            Assert.True(oView.GetInfoByID(Convert.ToInt64(t.Rows[0]["HItemID"])));
+            Assert.Equal("2222", oView.omodel.HExpressPsd);
+        }
     }
 }
