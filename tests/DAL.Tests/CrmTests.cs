@@ -51,5 +51,38 @@ namespace DAL.Tests
             Assert.False(oChange.CheckBill_UpDate(lChange, "谈成结束", ref s));
             Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0", sCus).Rows.Count);
         }
+
+        // Contacts and customer files are picked through their lists (h_v_Crm_LinkManBillList,
+        // h_v_Crm_CustomerFileList); a link note finds the sell chance it follows (h_v_Crm_SellChanceBillMain).
+        [Fact]
+        public void ContactsFilesAndChancesAreFoundThroughTheirLists()
+        {
+            string s = "";
+            ClsCrm_LinkManBill oMan = new ClsCrm_LinkManBill();
+            Sweep.Fill(oMan.omodel, "x");
+            oMan.omodel.HName = "王五";
+            oMan.omodel.HMovePhone = "13800000000";
+            oMan.omodel.HManager = "李经理";
+            Assert.True(oMan.AddBill(ref s), s);
+            ClsCrm_LinkManBill_View oManView = new ClsCrm_LinkManBill_View();
+            Assert.True(oManView.GetInfoByID(oMan.omodel.HInterID));
+            Assert.Equal("王五", oManView.omodel.HName);
+            Assert.Equal("13800000000", oManView.omodel.HMovePhone);
+            Assert.Equal("李经理", oManView.omodel.HManager);
+
+            long lFile = PeopleDb.NewID("4021");
+            PeopleDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName) values(@p0,@p1,'4021','张总','客户乙')", lFile, "CF" + lFile);
+            ClsCrm_CustomerFile_View oFileView = new ClsCrm_CustomerFile_View();
+            Assert.True(oFileView.GetInfoByID(lFile));
+            Assert.Equal("张总", oFileView.omodel.HName);
+
+            ClsCrm_SellChanceBill oChance = new ClsCrm_SellChanceBill();
+            Sweep.Fill(oChance.omodel, "x");
+            oChance.omodel.HChanceName = "扩产";
+            Assert.True(oChance.AddBill(ref s), s);
+            DataSet ds = new ClsCrm_LinkNoteBill().ShowBillMainBySource(oChance.omodel.HInterID, ref s);
+            Assert.Equal("扩产", ds.Tables[0].Rows[0]["HChanceName"]);
+            Assert.Null(new ClsCrm_LinkNoteBill().ShowBillMainBySource(-1, ref s));
+        }
     }
 }
