@@ -133,5 +133,28 @@ namespace DAL.Tests
             Assert.Equal(174f, oView.omodel.HWorkTimes);
             Assert.Equal(2500f, oView.omodel.HBasePay);
         }
+
+        // An abnormal-hours dispatch is one a source, department and group (DeptGroup refuses the
+        // second); finishing it (完工) sends it to approval (h_p_Pay_GetErrWorkTimesSendBillCheckFlow).
+        [Fact]
+        public void AbnormalHoursDispatchIsOneAGroupAndGoesToApprovalWhenDone()
+        {
+            string s = "";
+            ClsPay_ErrWorkTimesSendBill oSend = new ClsPay_ErrWorkTimesSendBill();
+            long lReq = PeopleDb.NewID("ERQ"), lSend = PeopleDb.NewID(oSend.BillType);
+            PeopleDb.Run("insert into Pay_ErrWorkTimesSendBillMain(HInterID,HBillNo,HSourceInterID,HDeptID,HGroupID,HBillStatus) values(@p0,@p1,@p2,5,6,1)", lSend, "ES" + lSend, lReq);
+            Assert.True(oSend.DeptGroup(5, 6, lReq, lSend, ref s));
+            Assert.False(oSend.DeptGroup(5, 6, lReq, 0, ref s));
+            Assert.Contains("相同部门班组", s);
+            Assert.True(oSend.DeptGroup(5, 7, lReq, 0, ref s));
+
+            Assert.True(oSend.UpdateNowStatus(lSend, "进行中", ref s));
+            Assert.True(oSend.ShowBill(lSend, ref s));
+            Assert.Equal(1, oSend.omodel.HBillStatus);
+            Assert.True(oSend.UpdateNowStatus(lSend, "完工", ref s));
+            Assert.True(oSend.ShowBill(lSend, ref s));
+            Assert.Equal("完工", oSend.omodel.HNowStatus);
+            Assert.Equal(2, oSend.omodel.HBillStatus);
+        }
     }
 }
