@@ -156,5 +156,33 @@ namespace DAL.Tests
             Assert.Equal("完工", oSend.omodel.HNowStatus);
             Assert.Equal(2, oSend.omodel.HBillStatus);
         }
+
+        // Supplementary pay and deductions (补扣明细, no bill number): the entries saved under one ID
+        // are read back, replaced as a whole on modify, and removed with the bill.
+        [Fact]
+        public void SupplementaryPayEntriesAreSavedReplacedAndDeleted()
+        {
+            string s = "";
+            ClsPay_OtherMoney oMoney = new ClsPay_OtherMoney();
+            oMoney.DetailColl.Add(new Model.ClsPay_OtherMoneySub { HItemID = 11, HMoney = 200, HType = "补", HRemark = "夜班" });
+            oMoney.DetailColl.Add(new Model.ClsPay_OtherMoneySub { HItemID = 12, HMoney = 50, HType = "扣", HRemark = "迟到" });
+            Assert.True(oMoney.AddBill(ref s), s);
+            long lID = oMoney.omodel.HInterID;
+
+            ClsPay_OtherMoney oLoad = new ClsPay_OtherMoney();
+            Assert.True(oLoad.ShowBill(lID, ref s));
+            Assert.Equal(2, oLoad.DetailColl.Count);
+            Assert.Equal(50, oLoad.DetailColl.Find(m => m.HType == "扣").HMoney);
+
+            oLoad.DetailColl.RemoveAt(1);
+            oLoad.DetailColl[0].HMoney = 260;
+            Assert.True(oLoad.ModifyBill(lID, ref s), s);
+            Assert.True(oMoney.ShowBill(lID, ref s));
+            Assert.Equal(1, oMoney.DetailColl.Count);
+            Assert.Equal(260, oMoney.DetailColl[0].HMoney);
+
+            Assert.True(oMoney.DeleteBill(lID, ref s), s);
+            Assert.False(new ClsPay_OtherMoney().ShowBill(lID, ref s));
+        }
     }
 }

@@ -94,5 +94,30 @@ namespace DAL.Tests
             Assert.True(oView.GetInfoByID(Convert.ToInt64(t.Rows[0]["HItemID"])));
             Assert.Equal("2222", oView.omodel.HExpressPsd);
         }
+
+        // A short message (个人微讯, keyed by its row) is sent unread and marked read by a modify.
+        [Fact]
+        public void ShortMessageIsSentUnreadAndMarkedRead()
+        {
+            string s = "", sText = "微讯" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClsOA_EmpMinMessage oMsg = new ClsOA_EmpMinMessage();
+            oMsg.omodel.HDate = DateTime.Today;
+            oMsg.omodel.HSendMan = "boss";
+            oMsg.omodel.HReceiveMan = "ann";
+            oMsg.omodel.HDescription = sText;
+            oMsg.omodel.HBillType = oMsg.BillType;
+            Assert.True(oMsg.AddBill(ref s), s);
+            long lID = Convert.ToInt64(PeopleDb.Rows("select HItemID from OA_EmpMinMessage where HDescription=@p0", sText).Rows[0][0]);
+
+            ClsOA_EmpMinMessage oRead = new ClsOA_EmpMinMessage();
+            Assert.True(oRead.ShowBill(lID, ref s));
+            Assert.Equal("ann", oRead.omodel.HReceiveMan);
+            Assert.Equal(DateTime.Today, oRead.omodel.HDate);
+            Assert.False(oRead.omodel.HReadFlag);
+            oRead.omodel.HReadFlag = true;
+            Assert.True(oRead.ModifyBill(lID, ref s), s);
+            Assert.True(oMsg.ShowBill(lID, ref s));
+            Assert.True(oMsg.omodel.HReadFlag);
+        }
     }
 }
