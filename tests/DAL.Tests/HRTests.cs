@@ -178,7 +178,7 @@ namespace DAL.Tests
             oLoad.DetailColl[0].HMoney = 260;
             Assert.True(oLoad.ModifyBill(lID, ref s), s);
             Assert.True(oMoney.ShowBill(lID, ref s));
-            Assert.Equal(1, oMoney.DetailColl.Count);
+            Assert.Single(oMoney.DetailColl);
             Assert.Equal(260, oMoney.DetailColl[0].HMoney);
 
             Assert.True(oMoney.DeleteBill(lID, ref s), s);
