@@ -14,6 +14,13 @@ namespace DAL.Tests
             Sweep.Check(Sweep.Bills(Jobs.Crm));
         }
 
+        // The customer record of the job (ClsGy_Customer_Ctl / _View): added, modified with a new code, deleted.
+        [Fact]
+        public void CustomerRecordSavesAndLoads()
+        {
+            Sweep.Check(Sweep.BaseData(Jobs.Crm));
+        }
+
         // A clue becomes a sell chance once (h_p_Crm_SellChanceBill_Add); a change bill made from the
         // chance sets its status, and a deal closed (谈成结束) files the customer once.
         [Fact]

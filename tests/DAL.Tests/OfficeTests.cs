@@ -14,6 +14,14 @@ namespace DAL.Tests
             Sweep.Check(Sweep.Bills(Jobs.Office));
         }
 
+        // The meeting items (ClsOa_Meetingitem_Ctl / _View): added, modified with a new code, deleted. The
+        // express passwords, the other records of the job, have no code (see ExpressPasswordIsOneAUser).
+        [Fact]
+        public void MeetingItemSavesAndLoads()
+        {
+            Sweep.Check(Sweep.BaseData(new[] { "ClsOa_Meetingitem_Ctl", "ClsOa_Meetingitem_View" }));
+        }
+
         // Opening a message marks it read only for its receiver (h_p_OA_EmpMessageBill_Read); opening a
         // work-link bill records each reader once in its send status (h_p_OA_WorkLinkBill_Read).
         [Fact]
