@@ -162,6 +162,7 @@ namespace DAL.Tests
                     if (t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType != typeof(ClsXt_BaseBill))
                     {
                         if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
+                        lID = Convert.ToInt64(Get(Get(oBill, "omodel") ?? Get(oBill, "oModel"), "HInterID") ?? lID); // AddBill may make its own ID
                     }
                     else
                     {
@@ -178,7 +179,8 @@ namespace DAL.Tests
                     object oMain = Get(oLoad, "omodel") ?? Get(oLoad, "oModel");
                     if (Convert.ToString(Get(oMain, "HBillNo")).Trim() != sNo) { lFail.Add(t.Name + ": bill number not read back"); continue; }
                     IList lLines = Get(oLoad, "DetailColl") as IList;
-                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
+                    bool bHeaderOnly = oBill.MvarItemKeySub != "" && new SQLHelper.ClsCN().RunProcReturn("select HInterID from " + oBill.MvarItemKeySub + " where HInterID=" + lID, "t").Tables[0].Rows.Count == 0; // AddBill writes no lines
+                    if (lLines != null && oBill.MvarItemKeySub != "" && lLines.Count != 2 && !(bHeaderOnly && lLines.Count == 0)) { lFail.Add(t.Name + ": " + lLines.Count + " lines read back"); continue; }
                     if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
                 }
                 catch (Exception e) { lFail.Add(t.Name + ": " + Error(e)); }
