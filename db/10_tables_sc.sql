@@ -3333,12 +3333,31 @@ create table Sc_PlanPriceBillSub (
 );
 
 create table Sc_ppbomBillmain (
-    HICMOInterID bigint default 0
+    HICMOInterID bigint default 0,
+    HInterID     bigint,
+    HBillType    varchar default '',
+    HBillNo      varchar default '',
+    HDate        timestamp,
+    HDeptID      bigint default 0,
+    HChecker     varchar default '',
+    HCheckDate   timestamp,
+    HCloseMan    varchar default '',
+    HDeleteMan   varchar default '',
+    HMaker       varchar default '',
+    HRemark      varchar default ''
 );
 
 create table Sc_PPBomBillSub (
     HSourceInterID bigint default 0,
-    HSourceEntryID bigint default 0
+    HSourceEntryID bigint default 0,
+    HInterID       bigint,
+    HEntryID       bigint,
+    HMaterID       bigint default 0,
+    HQtyMust       numeric default 0,
+    HQty           numeric default 0,
+    HRelationQty   numeric default 0,
+    HCloseMan      varchar default '',
+    HRemark        varchar default ''
 );
 
 create table Sc_ProcessBackPlanMain (

@@ -1737,3 +1737,78 @@ create table Xs_ShippingAdviceBillSub (
     HEntryCloseDate timestamp,
     HRemark         varchar default ''
 );
+
+-- 报关单: the source bill of the list Cls_S_CustomsBill (no bill class of its own here)
+create table Xs_CustomsBillMain (
+    HInterID   bigint,
+    HBillType  varchar default '',
+    HBillNo    varchar default '',
+    HDate      timestamp,
+    HCusID     bigint default 0,
+    HChecker   varchar default '',
+    HCheckDate timestamp,
+    HCloseMan  varchar default '',
+    HDeleteMan varchar default '',
+    HMaker     varchar default '',
+    HRemark    varchar default ''
+);
+
+create table Xs_CustomsBillSub (
+    HInterID     bigint,
+    HEntryID     bigint,
+    HMaterID     bigint default 0,
+    HQty         numeric default 0,
+    HRelationQty numeric default 0,
+    HCloseMan    varchar default '',
+    HRemark      varchar default ''
+);
+
+-- 订舱单: the source bill of the list Cls_S_OrderCabinBill (no bill class of its own here)
+create table Xs_OrderCabinBillMain (
+    HInterID   bigint,
+    HBillType  varchar default '',
+    HBillNo    varchar default '',
+    HDate      timestamp,
+    HCusID     bigint default 0,
+    HChecker   varchar default '',
+    HCheckDate timestamp,
+    HCloseMan  varchar default '',
+    HDeleteMan varchar default '',
+    HMaker     varchar default '',
+    HRemark    varchar default ''
+);
+
+create table Xs_OrderCabinBillSub (
+    HInterID     bigint,
+    HEntryID     bigint,
+    HMaterID     bigint default 0,
+    HQty         numeric default 0,
+    HRelationQty numeric default 0,
+    HCloseMan    varchar default '',
+    HRemark      varchar default ''
+);
+
+-- 放舱通知单: the source bill of the list Cls_S_PutCabinBill (no bill class of its own here)
+create table Xs_PutCabinBillMain (
+    HInterID   bigint,
+    HBillType  varchar default '',
+    HBillNo    varchar default '',
+    HDate      timestamp,
+    HCusID     bigint default 0,
+    HChecker   varchar default '',
+    HCheckDate timestamp,
+    HCloseMan  varchar default '',
+    HDeleteMan varchar default '',
+    HMaker     varchar default '',
+    HRemark    varchar default ''
+);
+
+create table Xs_PutCabinBillSub (
+    HInterID     bigint,
+    HEntryID     bigint,
+    HMaterID     bigint default 0,
+    HQty         numeric default 0,
+    HRelationQty numeric default 0,
+    HCloseMan    varchar default '',
+    HRemark      varchar default ''
+);
