@@ -1,34 +1,6 @@
 -- Procedures of job 14 (quality, equipment, service, projects, MI).
 
--- h_p_Xs_UpDateSeOrderRelation_Add / _Del(HInterID): the sales-order lines that the lines of
--- out-stock bill HInterID were drawn from (HSourceInterID/HSourceEntryID) get those lines' quantity
--- and money added to (_Add, after the bill is saved) or taken from (_Del, before it is deleted)
--- their relation quantity and money. The MI lists call the same pair with their own key.
-CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Add(HInterID bigint)
-RETURNS void LANGUAGE plpgsql AS $$
-BEGIN
-    UPDATE Xs_SeOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
-      FROM (SELECT d.HSourceInterID, d.HSourceEntryID, sum(coalesce(d.HQty, 0)) HQty, sum(coalesce(d.HMoney, 0)) HMoney
-              FROM Xs_SeOutStockBillSub d
-             WHERE d.HInterID = h_p_Xs_UpDateSeOrderRelation_Add.HInterID
-             GROUP BY d.HSourceInterID, d.HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
-END $$;
-
-CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Del(HInterID bigint)
-RETURNS void LANGUAGE plpgsql AS $$
-BEGIN
-    UPDATE Xs_SeOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT d.HSourceInterID, d.HSourceEntryID, sum(coalesce(d.HQty, 0)) HQty, sum(coalesce(d.HMoney, 0)) HMoney
-              FROM Xs_SeOutStockBillSub d
-             WHERE d.HInterID = h_p_Xs_UpDateSeOrderRelation_Del.HInterID
-             GROUP BY d.HSourceInterID, d.HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
-END $$;
+-- h_p_Xs_UpDateSeOrderRelation_Add / _Del, which the MI lists call too: db/20_trade_procs.sql.
 
 -- h_p_QC_NoPassProdCheckBillToProcExch(HInterID, HFlag): the bad quantity of nonconformity review
 -- HInterID is posted to the process-card line it was raised on (HProcExchInterID/HProcExchEntryID),

@@ -6,7 +6,7 @@
 -- from an order (_Back_) posts the other way: it gives back what the order had delivered.
 
 -- h_p_Xs_UpDateSeOrderRelation_Add / _Del: delivery notice (Xs_SeOutStockBillSub) -> sales order lines.
--- The same text as in db/20_quality_procs.sql (job 14 calls the pair too); keep the two identical.
+-- Job 14 (the MI lists) calls the pair too.
 CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Add(HInterID bigint)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
