@@ -66,6 +66,20 @@ namespace DAL.Tests
             Assert.Contains("订错退回", s);
         }
 
+        // A cost bill's material is in stock in a warehouse and batch only when the stock there is above zero.
+        [Fact]
+        public void CostBillChecksTheStockOnHand()
+        {
+            string sBatch = No("B");
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            Assert.False(oBill.CheckStockQty(79, 3, sBatch));
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, 2.0);
+            Assert.True(oBill.CheckStockQty(79, 3, sBatch));
+            Assert.False(oBill.CheckStockQty(79, 4, sBatch));
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, -2.0);
+            Assert.False(oBill.CheckStockQty(79, 3, sBatch));
+        }
+
         // A product's cost: its material cost, and material with labour and outsourcing together; none for a product without
         // a material cost.
         [Fact]
