@@ -80,8 +80,33 @@ namespace DAL.Tests
             Assert.False(oBill.CheckStockQty(79, 3, sBatch));
         }
 
-        // A product's cost: its material cost, and material with labour and outsourcing together; none for a product without
-        // a material cost.
+        // The cost bill's work records of a period: saved, found by their own ID, modified, and cleared by period and kind.
+        [Fact]
+        public void CostWorkRecordsAreClearedByPeriod()
+        {
+            string s = "", sKind = No("K");
+            ClsCB_ItemMoneyBill_Tmp oTmp = new ClsCB_ItemMoneyBill_Tmp();
+            Sweep.Fill(oTmp.omodel, sKind);
+            oTmp.omodel.HYear = 2026;
+            oTmp.omodel.HPeriod = 12;
+            oTmp.omodel.HBillSubType = sKind;
+            Assert.True(oTmp.AddBill(ref s), s);
+            Assert.True(oTmp.AddBill(ref s), s);
+            long lID = Convert.ToInt64(Value("select min(HItemID) from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
+
+            oTmp.omodel.HQty = 7;
+            Assert.True(oTmp.ModifyBill(lID, ref s), s);
+            ClsCB_ItemMoneyBill_Tmp oLoad = new ClsCB_ItemMoneyBill_Tmp();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal(7, oLoad.omodel.HQty);
+            Assert.Equal(sKind, oLoad.omodel.HRemark);
+
+            Assert.True(oLoad.DeleteBill(0, 2026, 12, sKind, ref s), s);
+            Assert.Null(Value("select HItemID from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
+        }
+
+        // A product's cost, from the cost rows saved for it: its material cost, and material with labour and outsourcing
+        // together; none for a product without a material cost.
         [Fact]
         public void ProductCostIsMaterialLabourAndOutsourcing()
         {
@@ -91,10 +116,25 @@ namespace DAL.Tests
             Assert.False(oBill.GetPriceCostByHMaterID(lProduct, ref dMater, ref dAll));
             Assert.Equal(0, dMater);
 
-            Sql("insert into CB_MaterMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 30.0);
-            Sql("insert into CB_MaterMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 12.0);
-            Sql("insert into CB_PayMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 5.0);
-            Sql("insert into CB_EntrustMoneyCost(HMaterID,HMoney) values(@p0,@p1)", lProduct, 3.0);
+            string s = "";
+            foreach (double d in new[] { 30.0, 12.0 })
+            {
+                ClsCB_MaterMoneyCost_D oMater = new ClsCB_MaterMoneyCost_D();
+                Sweep.Fill(oMater.omodel, "M");
+                oMater.omodel.HMaterID = lProduct;
+                oMater.omodel.HMoney = d;
+                Assert.True(oMater.AddBill(ref s), s);
+            }
+            ClsCB_PayMoneyCost_D oPay = new ClsCB_PayMoneyCost_D();
+            Sweep.Fill(oPay.omodel, "P");
+            oPay.omodel.HMaterID = lProduct;
+            oPay.omodel.HMoney = 5;
+            Assert.True(oPay.AddBill(ref s), s);
+            ClsCB_EntrustMoneyCost_D oEntrust = new ClsCB_EntrustMoneyCost_D();
+            Sweep.Fill(oEntrust.omodel, "E");
+            oEntrust.omodel.HMaterID = lProduct;
+            oEntrust.omodel.HMoney = 3;
+            Assert.True(oEntrust.AddBill(ref s), s);
             Assert.True(oBill.GetPriceCostByHMaterID(lProduct, ref dMater, ref dAll));
             Assert.Equal(42, dMater);
             Assert.Equal(50, dAll);
