@@ -5,14 +5,16 @@
 -- HRelationQty and HRelationMoney (_Add), deleting it takes them back (_Del). A return notice drawn
 -- from an order (_Back_) posts the other way: it gives back what the order had delivered.
 
--- h_p_Xs_UpDateSeOrderRelation_Add / _Del: delivery notice (Xs_SeOutStockBillSub) -> sales order lines.
+-- h_p_Xs_UpDateSeOrderRelation_Add / _Del: delivery notice (Xs_SeOutStockBillSub) -> sales order lines;
+-- an order line delivered in full is closed (HCloseType), and opened again when it no longer is.
 -- Job 14 (the MI lists) calls the pair too.
 CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Add(HInterID bigint)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
     UPDATE Xs_SeOrderBillSub o
        SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
+           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney,
+           HCloseType = CASE WHEN coalesce(o.HRelationQty, 0) + s.HQty >= coalesce(o.HQty, 0) THEN 1 ELSE 0 END
       FROM (SELECT d.HSourceInterID, d.HSourceEntryID, sum(coalesce(d.HQty, 0)) HQty, sum(coalesce(d.HMoney, 0)) HMoney
               FROM Xs_SeOutStockBillSub d
              WHERE d.HInterID = h_p_Xs_UpDateSeOrderRelation_Add.HInterID
@@ -25,7 +27,8 @@ RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
     UPDATE Xs_SeOrderBillSub o
        SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
+           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney,
+           HCloseType = CASE WHEN coalesce(o.HRelationQty, 0) - s.HQty >= coalesce(o.HQty, 0) THEN 1 ELSE 0 END
       FROM (SELECT d.HSourceInterID, d.HSourceEntryID, sum(coalesce(d.HQty, 0)) HQty, sum(coalesce(d.HMoney, 0)) HMoney
               FROM Xs_SeOutStockBillSub d
              WHERE d.HInterID = h_p_Xs_UpDateSeOrderRelation_Del.HInterID
@@ -34,12 +37,13 @@ BEGIN
 END $$;
 
 -- Sales return notice (Xs_SeOutStockBackBillSub) -> sales order lines: _Back_Add takes the returned
--- quantity off the order lines, _Back_Del gives it back.
+-- quantity off the order lines, _Back_Del gives it back; closed as above.
 CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Back_Add(p_HInterID bigint)
 RETURNS void LANGUAGE sql AS $$
     UPDATE Xs_SeOrderBillSub o
        SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
+           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney,
+           HCloseType = CASE WHEN coalesce(o.HRelationQty, 0) - s.HQty >= coalesce(o.HQty, 0) THEN 1 ELSE 0 END
       FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
               FROM Xs_SeOutStockBackBillSub WHERE HInterID = p_HInterID
              GROUP BY HSourceInterID, HSourceEntryID) s
@@ -50,7 +54,8 @@ CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Back_Del(p_HInterID bigi
 RETURNS void LANGUAGE sql AS $$
     UPDATE Xs_SeOrderBillSub o
        SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
+           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney,
+           HCloseType = CASE WHEN coalesce(o.HRelationQty, 0) + s.HQty >= coalesce(o.HQty, 0) THEN 1 ELSE 0 END
       FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
               FROM Xs_SeOutStockBackBillSub WHERE HInterID = p_HInterID
              GROUP BY HSourceInterID, HSourceEntryID) s

@@ -21,35 +21,48 @@ namespace DAL.Tests
         }
 
         // A delivery notice drawn from an order line adds its quantity to the line's relation quantity, which marks the order
-        // as used; a return notice against the same line takes its quantity off; deleting each gives back what it posted.
+        // as used and closes the line once it is delivered in full; a return notice against the line takes its quantity off
+        // and opens the line again; deleting each gives back what it posted.
         [Fact]
         public void NoticesKeepTheOrderRelationInStep()
         {
             string s = "";
             ClsXs_SeOrderBill oOrder = new ClsXs_SeOrderBill();
             long lOrder = Header(oOrder.MvarItemKey, oOrder.BillType);
-            Line(oOrder.MvarItemKeySub, lOrder, 1, 10, 100);
+            Line(oOrder.MvarItemKeySub, lOrder, 1, 5, 50);
             Assert.False(oOrder.isUse(lOrder, ref s));
 
             ClsXs_SeOutStockBill oOut = new ClsXs_SeOutStockBill();
             long lOut = Header(oOut.MvarItemKey, oOut.BillType);
-            Line(oOut.MvarItemKeySub, lOut, 1, 4, 40, lOrder, 1);
+            Line(oOut.MvarItemKeySub, lOut, 1, 5, 50, lOrder, 1);
             oOut.AddNewRelation(ref s, lOut);
-            Assert.Equal(4, Relation(oOrder.MvarItemKeySub, lOrder, 1));
+            Assert.Equal(5, Relation(oOrder.MvarItemKeySub, lOrder, 1));
             Assert.True(oOrder.isUse(lOrder, ref s));
+            Assert.True(Closed(lOrder));
 
             ClsXs_SeOutStockBackBill oBack = new ClsXs_SeOutStockBackBill();
             long lBack = Header(oBack.MvarItemKey, oBack.BillType);
             Line(oBack.MvarItemKeySub, lBack, 1, 1, 10, lOrder, 1);
             oBack.AddNewRelation(ref s, lBack);
-            Assert.Equal(3, Relation(oOrder.MvarItemKeySub, lOrder, 1));
+            Assert.Equal(4, Relation(oOrder.MvarItemKeySub, lOrder, 1));
+            Assert.False(Closed(lOrder));
 
             Assert.True(new ClsXs_SeOutStockBackBill().DeleteBill(lBack, ref s), s);
-            Assert.Equal(4, Relation(oOrder.MvarItemKeySub, lOrder, 1));
+            Assert.Equal(5, Relation(oOrder.MvarItemKeySub, lOrder, 1));
+            Assert.True(Closed(lOrder));
             Assert.True(new ClsXs_SeOutStockBill().DeleteBill(lOut, ref s), s);
             Assert.Equal(0, Relation(oOrder.MvarItemKeySub, lOrder, 1));
             Assert.Equal(0.0, Convert.ToDouble(Value("select HRelationMoney from Xs_SeOrderBillSub where HInterID=@p0", lOrder)));
+            Assert.False(Closed(lOrder));
             Assert.False(oOrder.isUse(lOrder, ref s));
+        }
+
+        static bool Closed(long lOrder)
+        {
+            string s = "";
+            ClsXs_SeOrderBill oOrder = new ClsXs_SeOrderBill();
+            Assert.True(oOrder.ShowBill(lOrder, ref s), s);
+            return oOrder.DetailColl[0].HCloseType;
         }
 
         // An invoice drawn from sales out-stock lines posts its quantity to them; deleting the invoice takes it back.
