@@ -68,7 +68,8 @@ create table ICMO (
     FFinClosed numeric,
     FFinCloseer numeric,
     FFinClosedate timestamp,
-    FStockFlag smallint
+    FStockFlag smallint,
+    FStockQty numeric
 );
 
 create table ICStockBill (
@@ -120,7 +121,8 @@ create table ICStockBill (
     FPayCondition numeric,
     FSettleDate timestamp,
     FBillTypeID bigint,
-    FRefType numeric
+    FRefType numeric,
+    FCustID bigint
 );
 
 create table ICStockBillEntry (
@@ -187,11 +189,20 @@ create table POInStock (
     FBillNo varchar,
     FStatus integer default 0,
     FCheckerID bigint,
-    FCheckDate timestamp
+    FCheckDate timestamp,
+    FDate timestamp,
+    FDeptID bigint,
+    FSupplyID bigint,
+    FCustID bigint,
+    FROB integer default 1
 );
 
 create table POInStockEntry (
-    FInterID bigint
+    FInterID bigint,
+    FEntryID bigint,
+    FItemID bigint,
+    FQty numeric,
+    FBatchNo varchar
 );
 
 create table Product_Base (
@@ -255,4 +266,112 @@ create table t_User (
     FUserID bigint primary key,
     FName varchar,
     FDescription varchar
+);
+
+-- The bills the source-bill lists show (db/20_k3_lists.sql): purchase orders (FTranType 71, outsourcing
+-- orders 1007105), sales orders (81), delivery notices (83), production feeding lists (FType 0, outsourcing 1).
+create table POOrder (
+    FInterID bigint,
+    FBillNo varchar,
+    FTranType integer,
+    FDate timestamp,
+    FDeptID bigint,
+    FSupplyID bigint,
+    FCustID bigint,
+    FStatus integer default 0,
+    FROB integer default 1
+);
+
+create table POOrderEntry (
+    FInterID bigint,
+    FEntryID bigint,
+    FItemID bigint,
+    FQty numeric,
+    FBatchNo varchar
+);
+
+create table SEOrder (
+    FInterID bigint,
+    FBillNo varchar,
+    FTranType integer,
+    FDate timestamp,
+    FDeptID bigint,
+    FSupplyID bigint,
+    FCustID bigint,
+    FStatus integer default 0,
+    FROB integer default 1
+);
+
+create table SEOrderEntry (
+    FInterID bigint,
+    FEntryID bigint,
+    FItemID bigint,
+    FQty numeric,
+    FBatchNo varchar
+);
+
+create table SEOutStock (
+    FInterID bigint,
+    FBillNo varchar,
+    FTranType integer,
+    FDate timestamp,
+    FDeptID bigint,
+    FSupplyID bigint,
+    FCustID bigint,
+    FStatus integer default 0,
+    FROB integer default 1
+);
+
+create table SEOutStockEntry (
+    FInterID bigint,
+    FEntryID bigint,
+    FItemID bigint,
+    FQty numeric,
+    FBatchNo varchar
+);
+
+create table PPBOM (
+    FInterID bigint,
+    FBillNo varchar,
+    FTranType integer,
+    FDate timestamp,
+    FDeptID bigint,
+    FSupplyID bigint,
+    FCustID bigint,
+    FStatus integer default 0,
+    FROB integer default 1,
+    FType integer
+);
+
+create table PPBOMEntry (
+    FInterID bigint,
+    FEntryID bigint,
+    FItemID bigint,
+    FQtyMust numeric,
+    FQtySupply numeric,
+    FQtyPick numeric,
+    FBatchNo varchar
+);
+
+-- K3's base data, as the lists name them.
+create table t_ICItem (
+    FItemID bigint primary key,
+    FNumber varchar,
+    FName varchar,
+    FModel varchar
+);
+
+create table t_Department (
+    FItemID bigint primary key,
+    FName varchar
+);
+
+create table t_Supplier (
+    FItemID bigint primary key,
+    FName varchar
+);
+
+create table t_Organization (
+    FItemID bigint primary key,
+    FName varchar
 );

@@ -83,5 +83,22 @@ namespace DAL.Tests
             Assert.True(oView.GetInfoByID(lID));
             Assert.False(oView.GetInfoByNumber("none"));
         }
+    
+        [Fact]
+        public void K3PurchaseOrderLineIsPickedFromItsList()
+        {
+            long lID = Environment.TickCount;
+            K3("insert into POOrder (FInterID,FBillNo,FTranType) values (@p0,@p1,71);" +
+               "insert into POOrderEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,5,10);insert into POOrderEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,2,5,20)",
+               lID, "PO" + lID);
+            Cls_S_K3_POOrderBillList oList = new Cls_S_K3_POOrderBillList();
+            bool b;
+            System.Data.DataView v;
+            SourceBillTests.Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "=", "PO" + lID } },
+                r => Convert.ToInt64(r["hsubid"]) == 2, out b, out v);
+            Assert.True(b);
+            Pub_Class.BillSelect oLine = Assert.Single(oList.oBillSelectColl);
+            Assert.Equal(new object[] { lID, 2L, "PO" + lID }, new object[] { oLine.BillMainID, oLine.BillSubID, oLine.BillNo });
+        }
     }
 }
