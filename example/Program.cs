@@ -37,6 +37,20 @@ namespace Example
             Pub_Class.ClsPub.CurUserName = sUser;
             Console.WriteLine("signed in as " + sUser + " (code " + ds.Tables[0].Rows[0]["Czybm"] + ")");
             Console.WriteLine("server date: " + Pub_Class.ClsPub.GetServerDate(-1));
+
+            // a base-data job: a bank saved through its Ctl class and read back through its View class
+            ClsGy_Bank_View oView = new ClsGy_Bank_View();
+            if (!oView.GetInfoByNumber("B01"))
+            {
+                ClsGy_Bank_Ctl oCtl = new ClsGy_Bank_Ctl();
+                oCtl.oModel.HNumber = "B01";
+                oCtl.oModel.HName = "Bank of the example";
+                oCtl.oModel.HLevel = 1;
+                oCtl.oModel.HEndFlag = true;
+                oCtl.AddNew();
+                oView.GetInfoByNumber("B01");
+            }
+            Console.WriteLine("bank " + oView.omodel.HNumber + ": " + oView.omodel.HName + " (ID " + oView.omodel.HItemID + ")");
             return 0;
         }
     }
