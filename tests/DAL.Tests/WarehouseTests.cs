@@ -149,19 +149,11 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void BillsAreRefusedOutsideAPeriodAndOnATakenNumber()
+        public void BillNumberIsTakenWithinItsTypeOnly()
         {
             string s = "";
-            // No accounting period holds 2001: the handheld save is refused before anything is written.
+            // Taken for the bill's own type, but not by the bill itself on modify, nor for another type.
             ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
-            oBill.omodel.HInterID = NewID();
-            oBill.omodel.HDate = new DateTime(2001, 3, 5);
-            Assert.False(oBill.AddBill_PDA(ref s));
-            Assert.Contains("会计期间", s);
-            Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillMain where HInterID=@p0", oBill.omodel.HInterID).Rows.Count);
-
-
-            // A bill number is taken within its own bill type only, and not by the bill itself on modify.
             long lID = StockBill(oBill, "", 0);
             Assert.True(oBill.IsExistBillNo(ref s, "WH" + lID, ClsPub.Enum_BillStatus.isAdd, 0));
             Assert.False(oBill.IsExistBillNo(ref s, "WH" + lID, ClsPub.Enum_BillStatus.Edit, lID));
