@@ -12,7 +12,7 @@ create table Sc_AssemblyBillMain (
     HInterID     bigint,
     HYear        bigint default 0,
     HPeriod      bigint default 0,
-    HDate        timestamp,
+    HDate        timestamp default getdate(),
     HBillNo      varchar default '',
     HRemark      varchar default '',
     HICMOInterID bigint default 0,
@@ -45,7 +45,7 @@ create table Sc_AssemblyBillSub (
     HEquipID        bigint default 0,
     HGroupID        bigint default 0,
     HWorkerID       bigint default 0,
-    HScanDate       timestamp,
+    HScanDate       timestamp default getdate(),
     HBarCode        varchar default '',
     HBarCode_P      varchar default '',
     HSNNumber       varchar default '',
@@ -3235,7 +3235,7 @@ create table Sc_PackUnionBillMain (
     HYear         bigint default 0,
     HPeriod       bigint default 0,
     HBillType     varchar default '',
-    HDate         timestamp,
+    HDate         timestamp default getdate(),
     HBillNo       varchar default '',
     HBillStatus   integer default 0,
     HRemark       varchar default '',
@@ -3270,7 +3270,7 @@ create table Sc_PackUnionBillSub (
     HEquipID        bigint default 0,
     HGroupID        bigint default 0,
     HWorkerID       bigint default 0,
-    HScanDate       timestamp,
+    HScanDate       timestamp default getdate(),
     HBarCode_Pack   varchar default '',
     HRemark         varchar default '',
     HCloseMan       varchar default '',
@@ -3333,12 +3333,31 @@ create table Sc_PlanPriceBillSub (
 );
 
 create table Sc_ppbomBillmain (
-    HICMOInterID bigint default 0
+    HICMOInterID bigint default 0,
+    HInterID     bigint,
+    HBillType    varchar default '',
+    HBillNo      varchar default '',
+    HDate        timestamp,
+    HDeptID      bigint default 0,
+    HChecker     varchar default '',
+    HCheckDate   timestamp,
+    HCloseMan    varchar default '',
+    HDeleteMan   varchar default '',
+    HMaker       varchar default '',
+    HRemark      varchar default ''
 );
 
 create table Sc_PPBomBillSub (
     HSourceInterID bigint default 0,
-    HSourceEntryID bigint default 0
+    HSourceEntryID bigint default 0,
+    HInterID       bigint,
+    HEntryID       bigint,
+    HMaterID       bigint default 0,
+    HQtyMust       numeric default 0,
+    HQty           numeric default 0,
+    HRelationQty   numeric default 0,
+    HCloseMan      varchar default '',
+    HRemark        varchar default ''
 );
 
 create table Sc_ProcessBackPlanMain (

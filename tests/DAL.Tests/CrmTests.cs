@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+using Pub_Class;
 using Xunit;
 
 namespace DAL.Tests
@@ -9,6 +12,84 @@ namespace DAL.Tests
         public void EveryBillSavesAndLoads()
         {
             Sweep.Check(Sweep.Bills(Jobs.Crm));
+        }
+
+        // The customer record of the job (ClsGy_Customer_Ctl / _View): added, modified with a new code, deleted.
+        [Fact]
+        public void CustomerRecordSavesAndLoads()
+        {
+            Sweep.Check(Sweep.BaseData(Jobs.Crm));
+        }
+
+        // A clue becomes a sell chance once (h_p_Crm_SellChanceBill_Add); a change bill made from the
+        // chance sets its status, and a deal closed (谈成结束) files the customer once.
+        [Fact]
+        public void ClueBecomesSellChanceWhoseChangesSetItsStatus()
+        {
+            string s = "", sCus = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClsPub.CurUserName = "crm";
+            long lClue = PeopleDb.NewID("4014");
+            PeopleDb.Run("insert into Crm_ClueBillMain(HInterID,HBillNo,HBillType,HCusID,HCusName,HClueContext) values(@p0,@p1,'4014',@p2,@p3,@p4)",
+                lClue, "CL" + lClue, 7L, sCus, "要报价");
+
+            Assert.True(new ClsCrm_ClueBill().ProcessPlanBill_Add(lClue.ToString(), ref s), s);
+            DataTable t = PeopleDb.Rows("select HInterID,HCusID,HCusName,HMaker from Crm_SellChanceBillMain where HSourceInterID=@p0", lClue.ToString());
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal(sCus, t.Rows[0]["HCusName"]);
+            Assert.Equal("crm", t.Rows[0]["HMaker"]);
+            Assert.False(new ClsCrm_ClueBill().ProcessPlanBill_Add(lClue.ToString(), ref s));
+            Assert.Contains("已转", s);
+            Assert.False(new ClsCrm_ClueBill().ProcessPlanBill_Add("-1", ref s));
+
+            long lChance = Convert.ToInt64(t.Rows[0]["HInterID"]);
+            Assert.True(new ClsCrm_SellChanceBill().ProcessPlanBill_Add(lChance.ToString(), ref s), s);
+            long lChange = Convert.ToInt64(PeopleDb.Rows("select HInterID from Crm_SellChanceChangeBillMain where HSourceInterID=@p0", lChance).Rows[0][0]);
+            ClsCrm_SellChanceChangeBill oChange = new ClsCrm_SellChanceChangeBill();
+            Assert.True(oChange.ShowBill(lChange, ref s));
+            Assert.Equal(sCus, oChange.omodel.HCusName);
+
+            Assert.True(oChange.CheckBill_UpDate(lChange, "跟进中", ref s));
+            ClsCrm_SellChanceBill oChance = new ClsCrm_SellChanceBill();
+            Assert.True(oChance.ShowBill(lChance, ref s));
+            Assert.Equal("跟进中", oChance.omodel.HSellStatus);
+
+            Assert.True(oChange.CheckBill_UpDate(lChange, "谈成结束", ref s));
+            Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0 and HBillType='4021'", sCus).Rows.Count);
+            Assert.False(oChange.CheckBill_UpDate(lChange, "谈成结束", ref s));
+            Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0", sCus).Rows.Count);
+        }
+
+        // Contacts and customer files are picked through their lists (h_v_Crm_LinkManBillList,
+        // h_v_Crm_CustomerFileList); a link note finds the sell chance it follows (h_v_Crm_SellChanceBillMain).
+        [Fact]
+        public void ContactsFilesAndChancesAreFoundThroughTheirLists()
+        {
+            string s = "";
+            ClsCrm_LinkManBill oMan = new ClsCrm_LinkManBill();
+            Sweep.Fill(oMan.omodel, "x");
+            oMan.omodel.HName = "王五";
+            oMan.omodel.HMovePhone = "13800000000";
+            oMan.omodel.HManager = "李经理";
+            Assert.True(oMan.AddBill(ref s), s);
+            ClsCrm_LinkManBill_View oManView = new ClsCrm_LinkManBill_View();
+            Assert.True(oManView.GetInfoByID(oMan.omodel.HInterID));
+            Assert.Equal("王五", oManView.omodel.HName);
+            Assert.Equal("13800000000", oManView.omodel.HMovePhone);
+            Assert.Equal("李经理", oManView.omodel.HManager);
+
+            long lFile = PeopleDb.NewID("4021");
+            PeopleDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName) values(@p0,@p1,'4021','张总','客户乙')", lFile, "CF" + lFile);
+            ClsCrm_CustomerFile_View oFileView = new ClsCrm_CustomerFile_View();
+            Assert.True(oFileView.GetInfoByID(lFile));
+            Assert.Equal("张总", oFileView.omodel.HName);
+
+            ClsCrm_SellChanceBill oChance = new ClsCrm_SellChanceBill();
+            Sweep.Fill(oChance.omodel, "x");
+            oChance.omodel.HChanceName = "扩产";
+            Assert.True(oChance.AddBill(ref s), s);
+            DataSet ds = new ClsCrm_LinkNoteBill().ShowBillMainBySource(oChance.omodel.HInterID, ref s);
+            Assert.Equal("扩产", ds.Tables[0].Rows[0]["HChanceName"]);
+            Assert.Null(new ClsCrm_LinkNoteBill().ShowBillMainBySource(-1, ref s));
         }
     }
 }
