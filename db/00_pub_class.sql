@@ -7,7 +7,8 @@ create table if not exists Gy_Czygl (
     Czmm varchar(100) not null default ''
 );
 
--- Last internal ID (CreateBillID) and last bill number (CreateBillCode) of each bill type.
+-- Last bill number (CreateBillCode) of each bill type; the row of the type '' holds the last internal ID
+-- (CreateBillID), which all bill types share.
 create table if not exists Xt_BillNumber (
     HBillType varchar(50) primary key,
     HLastID bigint not null default 0,

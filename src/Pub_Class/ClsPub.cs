@@ -224,7 +224,8 @@ namespace Pub_Class
         {
             try
             {
-                return NextNumber(sBillType, "HLastID");
+                // one sequence for all bill types: bill types that share a table (and delete by HInterID) never share an ID
+                return NextNumber("", "HLastID");
             }
             catch (Exception e)
             {

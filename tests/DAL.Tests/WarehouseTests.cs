@@ -21,12 +21,10 @@ namespace DAL.Tests
             return ds.Tables.Count > 0 ? ds.Tables[0] : null;
         }
 
-        // The test's bills take IDs far above the bill types' own counters (the types share the tables,
-        // and DeleteBill goes by HInterID alone).
         static long NewID()
         {
             string s = "";
-            return ClsPub.CreateBillID("WarehouseTests", ref s) + 5000000;
+            return ClsPub.CreateBillID("WarehouseTests", ref s);
         }
 
         static double Qty(string sSql, params object[] values)
