@@ -145,7 +145,7 @@ namespace Pub_Control
         }
 
         // Keeps the rows whose text columns contain the find text.
-        private void Sub_Find()
+        protected virtual void Sub_Find()
         {
             DataView dv = grdShow.DataSource as DataView;
             if (dv == null) return;
