@@ -87,7 +87,7 @@ namespace DAL.Tests
         public void OutsourcedStationInIsCountedOnTheOutsourcingOrderToo()
         {
             string s = "";
-            long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("WWORDER", ref s);
+            long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("1602", ref s);
             Run("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lOrder);
             ClsSc_StationEntrustInBill oIn = new ClsSc_StationEntrustInBill();
             Sweep.Fill(oIn.omodel, "SE");
