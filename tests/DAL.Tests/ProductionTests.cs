@@ -219,6 +219,24 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void AuditedPackUnionBecomesABarcodeOfItsOwn()
+        {
+            string s = "", sPack = "PK" + Environment.TickCount;
+            ClsSc_PackUnionBill oPack = new ClsSc_PackUnionBill();
+            Model.ClsSc_PackUnionBillMain oMain = (Model.ClsSc_PackUnionBillMain)Sweep.Fill(new Model.ClsSc_PackUnionBillMain(), "PU");
+            oMain.HInterID = ClsPub.CreateBillID(oPack.BillType, ref s);
+            oMain.HBarCode_Pack = sPack;
+            // The scanned lines are written by the handheld as it scans.
+            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,1,'A',3)", oMain.HInterID);
+            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,2,'B',4)", oMain.HInterID);
+            Assert.True(oPack.AddBill_PDA(oMain, ref s), s);
+            Assert.Equal(2, oPack.GetInfoByID_View(oMain.HInterID, "").Tables[0].Rows.Count);
+
+            Assert.True(oPack.CheckBill(oMain.HInterID, ref s), s);
+            Assert.Equal(7, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sPack)));
+        }
+
+        [Fact]
         public void ProcessPlanChangeIsAppliedOnce()
         {
             string s = "";
