@@ -287,6 +287,33 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void WorkOrderFeedingListFromItsBomOnce()
+        {
+            string s = "";
+            long lDept = 700000 + Environment.TickCount % 100000;
+            // A BOM of 2 of the product taking 3 of material 5 (BOM rows put in plainly).
+            long lBom = ClsPub.CreateBillID("BOM", ref s) + 700000;
+            Run("insert into Gy_ICBomBillMain(HInterID,HMaterID,HQty) values(@p0,1,2)", lBom);
+            Run("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,5,3)", lBom);
+            ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
+            Sweep.Fill(oIcmo.omodel, "WO");
+            oIcmo.omodel.HBomID = lBom;
+            oIcmo.omodel.HPlanQty = 10;
+            Assert.True(oIcmo.AddBill(ref s), s);
+            Assert.True(oIcmo.AddPPBom(oIcmo.omodel.HInterID, ref s), s);
+            Assert.False(oIcmo.AddPPBom(oIcmo.omodel.HInterID, ref s));
+            Assert.Equal("本任务单已经生成投料单！", s);
+
+            // A daily plan of 4 of it: 4 x 3/2 to feed.
+            Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HICMOBillNo,HDeptID,HDate,HSplitPlanQty,HDeleteMan) values(@p0,@p0,@p1,'WO',@p2,@p3,4,'')",
+                lDept, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
+            ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
+            oSort.FillData(lDept);
+            Assert.True(oSort.FillTag);
+            Assert.Equal(6f, oSort.oDetailColl.Single().JHTLS);
+        }
+
+        [Fact]
         public void ScheduleIsSavedByBatch()
         {
             string s = "";
