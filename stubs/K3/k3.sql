@@ -375,3 +375,30 @@ create table t_Organization (
     FItemID bigint primary key,
     FName varchar
 );
+
+-- K3 routings (h_v_K3_RoutingList, ClsK3_RoutingBill): a routing of a material and its operations;
+-- operations, work centres and time units are K3 items (t_Item).
+create table t_Routing (
+    FInterID bigint primary key,
+    FBillNo varchar,
+    FName varchar,
+    FItemID bigint
+);
+
+create table t_RoutingOper (
+    FInterID bigint,
+    FEntryID bigint,
+    FOperID bigint,
+    FOperSN integer,
+    FWorkCenterID bigint,
+    FRunTime integer,
+    FQty numeric,
+    FTimeUnit bigint,
+    FNote varchar
+);
+
+create table t_Item (
+    FItemID bigint primary key,
+    FNumber varchar,
+    FName varchar
+);

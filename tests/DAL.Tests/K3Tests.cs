@@ -100,5 +100,22 @@ namespace DAL.Tests
             Pub_Class.BillSelect oLine = Assert.Single(oList.oBillSelectColl);
             Assert.Equal(new object[] { lID, 2L, "PO" + lID }, new object[] { oLine.BillMainID, oLine.BillSubID, oLine.BillNo });
         }
+    
+        [Fact]
+        public void K3RoutingIsShownWithItsOperations()
+        {
+            long lID = Environment.TickCount;
+            K3("insert into t_Item (FItemID,FNumber,FName) values (@p0,'OP1','cut');" +
+               "insert into t_Routing (FInterID,FBillNo,FName,FItemID) values (@p0,@p1,'R',5);" +
+               "insert into t_RoutingOper (FInterID,FEntryID,FOperID,FOperSN,FQty) values (@p0,2,@p0,20,4);insert into t_RoutingOper (FInterID,FEntryID,FOperSN) values (@p0,1,10)",
+               lID, "RT" + lID);
+            ClsK3_RoutingBill oBill = new ClsK3_RoutingBill();
+            string s = "";
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal("RT" + lID, oBill.omodel.HBillNo);
+            Assert.Equal(new[] { 10, 20 }, oBill.DetailColl.ConvertAll(x => x.HProcNo).ToArray());
+            Assert.Equal("cut", oBill.DetailColl[1].HProcName);
+            Assert.False(oBill.ShowBill(-1, ref s));
+        }
     }
 }
