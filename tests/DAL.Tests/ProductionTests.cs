@@ -87,7 +87,7 @@ namespace DAL.Tests
         public void OutsourcedStationInIsCountedOnTheOutsourcingOrderToo()
         {
             string s = "";
-            long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("WWORDER", ref s);
+            long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("1602", ref s);
             Run("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lOrder);
             ClsSc_StationEntrustInBill oIn = new ClsSc_StationEntrustInBill();
             Sweep.Fill(oIn.omodel, "SE");
@@ -219,6 +219,24 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void AuditedPackUnionBecomesABarcodeOfItsOwn()
+        {
+            string s = "", sPack = "PK" + Environment.TickCount;
+            ClsSc_PackUnionBill oPack = new ClsSc_PackUnionBill();
+            Model.ClsSc_PackUnionBillMain oMain = (Model.ClsSc_PackUnionBillMain)Sweep.Fill(new Model.ClsSc_PackUnionBillMain(), "PU");
+            oMain.HInterID = ClsPub.CreateBillID(oPack.BillType, ref s);
+            oMain.HBarCode_Pack = sPack;
+            // The scanned lines are written by the handheld as it scans.
+            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,1,'A',3)", oMain.HInterID);
+            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,2,'B',4)", oMain.HInterID);
+            Assert.True(oPack.AddBill_PDA(oMain, ref s), s);
+            Assert.Equal(2, oPack.GetInfoByID_View(oMain.HInterID, "").Tables[0].Rows.Count);
+
+            Assert.True(oPack.CheckBill(oMain.HInterID, ref s), s);
+            Assert.Equal(7, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sPack)));
+        }
+
+        [Fact]
         public void ProcessPlanChangeIsAppliedOnce()
         {
             string s = "";
@@ -266,6 +284,33 @@ namespace DAL.Tests
             // A closed work order's plans are no longer shown.
             Run("update Sc_ICMOBillMain set HCloseMan='tester' where HInterID=@p0", oIcmo.omodel.HInterID);
             Assert.False(new ClsSc_ICMOSortBill().ShowBill(lPlan, ref s));
+        }
+
+        [Fact]
+        public void WorkOrderFeedingListFromItsBomOnce()
+        {
+            string s = "";
+            long lDept = 700000 + Environment.TickCount % 100000;
+            // A BOM of 2 of the product taking 3 of material 5 (BOM rows put in plainly).
+            long lBom = ClsPub.CreateBillID("BOM", ref s) + 700000;
+            Run("insert into Gy_ICBomBillMain(HInterID,HMaterID,HQty) values(@p0,1,2)", lBom);
+            Run("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,5,3)", lBom);
+            ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
+            Sweep.Fill(oIcmo.omodel, "WO");
+            oIcmo.omodel.HBomID = lBom;
+            oIcmo.omodel.HPlanQty = 10;
+            Assert.True(oIcmo.AddBill(ref s), s);
+            Assert.True(oIcmo.AddPPBom(oIcmo.omodel.HInterID, ref s), s);
+            Assert.False(oIcmo.AddPPBom(oIcmo.omodel.HInterID, ref s));
+            Assert.Equal("本任务单已经生成投料单！", s);
+
+            // A daily plan of 4 of it: 4 x 3/2 to feed.
+            Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HICMOBillNo,HDeptID,HDate,HSplitPlanQty,HDeleteMan) values(@p0,@p0,@p1,'WO',@p2,@p3,4,'')",
+                lDept, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
+            ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
+            oSort.FillData(lDept);
+            Assert.True(oSort.FillTag);
+            Assert.Equal(6f, oSort.oDetailColl.Single().JHTLS);
         }
 
         [Fact]
