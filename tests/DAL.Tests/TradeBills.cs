@@ -34,8 +34,7 @@ namespace DAL.Tests
         public static long Header(string sTable, string sBillType, string sColumns = "", params object[] values)
         {
             string s = "";
-            // Several bill types share a table and each draws its IDs from its own counter: these are kept far from theirs.
-            long lID = 900000000 + ClsPub.CreateBillID("TradeTests", ref s);
+            long lID = ClsPub.CreateBillID(sBillType, ref s);
             string sParams = string.Concat(values.Select((v, i) => ",@p" + (i + 3)));
             Sql("insert into " + sTable + "(HInterID,HBillNo,HBillType" + sColumns + ") values(@p0,@p1,@p2" + sParams + ")",
                 new object[] { lID, No("T"), sBillType }.Concat(values).ToArray());
