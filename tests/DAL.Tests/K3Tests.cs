@@ -94,9 +94,9 @@ namespace DAL.Tests
             Cls_S_K3_POOrderBillList oList = new Cls_S_K3_POOrderBillList();
             bool b;
             System.Data.DataView v;
-            SourceBillTests.Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "=", "PO" + lID } },
+            FormDriver d = SourceBillTests.Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "=", "PO" + lID } },
                 r => Convert.ToInt64(r["hsubid"]) == 2, out b, out v);
-            Assert.True(b);
+            Assert.True(b, string.Join(" / ", d.Messages));
             Pub_Class.BillSelect oLine = Assert.Single(oList.oBillSelectColl);
             Assert.Equal(new object[] { lID, 2L, "PO" + lID }, new object[] { oLine.BillMainID, oLine.BillSubID, oLine.BillNo });
         }
