@@ -27,26 +27,29 @@ namespace DAL.Tests
             return oView.omodel.HItemID;
         }
 
-        // Runs RefreshView while a timer, once the picker is open, puts the current cell on the row
-        // of sCode and clicks the button (cmdOK / cmdCancel); gives RefreshView's result.
-        static bool Pick(ClsGy_Base_View oView, string sCode, string sButton)
+        // Runs the picker call while a timer, once the picker (frmHlpInfo_View or frmHlpInfo) is
+        // open, puts the current cell on the row of sCode and clicks the button (cmdOK /
+        // cmdCancel); gives the call's result.
+        static bool Pick(Func<bool> fRefresh, string sCode, string sButton)
         {
             bool bShown = false;
             Timer oTimer = new Timer { Interval = 50 };
             oTimer.Tick += delegate
             {
-                Pub_Control.frmHlpInfo_View oFrm = Application.OpenForms.OfType<Pub_Control.frmHlpInfo_View>().FirstOrDefault();
+                Form oFrm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Pub_Control.frmHlpInfo_View || f is Pub_Control.frmHlpInfo);
                 if (oFrm == null || !oFrm.Visible) return;
                 oTimer.Stop();
                 bShown = true;
-                DataGridViewRow oRow = oFrm.grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
-                oFrm.grdShow.CurrentCell = oRow.Cells[1];
-                ((Button)typeof(Pub_Control.frmHlpInfo_View).GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
+                DataGridView grdShow = (DataGridView)oFrm.GetType().GetField("grdShow").GetValue(oFrm);
+                DataGridViewRow oRow = grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
+                grdShow.CurrentCell = oRow.Cells[1];
+                oRow.Selected = true;
+                ((Button)oFrm.GetType().GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
             };
             oTimer.Start();
             try
             {
-                return oView.RefreshView();
+                return fRefresh();
             }
             finally
             {
@@ -65,7 +68,7 @@ namespace DAL.Tests
             AddDepartment("PK" + (++iSeed));
 
             ClsIF_Department_View oView = new ClsIF_Department_View();
-            Assert.True(Pick(oView, sCode, "cmdOK"));
+            Assert.True(Pick(oView.RefreshView, sCode, "cmdOK"));
             Assert.Equal(lID, oView.oModel.HItemID);
             Assert.Equal(sCode, oView.oModel.HNumber);
             Assert.Equal("部门" + sCode, oView.oModel.HName);
@@ -80,9 +83,34 @@ namespace DAL.Tests
             Model.ClsGy_Base_Model oBefore = oView.oModel;
             oBefore.HNumber = "before";
 
-            Assert.False(Pick(oView, sCode, "cmdCancel"));
+            Assert.False(Pick(oView.RefreshView, sCode, "cmdCancel"));
             Assert.Same(oBefore, oView.oModel);
             Assert.Equal("before", oView.oModel.HNumber);
+        }
+
+        // The material picker reads the picked row's cells by place: model and unit come back.
+        [Fact]
+        public void PickedMaterialComesBackWithModelAndUnit()
+        {
+            string sUnit = "UN" + (++iSeed), sCode = "MT" + (++iSeed);
+            ClsGy_Unit_Ctl oUnit = new ClsGy_Unit_Ctl();
+            Sweep.Fill(oUnit.oModel, sUnit);
+            oUnit.AddNew();
+            ClsGy_Unit_View oUnitView = new ClsGy_Unit_View();
+            Assert.True(oUnitView.GetInfoByNumber(sUnit));
+            ClsGy_Material_Ctl oCtl = new ClsGy_Material_Ctl();
+            Sweep.Fill(oCtl.oModel, sCode);
+            oCtl.oModel.HModel = "型号" + sCode;
+            oCtl.oModel.HUnitID = oUnitView.omodel.HItemID;
+            oCtl.AddNew();
+
+            ClsIF_Material_View oView = new ClsIF_Material_View();
+            oView.WherePart = sCode;
+            Assert.True(Pick(oView.RefreshView, sCode, "cmdOK"));
+            Assert.Equal(sCode, oView.omodel.HNumber);
+            Assert.Equal("型号" + sCode, oView.omodel.HModel);
+            Assert.Equal(oUnitView.omodel.HItemID, oView.omodel.HUnitID);
+            Assert.Equal(sUnit, oView.omodel.HUnitNumber);
         }
 
         // A supplier saved through its Ctl class is found by the IF lookup by its number and ID.
