@@ -113,6 +113,24 @@ namespace DAL.Tests
             Assert.Equal(sUnit, oView.omodel.HUnitNumber);
         }
 
+        // A material's stock: its quantity on hand over all warehouses (Kf_ICInventory).
+        [Fact(Skip = "needs Kf_ICInventory, the warehouse job's stock table, not yet in main")]
+        public void StockOfMaterialIsItsQuantityOnHand()
+        {
+            long lMater = ++iSeed;
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            foreach (double dQty in new[] { 5, 2.5 })
+                oCn.RunProcReturn("insert into Kf_ICInventory (HMaterID, HWHID, HQty) values (@HMaterID, @HWHID, @HQty)", new[] {
+                    oCn.MakeInParam("@HMaterID", SqlDbType.BigInt, 8, lMater), oCn.MakeInParam("@HWHID", SqlDbType.BigInt, 8, ++iSeed),
+                    oCn.MakeInParam("@HQty", SqlDbType.Decimal, 18, dQty) }, "t");
+            string s = "";
+            Assert.True(new ClsIF_Material_View().GetStockQty(lMater, ref s));
+            Assert.Equal(7.5, double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+            s = "";
+            Assert.True(new ClsGy_Material_View().GetStockQty(lMater, ref s));
+            Assert.Equal(7.5, double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
         // A supplier saved through its Ctl class is found by the IF lookup by its number and ID.
         [Fact]
         public void LookupLoadsSupplierByNumber()
