@@ -41,7 +41,8 @@ namespace DAL.Tests
             Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
         }
 
-        // What a View reads back of a record saved through its Ctl is what was saved: every field
+        // What a View reads back of a record saved through its Ctl is what was saved (and it is
+        // found by its name too): every field
         // of the Ctl's model that the View's model has and reads (not empty); flags set, dates as
         // dates. HUseFlag is not written by AddNew (the table's default comes back).
         [Fact]
@@ -68,6 +69,7 @@ namespace DAL.Tests
                         .Where(x => x.Read != null && !Empty(x.Read.GetValue(oRead)) && !Equals(Plain(x.Saved), Plain(x.Read.GetValue(oRead))))
                         .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();
                     if (lDiff.Count > 0) lFail.Add(t.Name + ": " + string.Join(", ", lDiff));
+                    else if (!((ClsGy_Base_View)Activator.CreateInstance(tView)).GetInfoByName(sNumber)) lFail.Add(t.Name + ": not found by name");
                 }
                 catch (Exception e)
                 {
