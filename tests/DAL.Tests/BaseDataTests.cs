@@ -41,10 +41,10 @@ namespace DAL.Tests
             Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
         }
 
-        // What a View reads back of a record saved through its Ctl is what was saved (and it is
-        // found by its name too): every field
-        // of the Ctl's model that the View's model has and reads (not empty); flags set, dates as
-        // dates. HUseFlag is not written by AddNew (the table's default comes back).
+        // What a View reads back of a record saved through its Ctl is what was saved, and the
+        // record is found by its name too: every field of the Ctl's model that the View's model
+        // has and reads (not empty); flags set, dates as dates. HUseFlag is not written by AddNew
+        // (the table's default comes back).
         [Fact]
         public void EveryRecordComesBackWithTheValuesSaved()
         {
