@@ -41,10 +41,11 @@ namespace DAL.Tests
             Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
         }
 
-        // What a View reads back of a record saved through its Ctl is what was saved, and the
-        // record is found by its name too: every field of the Ctl's model that the View's model
-        // has and reads (not empty); flags set, dates as dates. HUseFlag is not written by AddNew
-        // (the table's default comes back).
+        // What a View reads back of a record saved through its Ctl is what was saved, the record
+        // is found by its name, and its code is taken (HavParentCode): every field of the Ctl's
+        // model that the View's model has and reads (not empty); flags set but stop and leaf (a
+        // parent's code is what HavParentCode finds); dates as dates. HUseFlag is not written by
+        // AddNew (the table's default comes back).
         [Fact]
         public void EveryRecordComesBackWithTheValuesSaved()
         {
@@ -59,7 +60,7 @@ namespace DAL.Tests
                     ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(t);
                     object oModel = Sweep.Get(oCtl, "oModel") ?? Sweep.Get(oCtl, "omodel");
                     Sweep.Fill(oModel, sNumber);
-                    foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag");
+                    foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag" && f.Name != "HEndFlag");
                     oCtl.AddNew();
                     ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(tView);
                     Assert.True(oView.GetInfoByNumber(sNumber));
@@ -70,6 +71,7 @@ namespace DAL.Tests
                         .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();
                     if (lDiff.Count > 0) lFail.Add(t.Name + ": " + string.Join(", ", lDiff));
                     else if (!((ClsGy_Base_View)Activator.CreateInstance(tView)).GetInfoByName(sNumber)) lFail.Add(t.Name + ": not found by name");
+                    else if (!((ClsGy_Base_Ctl)Activator.CreateInstance(t)).HavParentCode(sNumber, 0)) lFail.Add(t.Name + ": its code not found taken");
                 }
                 catch (Exception e)
                 {
