@@ -45,7 +45,7 @@ namespace DAL.Tests
         // is found by its name, and its code is taken (HavParentCode): every field of the Ctl's
         // model that the View's model has and reads (not empty); flags set but stop and leaf (a
         // parent's code is what HavParentCode finds); dates as dates. HUseFlag is not written by
-        // AddNew (the table's default comes back).
+        // AddNew (the table's default comes back), HMakeEmp is the signed-in user in some.
         [Fact]
         public void EveryRecordComesBackWithTheValuesSaved()
         {
@@ -65,7 +65,7 @@ namespace DAL.Tests
                     ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(tView);
                     Assert.True(oView.GetInfoByNumber(sNumber));
                     object oRead = Sweep.Get(oView, "omodel") ?? oView.oModel;
-                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag")
+                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag" && f.Name != "HMakeEmp")
                         .Select(f => new { f.Name, Saved = f.GetValue(oModel), Read = oRead.GetType().GetField(f.Name) })
                         .Where(x => x.Read != null && !Empty(x.Read.GetValue(oRead)) && !Equals(Plain(x.Saved), Plain(x.Read.GetValue(oRead))))
                         .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();

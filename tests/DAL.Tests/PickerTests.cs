@@ -114,7 +114,7 @@ namespace DAL.Tests
         }
 
         // A material's stock: its quantity on hand over all warehouses (Kf_ICInventory).
-        [Fact(Skip = "needs Kf_ICInventory, the warehouse job's stock table, not yet in main")]
+        [Fact]
         public void StockOfMaterialIsItsQuantityOnHand()
         {
             long lMater = ++iSeed;
