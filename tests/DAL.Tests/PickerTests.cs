@@ -36,6 +36,7 @@ namespace DAL.Tests
             Timer oTimer = new Timer { Interval = 50 };
             oTimer.Tick += delegate
             {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is Pub_Control.frmHlpInfo_View || f is Pub_Control.frmHlpInfo)).ToList()) f.Close();
                 Form oFrm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Pub_Control.frmHlpInfo_View || f is Pub_Control.frmHlpInfo);
                 if (oFrm == null || !oFrm.Visible) return;
                 oTimer.Stop();
@@ -47,16 +48,26 @@ namespace DAL.Tests
                 ((Button)oFrm.GetType().GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
             };
             oTimer.Start();
+            // Forms that earlier tests made and never showed (a source-bill list opens its condition
+            // dialog from a timer started in its constructor) act at the next message loop: let them
+            // act before the picker's (a dialog they open is closed by the timer above).
+            for (int i = 0; i < 10; i++)
+            {
+                try { Application.DoEvents(); } catch (ObjectDisposedException) { }
+                System.Threading.Thread.Sleep(10);
+            }
+            bool bResult;
             try
             {
-                return fRefresh();
+                bResult = fRefresh();
             }
             finally
             {
                 oTimer.Stop();
                 oTimer.Dispose();
-                Assert.True(bShown, "the picker was not shown");
             }
+            Assert.True(bShown, "the picker was not shown: " + Pub_Class.ClsPub.sExeReturnInfo);
+            return bResult;
         }
 
         [Fact]
