@@ -27,8 +27,8 @@ namespace DAL.Tests
         };
         // Not a code/name record either: the shift is a header with time slots (AddBill, below);
         // the bar codes are made by the bills (AddNew writes nothing, below: printing); the IC cards
-        // (card number), the group pay lines (year, period) and the net weights (bill lines) have no
-        // code and name; a BOM group is found by code only as a leaf and a deduction item's data
+        // (card number), the group pay lines (entry ID) and the net weights (ID) have no code and
+        // name (below); a BOM group is found by code only as a leaf and a deduction item's data
         // type must be a SQL type (their rules, below).
         static readonly string[] OwnShape = {
             "ClsGy_WorkShift_Ctl", "ClsGy_BarCodeBill_Ctl", "ClsGy_ICCard_Ctl", "ClsGy_ClassTimePrjSub_Ctl",
@@ -385,6 +385,46 @@ namespace DAL.Tests
             ClsGy_Source_View oView = new ClsGy_Source_View();
             Assert.True(oView.GetInfoByMater(lMater));
             Assert.Equal(sSource, oView.omodel.HNumber);
+        }
+            // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
+        // by its entry ID, a net weight by its ID; each saved, read back and deleted.
+        [Fact]
+        public void RecordsKeyedOtherwiseAreSavedAndReadBack()
+        {
+            string sCard = NewCode("IC");
+            ClsGy_ICCard_Ctl oCard = new ClsGy_ICCard_Ctl();
+            Sweep.Fill(oCard.oModel, sCard);
+            oCard.AddNew();
+            ClsGy_ICCard_View oCardView = new ClsGy_ICCard_View();
+            Assert.True(oCardView.GetInfoByNumber(sCard));
+            Assert.True(new ClsGy_ICCard_Ctl().HavParentCode(sCard, 0));
+            Assert.False(new ClsGy_ICCard_Ctl().HavParentCode(sCard, oCardView.omodel.HItemID));
+
+            ClsGy_ClassTimePrjSub_Ctl oPay = new ClsGy_ClassTimePrjSub_Ctl();
+            oPay.oModel.HMaker = NewCode("M");
+            oPay.oModel.HYear = 2026;
+            oPay.oModel.HPeriod = 12;
+            oPay.oModel.HRate = 2.5;
+            oPay.AddNew();
+            long lEntry = Convert.ToInt64(Rows("select HEntryID from Gy_ClassTimePrjSub where HMaker=@p0", oPay.oModel.HMaker).Rows[0][0]);
+            ClsGy_ClassTimePrjSub_View oPayView = new ClsGy_ClassTimePrjSub_View();
+            Assert.True(oPayView.GetInfoByID(lEntry));
+            Assert.Equal(2.5, oPayView.omodel.HRate);
+            Assert.True(new ClsGy_ClassTimePrjSub_Ctl().HavSameNumber(0, oPay.oModel.HMaker));
+            Assert.True(oPay.DeleteByID(lEntry));
+            Assert.False(new ClsGy_ClassTimePrjSub_View().GetInfoByID(lEntry));
+
+            ClsGy_NetWeight_Ctl oWeight = new ClsGy_NetWeight_Ctl();
+            oWeight.oModel.HInterID = ++iSeed;
+            oWeight.oModel.HMaterID = ++iSeed;
+            oWeight.oModel.HQty = 12.5;
+            oWeight.AddNew();
+            long lID = Convert.ToInt64(Rows("select HItemID from hx_changebill where HInterID=@p0", oWeight.oModel.HInterID).Rows[0][0]);
+            ClsGy_NetWeight_View oWeightView = new ClsGy_NetWeight_View();
+            Assert.True(oWeightView.GetInfoByID(lID));
+            Assert.Equal(12.5, oWeightView.omodel.HQty);
+            oWeight.DeleteByHMaterID(oWeight.oModel.HInterID);
+            Assert.False(new ClsGy_NetWeight_View().GetInfoByID(lID));
         }
     }
 }
