@@ -45,7 +45,9 @@ namespace DAL.Tests
                 DataGridViewRow oRow = grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
                 grdShow.CurrentCell = oRow.Cells[1];
                 oRow.Selected = true;
-                ((Button)oFrm.GetType().GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
+                Type t = oFrm.GetType();
+                while (t.GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance) == null) t = t.BaseType;
+                ((Button)t.GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
             };
             oTimer.Start();
             // Forms that earlier tests made and never showed (a source-bill list opens its condition
