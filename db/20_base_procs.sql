@@ -54,8 +54,8 @@ CREATE OR REPLACE FUNCTION h_p_Gy_ProcPriceStopflag(HItemID bigint) RETURNS void
 $$ SELECT h_p_Gy_StopOthers('Gy_ProcPrice', HItemID, array['HMaterID','HProcID','HSourceID']) $$;
 
 -- Price of a material from a supplier (Gy_MatePriceSup) or for a customer (Gy_MatePriceCus), as
--- 单价: the approved rows (HCheckDate set by CheckBill) of the material and the partner (HRelationID) in force today, the latest
--- begin date first; no row when there is none.
+-- 单价: of the approved rows (HCheckDate set by CheckBill) of the material and the partner
+-- (HRelationID) in force today, the one of the latest begin date; no row when there is none.
 CREATE OR REPLACE FUNCTION h_p_Gy_GetMatePrice_Sup(HMaterID bigint, HSupID bigint)
 RETURNS TABLE(单价 numeric) LANGUAGE sql AS $$
     SELECT p.HPrice FROM Gy_MatePriceSup p
@@ -72,7 +72,7 @@ RETURNS TABLE(单价 numeric) LANGUAGE sql AS $$
 $$;
 
 -- Stock on hand of a material (all warehouses, Kf_ICInventory), as text in sSQL; HWHID 0 = all
--- warehouses, else that one. PL/pgSQL, so the stock table (warehouse job) is read at run time.
+-- warehouses, else that one.
 CREATE OR REPLACE FUNCTION h_p_Kf_GetMaterStockQty(HMaterID bigint, HWHID bigint)
 RETURNS TABLE(sSQL varchar) LANGUAGE plpgsql AS $$
 BEGIN
