@@ -16,7 +16,7 @@ namespace DAL.Tests
         static string NewCode(string sPrefix) { return sPrefix + (++iSeed); }
 
         // Lists of lines (DetailColl, one table row a line, approved and stopped row by row): no
-        // code/name record for the sweep's AddNew/GetInfoByNumber; EveryLineListSavesAndShowsBack.
+        // code/name record for the sweep's AddNew/GetInfoByNumber; EveryLineListSavesApprovesAndShowsBack.
         static readonly string[] LineLists = {
             "ClsGy_CostCenterDeptRelation_Ctl", "ClsGy_CostItemAccount_Ctl", "ClsGy_CusNumberRelation_Ctl",
             "ClsGy_MateMouldInfo_Ctl", "ClsGy_MatePriceCus_Ctl", "ClsGy_MatePriceProperty_Ctl", "ClsGy_MatePriceSup_Ctl",
@@ -103,22 +103,18 @@ namespace DAL.Tests
 
         static DataTable Rows(string sSql, params object[] values)
         {
-            SqlParameterList p = new SqlParameterList(values);
-            return oCn.RunProcReturn(sSql, p.Items, "t").Tables[0];
+            return oCn.RunProcReturn(sSql, Params(values), "t").Tables[0];
         }
 
         static void Exec(string sSql, params object[] values)
         {
-            oCn.RunProcReturn(sSql, new SqlParameterList(values).Items, "t");
+            oCn.RunProcReturn(sSql, Params(values), "t");
         }
 
-        class SqlParameterList
+        // @p0, @p1, ...: text or whole numbers
+        static System.Data.SqlClient.SqlParameter[] Params(object[] values)
         {
-            public System.Data.SqlClient.SqlParameter[] Items;
-            public SqlParameterList(object[] values)
-            {
-                Items = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
-            }
+            return values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
         }
 
         [Fact]
