@@ -27,8 +27,8 @@ namespace DAL.Tests
             return oView.omodel.HItemID;
         }
 
-        // Runs the picker call while a timer, once the picker (frmHlpInfo_View or frmHlpInfo) is
-        // open, puts the current cell on the row of sCode and clicks the button (cmdOK /
+        // Runs the picker call while a timer, once the picker (frmHlpInfo_View, or frmHlpInfo, which
+        // is one) is open, puts the current cell on the row of sCode and clicks the button (cmdOK /
         // cmdCancel); gives the call's result.
         static bool Pick(Func<bool> fRefresh, string sCode, string sButton)
         {
@@ -36,18 +36,15 @@ namespace DAL.Tests
             Timer oTimer = new Timer { Interval = 50 };
             oTimer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is Pub_Control.frmHlpInfo_View || f is Pub_Control.frmHlpInfo)).ToList()) f.Close();
-                Form oFrm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Pub_Control.frmHlpInfo_View || f is Pub_Control.frmHlpInfo);
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is Pub_Control.frmHlpInfo_View)).ToList()) f.Close();
+                Pub_Control.frmHlpInfo_View oFrm = Application.OpenForms.OfType<Pub_Control.frmHlpInfo_View>().FirstOrDefault();
                 if (oFrm == null || !oFrm.Visible) return;
                 oTimer.Stop();
                 bShown = true;
-                DataGridView grdShow = (DataGridView)oFrm.GetType().GetField("grdShow").GetValue(oFrm);
-                DataGridViewRow oRow = grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
-                grdShow.CurrentCell = oRow.Cells[1];
+                DataGridViewRow oRow = oFrm.grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
+                oFrm.grdShow.CurrentCell = oRow.Cells[1];
                 oRow.Selected = true;
-                Type t = oFrm.GetType();
-                while (t.GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance) == null) t = t.BaseType;
-                ((Button)t.GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
+                ((Button)typeof(Pub_Control.frmHlpInfo_View).GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
             };
             oTimer.Start();
             // Forms that earlier tests made and never showed (a source-bill list opens its condition
