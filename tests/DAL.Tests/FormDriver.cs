@@ -36,7 +36,9 @@ namespace DAL.Tests
             {
                 T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible && bReady(x));
                 if (f == null) return false;
-                act(f);
+                // Run after this tick: a timer does not tick again inside its own handler, so a
+                // dialog or message box that the act opens would never be worked.
+                f.BeginInvoke((Action)(() => act(f)));
                 return true;
             });
             return this;

@@ -69,5 +69,123 @@ namespace DAL.Tests
             }
             Sweep.Check(lFail);
         }
+
+        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+        static int iSeed = Environment.TickCount % 100000;
+
+        static object Scalar(string sSql, params object[] a)
+        {
+            List<System.Data.SqlClient.SqlParameter> l = new List<System.Data.SqlClient.SqlParameter>();
+            for (int i = 0; i < a.Length; i++)
+                l.Add(oCn.MakeInParam("@p" + i, a[i] is string ? SqlDbType.VarChar : SqlDbType.Float, 50, a[i]));
+            DataSet ds = oCn.RunProcReturn(sSql, l.ToArray(), "t");
+            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
+        }
+
+        static long Customer(string sName)
+        {
+            Scalar("insert into Gy_Customer(HNumber,HName) values(@p0,@p0)", sName);
+            return Convert.ToInt64(Scalar("select max(HItemID) from Gy_Customer where HNumber=@p0", sName));
+        }
+
+        /// <summary>A saved source bill, header and lines, as its bill form leaves it: each line is
+        /// { quantity, related quantity, closed (1) }.</summary>
+        static long SaveBill(string sTable, string sNo, string sChecker, string sPartyCol, long lParty, params double[][] lines)
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID(sTable, ref s);
+            Scalar("insert into " + sTable + "Main(HInterID,HBillNo,HDate,HChecker," + sPartyCol + ") values(@p0,@p1,@p2,@p3,@p4)",
+                (double)lID, sNo, DateTime.Today.ToString("yyyy-MM-dd"), sChecker, (double)lParty);
+            for (int i = 0; i < lines.Length; i++)
+                Scalar("insert into " + sTable + "Sub(HInterID,HEntryID,HQty,HRelationQty,HCloseMan) values(@p0,@p1,@p2,@p3,@p4)",
+                    (double)lID, (double)(i + 1), lines[i][0], lines[i][1], lines[i][2] == 1 ? "closer" : "");
+            return lID;
+        }
+
+        static string No(string sPrefix)
+        {
+            return sPrefix + (++iSeed);
+        }
+
+        [Fact]
+        public void PickedLineComesBackInBillSelectColl()
+        {
+            string sNo = No("SO");
+            long lID = SaveBill("Xs_SeOrderBill", sNo, "checker", "HCusID", Customer(sNo), new[] { 5.0, 0, 0 }, new[] { 5.0, 0, 0 });
+            Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
+            bool b;
+            DataView v;
+            FormDriver d = Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "=", sNo } },
+                r => Convert.ToInt64(r["hsubid"]) == 2, out b, out v);
+
+            Assert.Empty(d.Messages);
+            Assert.Equal(2, v.Count);
+            Assert.True(b);
+            BillSelect o = Assert.Single(oList.oBillSelectColl);
+            Assert.Equal(lID, o.BillMainID);
+            Assert.Equal(2, o.BillSubID);
+            Assert.Equal(sNo, o.BillNo);
+            Assert.Equal("1401", o.BillType);
+        }
+
+        [Fact]
+        public void ListOffersOnlyAuditedOpenLinesNotFullyRelated()
+        {
+            // A purchase request's line that is fully related (ordered) is not offered again.
+            string sNo = No("PR");
+            SaveBill("Cg_PORequestBill", sNo, "checker", "HDeptID", 0, new[] { 5.0, 5, 0 }, new[] { 5.0, 2, 0 });
+            bool b;
+            DataView v;
+            Assert.Empty(Open(new Cls_S_Cg_PORequestBill(), x => x.Refresh(""), new[] { new[] { "单据号", "=", sNo } }, null, out b, out v).Messages);
+            Assert.Equal(new long[] { 2 }, v.Cast<DataRowView>().Select(r => Convert.ToInt64(r["hsubid"])));
+
+            // A sales order's closed line and a bill not yet audited are not offered.
+            string sPrefix = No("SOC");
+            long lCus = Customer(sPrefix);
+            long lOpen = SaveBill("Xs_SeOrderBill", sPrefix + "A", "checker", "HCusID", lCus, new[] { 5.0, 0, 1 }, new[] { 5.0, 0, 0 });
+            SaveBill("Xs_SeOrderBill", sPrefix + "B", "", "HCusID", lCus, new[] { 5.0, 0, 0 });
+            Assert.Empty(Open(new Cls_S_Xs_SeOrderBill(), x => x.Refresh(""), new[] { new[] { "单据号", "包含", sPrefix } }, null, out b, out v).Messages);
+            Assert.Equal(new[] { lOpen + "/2" }, v.Cast<DataRowView>().Select(r => r["hmainid"] + "/" + r["hsubid"]));
+        }
+
+        [Fact]
+        public void LinesOfDifferentKeysAreRefusedAndCancelReturnsNothing()
+        {
+            string sPrefix = No("SOK");
+            SaveBill("Xs_SeOrderBill", sPrefix + "A", "checker", "HCusID", Customer(sPrefix + "A"), new[] { 5.0, 0, 0 });
+            SaveBill("Xs_SeOrderBill", sPrefix + "B", "checker", "HCusID", Customer(sPrefix + "B"), new[] { 5.0, 0, 0 });
+            Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
+            bool b;
+            using (FormDriver d = new FormDriver())
+            {
+                // 返回 over lines of two customers (the list's key column) is refused; the list stays, then 退出.
+                d.On<frmBillQueryCondition_New>(f =>
+                {
+                    DataGridView g = FormDriver.Field<DataGridView>(f, "grdCondition");
+                    g.Rows[0].Cells[2].Value = "单据号";
+                    g.Rows[0].Cells[3].Value = "包含";
+                    g.Rows[0].Cells[4].Value = sPrefix;
+                    FormDriver.Click(f, "cmdOK");
+                });
+                d.On<frmHlpBillList>(f => f.grdMain.DataSource != null, f => { f.grdMain.SelectAll(); FormDriver.Click(f, "fh"); });
+                d.On<frmHlpBillList>(f => FormDriver.Click(f, "tc"));
+                b = oList.Refresh("");
+                Assert.Equal(new[] { "不允许选择不同的客户！" }, d.Messages);
+            }
+            Assert.False(b);
+            Assert.Empty(oList.oBillSelectColl);
+
+            // Cancel in the condition dialog: the list stays empty and returns nothing.
+            oList = new Cls_S_Xs_SeOrderBill();
+            using (FormDriver d = new FormDriver())
+            {
+                d.On<frmBillQueryCondition_New>(f => FormDriver.Click(f, "cmdCancel"));
+                d.On<frmHlpBillList>(f => !Application.OpenForms.OfType<frmBillQueryCondition_New>().Any(x => x.Visible), f => FormDriver.Click(f, "tc"));
+                Assert.False(oList.Refresh(""));
+                Assert.Empty(d.Messages);
+            }
+            Assert.Null(oList.oFrm.grdMain.DataSource);
+            Assert.Empty(oList.oBillSelectColl);
+        }
     }
 }
