@@ -244,7 +244,7 @@ create table Gy_BusinessUnit (
     HEndFlag     sqlbit   default 0,
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CampaignType (
@@ -587,7 +587,7 @@ create table Gy_ConveyType (
     HEndFlag     sqlbit   default 0,
     HRemark      varchar default '',
     HHelpCode    varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostAverageType (
@@ -602,7 +602,7 @@ create table Gy_CostAverageType (
     HStopflag      sqlbit   default 0,
     HRemark        varchar default '',
     HAverageRemark varchar default '',
-    HMakeTime      timestamp
+    HMakeTime      timestamp default getdate()
 );
 
 create table Gy_CostCenter (
@@ -616,7 +616,7 @@ create table Gy_CostCenter (
     HEndFlag     sqlbit   default 0,
     HRemark      varchar default '',
     HHelpCode    varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostCenterDeptRelation (
@@ -648,7 +648,7 @@ create table Gy_CostItem (
     HAccountID   bigint default 0,
     HCostType    varchar default '',
     HCostObj     varchar default '',
-    HMakeTime    timestamp
+    HMakeTime    timestamp default getdate()
 );
 
 create table Gy_CostItemAccount (
@@ -1253,7 +1253,7 @@ create table Gy_HouseType (
 create table Gy_ICBomBillMain (
     HInterID     bigint,
     HBillNo      varchar default '',
-    HDate        timestamp,
+    HDate        timestamp default getdate(),
     HYear        bigint default 0,
     HPeriod      bigint default 0,
     HRemark      varchar default '',
@@ -2158,7 +2158,7 @@ create table Gy_PackType (
     HRemark       varchar default '',
     HHelpCode     varchar default '',
     HUseFlag      varchar default '',
-    HMakeTime     timestamp,
+    HMakeTime     timestamp default getdate(),
     HMakeEmp      varchar default '',
     HPackMaterial varchar default '',
     HLenhth       bigint default 0,
@@ -2267,8 +2267,8 @@ create table Gy_Process (
     HHelpCode       varchar default '',
     HShortNumber    varchar default '',
     HParentID       bigint default 0,
-    HTypeFlow       smallint default 0,
-    HTypeCount      smallint default 0,
+    HTypeFlow       sqlbit   default 0,
+    HTypeCount      sqlbit   default 0,
     HDeptNumber     varchar default '',
     HSNo            bigint default 0,
     HLevel          bigint default 0,
@@ -2279,7 +2279,7 @@ create table Gy_Process (
     HBarCodeForBase varchar default '',
     HProcessID_K3   bigint default 0,
     HBillSubType    varchar default '',
-    HAutoTrunFlag   smallint default 0,
+    HAutoTrunFlag   sqlbit   default 0,
     HFixPrice       numeric default 0,
     HOverFixPrice   numeric default 0,
     HProcMulID      bigint default 0,
@@ -2312,8 +2312,8 @@ create table Gy_ProcPrice (
     HBeginDate   timestamp,
     HEndDate     timestamp,
     HCostFlag    sqlbit   default 0,
-    HFlowFlag    smallint default 0,
-    HPayFlag     smallint default 0,
+    HFlowFlag    sqlbit   default 0,
+    HPayFlag     sqlbit   default 0,
     HDeptID      bigint default 0,
     HPrice       numeric default 0,
     HRemark      varchar default '',
@@ -2641,7 +2641,7 @@ create table Gy_RoutingBillMain (
     HMaterID        bigint default 0,
     HBillNo         varchar default '',
     HName           varchar default '',
-    HDate           timestamp,
+    HDate           timestamp default getdate(),
     HYear           bigint default 0,
     HPeriod         bigint default 0,
     HRemark         varchar default '',
@@ -2985,7 +2985,7 @@ create table Gy_SOPBillMain (
     HMaterID     bigint default 0,
     HBillNo      varchar default '',
     HName        varchar default '',
-    HDate        timestamp,
+    HDate        timestamp default getdate(),
     HYear        bigint default 0,
     HPeriod      bigint default 0,
     HRemark      varchar default '',
@@ -3269,7 +3269,8 @@ create table Gy_TechnologyParameter (
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
     HMakeTime    timestamp,
-    HMakeEmp     varchar default ''
+    HMakeEmp     varchar default '',
+    HWhID        bigint default 0
 );
 
 create table Gy_TechnologyParameterUnit (
@@ -3284,7 +3285,8 @@ create table Gy_TechnologyParameterUnit (
     HStopflag    sqlbit   default 0,
     HRemark      varchar default '',
     HMakeTime    timestamp,
-    HMakeEmp     varchar default ''
+    HMakeEmp     varchar default '',
+    HWhID        bigint default 0
 );
 
 create table Gy_TechParamByProc (
@@ -3471,7 +3473,8 @@ create table Gy_VirtualStockPlace (
     HStopflag         sqlbit   default 0,
     HRemark           varchar default '',
     HVirtualSPGroupID bigint default 0,
-    HStandard         smallint default 0
+    HStandard         smallint default 0,
+    HWhID             bigint default 0
 );
 
 create table Gy_VirtualStockPlaceGroup (
@@ -3506,7 +3509,7 @@ create table Gy_VirtualWarehouse (
     HPhone            varchar default '',
     HSPFlag           sqlbit   default 0,
     HVirtualSPGroupID bigint default 0,
-    HMakeTime         timestamp
+    HMakeTime         timestamp default getdate()
 );
 
 create table Gy_Warehouse (
@@ -3688,7 +3691,7 @@ create table Gy_WorkTypeSub (
 create table h_t_Gy_ICBomBillMain_tmp (
     HInterID      bigint,
     HBillNo       varchar default '',
-    HDate         timestamp,
+    HDate         timestamp default getdate(),
     HYear         bigint default 0,
     HPeriod       bigint default 0,
     HRemark       varchar default '',
