@@ -20,6 +20,14 @@ namespace DAL.Tests
         int iStep;
         DateTime tEnd;
         public readonly List<string> Messages = new List<string>();
+        readonly List<Form> lStrays = new List<Form>();
+
+        /// <summary>
+        /// The condition dialogs that the call under test opens. Any other is cancelled: a list
+        /// (Cls_S_*) made but never shown leaves its frmHlpBillList's timer armed, and at the next
+        /// message loop on the thread that opens the list's condition dialog.
+        /// </summary>
+        public Func<Form, bool> Mine;
         public bool Done { get { return iStep == lSteps.Count; } }
 
         public FormDriver(int iSeconds = 20)
@@ -34,7 +42,7 @@ namespace DAL.Tests
         {
             lSteps.Add(delegate
             {
-                T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible && bReady(x));
+                T f = Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible && (Mine == null || !(x is Pub_Control.frmBillQueryCondition_Base) || Mine(x)) && bReady(x));
                 if (f == null) return false;
                 // Run after this tick: a timer does not tick again inside its own handler, so a
                 // dialog or message box that the act opens would never be worked.
@@ -59,6 +67,12 @@ namespace DAL.Tests
                 oBox.Close();
                 if (tEnd > DateTime.Now.AddSeconds(1)) tEnd = DateTime.Now.AddSeconds(1);
                 return;
+            }
+            foreach (Pub_Control.frmBillQueryCondition_Base f in Application.OpenForms.OfType<Pub_Control.frmBillQueryCondition_Base>()
+                .Where(x => x.Visible && Mine != null && !Mine(x) && !lStrays.Contains(x)).ToList())
+            {
+                lStrays.Add(f);
+                f.BeginInvoke((Action)(() => Click(f, "cmdCancel")));
             }
             if (DateTime.Now > tEnd)
             {

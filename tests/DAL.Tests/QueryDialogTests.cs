@@ -36,7 +36,7 @@ namespace DAL.Tests
         {
             f.ViewName = sView;
             f.Tag = "";
-            using (FormDriver d = new FormDriver())
+            using (FormDriver d = new FormDriver { Mine = x => x == f })
             {
                 d.On<Pub_Control.frmBillQueryCondition_Base>(x =>
                 {
@@ -86,7 +86,7 @@ namespace DAL.Tests
 
             // Cancel builds nothing.
             frm_S_BillQueryCondition_New oCancel = new frm_S_BillQueryCondition_New { ViewName = "h_v_Xs_SeOrderBillList", Tag = "" };
-            using (FormDriver d = new FormDriver())
+            using (FormDriver d = new FormDriver { Mine = x => x == oCancel })
             {
                 d.On<frm_S_BillQueryCondition_New>(x => FormDriver.Click(x, "cmdCancel"));
                 oCancel.ShowDialog();

@@ -20,7 +20,7 @@ namespace DAL.Tests
         internal static FormDriver Open(Cls_S_Xt_BaseBill oList, Func<Cls_S_Xt_BaseBill, bool> call, string[][] conds,
             Func<DataRowView, bool> bPick, out bool bResult, out DataView oRows)
         {
-            using (FormDriver d = new FormDriver())
+            using (FormDriver d = new FormDriver { Mine = f => f == oList.oFrm.frmCondition })
             {
                 d.On<frmBillQueryCondition_New>(f =>
                 {
@@ -33,7 +33,7 @@ namespace DAL.Tests
                     }
                     FormDriver.Click(f, "cmdOK");
                 });
-                d.On<frmHlpBillList>(f => f.grdMain.DataSource != null, f =>
+                d.On<frmHlpBillList>(f => f == oList.oFrm && f.grdMain.DataSource != null, f =>
                 {
                     f.grdMain.ClearSelection();
                     if (bPick == null) { FormDriver.Click(f, "tc"); return; }
@@ -66,6 +66,8 @@ namespace DAL.Tests
                 if (o.ViewName != "" && (s = Run(o, x => x.Refresh(""))) != null) lFail.Add(t.Name + ".Refresh: " + s);
                 if (o.ViewName2 != "" && (s = Run((Cls_S_Xt_BaseBill)Activator.CreateInstance(t), x => x.Refresh2(""))) != null) lFail.Add(t.Name + ".Refresh2: " + s);
                 if (o.sShowItemSql.Trim() != "" && o.DisSourceBillList(" where 1=1") == null) lFail.Add(t.Name + ".DisSourceBillList: " + ClsPub.sExeReturnInfo);
+                // A list not shown (no view) still has its form's timer armed: dispose of the form.
+                o.oFrm.Dispose();
             }
             Sweep.Check(lFail);
         }
@@ -156,7 +158,7 @@ namespace DAL.Tests
             SaveBill("Xs_SeOrderBill", sPrefix + "B", "checker", "HCusID", Customer(sPrefix + "B"), new[] { 5.0, 0, 0 });
             Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
             bool b;
-            using (FormDriver d = new FormDriver())
+            using (FormDriver d = new FormDriver { Mine = f => f == oList.oFrm.frmCondition })
             {
                 // 返回 over lines of two customers (the list's key column) is refused; the list stays, then 退出.
                 d.On<frmBillQueryCondition_New>(f =>
@@ -167,8 +169,8 @@ namespace DAL.Tests
                     g.Rows[0].Cells[4].Value = sPrefix;
                     FormDriver.Click(f, "cmdOK");
                 });
-                d.On<frmHlpBillList>(f => f.grdMain.DataSource != null, f => { f.grdMain.SelectAll(); FormDriver.Click(f, "fh"); });
-                d.On<frmHlpBillList>(f => FormDriver.Click(f, "tc"));
+                d.On<frmHlpBillList>(f => f == oList.oFrm && f.grdMain.DataSource != null, f => { f.grdMain.SelectAll(); FormDriver.Click(f, "fh"); });
+                d.On<frmHlpBillList>(f => f == oList.oFrm, f => FormDriver.Click(f, "tc"));
                 b = oList.Refresh("");
                 Assert.Equal(new[] { "不允许选择不同的客户！" }, d.Messages);
             }
@@ -177,10 +179,10 @@ namespace DAL.Tests
 
             // Cancel in the condition dialog: the list stays empty and returns nothing.
             oList = new Cls_S_Xs_SeOrderBill();
-            using (FormDriver d = new FormDriver())
+            using (FormDriver d = new FormDriver { Mine = f => f == oList.oFrm.frmCondition })
             {
                 d.On<frmBillQueryCondition_New>(f => FormDriver.Click(f, "cmdCancel"));
-                d.On<frmHlpBillList>(f => !Application.OpenForms.OfType<frmBillQueryCondition_New>().Any(x => x.Visible), f => FormDriver.Click(f, "tc"));
+                d.On<frmHlpBillList>(f => f == oList.oFrm && !oList.oFrm.frmCondition.Visible, f => FormDriver.Click(f, "tc"));
                 Assert.False(oList.Refresh(""));
                 Assert.Empty(d.Messages);
             }
