@@ -66,6 +66,7 @@ namespace DAL.Tests
                 if (o.ViewName != "" && (s = Run(o, x => x.Refresh(""))) != null) lFail.Add(t.Name + ".Refresh: " + s);
                 if (o.ViewName2 != "" && (s = Run((Cls_S_Xt_BaseBill)Activator.CreateInstance(t), x => x.Refresh2(""))) != null) lFail.Add(t.Name + ".Refresh2: " + s);
                 if (o.sShowItemSql.Trim() != "" && o.DisSourceBillList(" where 1=1") == null) lFail.Add(t.Name + ".DisSourceBillList: " + ClsPub.sExeReturnInfo);
+                if (o.sShowItemSql2.Trim() != "" && o.DisSourceBillList2(" where 1=1") == null) lFail.Add(t.Name + ".DisSourceBillList2: " + ClsPub.sExeReturnInfo);
                 // A list not shown (no view) still has its form's timer armed: dispose of the form.
                 o.oFrm.Dispose();
             }
@@ -128,6 +129,12 @@ namespace DAL.Tests
             Assert.Equal(2, o.BillSubID);
             Assert.Equal(sNo, o.BillNo);
             Assert.Equal("1401", o.BillType);
+
+            // The A3 list (Refresh_A3 over the second view) gives the same line with text IDs.
+            Cls_S_Xs_SeOrderBill oA3 = new Cls_S_Xs_SeOrderBill();
+            Assert.Empty(Open(oA3, x => x.Refresh_A3(""), new[] { new[] { "单据号", "=", sNo } }, r => Convert.ToInt64(r["hsubid"]) == 2, out b, out v).Messages);
+            BillSelect_A3 o3 = Assert.Single(oA3.oBillSelectColl2);
+            Assert.Equal(new[] { lID.ToString(), "2", sNo, "A3_Order" }, new[] { o3.BillMainID, o3.BillSubID, o3.BillNo, o3.BillType });
         }
 
         [Fact]
