@@ -138,7 +138,7 @@ namespace DAL.Tests
         }
 
         [Fact]
-        public void ListOffersOnlyAuditedOpenLinesNotFullyRelated()
+        public void ListOffersOnlyAuditedOpenLinesNotFullyRelatedOrDelivered()
         {
             // A purchase request's line that is fully related (ordered) is not offered again.
             string sNo = No("PR");
@@ -155,6 +155,21 @@ namespace DAL.Tests
             SaveBill("Xs_SeOrderBill", sPrefix + "B", "", "HCusID", lCus, new[] { 5.0, 0, 0 });
             Assert.Empty(Open(new Cls_S_Xs_SeOrderBill(), x => x.Refresh(""), new[] { new[] { "单据号", "包含", sPrefix } }, null, out b, out v).Messages);
             Assert.Equal(new[] { lOpen + "/2" }, v.Cast<DataRowView>().Select(r => r["hmainid"] + "/" + r["hsubid"]));
+
+            // A sales-order line delivered in full by a delivery notice (its relation) is not offered;
+            // once the notice is deleted it is offered again.
+            sNo = No("SOD");
+            long lOrder = SaveBill("Xs_SeOrderBill", sNo, "checker", "HCusID", lCus, new[] { 5.0, 0, 0 }, new[] { 5.0, 0, 0 });
+            string s = "";
+            long lOut = ClsPub.CreateBillID("1402", ref s);
+            Scalar("insert into Xs_SeOutStockBillMain(HInterID,HBillNo) values(@p0,@p1)", (double)lOut, sNo);
+            Scalar("insert into Xs_SeOutStockBillSub(HInterID,HEntryID,HQty,HSourceInterID,HSourceEntryID) values(@p0,1,5,@p1,1)", (double)lOut, (double)lOrder);
+            new ClsXs_SeOutStockBill().AddNewRelation(ref s, lOut);
+            Open(new Cls_S_Xs_SeOrderBill(), x => x.Refresh(""), new[] { new[] { "单据号", "=", sNo } }, null, out b, out v);
+            Assert.Equal(new long[] { 2 }, v.Cast<DataRowView>().Select(r => Convert.ToInt64(r["hsubid"])));
+            Assert.True(new ClsXs_SeOutStockBill().DeleteBill(lOut, ref s), s);
+            Open(new Cls_S_Xs_SeOrderBill(), x => x.Refresh(""), new[] { new[] { "单据号", "=", sNo } }, null, out b, out v);
+            Assert.Equal(new long[] { 1, 2 }, v.Cast<DataRowView>().Select(r => Convert.ToInt64(r["hsubid"])));
         }
 
         [Fact]
