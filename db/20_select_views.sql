@@ -2706,7 +2706,7 @@ select m.HInterID as hmainid,
   left join Gy_Department dept on dept.HItemID = m.HDeptID
   left join Gy_Process pro on pro.HItemID = s.HProcID;
 
--- 模具入库单
+-- 模具入库单 (also read by ClsIF_Mould_View.GetMouldLife: a mould's life)
 create or replace view h_v_Sc_MouldStockBillList as
 select m.HInterID as hmainid,
        s.HEntryID as hsubid,
@@ -2958,7 +2958,7 @@ select m.HInterID as hmainid,
   left join Gy_Department dept on dept.HItemID = s.HDeptID
   left join Gy_Process pro on pro.HItemID = s.HProcID;
 
--- 工序计划单
+-- 工序计划单 (also read by ClsSc_ProcProdMoveBill and ClsGy_WorkTypeSub: the next step of a plan)
 create or replace view h_v_Sc_ProcessPlanList as
 select m.HInterID as hmainid,
        s.HEntryID as hsubid,
