@@ -134,5 +134,32 @@ namespace DAL.Tests
             Assert.Equal("select * from h_v_Sc_ProcessPlanList where 1=1 and (日期 >= '" + tDay.ToShortDateString() + "')", f2.SqlStr);
             Rows(f2.SqlStr);
         }
+
+        [Fact]
+        public void ListQueriesAgainWithTheNewConditions()
+        {
+            // 查询 on the list opens the condition dialog again; its SQL is what the list shows next.
+            string sNo = "QL" + (++iSeed);
+            for (int i = 1; i <= 2; i++)
+            {
+                Exec("insert into Xs_SeOrderBillMain(HInterID,HBillNo,HChecker) values(@p0,@p1,'x')", (double)(920000000 + iSeed * 10 + i), sNo + "-" + i);
+                Exec("insert into Xs_SeOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", (double)(920000000 + iSeed * 10 + i));
+            }
+            Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
+            List<string> lShown = new List<string>();
+            Func<string> shown = () => string.Join(",", ((DataView)oList.oFrm.grdMain.DataSource).Cast<DataRowView>().Select(r => (string)r["单据号"]));
+            Form oFirst = null;
+            using (FormDriver d = new FormDriver { Mine = x => x == oList.oFrm.frmCondition })
+            {
+                d.On<frmBillQueryCondition_New>(x => { oFirst = x; Set(FormDriver.Field<DataGridView>(x, "grdCondition"), 0, "并且", "单据号", "=", sNo + "-1"); FormDriver.Click(x, "cmdOK"); });
+                d.On<frmHlpBillList>(x => x.grdMain.DataSource != null, x => { lShown.Add(shown()); FormDriver.Click(x, "cx"); });
+                d.On<frmBillQueryCondition_New>(x => x != oFirst, x => { Set(FormDriver.Field<DataGridView>(x, "grdCondition"), 0, "并且", "单据号", "=", sNo + "-2"); FormDriver.Click(x, "cmdOK"); });
+                d.On<frmHlpBillList>(x => shown() != lShown[0], x => { lShown.Add(shown()); x.grdMain.SelectAll(); FormDriver.Click(x, "fh"); });
+                Assert.True(oList.Refresh(""));
+                Assert.Empty(d.Messages);
+            }
+            Assert.Equal(new[] { sNo + "-1", sNo + "-2" }, lShown);
+            Assert.Equal(sNo + "-2", Assert.Single(oList.oBillSelectColl).BillNo);
+        }
     }
 }
