@@ -8,9 +8,15 @@ using Xunit;
 namespace DAL.Tests
 {
     // Job 14: quality, equipment, service, projects, MI.
-    public class QualityTests
+    public class QualityTests : IDisposable
     {
         static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+        readonly string sUser = ClsPub.CurUserName;
+
+        public void Dispose()
+        {
+            ClsPub.CurUserName = sUser;   // the user signed in is shared by the other tests
+        }
 
         static DataTable Sql(string sSql, params object[] values)
         {

@@ -8,10 +8,18 @@ using Xunit;
 namespace DAL.Tests
 {
     // Job 18: system settings, imports, info boards, accounting periods.
-    public class SettingsTests
+    public class SettingsTests : IDisposable
     {
         static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
         static readonly int iKey = Environment.TickCount % 100000;
+        readonly string sUser = ClsPub.CurUserName;
+
+        // The user signed in and the import template are shared: what a test changed is put back.
+        public void Dispose()
+        {
+            ClsPub.CurUserName = sUser;
+            Sql("delete from Gy_DuSubsidyItem where HNumber like @p0", "IM" + iKey + "%");
+        }
 
         static DataTable Sql(string sSql, params object[] values)
         {
