@@ -59,9 +59,10 @@ left join Gy_Source r on r.HItemID = m.HSourceID;
 
 -- Production report lines with their header (latest first by hmainid).
 create view h_v_IF_ICMOReportBillList as
-select s.*, m.HInterID hmainid, s.HEntryID hsubid, m.HBillNo, m.HDate, m.HCheckType, m.HDeptID, m.HEmpID, m.HGroupID,
-    m.HChecker, m.HDeleteMan
-from Sc_ICMOReportBillMain m join Sc_ICMOReportBillSub s on s.HInterID = m.HInterID;
+select s.*, m.HInterID hmainid, s.HEntryID hsubid, m.HBillNo, m.HBillNo 单据号, m.HDate, m.HCheckType, m.HDeptID, d.HName 部门,
+    m.HEmpID, m.HGroupID, m.HChecker, m.HDeleteMan
+from Sc_ICMOReportBillMain m join Sc_ICMOReportBillSub s on s.HInterID = m.HInterID
+left join Gy_Department d on d.HItemID = m.HDeptID;
 
 create view h_v_Sc_ICMOReportBillList as
 select m.HInterID hmainid, s.HEntryID hsubid, m.HBillNo 单据号, m.HDate 日期, m.HCheckType 检验类型,

@@ -70,6 +70,10 @@ namespace DAL.Tests
             DataTable dt = new SQLHelper.ClsCN().RunProcReturn("select HQty from Gy_BarCodeBill where HSourceInterID=@p order by HBarCode",
                 new[] { new System.Data.SqlClient.SqlParameter("@p", lID) }, "t").Tables[0];
             Assert.Equal(new object[] { 10m, 10m, 5m }, new[] { dt.Rows[0][0], dt.Rows[1][0], dt.Rows[2][0] });
+
+            K3("insert into POInStockEntry (FInterID,FEntryID) values (@p0,1)", lID);
+            Assert.True(oBill.DeleteBill(lID, ref s), s);
+            Assert.Equal(0, K3("select FInterID from POInStock where FInterID=@p0 union all select FInterID from POInStockEntry where FInterID=@p0", lID).Rows.Count);
         }
     
         [Fact]
@@ -116,6 +120,12 @@ namespace DAL.Tests
             Assert.Equal(new[] { 10, 20 }, oBill.DetailColl.ConvertAll(x => x.HProcNo).ToArray());
             Assert.Equal("cut", oBill.DetailColl[1].HProcName);
             Assert.False(oBill.ShowBill(-1, ref s));
+        }
+    
+        [Fact]
+        public void EveryK3AndOBDAREXListRunsItsQuery()
+        {
+            Sweep.Check(SourceBillTests.Lists(Jobs.K3));
         }
     }
 }

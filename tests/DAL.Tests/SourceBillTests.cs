@@ -58,8 +58,14 @@ namespace DAL.Tests
         [Fact]
         public void EveryListRunsItsQuery()
         {
+            Sweep.Check(Lists(Jobs.SourceBills));
+        }
+
+        /// <summary>Refresh, Refresh2 and DisSourceBillList(2) of every list of a job; the failures.</summary>
+        internal static List<string> Lists(string[] job)
+        {
             List<string> lFail = new List<string>();
-            foreach (Type t in Sweep.Of<Cls_S_Xt_BaseBill>(Jobs.SourceBills))
+            foreach (Type t in Sweep.Of<Cls_S_Xt_BaseBill>(job))
             {
                 Cls_S_Xt_BaseBill o = (Cls_S_Xt_BaseBill)Activator.CreateInstance(t);
                 string s;
@@ -70,7 +76,7 @@ namespace DAL.Tests
                 // A list not shown (no view) still has its form's timer armed: dispose of the form.
                 o.oFrm.Dispose();
             }
-            Sweep.Check(lFail);
+            return lFail;
         }
 
         static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
