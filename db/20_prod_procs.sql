@@ -317,11 +317,13 @@ RETURNS TABLE(HWorkQty numeric) LANGUAGE sql AS $$
     SELECT * FROM h_p_Sc_SetSourceWorkQty(p_HMaterID, p_HProcID, p_HSourceID)
 $$;
 
--- Work-order status on the scheduling rows of a work order on a resource: material ready (备料) and
--- start (开工).
+-- Work-order status on the scheduling rows of a work order on a resource, and on its production-status
+-- row (Sc_ICMOBillStatus_Tmp) of the given day: material ready (备料) and start (开工).
 CREATE OR REPLACE FUNCTION h_p_Sc_SetICMOStatus_ReadyMater(p_HSourceID bigint, p_HICMOInterID bigint, p_Date timestamp, p_HStatus bigint, p_User varchar)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
+    UPDATE Sc_ICMOBillStatus_Tmp SET HICMOStatus = p_HStatus
+     WHERE HSourceID = p_HSourceID AND HICMOInterID = p_HICMOInterID AND HDate::date = p_Date::date;
     UPDATE Sc_WorkBillAutoSortBillMain SET HICMOStatus = p_HStatus WHERE HSourceID = p_HSourceID AND HICMOInterID = p_HICMOInterID;
     UPDATE Sc_WorkBillMonthSortBillMain SET HICMOStatus = p_HStatus WHERE HSourceID = p_HSourceID AND HICMOInterID = p_HICMOInterID;
 END $$;
@@ -494,7 +496,7 @@ END $$;
 
 -- ---------------------------------------------------------------- feeding lists (PPBOM)
 -- A feeding list (投料单, 3720) of a work order from its BOM: each BOM line's quantity per unit times
--- the planned quantity. (The feeding-list columns come with the source-bill job's table edit.)
+-- the planned quantity, plus its waste rate (HWasteRate, in per cent). (The feeding-list columns come with the source-bill job's table edit.)
 CREATE OR REPLACE FUNCTION h_p_Sc_AddPPBomByICMO(p_HICMOInterID bigint, p_HInterID bigint, p_HBillNo varchar, p_Maker varchar)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
@@ -502,7 +504,7 @@ BEGIN
     SELECT p_HInterID, '3720', p_HBillNo, getdate(), i.HDeptID, p_Maker, i.HInterID FROM Sc_ICMOBillMain i WHERE i.HInterID = p_HICMOInterID;
     INSERT INTO Sc_PPBomBillSub (HInterID, HEntryID, HMaterID, HQtyMust, HQty, HSourceInterID, HSourceEntryID)
     SELECT p_HInterID, row_number() OVER (ORDER BY b.HEntryID), b.HMaterID,
-        i.HPlanQty * coalesce(b.HQty, 0) / coalesce(nullif(m.HQty, 0), 1) * (1 + coalesce(b.HWasteRate, 0) / 100), 0, i.HInterID, b.HEntryID
+        round(i.HPlanQty * coalesce(b.HQty, 0) / coalesce(nullif(m.HQty, 0), 1) * (1 + coalesce(b.HWasteRate, 0) / 100.0), 10), 0, i.HInterID, b.HEntryID
     FROM Sc_ICMOBillMain i JOIN Gy_ICBomBillMain m ON m.HInterID = i.HBomID JOIN Gy_ICBomBillSub b ON b.HInterID = m.HInterID
     WHERE i.HInterID = p_HICMOInterID;
 END $$;

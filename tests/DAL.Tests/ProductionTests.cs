@@ -291,10 +291,10 @@ namespace DAL.Tests
         {
             string s = "";
             long lDept = 700000 + Environment.TickCount % 100000;
-            // A BOM of 2 of the product taking 3 of material 5 (BOM rows put in plainly).
+            // A BOM of 2 of the product taking 3 of material 5 with 50% waste (BOM rows put in plainly).
             long lBom = ClsPub.CreateBillID("BOM", ref s) + 700000;
             Run("insert into Gy_ICBomBillMain(HInterID,HMaterID,HQty) values(@p0,1,2)", lBom);
-            Run("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,5,3)", lBom);
+            Run("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,1,5,3,50)", lBom);
             ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
             Sweep.Fill(oIcmo.omodel, "WO");
             oIcmo.omodel.HBomID = lBom;
@@ -304,13 +304,13 @@ namespace DAL.Tests
             Assert.False(oIcmo.AddPPBom(oIcmo.omodel.HInterID, ref s));
             Assert.Equal("本任务单已经生成投料单！", s);
 
-            // A daily plan of 4 of it: 4 x 3/2 to feed.
+            // A daily plan of 4 of it: 4 x 3/2 x 1.5 to feed.
             Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HICMOBillNo,HDeptID,HDate,HSplitPlanQty,HDeleteMan) values(@p0,@p0,@p1,'WO',@p2,@p3,4,'')",
                 lDept, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
             ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
             oSort.FillData(lDept);
             Assert.True(oSort.FillTag);
-            Assert.Equal(6f, oSort.oDetailColl.Single().JHTLS);
+            Assert.Equal(9f, oSort.oDetailColl.Single().JHTLS);
         }
 
         [Fact]
@@ -350,6 +350,86 @@ namespace DAL.Tests
             Assert.True(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s), s);
             Assert.True(oMonth.DeleteBillUnlock(lDept));
             Assert.False(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s));
+        }
+
+        // A department's schedule on resource lSource as the scheduling form saves it: a main row per
+        // (work order, process, locked), each with the form's two day lines; batch key = first row's ID.
+        static ClsSc_WorkBillAutoSortBill Schedule(long lDept, long lSource, params (long lIcmo, long lProc, bool bLocked)[] rows)
+        {
+            string s = "";
+            ClsSc_WorkBillAutoSortBill oAuto = new ClsSc_WorkBillAutoSortBill();
+            foreach (var r in rows)
+            {
+                Model.ClsSc_WorkBillAutoSortBillMain oMain = (Model.ClsSc_WorkBillAutoSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillMain(), "AS");
+                oMain.HInterID = ClsPub.CreateBillID(oAuto.BillType, ref s);
+                oMain.HDeptID = lDept;
+                oMain.HSourceID = lSource;
+                oMain.HICMOInterID = r.lIcmo;
+                oMain.HProcID = r.lProc;
+                oMain.HLocked = r.bLocked;
+                oAuto.MainColl.Add(oMain);
+            }
+            for (int i = 1; i <= 2; i++)
+            {
+                Model.ClsSc_WorkBillAutoSortBillSub oLine = (Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS");
+                oLine.HEntryID = i;
+                oAuto.DetailColl.Add(oLine);
+            }
+            Assert.True(oAuto.AddBill(lDept, oAuto.MainColl[0].HInterID, ref s), s);
+            return oAuto;
+        }
+
+        [Fact]
+        public void AutoScheduleGroupsProcessesByWorkOrderAndKeepsLockedRows()
+        {
+            string s = "";
+            long lDept = 600000 + Environment.TickCount % 100000;
+            ClsSc_WorkBillAutoSortBill oAuto = Schedule(lDept, 7, (lDept, 1, false), (lDept, 2, false), (lDept + 1, 1, true));
+            long lBatch = oAuto.MainColl[0].HInterID;
+
+            // By process: a row per work order, a row per process, the day lines by row then entry.
+            ClsSc_WorkBillAutoSortBill oLoad = new ClsSc_WorkBillAutoSortBill();
+            Assert.True(oLoad.ShowBillByProc(lBatch, ref s), s);
+            Assert.Equal(new[] { lDept, lDept + 1 }, oLoad.MainColl.Select(m => m.HICMOInterID).OrderBy(l => l));
+            Assert.Equal(3, oLoad.Main2Coll.Count);
+            Assert.Equal(oAuto.MainColl.SelectMany(m => new[] { m.HInterID + ":1", m.HInterID + ":2" }), oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID));
+
+            // Clearing the department's schedule keeps the locked row and its lines.
+            Assert.True(oAuto.DeleteBillUnlock(lDept));
+            Assert.True(oLoad.ShowBill(lBatch, ref s), s);
+            Assert.Equal(lDept + 1, oLoad.MainColl.Single().HICMOInterID);
+            Assert.Equal(2, oLoad.DetailColl.Count);
+        }
+
+        [Fact]
+        public void WorkOrderStatusIsSetOnItsScheduleAndItsDay()
+        {
+            string s = "";
+            long lIcmo = 500000 + Environment.TickCount % 100000;
+            Schedule(lIcmo, 7, (lIcmo, 1, false));
+            // The work order's production-status rows of today and yesterday on the resource.
+            Func<DateTime, long> fStatusRow = d =>
+            {
+                ClsSc_ICMOBillStatus_Tmp o = new ClsSc_ICMOBillStatus_Tmp();
+                Sweep.Fill(o.omodel, "ST");
+                o.omodel.HDate = d;
+                o.omodel.HSourceID = 7;
+                o.omodel.HICMOInterID = lIcmo;
+                o.omodel.HICMOStatus = 0;
+                Assert.True(o.AddBill(ref s), s);
+                return o.omodel.HInterID;
+            };
+            long lToday = fStatusRow(DateTime.Today), lYesterday = fStatusRow(DateTime.Today.AddDays(-1));
+            Func<long, long> fStatus = l => { ClsSc_ICMOBillStatus_Tmp o = new ClsSc_ICMOBillStatus_Tmp(); o.ShowBill(l, ref s); return o.omodel.HICMOStatus; };
+            Func<long> fScheduled = () => { ClsSc_WorkBillAutoSortBill o = new ClsSc_WorkBillAutoSortBill(); o.ShowBill(o.GetRelationInterIDByDept(lIcmo), ref s); return o.MainColl.Single().HICMOStatus; };
+
+            Assert.True(new ClsSc_ICMOSortBill().Sub_SetStatusByInfo(7, lIcmo, DateTime.Today, 2, ref s), s);
+            Assert.Equal(2, fStatus(lToday));
+            Assert.Equal(2, fScheduled());
+            Assert.True(new ClsSc_WorkBillAutoSortBill().Sub_SetStartByInfo(7, lIcmo, DateTime.Today, 3, ref s), s);
+            Assert.Equal(3, fStatus(lToday));
+            Assert.Equal(3, fScheduled());
+            Assert.Equal(0, fStatus(lYesterday));
         }
     }
 }
