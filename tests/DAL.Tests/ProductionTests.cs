@@ -16,6 +16,52 @@ namespace DAL.Tests
             Sweep.Check(Sweep.Bills(Jobs.Production.Except(new[] { "ClsSc_WorkBillAutoSortBill", "ClsSc_WorkBillMonthSortBill" }).ToArray()));
         }
 
+        // Fields the bill's own code sets (the user and server time at save, audit) or does not keep:
+        // ShowBill does not read HPrintQty, nor the status rows their HInterID / HSplitNO; ModifyBill keeps
+        // the bill number; the outsourced station-in bill's save writes no HReportType / HSourceName.
+        static readonly System.Text.RegularExpressions.Regex NotKept = new System.Text.RegularExpressions.Regex(
+            "^(HMaker|HMakeDate|HUpDater|HUpDateDate|HBacker|HBackDate|HChecker|HCheckDate|HCloseMan|HCloseDate|HDeleteMan|HDeleteDate|HBillStatus|HPrintQty|HDate|HStationInTime|HBarCodeMakeDate|HReportType|HSourceName|HBillNo|HInterID|HSplitNO)$");
+
+        // AddBill of a header with two lines, ModifyBill with a new remark where the bill has its own,
+        // then ShowBill gives back the values saved, header and first line.
+        [Fact]
+        public void EveryBillModifiesAndComesBackWithItsValues()
+        {
+            var lFail = new System.Collections.Generic.List<string>();
+            foreach (Type t in Sweep.Of<DBUtility.ClsXt_BaseBill>(Jobs.Production))
+            {
+                if (t.GetMethod("AddBill", new[] { typeof(string).MakeByRefType() }).DeclaringType == typeof(DBUtility.ClsXt_BaseBill)
+                    || t.GetMethod("ShowBill", new[] { typeof(long), typeof(string).MakeByRefType() }).DeclaringType == typeof(DBUtility.ClsXt_BaseBill)) continue;
+                string s = "";
+                try
+                {
+                    DBUtility.ClsXt_BaseBill oBill = (DBUtility.ClsXt_BaseBill)Activator.CreateInstance(t);
+                    Sweep.NewBill(oBill, "MV");
+                    if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
+                    object oMain = Sweep.Get(oBill, "omodel") ?? Sweep.Get(oBill, "oModel");
+                    long lID = Convert.ToInt64(Sweep.Get(oMain, "HInterID"));
+                    if (t.GetMethod("ModifyBill").DeclaringType != typeof(DBUtility.ClsXt_BaseBill))
+                    {
+                        Sweep.Set(oMain, "HRemark", "changed");
+                        if (!oBill.ModifyBill(lID, ref s)) { lFail.Add(t.Name + ": ModifyBill: " + s); continue; }
+                    }
+                    DBUtility.ClsXt_BaseBill oLoad = (DBUtility.ClsXt_BaseBill)Activator.CreateInstance(t);
+                    if (!oLoad.ShowBill(lID, ref s)) { lFail.Add(t.Name + ": ShowBill: " + s); continue; }
+                    System.Collections.IList lSaved = Sweep.Get(oBill, "DetailColl") as System.Collections.IList, lRead = Sweep.Get(oLoad, "DetailColl") as System.Collections.IList;
+                    var pairs = new[] { Tuple.Create("", oMain, Sweep.Get(oLoad, "omodel") ?? Sweep.Get(oLoad, "oModel")) }.ToList();
+                    if (lRead != null && lRead.Count > 0) pairs.Add(Tuple.Create("line ", lSaved[0], lRead[0]));
+                    foreach (var p in pairs)
+                        foreach (System.Reflection.FieldInfo f in p.Item2.GetType().GetFields())
+                        {
+                            string sSaved = Convert.ToString(f.GetValue(p.Item2)).Trim(), sRead = Convert.ToString(f.GetValue(p.Item3)).Trim();
+                            if (sSaved != sRead && !NotKept.IsMatch(f.Name)) lFail.Add(t.Name + ": " + p.Item1 + f.Name + " saved " + sSaved + ", read " + sRead);
+                        }
+                }
+                catch (Exception e) { lFail.Add(t.Name + ": " + e.GetBaseException().Message); }
+            }
+            Sweep.Check(lFail);
+        }
+
         static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
 
         static DataTable Run(string sSql, params object[] oValues)
