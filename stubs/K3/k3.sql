@@ -122,7 +122,8 @@ create table ICStockBill (
     FSettleDate timestamp,
     FBillTypeID bigint,
     FRefType numeric,
-    FCustID bigint
+    FCustID bigint,
+    FCheckerID bigint
 );
 
 create table ICStockBillEntry (
@@ -202,6 +203,7 @@ create table POInStockEntry (
     FEntryID bigint,
     FItemID bigint,
     FQty numeric,
+    FStockQty numeric default 0,
     FBatchNo varchar
 );
 
@@ -287,6 +289,7 @@ create table POOrderEntry (
     FEntryID bigint,
     FItemID bigint,
     FQty numeric,
+    FStockQty numeric default 0,
     FBatchNo varchar
 );
 
@@ -327,6 +330,7 @@ create table SEOutStockEntry (
     FEntryID bigint,
     FItemID bigint,
     FQty numeric,
+    FStockQty numeric default 0,
     FBatchNo varchar
 );
 
@@ -350,6 +354,7 @@ create table PPBOMEntry (
     FQtyMust numeric,
     FQtySupply numeric,
     FQtyPick numeric,
+    FStockQty numeric default 0,
     FBatchNo varchar
 );
 
@@ -374,4 +379,13 @@ create table t_Supplier (
 create table t_Organization (
     FItemID bigint primary key,
     FName varchar
+);
+
+-- Stock on hand (ICInventory), as the stock bills handed on from the handheld post it
+-- (h_p_IFK3_ToERP_*_UpdateStock).
+create table ICInventory (
+    FItemID bigint,
+    FStockID bigint,
+    FBatchNo varchar,
+    FQty numeric default 0
 );

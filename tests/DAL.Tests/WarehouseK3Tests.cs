@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using DBUtility;
+using Pub_Class;
+using Xunit;
+
+namespace DAL.Tests
+{
+    // Job 4: warehouse bills saved from the handheld and handed on to the K3 stand-in (h_p_IFK3_ToERP_*).
+    public class WarehouseK3Tests
+    {
+        static readonly DateTime dDate = new DateTime(2003, 3, 5);
+
+        // Runs SQL with @p0, @p1, ... on the main database (ClsCN) or the K3 one (ClsCNK3).
+        static DataTable Sql(SQLHelper.ClsCN oCn, string sSql, params object[] values)
+        {
+            var prams = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is long || v is int ? SqlDbType.BigInt : SqlDbType.VarChar, 100, v)).ToArray();
+            DataSet ds = oCn.RunProcReturn(sSql, prams, "t");
+            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
+        }
+
+        static DataTable Sql(string sSql, params object[] values) { return Sql(new SQLHelper.ClsCN(), sSql, values); }
+
+        static DataTable K3(string sSql, params object[] values)
+        {
+            SQLHelper.ClsCNK3 oCn = new SQLHelper.ClsCNK3();
+            var prams = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is long || v is int ? SqlDbType.BigInt : SqlDbType.VarChar, 100, v)).ToArray();
+            DataSet ds = oCn.RunProcReturn(sSql, prams, "t");
+            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
+        }
+
+        static long NewID()
+        {
+            string s = "";
+            return ClsPub.CreateBillID("WarehouseK3Tests", ref s);
+        }
+
+        // A handheld bill of oBill's type ready to save: March 2003 open, barcodes of 2 and 3 of material
+        // lMater scanned in warehouse 8 (a move: from 8 to 9) against source line (lSrc, 1).
+        static long Handheld(ClsXt_BaseBill oBill, long lMater, long lSrc)
+        {
+            string s = "";
+            long lID = NewID();
+            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) select 2003,3,'2003-03-01','2003-03-31' " +
+                "where not exists (select 1 from Kf_BillDatePeriod where HYear=2003 and HPeriod=3)");
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            bool bMove = oBill.BillType == "1207";
+            foreach (int i in new[] { 2, 3 })
+            {
+                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = oBill.BillType, HMaterID = lMater,
+                    HWhID = bMove ? 9 : 8, HSCWHID = bMove ? 8 : 0, HQty = i, HBarCode = "K" + lID + "-" + i, HSourceInterID = lSrc, HSourceEntryID = 1 };
+                Assert.True(oScan.AddNew_Source(ref s), s);
+            }
+            object oModel = Sweep.Get(oBill, "omodel");
+            Sweep.Set(oModel, "HInterID", lID);
+            Sweep.Set(oModel, "HBillNo", "HK" + lID);
+            Sweep.Set(oModel, "HDate", dDate);
+            Sweep.Set(oModel, "HBillerID", 16);
+            return lID;
+        }
+
+        static bool Save(ClsXt_BaseBill oBill, string sMethod, ref string s)
+        {
+            object[] args = { s };
+            try { return (bool)oBill.GetType().GetMethod(sMethod).Invoke(oBill, args); }
+            finally { s = (string)args[0]; }
+        }
+
+        // The K3 stock bill a local bill was handed on as.
+        static DataRow K3Bill(long lID)
+        {
+            return K3("select * from ICStockBill where FBillNo=@p0", "HK" + lID).Rows.Cast<DataRow>().Single();
+        }
+
+        [Fact]
+        public void EveryHandheldSaveHandsTheBillOnToK3WithItsKindAndStock()
+        {
+            // bill, its handheld save, K3 FTranType, FROB, stock in warehouse 8 after 5 (+ in, - out)
+            var saves = new (string, string, int, int, int)[] {
+                ("ClsKf_POStockInBill", "AddBill_PDA", 1, 1, 5), ("ClsKf_POStockInBill", "AddBill_PDA_POOrder", 1, 1, 5),
+                ("ClsKf_POStockInBackBill", "AddBill_PDA_NoSource", 1, -1, -5),
+                ("ClsKf_ProductInBill", "AddBill_PDA", 2, 1, 5), ("ClsKf_ProductInBackBill", "AddBill_PDA_NoSource", 2, -1, -5),
+                ("ClsKf_EntrustInBill", "AddBill_PDA", 5, 1, 5), ("ClsKf_EntrustInBill", "AddBill_PDA_ByWWOrder", 5, 1, 5),
+                ("ClsKf_EntrustInBackBill", "AddBill_PDA_NoSource", 5, -1, -5),
+                ("ClsKf_OtherInBill", "AddBill_PDA", 10, 1, 5), ("ClsKf_OtherInBackBill", "AddBill_PDA_NoSource", 10, -1, -5),
+                ("ClsKf_SellOutBill", "AddBill_PDA", 21, 1, -5), ("ClsKf_SellOutBackBill", "AddBill_PDA_NoSource", 21, -1, 5),
+                ("ClsKf_MateOutBill", "AddBill_PDA", 24, 1, -5), ("ClsKf_MateOutBackBill", "AddBill_PDA_NoSource", 24, -1, 5),
+                ("ClsKf_EntrustOutBill", "AddBill_PDA", 28, 1, -5), ("ClsKf_EntrustOutBackBill", "AddBill_PDA_NoSource", 28, -1, 5),
+                ("ClsKf_OtherOutBill", "AddBill_PDA", 29, 1, -5), ("ClsKf_OtherOutBackBill", "AddBill_PDA_NoSource", 29, -1, 5),
+                ("ClsKf_MoveStockBill", "AddBill_PDA", 41, 1, -5), ("ClsKf_MoveStockBill", "AddBill_PDA_SeOutStock", 41, 1, -5) };
+            var lFail = new List<string>();
+            foreach (var (sClass, sMethod, iTranType, iROB, iStock) in saves)
+            {
+                string s = "";
+                try
+                {
+                    ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(Sweep.Find(sClass));
+                    long lMater = NewID() + 900000;
+                    long lID = Handheld(oBill, lMater, 0);
+                    if (!Save(oBill, sMethod, ref s)) { lFail.Add(sClass + "." + sMethod + ": " + s); continue; }
+                    DataRow r = K3Bill(lID);
+                    DataRow e = K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(r["FInterID"])).Rows.Cast<DataRow>().Single();
+                    var got = new object[] { Convert.ToInt32(r["FTranType"]), Convert.ToInt32(r["FROB"]), Convert.ToInt32(r["FStatus"]), Convert.ToInt64(r["FCheckerID"]),
+                        Convert.ToInt64(e["FItemID"]), Convert.ToInt32(e["FQty"]),
+                        Convert.ToInt32(K3("select sum(FQty) from ICInventory where FItemID=@p0 and FStockID=8", lMater).Rows[0][0]) };
+                    var want = new object[] { iTranType, iROB, 1, 16L, lMater, 5, iStock };
+                    if (!got.SequenceEqual(want)) lFail.Add(sClass + "." + sMethod + ": " + string.Join(",", got));
+                }
+                catch (Exception x) { lFail.Add(sClass + "." + sMethod + ": " + (x.InnerException ?? x).Message + " " + s); }
+            }
+            Sweep.Check(lFail);
+        }
+
+        [Fact]
+        public void HandheldReceiptExecutesTheK3NoticeLineItCameFrom()
+        {
+            string s = "";
+            long lNotice = NewID(), lMater = lNotice + 900000;
+            K3("insert into POInStock (FInterID,FTranType,FBillNo,FStatus) values (@p0,'72',@p1,1)", lNotice, "PN" + lNotice);
+            K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,5)", lNotice, lMater);
+            Sql("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
+            ClsKf_POStockInBill oBill = new ClsKf_POStockInBill();
+            long lID = Handheld(oBill, lMater, lNotice);
+            Assert.True(oBill.AddBill_PDA(ref s), s);
+
+            DataRow e = K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { 72, lNotice, 1L, "PN" + lNotice, 8L },
+                new object[] { Convert.ToInt32(e["FSourceTranType"]), Convert.ToInt64(e["FSourceInterId"]), Convert.ToInt64(e["FSourceEntryID"]), e["FSourceBillNo"], Convert.ToInt64(e["FDCStockID"]) });
+            // the notice line is done (5 of 5) and the notice closed; the local notice line took the 5 too
+            Assert.Equal(5, Convert.ToInt32(K3("select FStockQty from POInStockEntry where FInterID=@p0", lNotice).Rows[0][0]));
+            Assert.Equal(3, Convert.ToInt32(K3("select FStatus from POInStock where FInterID=@p0", lNotice).Rows[0][0]));
+            Assert.Equal(5, Convert.ToInt32(Sql("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
+        }
+
+        [Fact]
+        public void HandheldProductReceiptExecutesTheK3WorkOrder()
+        {
+            string s = "";
+            long lICMO = NewID(), lMater = lICMO + 900000;
+            K3("insert into ICMO (FInterID,FBillNo,FItemID,Fauxqty,FStockQty,Fstatus) values (@p0,@p1,@p2,8,0,1)", lICMO, "MO" + lICMO, lMater);
+            Sql("insert into Sc_ICMOBillMain(HInterID,HBillNo) values(@p0,@p1)", lICMO, "MO" + lICMO);
+            ClsKf_ProductInBill oBill = new ClsKf_ProductInBill();
+            long lID = Handheld(oBill, lMater, lICMO);
+            Assert.True(oBill.AddBill_PDA(ref s), s);
+
+            // 5 of 8 received: the work order stays open
+            DataRow m = K3("select FStockQty,FStatus from ICMO where FInterID=@p0", lICMO).Rows[0];
+            Assert.Equal(new[] { 5, 1 }, new[] { Convert.ToInt32(m[0]), Convert.ToInt32(m[1]) });
+            Assert.Equal(5, Convert.ToInt32(Sql("select HRelationQty from Sc_ICMOBillMain where HInterID=@p0", lICMO).Rows[0][0]));
+            Assert.Equal(85, Convert.ToInt32(K3("select FSourceTranType from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows[0][0]));
+        }
+
+        [Fact]
+        public void FailedOrRefusedK3HandOnLeavesNeitherBill()
+        {
+            string s = "";
+            // The K3 server out of reach: the receipt's save throws and is rolled back, local relation too.
+            long lNotice = NewID();
+            Sql("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
+            ClsKf_POStockInBill oIn = new ClsKf_POStockInBill();
+            long lIn = Handheld(oIn, lNotice + 900000, lNotice);
+            Sql("alter server k3 options (set dbname 'k3_out_of_reach')");
+            try { Assert.ThrowsAny<Exception>(() => oIn.AddBill_PDA(ref s)); }
+            finally { Sql("alter server k3 options (set dbname '" + Sql("select current_database()").Rows[0][0] + "_k3')"); }
+            Assert.Empty(Sql("select 1 from Kf_ICStockBillMain where HInterID=@p0", lIn).Rows);
+            Assert.Equal(0, Convert.ToInt32(Sql("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
+
+            // Stock of the issued material already short here: the issue is refused after the hand-on,
+            // and the K3 bill goes with the local one.
+            ClsKf_SellOutBill oOut = new ClsKf_SellOutBill();
+            long lMater = NewID() + 900000;
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'',-1)", lMater);
+            long lOut = Handheld(oOut, lMater, 0);
+            Assert.False(oOut.AddBill_PDA(ref s));
+            Assert.Contains("负库存", s);
+            Assert.Empty(Sql("select 1 from Kf_ICStockBillMain where HInterID=@p0", lOut).Rows);
+            Assert.Empty(K3("select 1 from ICStockBill where FBillNo=@p0", "HK" + lOut).Rows);
+        }
+    }
+}
