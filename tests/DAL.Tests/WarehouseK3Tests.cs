@@ -136,6 +136,32 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void HandheldBillIsStartedFromAK3SourceBillAndItsBarcodes()
+        {
+            string s = "";
+            long lNotice = NewID(), lID = NewID(), lMater = lNotice + 900000;
+            K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lNotice, "SN" + lNotice);
+            K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,6)", lNotice, lMater);
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',4)", "SB" + lNotice, lMater);
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+
+            // The notice, by a part of its number: copied here with its K3 ids and put on the bill as its source line.
+            Assert.False(oScan.AddNew_Source(lID, "B" + lID, "1201", "NoSuchNotice", "72", "0", ref s));
+            Assert.Contains("较完整", s);
+            Assert.True(oScan.AddNew_Source(lID, "B" + lID, "1201", lNotice.ToString(), "72", "0", ref s), s);
+            Assert.False(oScan.AddNew_Source(lID, "B" + lID, "1201", "SN" + lNotice, "72", "0", ref s));
+            Assert.Contains("已经被关联", s);
+            Assert.Equal(6, Convert.ToInt32(Sql("select HQty from Cg_POInStockBillSub where HInterID=@p0 and HEntryID=1", lNotice).Rows[0][0]));
+            Assert.Equal(6, Convert.ToInt32(Sql("select HQtyMust from KF_PonderationBillMain_Temp where HInterID=@p0 and HSourceInterID=@p1", lID, lNotice).Rows[0][0]));
+
+            // Its barcode scanned against the line brings the barcode's material and quantity.
+            oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HWhID = 8, HBillType = "1201", HBarCode = "SB" + lNotice, HSourceInterID = lNotice, HSourceEntryID = 1 };
+            Assert.True(oScan.AddNew_More());
+            DataRow r = Sql("select HMaterID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HBarCode=@p1", lID, "SB" + lNotice).Rows[0];
+            Assert.Equal(new[] { lMater, 4L }, new[] { Convert.ToInt64(r[0]), Convert.ToInt64(r[1]) });
+        }
+
+        [Fact]
         public void HandheldProductReceiptExecutesTheK3WorkOrder()
         {
             string s = "";
