@@ -78,3 +78,88 @@ returns void language sql as $$
     from Gy_BarCodeBill b
     where b.HBarCode = p_HBarCode;
 $$;
+
+-- Stock of a scanned barcode's material (Gy_BarCodeBill.HMaterID): here (Kf_ICInventory, HQty), in a
+-- warehouse, stock place (0: any) and batch; no row for a barcode not on record.
+create function h_p_KF_ICInventory_WMS(p_BarCode varchar, p_HWHID bigint, p_HSPID bigint, p_HAuxPropID bigint,
+    p_BatchNo varchar, p_MTONo varchar)
+returns table(HQty numeric) language sql as $$
+    select coalesce((select sum(i.HQty) from Kf_ICInventory i where i.HMaterID = b.HMaterID and i.HWHID = p_HWHID
+                     and (p_HSPID = 0 or i.HSPID = p_HSPID) and i.HBatchNo = p_BatchNo), 0)
+    from Gy_BarCodeBill b where b.HBarCode = p_BarCode;
+$$;
+
+-- ... and in K3 (k3.ICInventory, all batches) in the warehouse.
+create function h_p_IF_ICInventory(p_BarCode varchar, p_HWHID bigint, p_HSPID bigint)
+returns table(HQty numeric) language sql as $$
+    select coalesce((select sum(i.FQty) from k3.ICInventory i where i.FItemID = b.HMaterID and i.FStockID = p_HWHID), 0)
+    from Gy_BarCodeBill b where b.HBarCode = p_BarCode;
+$$;
+
+-- Where the barcode's material (and batch) is in stock here: the given warehouse and stock place, or
+-- (0) the one holding the most; HKFQty its stock there. No row when it is in stock nowhere.
+create function h_p_KF_ICInventory_WMS_GetWHAndSP(p_HInterID bigint, p_BillType varchar, p_BarCode varchar,
+    p_HWHID bigint, p_HSPID bigint)
+returns table(HWhID bigint, HSPID bigint, HKFQty numeric) language sql as $$
+    select i.HWHID, i.HSPID, sum(i.HQty)
+    from Gy_BarCodeBill b join Kf_ICInventory i on i.HMaterID = b.HMaterID and i.HBatchNo = coalesce(b.HBatchNo, '')
+    where b.HBarCode = p_BarCode and (p_HWHID = 0 or i.HWHID = p_HWHID) and (p_HSPID = 0 or i.HSPID = p_HSPID)
+    group by i.HWHID, i.HSPID having sum(i.HQty) > 0
+    order by sum(i.HQty) desc limit 1;
+$$;
+
+-- ... and its K3 stock in that warehouse (HKFQty).
+create function h_p_IF_ICInventory_WMS_GetWHAndSP(p_HInterID bigint, p_BillType varchar, p_BarCode varchar,
+    p_HWHID bigint, p_HSPID bigint)
+returns table(HWhID bigint, HSPID bigint, HKFQty numeric) language sql as $$
+    select p_HWHID, p_HSPID, q.HQty from h_p_IF_ICInventory(p_BarCode, p_HWHID, p_HSPID) q;
+$$;
+
+-- A row when the barcode's material is in stock here anywhere.
+create function h_p_KF_ICInventory_WMS_GetWHAndSPAndBC(p_HInterID bigint, p_BarCode varchar)
+returns table(HWhID bigint, HSPID bigint, HKFQty numeric) language sql as $$
+    select * from h_p_KF_ICInventory_WMS_GetWHAndSP(p_HInterID, '', p_BarCode, 0, 0);
+$$;
+
+-- Stock of a material in a warehouse, by stock place and batch.
+create function h_p_KF_ICInventoryByMaterID(p_HMaterID bigint, p_HWhID bigint)
+returns table(HMaterID bigint, HWHID bigint, HSPID bigint, HBatchNo varchar, HQty numeric) language sql as $$
+    select i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo, sum(i.HQty) from Kf_ICInventory i
+    where i.HMaterID = p_HMaterID and i.HWHID = p_HWhID
+    group by i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo;
+$$;
+
+-- A barcode of p_Qty scanned for the bill: a row (HQtyMust, what its source lines of the barcode's
+-- material still want) when p_Qty is more than that; none when it fits.
+create function h_p_Kf_CheckBarCodeQty(p_HInterID bigint, p_BillType varchar, p_BatchNo varchar, p_BarCode varchar, p_Qty numeric)
+returns table(HQtyMust numeric) language sql as $$
+    select q.HQtyMust from (
+        select sum(t.HQtyMust) - sum(t.HQty) as HQtyMust
+        from KF_PonderationBillMain_Temp t join Gy_BarCodeBill b on b.HBarCode = p_BarCode and b.HMaterID = t.HMaterID
+        where t.HInterID = p_HInterID and t.HBillType = p_BillType) q
+    where p_Qty > q.HQtyMust;
+$$;
+
+-- The bill's lines as its save will make them (h_p_Kf_ICStockBillSub_FromScans): a line per material,
+-- warehouses, batch and source line, with the quantity wanted and scanned.
+create function h_p_KF_PonderationBillMain_Temp_Sub(p_HInterID bigint, p_BillType varchar)
+returns table(HMaterID bigint, HWhID bigint, HSCWHID bigint, HBatchNo varchar, HSourceInterID bigint, HSourceEntryID bigint,
+              HSourceBillNo varchar, HQtyMust numeric, HQty numeric) language sql as $$
+    select t.HMaterID, max(t.HWhID), max(t.HSCWHID), t.HBatchNo, t.HSourceInterID, t.HSourceEntryID, max(t.HSourceBillNo),
+           sum(t.HQtyMust), sum(t.HQty)
+    from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_BillType
+    group by t.HMaterID, t.HBatchNo, t.HSourceInterID, t.HSourceEntryID;
+$$;
+
+-- The handheld bills of a type being scanned (not yet saved), with p_Where (' and ...', on the scan
+-- lines' columns) narrowing them.
+create function h_p_KF_GetPonderationBillMain_TempList(p_BillType varchar, p_Where varchar)
+returns table(HInterID bigint, HBillNo varchar, HBillType varchar, HMaker varchar, HMakeDate timestamp, HQtyMust numeric, HQty numeric)
+language plpgsql as $$
+begin
+    return query execute 'select t.HInterID, max(t.HBillNo)::varchar, t.HBillType::varchar, max(t.HMaker)::varchar, max(t.HMakeDate)::timestamp,
+                                 sum(t.HQtyMust)::numeric, sum(t.HQty)::numeric
+                          from KF_PonderationBillMain_Temp t where t.HBillType = $1 ' || coalesce(p_Where, '') ||
+                         ' group by t.HInterID, t.HBillType order by t.HInterID'
+    using p_BillType;
+end $$;

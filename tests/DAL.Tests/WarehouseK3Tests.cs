@@ -159,6 +159,37 @@ namespace DAL.Tests
             Assert.True(oScan.AddNew_More());
             DataRow r = Sql("select HMaterID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HBarCode=@p1", lID, "SB" + lNotice).Rows[0];
             Assert.Equal(new[] { lMater, 4L }, new[] { Convert.ToInt64(r[0]), Convert.ToInt64(r[1]) });
+
+            // The line wants 2 more: a barcode of 3 is cut to 2, one of 2 fits; the list shows the bill 4 of 6 scanned.
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            double dQty = 3;
+            Assert.False(oView.CheckQtyByBarCodeBill(lID, "1201", "", "SB" + lNotice, ref dQty));
+            Assert.Equal(2, dQty);
+            Assert.True(oView.CheckQtyByBarCodeBill(lID, "1201", "", "SB" + lNotice, ref dQty));
+            DataRow b = oView.GetKf_PonderationBillMain_TempList("1201", " and HInterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 6, 4 }, new[] { Convert.ToInt32(b["HQtyMust"]), Convert.ToInt32(b["HQty"]) });
+            Assert.Equal(4, Convert.ToInt32(oView.GetInfoByID_View_Sub(lID, "1201", "").Tables[0].Rows.Cast<DataRow>().Single()["HQty"]));
+        }
+
+        [Fact]
+        public void ScannedQuantityIsHeldToTheStockHereAndInK3()
+        {
+            long lMater = NewID() + 900000;
+            string sBar = "ST" + lMater;
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',9)", sBar, lMater);
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,8,0,'',5)", lMater);
+            K3("insert into ICInventory(FItemID,FStockID,FBatchNo,FQty) values(@p0,8,'',3)", lMater);
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            // 4 is more than K3 holds (3): cut to 3; 2 fits both.
+            double dRel = 0;
+            Assert.False(oView.CheckQtyByBarCode(sBar, 8, 0, 0, "", "", 4, ref dRel));
+            Assert.Equal(3, dRel);
+            Assert.True(oView.CheckQtyByBarCode(sBar, 8, 0, 0, "", "", 2, ref dRel));
+            // With no warehouse given, the one holding the material is found.
+            long lWH = 0, lSP = 0;
+            Assert.False(oView.CheckQtyByBarCode(1, "1205", sBar, ref lWH, ref lSP, 4, ref dRel));
+            Assert.Equal(new[] { 8L, 3L }, new[] { lWH, (long)dRel });
+            Assert.True(oView.CheckQtyByBarCode_WHAndSP(1, sBar));
         }
 
         [Fact]
