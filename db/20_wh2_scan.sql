@@ -72,7 +72,7 @@ create function h_p_KF_PonderationBillMain_Temp_Add(p_HInterID bigint, p_HWhID b
 returns void language sql as $$
     insert into KF_PonderationBillMain_Temp(HInterID, HBillType, HBarCode, HMaterID, HBatchNo, HQty, HWhID, HSourceInterID,
                                             HSourceEntryID, HSourceBillType, HMaker, HMakeDate)
-    select p_HInterID, p_HBillType, b.HBarCode, b.HMaterID, b.HBatchNo,
+    select p_HInterID, p_HBillType, b.HBarCode, b.HMaterID, coalesce(b.HBatchNo, ''),
            b.HQty - coalesce((select sum(t.HQty) from KF_PonderationBillMain_Temp t where t.HBarCode = b.HBarCode), 0), p_HWhID, p_HSourceInterID,
            p_HSourceEntryID, p_HSourceBillType, p_HMaker, getdate()
     from Gy_BarCodeBill b
@@ -163,3 +163,113 @@ begin
                          ' group by t.HInterID, t.HBillType order by t.HInterID'
     using p_BillType;
 end $$;
+
+-- A barcode scanned into handheld bill p_HInterID against the given source line (no warehouse).
+create function h_p_KF_PonderationBillMain_Temp_Add_Select(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar,
+    p_HBarCode varchar, p_HMaker varchar, p_HSourceInterID bigint, p_HSourceEntryID bigint)
+returns void language sql as $$
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HBarCode, HMaterID, HBatchNo, HQty, HSourceInterID,
+                                            HSourceEntryID, HSourceBillNo, HSourceBillType, HMaker, HMakeDate)
+    select p_HInterID, p_HBillNo, p_HBillType, b.HBarCode, b.HMaterID, coalesce(b.HBatchNo, ''),
+           b.HQty - coalesce((select sum(t.HQty) from KF_PonderationBillMain_Temp t where t.HBarCode = b.HBarCode), 0),
+           p_HSourceInterID, p_HSourceEntryID,
+           (select max(t.HSourceBillNo) from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_HBillType
+            and t.HSourceInterID = p_HSourceInterID and t.HSourceEntryID = p_HSourceEntryID),
+           (select max(t.HSourceBillType) from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_HBillType
+            and t.HSourceInterID = p_HSourceInterID and t.HSourceEntryID = p_HSourceEntryID),
+           p_HMaker, getdate()
+    from Gy_BarCodeBill b where b.HBarCode = p_HBarCode;
+$$;
+
+-- A barcode scanned into an issue (or red) bill from/to the given warehouses and stock places, against
+-- the bill's first source line of the barcode's material that still wants some (else its first one).
+create function h_p_KF_PonderationBillMain_Temp_Add_Sell(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar,
+    p_HBarCode varchar, p_HWhID bigint, p_HSPID bigint, p_HSCWHID bigint, p_HSCSPID bigint, p_HMaker varchar, p_HRedBlueFlag integer)
+returns void language sql as $$
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HBarCode, HMaterID, HBatchNo, HQty, HWhID, HStockPlaceID,
+                                            HSCWHID, HOutStockPlaceID, HSourceInterID, HSourceEntryID, HSourceBillNo, HSourceBillType,
+                                            HRedBlueFlag, HMaker, HMakeDate)
+    select p_HInterID, p_HBillNo, p_HBillType, b.HBarCode, b.HMaterID, coalesce(b.HBatchNo, ''),
+           b.HQty - coalesce((select sum(t.HQty) from KF_PonderationBillMain_Temp t where t.HBarCode = b.HBarCode), 0),
+           p_HWhID, p_HSPID, p_HSCWHID, p_HSCSPID, coalesce(s.HSourceInterID, 0), coalesce(s.HSourceEntryID, 0),
+           coalesce(s.HSourceBillNo, ''), coalesce(s.HSourceBillType, ''), p_HRedBlueFlag, p_HMaker, getdate()
+    from Gy_BarCodeBill b
+    left join lateral (select t.HSourceInterID, t.HSourceEntryID, max(t.HSourceBillNo) as HSourceBillNo, max(t.HSourceBillType) as HSourceBillType
+                       from KF_PonderationBillMain_Temp t
+                       where t.HInterID = p_HInterID and t.HBillType = p_HBillType and t.HMaterID = b.HMaterID and t.HSourceInterID <> 0
+                       group by t.HSourceInterID, t.HSourceEntryID
+                       order by (sum(t.HQtyMust) - sum(t.HQty) > 0) desc, t.HSourceInterID, t.HSourceEntryID limit 1) s on true
+    where b.HBarCode = p_HBarCode;
+$$;
+
+-- A quantity of a material without barcode (常规) on the bill, against the bill's first source line of it.
+create function h_p_KF_PonderationBillMain_Temp_Add_ChangGui(p_HInterID bigint, p_HBillType varchar, p_HMaterID bigint, p_Qty numeric)
+returns void language sql as $$
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HMaterID, HQty, HWhID, HSourceInterID, HSourceEntryID,
+                                            HSourceBillNo, HSourceBillType, HMakeDate)
+    select p_HInterID, coalesce(s.HBillNo, ''), p_HBillType, p_HMaterID, p_Qty, coalesce(s.HWhID, 0), coalesce(s.HSourceInterID, 0),
+           coalesce(s.HSourceEntryID, 0), coalesce(s.HSourceBillNo, ''), coalesce(s.HSourceBillType, ''), getdate()
+    from (select 1) x
+    left join lateral (select * from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_HBillType
+                       and t.HMaterID = p_HMaterID order by t.HItemID limit 1) s on true;
+$$;
+
+-- A counted quantity of a material (stock count), with its barcode.
+create function h_p_KF_PonderationBillMain_Temp_Add_Check(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar,
+    p_HMaterID bigint, p_HQty numeric, p_HBarCode varchar, p_HMaker varchar, p_HRedBlueFlag integer)
+returns void language sql as $$
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HMaterID, HQty, HBarCode, HMaker, HMakeDate, HRedBlueFlag)
+    values (p_HInterID, p_HBillNo, p_HBillType, p_HMaterID, p_HQty, p_HBarCode, p_HMaker, getdate(), p_HRedBlueFlag);
+$$;
+
+-- The quantity of a scan line (bill, material, warehouses, batch, source line and barcode) raised by
+-- p_Qty (_Add: a new line if there is none) or lowered (_Clear: the line goes at 0).
+create function h_p_KF_PonderationBillMain_Temp_Add_BatchNo(p_HInterID bigint, p_HBillType varchar, p_HMaterID bigint,
+    p_HAuxPropID bigint, p_HMTONo varchar, p_HWhID bigint, p_HSPID bigint, p_HSCWhID bigint, p_HSCSPID bigint, p_HBatchNo varchar,
+    p_HSourceInterID bigint, p_HSourceEntryID bigint, p_HBarCode varchar, p_Qty numeric)
+returns void language plpgsql as $$
+begin
+    update KF_PonderationBillMain_Temp t set HQty = t.HQty + p_Qty
+    where t.HInterID = p_HInterID and t.HBillType = p_HBillType and t.HMaterID = p_HMaterID and t.HAuxPropID = p_HAuxPropID
+      and t.HMTONo = p_HMTONo and t.HWhID = p_HWhID and t.HStockPlaceID = p_HSPID and t.HSCWHID = p_HSCWhID
+      and t.HOutStockPlaceID = p_HSCSPID and t.HBatchNo = p_HBatchNo and t.HSourceInterID = p_HSourceInterID
+      and t.HSourceEntryID = p_HSourceEntryID and t.HBarCode = p_HBarCode;
+    if not found then
+        insert into KF_PonderationBillMain_Temp(HInterID, HBillType, HMaterID, HAuxPropID, HMTONo, HWhID, HStockPlaceID, HSCWHID,
+                                                HOutStockPlaceID, HBatchNo, HSourceInterID, HSourceEntryID, HBarCode, HQty, HMakeDate)
+        values (p_HInterID, p_HBillType, p_HMaterID, p_HAuxPropID, p_HMTONo, p_HWhID, p_HSPID, p_HSCWhID, p_HSCSPID, p_HBatchNo,
+                p_HSourceInterID, p_HSourceEntryID, p_HBarCode, p_Qty, getdate());
+    end if;
+end $$;
+
+create function h_p_KF_PonderationBillMain_Temp_Clear_BatchNo(p_HInterID bigint, p_HBillType varchar, p_HMaterID bigint,
+    p_HAuxPropID bigint, p_HMTONo varchar, p_HWhID bigint, p_HSPID bigint, p_HSCWhID bigint, p_HSCSPID bigint, p_HBatchNo varchar,
+    p_HSourceInterID bigint, p_HSourceEntryID bigint, p_HBarCode varchar, p_Qty numeric)
+returns void language plpgsql as $$
+begin
+    update KF_PonderationBillMain_Temp t set HQty = t.HQty - p_Qty
+    where t.HInterID = p_HInterID and t.HBillType = p_HBillType and t.HMaterID = p_HMaterID and t.HAuxPropID = p_HAuxPropID
+      and t.HMTONo = p_HMTONo and t.HWhID = p_HWhID and t.HStockPlaceID = p_HSPID and t.HSCWHID = p_HSCWhID
+      and t.HOutStockPlaceID = p_HSCSPID and t.HBatchNo = p_HBatchNo and t.HSourceInterID = p_HSourceInterID
+      and t.HSourceEntryID = p_HSourceEntryID and t.HBarCode = p_HBarCode;
+    delete from KF_PonderationBillMain_Temp t
+    where t.HInterID = p_HInterID and t.HBillType = p_HBillType and t.HMaterID = p_HMaterID and t.HBarCode = p_HBarCode
+      and t.HBatchNo = p_HBatchNo and t.HSourceInterID = p_HSourceInterID and t.HSourceEntryID = p_HSourceEntryID and t.HQty <= 0;
+end $$;
+
+-- The older callers without HMTONo.
+create function h_p_KF_PonderationBillMain_Temp_Add_BatchNo(p_HInterID bigint, p_HBillType varchar, p_HMaterID bigint,
+    p_HAuxPropID bigint, p_HWhID bigint, p_HSPID bigint, p_HSCWhID bigint, p_HSCSPID bigint, p_HBatchNo varchar,
+    p_HSourceInterID bigint, p_HSourceEntryID bigint, p_HBarCode varchar, p_Qty numeric)
+returns void language sql as $$
+    select h_p_KF_PonderationBillMain_Temp_Add_BatchNo(p_HInterID, p_HBillType, p_HMaterID, p_HAuxPropID, ''::varchar, p_HWhID, p_HSPID,
+        p_HSCWhID, p_HSCSPID, p_HBatchNo, p_HSourceInterID, p_HSourceEntryID, p_HBarCode, p_Qty);
+$$;
+
+create function h_p_KF_PonderationBillMain_Temp_Clear_BatchNo(p_HInterID bigint, p_HBillType varchar, p_HMaterID bigint,
+    p_HAuxPropID bigint, p_HWhID bigint, p_HSPID bigint, p_HSCWhID bigint, p_HSCSPID bigint, p_HBatchNo varchar,
+    p_HSourceInterID bigint, p_HSourceEntryID bigint, p_HBarCode varchar, p_Qty numeric)
+returns void language sql as $$
+    select h_p_KF_PonderationBillMain_Temp_Clear_BatchNo(p_HInterID, p_HBillType, p_HMaterID, p_HAuxPropID, ''::varchar, p_HWhID, p_HSPID,
+        p_HSCWhID, p_HSCSPID, p_HBatchNo, p_HSourceInterID, p_HSourceEntryID, p_HBarCode, p_Qty);
+$$;

@@ -172,6 +172,24 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void IssueScansGoToTheBillsSourceLineOfTheirMaterial()
+        {
+            string s = "";
+            long lID = NewID(), lMater = lID + 900000;
+            Sql("insert into KF_PonderationBillMain_Temp(HInterID,HBillType,HMaterID,HQtyMust,HSourceInterID,HSourceEntryID) values(@p0,'1205',@p1,9,77,2)", lID, lMater);
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HQty) values(@p0,@p1,4)", "SL" + lID, lMater);
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1205", HBarCode = "SL" + lID, HWhID = 8 };
+            Assert.True(oScan.AddNew_More(ref s), s);
+            Assert.True(oScan.AddNew_More_ChangGui(lID, lMater, "1205", 2.0, ref s), s);
+            // 3 more of the barcode's batch line, then 7 off: the line goes
+            Assert.True(oScan.AddNew_More_ChangGui(lID, lMater, 0, "", 8, 0, 0, 0, "", 77, 2, "SL" + lID, "1205", 3.0, ref s), s);
+            Assert.True(oScan.AddNew_Clear_ChangGui(lID, lMater, 0, "", 8, 0, 0, 0, "", 77, 2, "SL" + lID, "1205", 7.0, ref s), s);
+            DataTable dt = Sql("select HSourceInterID,HSourceEntryID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HQty<>0", lID);
+            Assert.Equal(new[] { "77/2/2" }, dt.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + Convert.ToInt32(r[2])));
+        }
+
+        [Fact]
         public void ScannedQuantityIsHeldToTheStockHereAndInK3()
         {
             long lMater = NewID() + 900000;
