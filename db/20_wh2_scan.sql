@@ -214,12 +214,18 @@ returns void language sql as $$
                        and t.HMaterID = p_HMaterID order by t.HItemID limit 1) s on true;
 $$;
 
--- A counted quantity of a material (stock count), with its barcode.
+-- A counted quantity of a material (stock count), with its barcode, in the warehouse, stock place and
+-- batch of the bill's first line of the material.
 create function h_p_KF_PonderationBillMain_Temp_Add_Check(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar,
     p_HMaterID bigint, p_HQty numeric, p_HBarCode varchar, p_HMaker varchar, p_HRedBlueFlag integer)
 returns void language sql as $$
-    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HMaterID, HQty, HBarCode, HMaker, HMakeDate, HRedBlueFlag)
-    values (p_HInterID, p_HBillNo, p_HBillType, p_HMaterID, p_HQty, p_HBarCode, p_HMaker, getdate(), p_HRedBlueFlag);
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HMaterID, HQty, HBarCode, HWhID, HStockPlaceID, HBatchNo,
+                                            HMaker, HMakeDate, HRedBlueFlag)
+    select p_HInterID, p_HBillNo, p_HBillType, p_HMaterID, p_HQty, p_HBarCode, coalesce(s.HWhID, 0), coalesce(s.HStockPlaceID, 0),
+           coalesce(s.HBatchNo, ''), p_HMaker, getdate(), p_HRedBlueFlag
+    from (select 1) x
+    left join lateral (select * from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_HBillType
+                       and t.HMaterID = p_HMaterID order by t.HItemID limit 1) s on true;
 $$;
 
 -- The quantity of a scan line (bill, material, warehouses, batch, source line and barcode) raised by
@@ -273,3 +279,40 @@ returns void language sql as $$
     select h_p_KF_PonderationBillMain_Temp_Clear_BatchNo(p_HInterID, p_HBillType, p_HMaterID, p_HAuxPropID, ''::varchar, p_HWhID, p_HSPID,
         p_HSCWhID, p_HSCSPID, p_HBatchNo, p_HSourceInterID, p_HSourceEntryID, p_HBarCode, p_Qty);
 $$;
+
+-- Stock count (盘点) on the handheld: the book stock of a warehouse (and stock place; 0: all) put on
+-- the count bill as lines to count (HQtyMust the book quantity, HQty 0).
+create function h_p_Kf_CheckStock_Add(p_HInterID bigint, p_HBillNo varchar, p_BillType varchar, p_HWHID bigint, p_HSPID bigint)
+returns void language sql as $$
+    insert into KF_PonderationBillMain_Temp(HInterID, HBillNo, HBillType, HMaterID, HWhID, HStockPlaceID, HBatchNo, HQtyMust, HQty, HMakeDate)
+    select p_HInterID, p_HBillNo, p_BillType, i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo, sum(i.HQty), 0, getdate()
+    from Kf_ICInventory i where i.HWHID = p_HWHID and (p_HSPID = 0 or i.HSPID = p_HSPID)
+    group by i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo;
+$$;
+
+-- The count against the book: per material, warehouse, stock place and batch, the book quantity
+-- (HQtyMust), the counted one (HQty) and the difference (HDiffQty, counted less book).
+create function h_p_KF_PonderationBillMain_Temp_CheckStock(p_HInterID bigint, p_BillType varchar)
+returns table(HMaterID bigint, HWhID bigint, HStockPlaceID bigint, HBatchNo varchar, HQtyMust numeric, HQty numeric, HDiffQty numeric)
+language sql as $$
+    select t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo, sum(t.HQtyMust), sum(t.HQty), sum(t.HQty) - sum(t.HQtyMust)
+    from KF_PonderationBillMain_Temp t where t.HInterID = p_HInterID and t.HBillType = p_BillType
+    group by t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo
+    order by t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo;
+$$;
+
+-- The scan lines of every bill of a type (offline scanning), and with their warehouse and stock
+-- place names.
+create view h_v_KF_PonderationBillMain_Temp_OffLine as
+select t.* from KF_PonderationBillMain_Temp t;
+
+create view h_v_KF_PonderationBillMain_Temp_Wh_SP as
+select t.*, w.HName as HWhName, p.HName as HSPName
+from KF_PonderationBillMain_Temp t left join Gy_Warehouse w on w.HItemID = t.HWhID left join Gy_StockPlace p on p.HItemID = t.HStockPlaceID;
+
+-- First-in-first-out picking lines of a bill (Kf_ICInventory_FIFO_Tmp), and as the newer screen reads them.
+create view h_v_Kf_ICInventory_FIFO_Tmp as
+select f.* from Kf_ICInventory_FIFO_Tmp f;
+
+create view h_v_Kf_ICInventory_FIFO_Tmp_New as
+select f.* from Kf_ICInventory_FIFO_Tmp f;

@@ -190,6 +190,20 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void StockCountListsTheBookStockAgainstTheCount()
+        {
+            string s = "";
+            long lID = NewID(), lMater = lID + 900000, lWH = lID + 800000;
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p1,0,'',5)", lMater, lWH);
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            Assert.True(oScan.AddNew_CheckStock(lID, "C" + lID, "1215", lWH, 0, ref s), s);
+            oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1215", HMaterID = lMater, HQty = 3 };
+            Assert.True(oScan.AddNew_Check(ref s), s);
+            DataRow r = new ClsKF_PonderationBillMain_Temp_View().GetInfoByID_View_CheckStcok(lID, "1215", "").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 5, 3, -2 }, new[] { "HQtyMust", "HQty", "HDiffQty" }.Select(c => Convert.ToInt32(r[c])));
+        }
+
+        [Fact]
         public void ScannedQuantityIsHeldToTheStockHereAndInK3()
         {
             long lMater = NewID() + 900000;
