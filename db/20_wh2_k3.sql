@@ -32,7 +32,8 @@ begin
     delete from k3.ICStockBillEntry where FInterID in
         (select FInterID from k3.ICStockBill where FBillNo = p_HBillNo and FTranType = p_TranType);
     delete from k3.ICStockBill where FBillNo = p_HBillNo and FTranType = p_TranType;
-    select coalesce(max(FInterID), 0) + 1 into k from k3.ICStockBill;
+    -- (lines are looked at too: K3 keeps one FInterID sequence for a bill and its lines)
+    select greatest((select max(FInterID) from k3.ICStockBill), (select max(FInterID) from k3.ICStockBillEntry), 0) + 1 into k;
     insert into k3.ICStockBill(FInterID, FBillNo, FBrNo, FTranType, FCancellation, FStatus, FUpStockWhenSave, FROB,
                                FHookStatus, Fdate, FDeptID, FSupplyID, FEmpID, FManagerID, FFManagerID, FSManagerID,
                                FBillerID, FNote, FExplanation)
