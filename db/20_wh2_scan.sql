@@ -316,3 +316,58 @@ select f.* from Kf_ICInventory_FIFO_Tmp f;
 
 create view h_v_Kf_ICInventory_FIFO_Tmp_New as
 select f.* from Kf_ICInventory_FIFO_Tmp f;
+
+-- A K3 source bill of kind p_SourceBillType, by its number (whole, or a part of it), read straight from
+-- K3 (the OBDAREX lists read the same stand-in) and put on handheld bill p_HInterID's scan list
+-- (p_Audit: the audit scan list KF_PonderationBillMain_Audit_Temp) as source lines: HQtyMust what is
+-- left of the line; HQty 0, or (p_Scanned) that too. 9 when added; 1 when the number is not one bill.
+create function IFK3_SourceBill_ToScanList(p_Audit boolean, p_Scanned boolean, p_HInterID bigint, p_HBillNo varchar,
+    p_HBillType varchar, p_SourceBillNo varchar, p_SourceBillType varchar, p_RedBlueFlag varchar)
+returns integer language plpgsql as $$
+declare
+    k record;
+    v_IDs bigint[];
+    v_Where varchar := '($2 not in (''71'', ''1007105'') or b.FTranType::varchar = $2)';
+begin
+    select * into k from IFK3_SourceKind(p_SourceBillType);
+    if k.K3Main is null then return 1; end if;
+    execute format('select array_agg(b.FInterID) from k3.%s b where b.FBillNo = $1 and %s', k.K3Main, v_Where)
+    into v_IDs using p_SourceBillNo, p_SourceBillType;
+    if v_IDs is null then
+        execute format('select array_agg(b.FInterID) from k3.%s b where b.FBillNo like ''%%'' || $1 || ''%%'' and %s', k.K3Main, v_Where)
+        into v_IDs using p_SourceBillNo, p_SourceBillType;
+    end if;
+    if coalesce(array_length(v_IDs, 1), 0) <> 1 then return 1; end if;
+    execute format('insert into %s(HInterID, HBillNo, HBillType, HMaterID, HQtyMust, HQty, HSourceInterID, HSourceEntryID, HSourceBillNo,
+                                   HSourceBillType, HRedBlueFlag, HMakeDate)
+                    select $1, $3, $4, e.FItemID, e.%s - coalesce(e.FStockQty, 0), case when $7 then e.%s - coalesce(e.FStockQty, 0) else 0 end,
+                           b.FInterID, e.FEntryID, b.FBillNo, $5, case when $6 in (''1'', ''True'') then 1 else 0 end, getdate()
+                    from k3.%s b join k3.%s e on e.FInterID = b.FInterID where b.FInterID = $2',
+                   case when p_Audit then 'KF_PonderationBillMain_Audit_Temp' else 'KF_PonderationBillMain_Temp' end,
+                   k.K3Qty, k.K3Qty, k.K3Main, k.K3Entry)
+    using p_HInterID, v_IDs[1], p_HBillNo, p_HBillType, p_SourceBillType, p_RedBlueFlag, p_Scanned;
+    return 9;
+end $$;
+
+-- The audit (稽核) scan list of a bill started from a K3 source bill: its lines to scan, or (_Audit_Add,
+-- added directly) already counted in full.
+create function h_p_K3_SourceBill_Check_Add(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar, p_SourceBillNo varchar,
+    p_SourceBillType varchar, p_RedBlueFlag varchar) returns table(HBack integer) language sql as $$
+    select IFK3_SourceBill_ToScanList(true, false, p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag);
+$$;
+
+create function h_p_K3_SourceBill_Audit_Add(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar, p_SourceBillNo varchar,
+    p_SourceBillType varchar, p_RedBlueFlag varchar) returns table(HBack integer) language sql as $$
+    select IFK3_SourceBill_ToScanList(true, true, p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag);
+$$;
+
+-- A handheld bill started from a source bill of the second linked system (OBDAREX; purchasing: _CG).
+create function h_p_OBDAREX_SourceBill_Check_Add(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar, p_SourceBillNo varchar,
+    p_SourceBillType varchar, p_RedBlueFlag varchar) returns table(HBack integer) language sql as $$
+    select IFK3_SourceBill_ToScanList(false, false, p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag);
+$$;
+
+create function h_p_OBDAREX_SourceBill_Check_Add_CG(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar, p_SourceBillNo varchar,
+    p_SourceBillType varchar, p_RedBlueFlag varchar) returns table(HBack integer) language sql as $$
+    select IFK3_SourceBill_ToScanList(false, false, p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag);
+$$;

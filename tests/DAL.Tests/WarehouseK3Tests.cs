@@ -225,6 +225,27 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void K3DeliveryNoticeIsPutOnTheAuditAndOBDAREXScanLists()
+        {
+            string s = "";
+            long lNotice = NewID(), lID = NewID();
+            K3("insert into SEOutStock (FInterID,FTranType,FBillNo) values (@p0,83,@p1)", lNotice, "DN" + lNotice);
+            K3("insert into SEOutStockEntry (FInterID,FEntryID,FItemID,FQty,FStockQty) values (@p0,1,5,7,2)", lNotice);
+            ClsKF_PonderationBillMain_Audit_Temp_Ctl oAudit = new ClsKF_PonderationBillMain_Audit_Temp_Ctl();
+            Assert.False(oAudit.AddNew_Source(lID, "A" + lID, "1205", "DN-none", "83", "0", ref s));
+            Assert.Contains("较完整", s);
+            Assert.True(oAudit.AddNew_Source(lID, "A" + lID, "1205", "DN" + lNotice, "83", "0", ref s), s);
+            Assert.True(oAudit.AddNew_Aduit_Source(lID + 1, "A" + lID, "1205", "DN" + lNotice, "83", "0", ref s), s);
+            Assert.True(new ClsKF_PonderationBillMain_Temp_Ctl().AddNew_Source_OBDAREX(lID + 2, "A" + lID, "1205", "DN" + lNotice, "83", "0", ref s), s);
+            // 5 of the line's 7 are left: to scan on the audit list, counted already when added directly, and on the scan list
+            string sLine = "select HQtyMust,HQty from {0} where HInterID=@p0 and HSourceInterID=@p1 and HSourceEntryID=1";
+            DataRow[] r = { Sql(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID, lNotice).Rows[0],
+                Sql(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID + 1, lNotice).Rows[0],
+                Sql(string.Format(sLine, "KF_PonderationBillMain_Temp"), lID + 2, lNotice).Rows[0] };
+            Assert.Equal(new[] { 5, 0, 5, 5, 5, 0 }, r.SelectMany(x => new[] { Convert.ToInt32(x[0]), Convert.ToInt32(x[1]) }));
+        }
+
+        [Fact]
         public void HandheldProductReceiptExecutesTheK3WorkOrder()
         {
             string s = "";
