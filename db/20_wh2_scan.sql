@@ -371,3 +371,73 @@ create function h_p_OBDAREX_SourceBill_Check_Add_CG(p_HInterID bigint, p_HBillNo
     p_SourceBillType varchar, p_RedBlueFlag varchar) returns table(HBack integer) language sql as $$
     select IFK3_SourceBill_ToScanList(false, false, p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag);
 $$;
+
+-- The audit (稽核) screens' forms of the stock and list procedures above.
+create function h_p_KF_ICInventory_WMS(p_BarCode varchar, p_HWHID bigint, p_HSPID bigint, p_BatchNo varchar)
+returns table(HQty numeric) language sql as $$
+    select * from h_p_KF_ICInventory_WMS(p_BarCode, p_HWHID, p_HSPID, 0, p_BatchNo, '');
+$$;
+
+create function h_p_k3_icinventory(p_BarCode varchar, p_HWHID bigint, p_HSPID bigint)
+returns table(HQty numeric) language sql as $$
+    select * from h_p_IF_ICInventory(p_BarCode, p_HWHID, p_HSPID);
+$$;
+
+create function h_p_KF_ICInventory_WMS_GetWHAndSP_Audit(p_HInterID bigint, p_BillType varchar, p_BarCode varchar, p_HWHID bigint, p_HSPID bigint)
+returns table(HWhID bigint, HSPID bigint, HKFQty numeric) language sql as $$
+    select * from h_p_KF_ICInventory_WMS_GetWHAndSP(p_HInterID, p_BillType, p_BarCode, p_HWHID, p_HSPID);
+$$;
+
+create function h_p_K3_ICInventory_WMS_GetWHAndSP_Audit(p_HInterID bigint, p_BillType varchar, p_BarCode varchar, p_HWHID bigint, p_HSPID bigint)
+returns table(HWhID bigint, HSPID bigint, HKFQty numeric) language sql as $$
+    select * from h_p_IF_ICInventory_WMS_GetWHAndSP(p_HInterID, p_BillType, p_BarCode, p_HWHID, p_HSPID);
+$$;
+
+-- Stock of a material in every warehouse.
+create function h_p_KF_ICInventoryByMaterID(p_HMaterID bigint)
+returns table(HMaterID bigint, HWHID bigint, HSPID bigint, HBatchNo varchar, HQty numeric) language sql as $$
+    select i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo, sum(i.HQty) from Kf_ICInventory i where i.HMaterID = p_HMaterID
+    group by i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo;
+$$;
+
+-- Stock of a barcode's material in a warehouse (stock place 0: all), by stock place and batch.
+create function h_p_KF_ICInventoryByBarCodeList(p_BarCode varchar, p_HWHID bigint, p_HSPID bigint)
+returns table(HBarCode varchar, HMaterID bigint, HWHID bigint, HSPID bigint, HBatchNo varchar, HQty numeric) language sql as $$
+    select b.HBarCode, i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo, sum(i.HQty)
+    from Gy_BarCodeBill b join Kf_ICInventory i on i.HMaterID = b.HMaterID
+    where b.HBarCode = p_BarCode and i.HWHID = p_HWHID and (p_HSPID = 0 or i.HSPID = p_HSPID)
+    group by b.HBarCode, i.HMaterID, i.HWHID, i.HSPID, i.HBatchNo;
+$$;
+
+-- The barcode is on record here (a row), or not (none).
+create function h_p_KF_CheckInfoByBarCode_Audit(p_HInterID bigint, p_BarCode varchar)
+returns table(HBarCode varchar, HMaterID bigint, HQty numeric) language sql as $$
+    select b.HBarCode, b.HMaterID, b.HQty from Gy_BarCodeBill b where b.HBarCode = p_BarCode;
+$$;
+
+create function h_p_KF_PonderationBillMain_Audit_Temp_CheckStock(p_HInterID bigint, p_BillType varchar)
+returns table(HMaterID bigint, HWhID bigint, HStockPlaceID bigint, HBatchNo varchar, HQtyMust numeric, HQty numeric, HDiffQty numeric)
+language sql as $$
+    select t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo, sum(t.HQtyMust), sum(t.HQty), sum(t.HQty) - sum(t.HQtyMust)
+    from KF_PonderationBillMain_Audit_Temp t where t.HInterID = p_HInterID and t.HBillType = p_BillType
+    group by t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo
+    order by t.HMaterID, t.HWhID, t.HStockPlaceID, t.HBatchNo;
+$$;
+
+create function h_p_KF_GetPonderationBillMain_Audit_TempList(p_BillType varchar, p_Where varchar)
+returns table(HInterID bigint, HBillNo varchar, HBillType varchar, HMaker varchar, HMakeDate timestamp, HQtyMust numeric, HQty numeric)
+language plpgsql as $$
+begin
+    return query execute 'select t.HInterID, max(t.HBillNo)::varchar, t.HBillType::varchar, max(t.HMaker)::varchar, max(t.HMakeDate)::timestamp,
+                                 sum(t.HQtyMust)::numeric, sum(t.HQty)::numeric
+                          from KF_PonderationBillMain_Audit_Temp t where t.HBillType = $1 ' || coalesce(p_Where, '') ||
+                         ' group by t.HInterID, t.HBillType order by t.HInterID'
+    using p_BillType;
+end $$;
+
+create view h_v_KF_PonderationBillMain_Audit_Temp_OffLine as
+select t.* from KF_PonderationBillMain_Audit_Temp t;
+
+create view h_v_KF_PonderationBillMain_Audit_Temp_Wh_SP as
+select t.*, w.HName as HWhName, p.HName as HSPName
+from KF_PonderationBillMain_Audit_Temp t left join Gy_Warehouse w on w.HItemID = t.HWhID left join Gy_StockPlace p on p.HItemID = t.HStockPlaceID;

@@ -222,6 +222,12 @@ namespace DAL.Tests
             Assert.False(oView.CheckQtyByBarCode(1, "1205", sBar, ref lWH, ref lSP, 4, ref dRel));
             Assert.Equal(new[] { 8L, 3L }, new[] { lWH, (long)dRel });
             Assert.True(oView.CheckQtyByBarCode_WHAndSP(1, sBar));
+            // The audit screen holds it the same way.
+            ClsKF_PonderationBillMain_Audit_Temp_View oAudit = new ClsKF_PonderationBillMain_Audit_Temp_View();
+            Assert.False(oAudit.CheckQtyByBarCode(sBar, 8, 0, "", 4, ref dRel));
+            Assert.Equal(3, dRel);
+            Assert.True(oAudit.CheckInfoByBarCode_Audit(1, sBar));
+            Assert.False(oAudit.CheckInfoByBarCode_Audit(1, sBar + "x"));
         }
 
         [Fact]
