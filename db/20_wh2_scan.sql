@@ -441,3 +441,12 @@ select t.* from KF_PonderationBillMain_Audit_Temp t;
 create view h_v_KF_PonderationBillMain_Audit_Temp_Wh_SP as
 select t.*, w.HName as HWhName, p.HName as HSPName
 from KF_PonderationBillMain_Audit_Temp t left join Gy_Warehouse w on w.HItemID = t.HWhID left join Gy_StockPlace p on p.HItemID = t.HStockPlaceID;
+
+-- The scans of a barcode already on this bill (none: it may be scanned), as h_p_WMS_CheckBarCodeInTemp;
+-- the warehouses and red flag the caller sends change nothing here (no stock is kept by barcode).
+create function h_p_WMS_CheckBarCodeInTemp2(p_HInterID bigint, p_BarCode varchar, p_BillType varchar, p_HWhID bigint, p_HSPID bigint,
+    p_HSCWHID bigint, p_HSCSPID bigint, p_HRedBlueFlag varchar)
+returns table(HItemID bigint, HQty numeric) language sql as $$
+    select t.HItemID, t.HQty from KF_PonderationBillMain_Temp t
+    where t.HInterID = p_HInterID and t.HBarCode = p_BarCode and t.HBillType = p_BillType and t.HQty <> 0;
+$$;

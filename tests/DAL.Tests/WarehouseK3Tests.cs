@@ -181,6 +181,7 @@ namespace DAL.Tests
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
             oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1205", HBarCode = "SL" + lID, HWhID = 8 };
             Assert.True(oScan.AddNew_More(ref s), s);
+            Assert.False(oScan.IsBarCode("SL" + lID, lID, 0, "1205", 8, 0, 0, 0, false));
             Assert.True(oScan.AddNew_More_ChangGui(lID, lMater, "1205", 2.0, ref s), s);
             // 3 more of the barcode's batch line, then 7 off: the line goes
             Assert.True(oScan.AddNew_More_ChangGui(lID, lMater, 0, "", 8, 0, 0, 0, "", 77, 2, "SL" + lID, "1205", 3.0, ref s), s);
