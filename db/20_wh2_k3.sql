@@ -32,7 +32,7 @@ begin
     delete from k3.ICStockBillEntry where FInterID in
         (select FInterID from k3.ICStockBill where FBillNo = p_HBillNo and FTranType = p_TranType);
     delete from k3.ICStockBill where FBillNo = p_HBillNo and FTranType = p_TranType;
-    -- (lines are looked at too: K3 keeps one FInterID sequence for a bill and its lines)
+    -- (past the lines' FInterIDs too, as lines may stand in K3 without their header)
     select greatest((select max(FInterID) from k3.ICStockBill), (select max(FInterID) from k3.ICStockBillEntry), 0) + 1 into k;
     insert into k3.ICStockBill(FInterID, FBillNo, FBrNo, FTranType, FCancellation, FStatus, FUpStockWhenSave, FROB,
                                FHookStatus, Fdate, FDeptID, FSupplyID, FEmpID, FManagerID, FFManagerID, FSManagerID,
