@@ -16,7 +16,7 @@ namespace DAL.Tests
         static string NewCode(string sPrefix) { return sPrefix + (++iSeed); }
 
         // Lists of lines (DetailColl, one table row a line, approved and stopped row by row): no
-        // code/name record for the sweep's AddNew/GetInfoByNumber; EveryLineListSavesAndShowsBack.
+        // code/name record for the sweep's AddNew/GetInfoByNumber; EveryLineListSavesApprovesAndShowsBack.
         static readonly string[] LineLists = {
             "ClsGy_CostCenterDeptRelation_Ctl", "ClsGy_CostItemAccount_Ctl", "ClsGy_CusNumberRelation_Ctl",
             "ClsGy_MateMouldInfo_Ctl", "ClsGy_MatePriceCus_Ctl", "ClsGy_MatePriceProperty_Ctl", "ClsGy_MatePriceSup_Ctl",
@@ -27,8 +27,8 @@ namespace DAL.Tests
         };
         // Not a code/name record either: the shift is a header with time slots (AddBill, below);
         // the bar codes are made by the bills (AddNew writes nothing, below: printing); the IC cards
-        // (card number), the group pay lines (year, period) and the net weights (bill lines) have no
-        // code and name; a BOM group is found by code only as a leaf and a deduction item's data
+        // (card number), the group pay lines (entry ID) and the net weights (ID) have no code and
+        // name (below); a BOM group is found by code only as a leaf and a deduction item's data
         // type must be a SQL type (their rules, below).
         static readonly string[] OwnShape = {
             "ClsGy_WorkShift_Ctl", "ClsGy_BarCodeBill_Ctl", "ClsGy_ICCard_Ctl", "ClsGy_ClassTimePrjSub_Ctl",
@@ -41,9 +41,11 @@ namespace DAL.Tests
             Sweep.Check(Sweep.BaseData(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()));
         }
 
-        // What a View reads back of a record saved through its Ctl is what was saved: every field
-        // of the Ctl's model that the View's model has and reads (not empty); flags set, dates as
-        // dates. HUseFlag is not written by AddNew (the table's default comes back).
+        // What a View reads back of a record saved through its Ctl is what was saved, the record
+        // is found by its name, and its code is taken (HavParentCode): every field of the Ctl's
+        // model that the View's model has and reads (not empty); flags set but stop and leaf (a
+        // parent's code is what HavParentCode finds); dates as dates. HUseFlag is not written by
+        // AddNew (the table's default comes back), HMakeEmp is the signed-in user in some.
         [Fact]
         public void EveryRecordComesBackWithTheValuesSaved()
         {
@@ -58,16 +60,18 @@ namespace DAL.Tests
                     ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(t);
                     object oModel = Sweep.Get(oCtl, "oModel") ?? Sweep.Get(oCtl, "omodel");
                     Sweep.Fill(oModel, sNumber);
-                    foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag");
+                    foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag" && f.Name != "HEndFlag");
                     oCtl.AddNew();
                     ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(tView);
                     Assert.True(oView.GetInfoByNumber(sNumber));
                     object oRead = Sweep.Get(oView, "omodel") ?? oView.oModel;
-                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag")
+                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag" && f.Name != "HMakeEmp")
                         .Select(f => new { f.Name, Saved = f.GetValue(oModel), Read = oRead.GetType().GetField(f.Name) })
                         .Where(x => x.Read != null && !Empty(x.Read.GetValue(oRead)) && !Equals(Plain(x.Saved), Plain(x.Read.GetValue(oRead))))
                         .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();
                     if (lDiff.Count > 0) lFail.Add(t.Name + ": " + string.Join(", ", lDiff));
+                    else if (!((ClsGy_Base_View)Activator.CreateInstance(tView)).GetInfoByName(sNumber)) lFail.Add(t.Name + ": not found by name");
+                    else if (!((ClsGy_Base_Ctl)Activator.CreateInstance(t)).HavParentCode(sNumber, 0)) lFail.Add(t.Name + ": its code not found taken");
                 }
                 catch (Exception e)
                 {
@@ -99,22 +103,18 @@ namespace DAL.Tests
 
         static DataTable Rows(string sSql, params object[] values)
         {
-            SqlParameterList p = new SqlParameterList(values);
-            return oCn.RunProcReturn(sSql, p.Items, "t").Tables[0];
+            return oCn.RunProcReturn(sSql, Params(values), "t").Tables[0];
         }
 
         static void Exec(string sSql, params object[] values)
         {
-            oCn.RunProcReturn(sSql, new SqlParameterList(values).Items, "t");
+            oCn.RunProcReturn(sSql, Params(values), "t");
         }
 
-        class SqlParameterList
+        // @p0, @p1, ...: text or whole numbers
+        static System.Data.SqlClient.SqlParameter[] Params(object[] values)
         {
-            public System.Data.SqlClient.SqlParameter[] Items;
-            public SqlParameterList(object[] values)
-            {
-                Items = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
-            }
+            return values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
         }
 
         [Fact]
@@ -381,6 +381,46 @@ namespace DAL.Tests
             ClsGy_Source_View oView = new ClsGy_Source_View();
             Assert.True(oView.GetInfoByMater(lMater));
             Assert.Equal(sSource, oView.omodel.HNumber);
+        }
+            // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
+        // by its entry ID, a net weight by its ID; each saved, read back and deleted.
+        [Fact]
+        public void RecordsKeyedOtherwiseAreSavedAndReadBack()
+        {
+            string sCard = NewCode("IC");
+            ClsGy_ICCard_Ctl oCard = new ClsGy_ICCard_Ctl();
+            Sweep.Fill(oCard.oModel, sCard);
+            oCard.AddNew();
+            ClsGy_ICCard_View oCardView = new ClsGy_ICCard_View();
+            Assert.True(oCardView.GetInfoByNumber(sCard));
+            Assert.True(new ClsGy_ICCard_Ctl().HavParentCode(sCard, 0));
+            Assert.False(new ClsGy_ICCard_Ctl().HavParentCode(sCard, oCardView.omodel.HItemID));
+
+            ClsGy_ClassTimePrjSub_Ctl oPay = new ClsGy_ClassTimePrjSub_Ctl();
+            oPay.oModel.HMaker = NewCode("M");
+            oPay.oModel.HYear = 2026;
+            oPay.oModel.HPeriod = 12;
+            oPay.oModel.HRate = 2.5;
+            oPay.AddNew();
+            long lEntry = Convert.ToInt64(Rows("select HEntryID from Gy_ClassTimePrjSub where HMaker=@p0", oPay.oModel.HMaker).Rows[0][0]);
+            ClsGy_ClassTimePrjSub_View oPayView = new ClsGy_ClassTimePrjSub_View();
+            Assert.True(oPayView.GetInfoByID(lEntry));
+            Assert.Equal(2.5, oPayView.omodel.HRate);
+            Assert.True(new ClsGy_ClassTimePrjSub_Ctl().HavSameNumber(0, oPay.oModel.HMaker));
+            Assert.True(oPay.DeleteByID(lEntry));
+            Assert.False(new ClsGy_ClassTimePrjSub_View().GetInfoByID(lEntry));
+
+            ClsGy_NetWeight_Ctl oWeight = new ClsGy_NetWeight_Ctl();
+            oWeight.oModel.HInterID = ++iSeed;
+            oWeight.oModel.HMaterID = ++iSeed;
+            oWeight.oModel.HQty = 12.5;
+            oWeight.AddNew();
+            long lID = Convert.ToInt64(Rows("select HItemID from hx_changebill where HInterID=@p0", oWeight.oModel.HInterID).Rows[0][0]);
+            ClsGy_NetWeight_View oWeightView = new ClsGy_NetWeight_View();
+            Assert.True(oWeightView.GetInfoByID(lID));
+            Assert.Equal(12.5, oWeightView.omodel.HQty);
+            oWeight.DeleteByHMaterID(oWeight.oModel.HInterID);
+            Assert.False(new ClsGy_NetWeight_View().GetInfoByID(lID));
         }
     }
 }

@@ -27,33 +27,46 @@ namespace DAL.Tests
             return oView.omodel.HItemID;
         }
 
-        // Runs RefreshView while a timer, once the picker is open, puts the current cell on the row
-        // of sCode and clicks the button (cmdOK / cmdCancel); gives RefreshView's result.
-        static bool Pick(ClsGy_Base_View oView, string sCode, string sButton)
+        // Runs the picker call while a timer, once the picker (frmHlpInfo_View, or frmHlpInfo, which
+        // is one) is open, puts the current cell on the row of sCode and clicks the button (cmdOK /
+        // cmdCancel); gives the call's result.
+        static bool Pick(Func<bool> fRefresh, string sCode, string sButton)
         {
             bool bShown = false;
             Timer oTimer = new Timer { Interval = 50 };
             oTimer.Tick += delegate
             {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is Pub_Control.frmHlpInfo_View)).ToList()) f.Close();
                 Pub_Control.frmHlpInfo_View oFrm = Application.OpenForms.OfType<Pub_Control.frmHlpInfo_View>().FirstOrDefault();
                 if (oFrm == null || !oFrm.Visible) return;
                 oTimer.Stop();
                 bShown = true;
                 DataGridViewRow oRow = oFrm.grdShow.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[1].Value) == sCode);
                 oFrm.grdShow.CurrentCell = oRow.Cells[1];
+                oRow.Selected = true;
                 ((Button)typeof(Pub_Control.frmHlpInfo_View).GetField(sButton, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oFrm)).PerformClick();
             };
             oTimer.Start();
+            // Forms that earlier tests made and never showed (a source-bill list opens its condition
+            // dialog from a timer started in its constructor) act at the next message loop: let them
+            // act before the picker's (a dialog they open is closed by the timer above).
+            for (int i = 0; i < 10; i++)
+            {
+                try { Application.DoEvents(); } catch (ObjectDisposedException) { }
+                System.Threading.Thread.Sleep(10);
+            }
+            bool bResult;
             try
             {
-                return oView.RefreshView();
+                bResult = fRefresh();
             }
             finally
             {
                 oTimer.Stop();
                 oTimer.Dispose();
-                Assert.True(bShown, "the picker was not shown");
             }
+            Assert.True(bShown, "the picker was not shown: " + Pub_Class.ClsPub.sExeReturnInfo);
+            return bResult;
         }
 
         [Fact]
@@ -65,7 +78,7 @@ namespace DAL.Tests
             AddDepartment("PK" + (++iSeed));
 
             ClsIF_Department_View oView = new ClsIF_Department_View();
-            Assert.True(Pick(oView, sCode, "cmdOK"));
+            Assert.True(Pick(oView.RefreshView, sCode, "cmdOK"));
             Assert.Equal(lID, oView.oModel.HItemID);
             Assert.Equal(sCode, oView.oModel.HNumber);
             Assert.Equal("部门" + sCode, oView.oModel.HName);
@@ -80,9 +93,52 @@ namespace DAL.Tests
             Model.ClsGy_Base_Model oBefore = oView.oModel;
             oBefore.HNumber = "before";
 
-            Assert.False(Pick(oView, sCode, "cmdCancel"));
+            Assert.False(Pick(oView.RefreshView, sCode, "cmdCancel"));
             Assert.Same(oBefore, oView.oModel);
             Assert.Equal("before", oView.oModel.HNumber);
+        }
+
+        // The material picker reads the picked row's cells by place: model and unit come back.
+        [Fact]
+        public void PickedMaterialComesBackWithModelAndUnit()
+        {
+            string sUnit = "UN" + (++iSeed), sCode = "MT" + (++iSeed);
+            ClsGy_Unit_Ctl oUnit = new ClsGy_Unit_Ctl();
+            Sweep.Fill(oUnit.oModel, sUnit);
+            oUnit.AddNew();
+            ClsGy_Unit_View oUnitView = new ClsGy_Unit_View();
+            Assert.True(oUnitView.GetInfoByNumber(sUnit));
+            ClsGy_Material_Ctl oCtl = new ClsGy_Material_Ctl();
+            Sweep.Fill(oCtl.oModel, sCode);
+            oCtl.oModel.HModel = "型号" + sCode;
+            oCtl.oModel.HUnitID = oUnitView.omodel.HItemID;
+            oCtl.AddNew();
+
+            ClsIF_Material_View oView = new ClsIF_Material_View();
+            oView.WherePart = sCode;
+            Assert.True(Pick(oView.RefreshView, sCode, "cmdOK"));
+            Assert.Equal(sCode, oView.omodel.HNumber);
+            Assert.Equal("型号" + sCode, oView.omodel.HModel);
+            Assert.Equal(oUnitView.omodel.HItemID, oView.omodel.HUnitID);
+            Assert.Equal(sUnit, oView.omodel.HUnitNumber);
+        }
+
+        // A material's stock: its quantity on hand over all warehouses (Kf_ICInventory).
+        [Fact]
+        public void StockOfMaterialIsItsQuantityOnHand()
+        {
+            long lMater = ++iSeed;
+            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
+            foreach (double dQty in new[] { 5, 2.5 })
+                oCn.RunProcReturn("insert into Kf_ICInventory (HMaterID, HWHID, HQty) values (@HMaterID, @HWHID, @HQty)", new[] {
+                    oCn.MakeInParam("@HMaterID", SqlDbType.BigInt, 8, lMater), oCn.MakeInParam("@HWHID", SqlDbType.BigInt, 8, ++iSeed),
+                    oCn.MakeInParam("@HQty", SqlDbType.Decimal, 18, dQty) }, "t");
+            string s = "";
+            Assert.True(new ClsIF_Material_View().GetStockQty(lMater, ref s));
+            Assert.Equal(7.5, double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+            s = "";
+            Assert.True(new ClsGy_Material_View().GetStockQty(lMater, ref s));
+            Assert.Equal(7.5, double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         // A supplier saved through its Ctl class is found by the IF lookup by its number and ID.
