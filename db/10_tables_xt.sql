@@ -107,7 +107,8 @@ create table Xt_UserRelationSupplier (
     HMaker     varchar default '',
     HMakeDate  timestamp,
     HUserID    bigint default 0,
-    HSupID     bigint default 0
+    HSupID     bigint default 0,
+    HNumber    varchar default ''   -- read by the inherited HavParentCode only; a price row has no code
 );
 
 create table Xt_Xtgnb (
