@@ -271,6 +271,64 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
+        // A mould goes in, out and back by its barcode on the handheld: the barcode is scanned into the bill's scan
+        // lines (ClsKF_PonderationBillMain_Temp_Ctl), AddBill_PDA saves the bill with its line made from them, and the
+        // mould's stock (h_v_KF_ICInventoryList_Mould, get_StockAndSPInfoByMould) and its warehouse follow each move.
+        [Fact]
+        public void MouldOutByBarcodeAndBackChangesItsStock()
+        {
+            ClsPub.CurUserName = "eng";
+            long lMater = 1200000 + ++iSeed, lWh = 31;
+            string sBarCode = "MS" + iSeed, s = "";
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',1)", sBarCode, lMater);
+            Model.ClsSc_MouldProdInBillSub oScanned = new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode);
+            ClsGy_Mould_View oMould = new ClsGy_Mould_View();
+            foreach (ClsXt_BaseBill oBill in new ClsXt_BaseBill[] { new ClsSc_MouldProdInBill(), new ClsSc_MouldProdOutBill(), new ClsSc_MouldProdBackBill() })
+            {
+                long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
+                ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "PD" + lID, HBillType = oBill.BillType,
+                    HBarCode = sBarCode, HMaterID = oScanned.HMaterID, HBatchNo = oScanned.HBatchNo, HQty = oScanned.HQty, HWhID = lWh, HMaker = "eng" };
+                Assert.True(oScan.AddNew(ref s), s);
+                object oMain = Sweep.Get(oBill, "omodel");
+                Sweep.Set(oMain, "HInterID", lID);
+                Sweep.Set(oMain, "HBillNo", "PD" + lID);
+                Assert.True((bool)oBill.GetType().GetMethod("AddBill_PDA").Invoke(oBill, new object[] { s }));
+                oScan.DeleteByInterID(lID, oBill.BillType);
+
+                ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(oBill.GetType());
+                Assert.True(oLoad.ShowBill(lID, ref s), s);
+                Model.ClsSc_MouldStockBillSub oLine = ((IList)Sweep.Get(oLoad, "DetailColl")).Cast<Model.ClsSc_MouldStockBillSub>().Single();
+                Assert.Equal(new object[] { lMater, "B1", 1.0, lWh }, new object[] { oLine.HMaterID, oLine.HBatchNo, oLine.HQty, oLine.HWHID });
+                bool bOut = oBill is ClsSc_MouldProdOutBill;
+                Assert.Equal(!bOut, oMould.get_StockAndSPInfoByMould(lMater, 1));
+                if (!bOut) Assert.Equal(lWh, oMould.omodel.HWHID);
+            }
+            Sql("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
+        }
+
+        // A BOM's and a routing's lines come back in their order (HEntryID), each with its own values.
+        [Fact]
+        public void BomAndRoutingLinesComeBackInOrder()
+        {
+            string s = "";
+            ClsGy_ICBomBill oBom = new ClsGy_ICBomBill();
+            long lBom = PlainBill(oBom, "BO" + ++iSeed);
+            ClsGy_RoutingBill oRouting = new ClsGy_RoutingBill();
+            long lRouting = PlainBill(oRouting, "RO" + iSeed);
+            foreach (long i in new long[] { 3, 1, 2 })
+            {
+                Sql("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID) values(@p0,@p1,@p2)", lBom, i, 600 + i);
+                Sql("insert into Gy_RoutingBillSub(HInterID,HEntryID,HProcID) values(@p0,@p1,@p2)", lRouting, i, 70 + i);
+            }
+            Assert.True(oBom.ShowBill(lBom, ref s), s);
+            Assert.Equal(new[] { 601L, 602L, 603L }, oBom.DetailColl.Select(l => (long)l.HMaterID).ToArray());
+            Assert.True(oRouting.ShowBill(lRouting, ref s), s);
+            Assert.Equal(new[] { 71L, 72L, 73L }, oRouting.DetailColl.Select(l => (long)l.HProcID).ToArray());
+            oBom.DeleteBill(lBom, ref s);
+            oRouting.DeleteBill(lRouting, ref s);
+        }
+
         // A mould file and a mould purchase contract are found by their key (GetByID), a BOM's number by its key; not by another key.
         [Fact]
         public void RecordsAreFoundByKey()
