@@ -271,9 +271,56 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
-        // A mould goes in, out and back by its barcode on the handheld: the barcode is scanned into the bill's scan
-        // lines (ClsKF_PonderationBillMain_Temp_Ctl), AddBill_PDA saves the bill with its line made from them, and the
-        // mould's stock (h_v_KF_ICInventoryList_Mould, get_StockAndSPInfoByMould) and its warehouse follow each move.
+        // A bill saved on the handheld: the barcode is scanned into the bill's scan lines (ClsKF_PonderationBillMain_Temp_Ctl)
+        // with the given material, batch, quantity and warehouse, and AddBill_PDA saves the bill, its lines made from the scans.
+        static long ScanAndSave(ClsXt_BaseBill oBill, string sBarCode, long lMater, string sBatchNo, double dQty, long lWh)
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
+            ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
+            oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "PD" + lID, HBillType = oBill.BillType,
+                HBarCode = sBarCode, HMaterID = lMater, HBatchNo = sBatchNo, HQty = dQty, HWhID = lWh, HMaker = "eng" };
+            Assert.True(oScan.AddNew(ref s), s);
+            object oMain = Sweep.Get(oBill, "omodel");
+            Sweep.Set(oMain, "HInterID", lID);
+            Sweep.Set(oMain, "HBillNo", "PD" + lID);
+            Assert.True((bool)oBill.GetType().GetMethod("AddBill_PDA").Invoke(oBill, new object[] { s }));
+            oScan.DeleteByInterID(lID, oBill.BillType);
+            return lID;
+        }
+
+        // Each handheld bill of the job (AddBill_PDA) is saved with a line for its scanned barcode (its mould, material or
+        // check tool), shown with it, and deleted.
+        [Fact]
+        public void EveryHandheldBillTakesItsLinesFromItsScans()
+        {
+            ClsPub.CurUserName = "eng";
+            List<string> lFail = new List<string>();
+            foreach (Type t in Sweep.Of<ClsXt_BaseBill>(Jobs.Engineering).Where(t => t.GetMethod("AddBill_PDA") != null))
+            {
+                string s = "";
+                try
+                {
+                    long lMater = 1300000 + ++iSeed;
+                    long lID = ScanAndSave((ClsXt_BaseBill)Activator.CreateInstance(t), "HB" + iSeed, lMater, "B1", 2, 0);
+                    ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);
+                    if (!oLoad.ShowBill(lID, ref s)) { lFail.Add(t.Name + ": ShowBill: " + s); continue; }
+                    IList lLines = (IList)Sweep.Get(oLoad, "DetailColl");
+                    if (lLines.Count != 1 || Convert.ToInt64(Sweep.Get(lLines[0], "HCheckToolsID") ?? Sweep.Get(lLines[0], "HMaterID")) != lMater) lFail.Add(t.Name + ": " + lLines.Count + " lines from the scan");
+                    if (!oLoad.DeleteBill(lID, ref s) || oLoad.ShowBill(lID, ref s)) lFail.Add(t.Name + ": DeleteBill: " + s);
+                }
+                catch (Exception e)
+                {
+                    while (e.InnerException != null) e = e.InnerException;
+                    lFail.Add(t.Name + ": " + e.GetType().Name + ": " + e.Message.Split('\n')[0]);
+                }
+            }
+            Sweep.Check(lFail);
+        }
+
+        // A mould goes in, out and back by its barcode on the handheld (its material, batch and quantity from the barcode):
+        // each bill's line is the scanned mould, and the mould's stock (h_v_KF_ICInventoryList_Mould, get_StockAndSPInfoByMould)
+        // and its warehouse follow each move.
         [Fact]
         public void MouldOutByBarcodeAndBackChangesItsStock()
         {
@@ -285,17 +332,7 @@ namespace DAL.Tests
             ClsGy_Mould_View oMould = new ClsGy_Mould_View();
             foreach (ClsXt_BaseBill oBill in new ClsXt_BaseBill[] { new ClsSc_MouldProdInBill(), new ClsSc_MouldProdOutBill(), new ClsSc_MouldProdBackBill() })
             {
-                long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
-                ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
-                oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "PD" + lID, HBillType = oBill.BillType,
-                    HBarCode = sBarCode, HMaterID = oScanned.HMaterID, HBatchNo = oScanned.HBatchNo, HQty = oScanned.HQty, HWhID = lWh, HMaker = "eng" };
-                Assert.True(oScan.AddNew(ref s), s);
-                object oMain = Sweep.Get(oBill, "omodel");
-                Sweep.Set(oMain, "HInterID", lID);
-                Sweep.Set(oMain, "HBillNo", "PD" + lID);
-                Assert.True((bool)oBill.GetType().GetMethod("AddBill_PDA").Invoke(oBill, new object[] { s }));
-                oScan.DeleteByInterID(lID, oBill.BillType);
-
+                long lID = ScanAndSave(oBill, sBarCode, oScanned.HMaterID, oScanned.HBatchNo, oScanned.HQty, lWh);
                 ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(oBill.GetType());
                 Assert.True(oLoad.ShowBill(lID, ref s), s);
                 Model.ClsSc_MouldStockBillSub oLine = ((IList)Sweep.Get(oLoad, "DetailColl")).Cast<Model.ClsSc_MouldStockBillSub>().Single();
