@@ -4,6 +4,8 @@
 -- A header or line closed by its flag (HCloseType = 1, e.g. a sales-order line delivered in full) with no
 -- closer's name shows 关闭人 / 行关闭人 '自动关闭', so the lists that offer open lines leave it out.
 -- The IF lists (the linked system's bills) are built on this database's own bills of the same kind.
+-- A stock bill (Kf_ICStockBillMain) keeps its partner, the customer of a list keyed by 客户, in HSupID; the
+-- export invoices name no customer ID: their 客户 is the buyer (HTO) or the consignee (HConsignee).
 
 -- 退料通知单
 create or replace view h_v_Cg_POInStockBackBillList as
@@ -1623,6 +1625,7 @@ select m.HInterID as hmainid,
        sup.HName as 供应商,
        m.HDeptID as hdeptid,
        dept.HName as 部门,
+       cus.HName as 客户,
        s.HProcID as hprocid,
        pro.HName as 工序,
        m.HRemark as 表头备注,
@@ -1632,6 +1635,7 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID
+  left join Gy_Customer cus on cus.HItemID = m.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1202';
 
@@ -2258,6 +2262,7 @@ select m.HInterID as hmainid,
        sup.HName as 供应商,
        m.HDeptID as hdeptid,
        dept.HName as 部门,
+       cus.HName as 客户,
        s.HProcID as hprocid,
        pro.HName as 工序,
        m.HRemark as 表头备注,
@@ -2267,6 +2272,7 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID
+  left join Gy_Customer cus on cus.HItemID = m.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1222';
 
@@ -2339,6 +2345,9 @@ select m.HInterID as hmainid,
        dept.HName as 部门,
        s.HProcID as hprocid,
        pro.HName as 工序,
+       s.HWHID as hwhid,
+       wh.HNumber as 仓库代码,
+       wh.HName as 仓库,
        m.HRemark as 表头备注,
        s.HRemark as 备注
   from Kf_ICStockBillMain m
@@ -2347,6 +2356,7 @@ select m.HInterID as hmainid,
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID
   left join Gy_Process pro on pro.HItemID = s.HProcID
+  left join Gy_Warehouse wh on wh.HItemID = s.HWHID
  where m.HBillType = '1201';
 
 -- 产品入库单
@@ -2376,6 +2386,7 @@ select m.HInterID as hmainid,
        sup.HName as 供应商,
        m.HDeptID as hdeptid,
        dept.HName as 部门,
+       cus.HName as 客户,
        s.HProcID as hprocid,
        pro.HName as 工序,
        m.HRemark as 表头备注,
@@ -2385,6 +2396,7 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID
+  left join Gy_Customer cus on cus.HItemID = m.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1202';
 
@@ -2415,6 +2427,7 @@ select m.HInterID as hmainid,
        sup.HName as 供应商,
        m.HDeptID as hdeptid,
        dept.HName as 部门,
+       cus.HName as 客户,
        s.HProcID as hprocid,
        pro.HName as 工序,
        m.HRemark as 表头备注,
@@ -2424,6 +2437,7 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID
+  left join Gy_Customer cus on cus.HItemID = m.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1205';
 
@@ -3240,6 +3254,7 @@ select m.HInterID as hmainid,
        mat.HNumber as 物料代码,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
+       m.HTO as 客户,
        0::numeric as 数量,
        s.HRelationQty as 关联数量,
        s.HRelationQty as HRelationQty,
@@ -3336,6 +3351,7 @@ select m.HInterID as hmainid,
        mat.HNumber as 物料代码,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
+       m.HConsignee as 客户,
        0::numeric as 数量,
        s.HRelationQty as 关联数量,
        s.HRelationQty as HRelationQty,

@@ -136,6 +136,29 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void F7OnWarehouseCodePutsThePickedCodeInTheCell()
+        {
+            // 仓库代码: the warehouse picker (ClsIF_Warehouse_View); the picked warehouse's code is the value.
+            string sWh = "QW" + (++iSeed);
+            Exec("insert into Gy_Warehouse(HNumber,HName,HStopflag) values(@p0,@p1,0)", sWh, sWh + "仓");
+            long lWh = Convert.ToInt64(Rows("select HItemID from Gy_Warehouse where HNumber='" + sWh + "'").Rows[0][0]);
+            Exec("insert into Kf_ICStockBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1201')", (double)(930000000 + iSeed), sWh);
+            Exec("insert into Kf_ICStockBillSub(HInterID,HEntryID,HQty,HWHID) values(@p0,1,5,@p1)", (double)(930000000 + iSeed), (double)lWh);
+            foreach (Pub_Control.frmBillQueryCondition_Base f in new Pub_Control.frmBillQueryCondition_Base[] { new frmBillQueryCondition_New(), new frm_S_BillQueryCondition_New() })
+            {
+                object oCell = null;
+                Show(f, "h_v_Kf_POStockInBillList", g => { Set(g, 0, "并且", "仓库代码", "=", ""); F7(g, 0); oCell = g.Rows[0].Cells[4].Value; }, d =>
+                    d.On<Pub_Control.frmHlpInfo_View>(x => x.grdShow.Rows.Count > 0, x =>
+                    {
+                        x.grdShow.CurrentCell = x.grdShow.Rows.Cast<DataGridViewRow>().First(o => Convert.ToString(o.Cells[1].Value) == sWh).Cells[1];
+                        FormDriver.Click(x, "cmdOK");
+                    }));
+                Assert.Equal(sWh, oCell);
+                Assert.Equal(new[] { sWh }, Rows(f.SqlStr).Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
+            }
+        }
+
+        [Fact]
         public void ListQueriesAgainWithTheNewConditions()
         {
             // 查询 on the list opens the condition dialog again; its SQL is what the list shows next.

@@ -46,13 +46,17 @@ namespace DAL.Tests
             }
         }
 
-        static string Run(Cls_S_Xt_BaseBill oList, Func<Cls_S_Xt_BaseBill, bool> call)
+        /// <summary>Opens the list; a failure where it is not filled or lacks a column that the picked
+        /// lines are read from (hmainid, hsubid, 单据号) or that the list keys them by (sKey).</summary>
+        static string Run(Cls_S_Xt_BaseBill oList, Func<Cls_S_Xt_BaseBill, bool> call, string sKey)
         {
             bool b;
             DataView v;
             FormDriver d = Open(oList, call, new string[0][], null, out b, out v);
             if (d.Messages.Count > 0) return string.Join(" / ", d.Messages);
-            return v == null ? "the list was not filled" : null;
+            if (v == null) return "the list was not filled";
+            string sMissing = string.Join(",", new[] { "hmainid", "hsubid", "单据号", sKey }.Where(c => c != "" && !v.Table.Columns.Contains(c)));
+            return sMissing == "" ? null : "no column " + sMissing;
         }
 
         [Fact]
@@ -69,8 +73,8 @@ namespace DAL.Tests
             {
                 Cls_S_Xt_BaseBill o = (Cls_S_Xt_BaseBill)Activator.CreateInstance(t);
                 string s;
-                if (o.ViewName != "" && (s = Run(o, x => x.Refresh(""))) != null) lFail.Add(t.Name + ".Refresh: " + s);
-                if (o.ViewName2 != "" && (s = Run((Cls_S_Xt_BaseBill)Activator.CreateInstance(t), x => x.Refresh2(""))) != null) lFail.Add(t.Name + ".Refresh2: " + s);
+                if (o.ViewName != "" && (s = Run(o, x => x.Refresh(""), o.sKeyCol)) != null) lFail.Add(t.Name + ".Refresh: " + s);
+                if (o.ViewName2 != "" && (s = Run((Cls_S_Xt_BaseBill)Activator.CreateInstance(t), x => x.Refresh2(""), o.sKeyCol2)) != null) lFail.Add(t.Name + ".Refresh2: " + s);
                 if (o.sShowItemSql.Trim() != "" && o.DisSourceBillList(" where 1=1") == null) lFail.Add(t.Name + ".DisSourceBillList: " + ClsPub.sExeReturnInfo);
                 if (o.sShowItemSql2.Trim() != "" && o.DisSourceBillList2(" where 1=1") == null) lFail.Add(t.Name + ".DisSourceBillList2: " + ClsPub.sExeReturnInfo);
                 // A list not shown (no view) still has its form's timer armed: dispose of the form.
