@@ -45,11 +45,14 @@ namespace DAL.Tests
         // is found by its name, and its code is taken (HavParentCode): every field of the Ctl's
         // model that the View's model has and reads (not empty); flags set but stop and leaf (a
         // parent's code is what HavParentCode finds); dates as dates. HUseFlag is not written by
-        // AddNew (the table's default comes back), HMakeEmp is the signed-in user in some.
+        // AddNew (the table's default comes back); the maker (HMakeEmp) is the user signed in here,
+        // which some AddNew write in place of the model's.
         [Fact]
         public void EveryRecordComesBackWithTheValuesSaved()
         {
             List<string> lFail = new List<string>();
+            string sUser = NewCode("user");
+            Pub_Class.ClsPub.CurUserName = sUser;
             foreach (Type t in Sweep.Of<ClsGy_Base_Ctl>(Jobs.BaseData.Except(LineLists).Except(OwnShape).ToArray()))
             {
                 Type tView = t.Assembly.GetType("DAL." + t.Name.Replace("_Ctl", "_View"));
@@ -60,12 +63,13 @@ namespace DAL.Tests
                     ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(t);
                     object oModel = Sweep.Get(oCtl, "oModel") ?? Sweep.Get(oCtl, "omodel");
                     Sweep.Fill(oModel, sNumber);
+                    Sweep.Set(oModel, "HMakeEmp", sUser);
                     foreach (var f in oModel.GetType().GetFields().Where(f => f.FieldType == typeof(bool))) f.SetValue(oModel, f.Name != "HStopflag" && f.Name != "HEndFlag");
                     oCtl.AddNew();
                     ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(tView);
                     Assert.True(oView.GetInfoByNumber(sNumber));
                     object oRead = Sweep.Get(oView, "omodel") ?? oView.oModel;
-                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag" && f.Name != "HMakeEmp")
+                    var lDiff = oModel.GetType().GetFields().Where(f => !f.Name.EndsWith("ItemID") && f.Name != "HUseFlag")
                         .Select(f => new { f.Name, Saved = f.GetValue(oModel), Read = oRead.GetType().GetField(f.Name) })
                         .Where(x => x.Read != null && !Empty(x.Read.GetValue(oRead)) && !Equals(Plain(x.Saved), Plain(x.Read.GetValue(oRead))))
                         .Select(x => x.Name + " " + Plain(x.Saved) + " -> " + Plain(x.Read.GetValue(oRead))).ToList();
