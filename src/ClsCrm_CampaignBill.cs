@@ -196,10 +196,14 @@ namespace DAL
                 omodel.HManager = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HManager"]);
                 omodel.HProduct = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HProduct"]);
                 omodel.HCampaignType = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HCampaignType"]);
-                // HEndDate is parsed as a date and turned back into a short date string in the
-                // current culture. HBeginDate, HRelBeginDate and HRelEndDate are not read at all,
-                // so they keep whatever value they held before.
+                // The dates are parsed and turned back into short date strings in the current culture.
+                omodel.HBeginDate = ClsPub.isDate(ODs.Tables[0].Rows[0]["HBeginDate"]).ToShortDateString();
                 omodel.HEndDate = ClsPub.isDate(ODs.Tables[0].Rows[0]["HEndDate"]).ToShortDateString();
+                omodel.HRelBeginDate = ClsPub.isDate(ODs.Tables[0].Rows[0]["HRelBeginDate"]).ToShortDateString();
+                omodel.HRelEndDate = ClsPub.isDate(ODs.Tables[0].Rows[0]["HRelEndDate"]).ToShortDateString();
+                omodel.HCampaignContext = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HCampaignContext"]);
+                omodel.HCampaignTag = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HCampaignTag"]);
+                omodel.HCampaignProc = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HCampaignProc"]);
                 omodel.HTarget = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HTarget"]);
                 omodel.HTargetArea = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HTargetArea"]);
                 omodel.HSponsor = ClsPub.isStrNull(ODs.Tables[0].Rows[0]["HSponsor"]);

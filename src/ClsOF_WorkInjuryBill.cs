@@ -188,6 +188,7 @@ namespace DAL
                 omodel.HInjuryReason = ClsPub.isStrNull(dsDetail.Tables[0].Rows[0]["HInjuryReason"]);
                 omodel.HDiagnose = ClsPub.isStrNull(dsDetail.Tables[0].Rows[0]["HDiagnose"]);
                 omodel.HConclusion = ClsPub.isStrNull(dsDetail.Tables[0].Rows[0]["HConclusion"]);
+                omodel.HRemark = ClsPub.isStrNull(dsDetail.Tables[0].Rows[0]["HRemark"]);
 
                 // The audit columns are copied as trimmed text. A NULL column becomes an empty
                 // string instead of a date.

@@ -59,6 +59,32 @@ namespace DAL.Tests
             Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0", sCus).Rows.Count);
         }
 
+        // A campaign comes back with what it was saved with, its planned and actual dates and its
+        // content too, so that saving it again keeps them.
+        [Fact]
+        public void CampaignComesBackWithItsDatesAndContent()
+        {
+            string s = "";
+            ClsCrm_CampaignBill oBill = new ClsCrm_CampaignBill();
+            Sweep.Fill(oBill.omodel, "x");
+            oBill.omodel.HBeginDate = "2026-03-01";
+            oBill.omodel.HEndDate = "2026-03-31";
+            oBill.omodel.HRelBeginDate = "2026-03-02";
+            oBill.omodel.HRelEndDate = "2026-04-02";
+            oBill.omodel.HCampaignContext = "新品推介";
+            oBill.omodel.HCampaignTag = "春季";
+            oBill.omodel.HCampaignProc = "展会";
+            Assert.True(oBill.AddBill(ref s), s);
+
+            ClsCrm_CampaignBill oLoad = new ClsCrm_CampaignBill();
+            Assert.True(oLoad.ShowBill(oBill.omodel.HInterID, ref s));
+            Assert.Equal(new DateTime(2026, 3, 1), DateTime.Parse(oLoad.omodel.HBeginDate));
+            Assert.Equal(new DateTime(2026, 3, 31), DateTime.Parse(oLoad.omodel.HEndDate));
+            Assert.Equal(new DateTime(2026, 3, 2), DateTime.Parse(oLoad.omodel.HRelBeginDate));
+            Assert.Equal(new DateTime(2026, 4, 2), DateTime.Parse(oLoad.omodel.HRelEndDate));
+            Assert.Equal(new[] { "新品推介", "春季", "展会" }, new[] { oLoad.omodel.HCampaignContext, oLoad.omodel.HCampaignTag, oLoad.omodel.HCampaignProc });
+        }
+
         // Contacts and customer files are picked through their lists (h_v_Crm_LinkManBillList,
         // h_v_Crm_CustomerFileList); a link note finds the sell chance it follows (h_v_Crm_SellChanceBillMain).
         [Fact]
@@ -78,10 +104,13 @@ namespace DAL.Tests
             Assert.Equal("李经理", oManView.omodel.HManager);
 
             long lFile = PeopleDb.NewID("4021");
-            PeopleDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName) values(@p0,@p1,'4021','张总','客户乙')", lFile, "CF" + lFile);
+            PeopleDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName,HNumber) values(@p0,@p1,'4021','张总','客户乙',@p1)", lFile, "CF" + lFile);
             ClsCrm_CustomerFile_View oFileView = new ClsCrm_CustomerFile_View();
             Assert.True(oFileView.GetInfoByID(lFile));
             Assert.Equal("张总", oFileView.omodel.HName);
+            oFileView = new ClsCrm_CustomerFile_View();
+            Assert.True(oFileView.GetInfoByNumber("CF" + lFile));
+            Assert.Equal(lFile, oFileView.omodel.HInterID);
 
             ClsCrm_SellChanceBill oChance = new ClsCrm_SellChanceBill();
             Sweep.Fill(oChance.omodel, "x");

@@ -69,6 +69,22 @@ namespace DAL.Tests
             Assert.Equal("oa", PeopleDb.Rows("select HChecker from OA_FileChangeRequestBillMain where HInterID=@p0", lReq).Rows[0][0]);
         }
 
+        // An injury record comes back with its remark, so that saving it again keeps it.
+        [Fact]
+        public void InjuryRecordComesBackWithItsRemark()
+        {
+            string s = "";
+            ClsOF_WorkInjuryBill oBill = new ClsOF_WorkInjuryBill();
+            Sweep.Fill(oBill.omodel, "x");
+            oBill.omodel.HInjuryReason = "搬运";
+            oBill.omodel.HRemark = "已送医";
+            Assert.True(oBill.AddBill(ref s), s);
+            ClsOF_WorkInjuryBill oLoad = new ClsOF_WorkInjuryBill();
+            Assert.True(oLoad.ShowBill(oBill.omodel.HInterID, ref s));
+            Assert.Equal("搬运", oLoad.omodel.HInjuryReason);
+            Assert.Equal("已送医", oLoad.omodel.HRemark);
+        }
+
         // A visitor is signed for by the current user and leaves at the server's time.
         [Fact]
         public void VisitorIsSignedForAndLeaves()
