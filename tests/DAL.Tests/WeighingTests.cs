@@ -16,6 +16,26 @@ namespace DAL.Tests
             oCn.RunProcReturn(sSql, new[] { oCn.MakeInParam("@p0", SqlDbType.BigInt, 8, lID) }, "t");
         }
 
+        // Runs SQL with @p0 (the test's id) on the K3 stand-in.
+        static void K3(string sSql, long lID)
+        {
+            SQLHelper.ClsCNK3 oK3 = new SQLHelper.ClsCNK3();
+            oK3.RunProcReturn(sSql, new[] { oK3.MakeInParam("@p0", SqlDbType.BigInt, 8, lID) }, "t");
+        }
+
+        // A K3 delivery notice SO<id> of customer <id> wanting 10 of material <id>, and that material in
+        // warehouse <id>: batch A (older, place 1, barcode OA<id> of 10) and batch B (place 2, barcode NB<id> of 10).
+        static long NoticeAndStock()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
+            K3("insert into SEOutStock(FInterID,FTranType,FBillNo,FCustID) values(@p0,83,'SO' || @p0,@p0)", lID);
+            K3("insert into SEOutStockEntry(FInterID,FEntryID,FItemID,FQty) values(@p0,1,@p0,10)", lID);
+            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p0,1,'A',10),(@p0,@p0,2,'B',10)", lID);
+            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values('OA' || @p0,@p0,'A',10),('NB' || @p0,@p0,'B',10)", lID);
+            return lID;
+        }
+
         [Fact]
         public void EveryBillSavesAndLoads()
         {
@@ -121,6 +141,95 @@ namespace DAL.Tests
 
             Assert.True(oCtl.DeleteBillList(lID));
             Assert.Null(oView.GetInfoByID_View(lID, "1202", ""));
+        }
+
+        [Fact]
+        public void FifoScanTakesTheOlderBatchFirst()
+        {
+            string s = "";
+            long lID = NoticeAndStock();
+            ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
+            Assert.False(oCtl.AddNew_Source_FIFO(lID, "F" + lID, "24", "NoSuchNotice", "83", lID, "0", ref s));
+            Assert.Contains("较完整", s);
+            Assert.True(oCtl.AddNew_Source_FIFO(lID, "F" + lID, "24", "SO" + lID, "83", lID, "0", ref s), s);
+
+            // The 10 wanted are all in the older batch: the newer one's barcode is refused, the older one's
+            // is taken from its place, cut to the 10 listed.
+            oCtl.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "F" + lID, HBillType = "24", HMaterID = lID, HBarCode = "NB" + lID, HBatchNo = "B", HQty = 10 };
+            Assert.False(oCtl.AddNew_FIFO(ref s));
+            Assert.Contains("先进先出", s);
+            oCtl.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "F" + lID, HBillType = "24", HMaterID = lID, HBarCode = "OA" + lID, HBatchNo = "A", HQty = 12 };
+            Assert.True(oCtl.AddNew_FIFO(ref s), s);
+            Assert.Equal(new[] { 10.0, lID, 1 }, new[] { oCtl.oModel.HQty, oCtl.oModel.HWhID, oCtl.oModel.HStockPlaceID });
+
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            DataRow r = oView.GetInfoByID_View_Sub_FIFO(lID, "24", "").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { "OA" + lID, 10.0 }, new object[] { r["HBarCode"], Convert.ToDouble(r["HScanQty"]) });
+            Assert.True(oView.CheckICInventory_FIFO_Tmp(lID, "24", ref s), s);
+            Assert.True(oCtl.IsCheckStock_ICInventory(lID));
+
+            // With the list struck off, the scan no longer follows one.
+            Assert.True(oCtl.DeleteFIFOByInterID(lID, "24"));
+            Assert.False(oView.CheckICInventory_FIFO_Tmp(lID, "24", ref s));
+            Assert.Contains("OA" + lID, s);
+        }
+
+        [Fact]
+        public void BarcodeStockIsListedByMaterialAndPlace()
+        {
+            long lID = NoticeAndStock();
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            DataRow m = oView.GetMaterByBarCode_View(" and HMaterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 2.0, 20.0 }, new[] { Convert.ToDouble(m["HBarCodeCount"]), Convert.ToDouble(m["HQty"]) });
+            DataTable tCodes = oView.GetICInventoryByBarCode_View(" and HMaterID=" + lID).Tables[0];
+            Assert.Equal(new[] { "OA" + lID + "/1", "NB" + lID + "/2" }, tCodes.Rows.Cast<DataRow>().Select(x => x["HBarCode"] + "/" + x["HSPID"]));
+            DataRow p = oView.GetICInventoryByBarCodeSP_View(" and HWHID=" + lID + " and HSPID=2").Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(10, Convert.ToDouble(p["HQty"]));
+            Assert.Equal("B", oView.GetMaterByBarCodeSP_View(" and HWHID=" + lID + " and HSPID=2").Tables[0].Rows[0]["HBatchNo"]);
+
+            // Stock gone from place 1 takes its barcode off the lists.
+            Sql("update Kf_ICInventory set HQty=0 where HMaterID=@p0 and HSPID=1", lID);
+            Assert.Equal("NB" + lID, oView.GetICInventoryByBarCode_View(" and HMaterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single()["HBarCode"]);
+        }
+
+        [Fact]
+        public void ChangeBoxAndComplementSourcesGoOnTheScanList()
+        {
+            string s = "";
+            long lID = NoticeAndStock();
+            ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
+            Assert.False(oCtl.AddNew_Source_ChangeBox(lID, "C" + lID, "30", "NoSuchNotice", "83", "0", lID + 1, "CB" + lID, "me", ref s));
+            Assert.True(oCtl.AddNew_Source_ChangeBox(lID, "C" + lID, "30", "SO" + lID, "83", "0", lID + 1, "CB" + lID, "me", ref s), s);
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            DataRow b = oView.GetKf_PonderationBillMain_TempList_ChangeBox("30", " and HInterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { 10.0, lID + 1, "CB" + lID, "me" }, new object[] { Convert.ToDouble(b["HQtyMust"]), Convert.ToInt64(b["HRelationInterID"]), b["HRelationBillNo"], b["HMaker"] });
+
+            // A production BOM's lines, with what is left to issue, for a complement issue; once only.
+            K3("insert into PPBOM(FInterID,FTranType,FBillNo) values(@p0,88,'PB' || @p0)", lID);
+            K3("insert into PPBOMEntry(FInterID,FEntryID,FItemID,FQtyMust) values(@p0,1,@p0,7)", lID);
+            Assert.True(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 1, 0, ref s), s);
+            Assert.Equal(7, Convert.ToDouble(oView.GetKf_PonderationBillMain_TempList("25", " and HInterID=" + (lID + 2)).Tables[0].Rows[0]["HQtyMust"]));
+            Assert.False(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 1, 0, ref s));
+            Assert.Contains("已经被关联", s);
+        }
+
+        [Fact]
+        public void BarcodesAreCheckedAgainstTheCustomersNumber()
+        {
+            string s = "";
+            long lID = NoticeAndStock();
+            Sql("insert into Gy_CusNumberRelation(HCusID,HMaterID,HCusRelationNumber) values(@p0,@p0,'CP' || @p0)", lID);
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            Assert.True(oView.CheakBarCodeAndCP(lID, "CP" + lID, "OA" + lID, ref s), s);
+            Assert.False(oView.CheakBarCodeAndCP(lID + 1, "CP" + lID, "OA" + lID, ref s));
+            Assert.False(oView.CheakBarCodeAndCP(lID, "CP0", "OA" + lID, ref s));
+
+            // A barcode scanned against the notice shows the notice's customer.
+            ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
+            Assert.True(oCtl.AddNew_Source_OBDAREX(lID, "S" + lID, "1203", "SO" + lID, "83", "0", ref s), s);
+            oCtl.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillNo = "S" + lID, HBillType = "1203", HBarCode = "OA" + lID, HWhID = lID, HStockPlaceID = 1 };
+            Assert.True(oCtl.AddNew_More(ref s), s);
+            Assert.Equal(lID, Convert.ToInt64(oView.GetCusAndBarCodeByID_View(lID, "").Tables[0].Rows.Cast<DataRow>().Single()["HCusID"]));
         }
     }
 }
