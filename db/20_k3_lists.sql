@@ -716,7 +716,7 @@ where b.FTranType = '81' and b.FROB = 1;
 create view h_v_Xs_SeOutStockBackBillList_K3 as
 select b.FInterID as hmainid, e.FEntryID as hsubid, b.FBillNo as 单据号, b.FDate as 日期, e.FItemID as hmaterid,
     i.FNumber as hmaternumber, i.FNumber as 物料代码, i.FName as 物料名称, i.FModel as 规格型号, e.FQty as 数量,
-    e.FBatchNo as 批次, d.FName as 部门, s.FName as 供应商, s.FName as 供应商名称, c.FName as 客户,
+    e.FBatchNo as 批次, d.FName as 部门, s.FName as 供应商, s.FName as 供应商名称, c.FName as 客户, b.FCustID as HCusID,
     case b.FStatus when 0 then '计划' when 1 then '下达' when 3 then '结案' else '确认' end as 状态, (select sum(g.HQty) from Gy_BarCodeBill g where g.HSourceInterID = b.FInterID and g.HSourceEntryID = e.FEntryID) as 已生成条码数量
 from k3.SEOutStock b join k3.SEOutStockEntry e on e.FInterID = b.FInterID left join k3.t_ICItem i on i.FItemID = e.FItemID
     left join k3.t_Department d on d.FItemID = b.FDeptID left join k3.t_Supplier s on s.FItemID = b.FSupplyID

@@ -66,6 +66,19 @@ namespace DAL.Tests
             Assert.Contains("订错退回", s);
         }
 
+        // The customer of a K3 sales return bill is found by the return bill's number; an unknown number gives none.
+        [Fact]
+        public void CustomerIsFoundByTheReturnBill()
+        {
+            string sNo = No("RB");
+            long lID = 820000 + Environment.TickCount % 100000;
+            Sql("insert into k3.SEOutStock(FInterID,FBillNo,FTranType,FCustID,FROB) values(@p0,@p1,83,@p2,-1)", lID, sNo, 4711L);
+            Sql("insert into k3.SEOutStockEntry(FInterID,FEntryID,FQty) values(@p0,1,@p1)", lID, 2.0);
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            Assert.Equal(4711, oBill.Get_CusBySeOutStockBackBillNo(sNo));
+            Assert.Equal(0, oBill.Get_CusBySeOutStockBackBillNo(sNo + "9"));
+        }
+
         // A cost bill's material is in stock in a warehouse and batch only when the stock there is above zero.
         [Fact]
         public void CostBillChecksTheStockOnHand()
