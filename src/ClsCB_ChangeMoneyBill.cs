@@ -277,6 +277,9 @@ namespace DAL
                 }
 
                  omodel.HMainSourceBillType = ClsPub.isStrNull(dsM.Tables[0].Rows[0]["HMainSourceBillType"]);
+                omodel.HMainSourceInterID = ClsPub.isLong(dsM.Tables[0].Rows[0]["HMainSourceInterID"]);
+                omodel.HMainSourceEntryID = ClsPub.isLong(dsM.Tables[0].Rows[0]["HMainSourceEntryID"]);
+                omodel.HMainSourceBillNo = ClsPub.isStrNull(dsM.Tables[0].Rows[0]["HMainSourceBillNo"]);
                 omodel.HYear = ClsPub.isLong(dsM.Tables[0].Rows[0]["HYear"]);
                 omodel.HPeriod = ClsPub.isLong(dsM.Tables[0].Rows[0]["HPeriod"]);
                 omodel.HBillType = ClsPub.isStrNull(dsM.Tables[0].Rows[0]["HBillType"]);
@@ -291,6 +294,7 @@ namespace DAL
                 omodel.HRemark = dsM.Tables[0].Rows[0]["HRemark"].ToString().Trim();
                 omodel.HBackDate = ClsPub.isDate(dsM.Tables[0].Rows[0]["HBackDate"]);
                 omodel.HBacker = dsM.Tables[0].Rows[0]["HBacker"].ToString().Trim();
+                omodel.HBackRemark = dsM.Tables[0].Rows[0]["HBackRemark"].ToString().Trim();
                 omodel.HCheckDate = ClsPub.isDate(dsM.Tables[0].Rows[0]["HCheckDate"]);
                 omodel.HChecker = dsM.Tables[0].Rows[0]["HChecker"].ToString().Trim();
                 omodel.HMaker = dsM.Tables[0].Rows[0]["HMaker"].ToString().Trim();

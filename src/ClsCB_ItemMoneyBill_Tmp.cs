@@ -194,12 +194,11 @@ namespace DAL
                 omodel.HPeriod = ClsPub.isLong(oData.Tables[0].Rows[0]["HPeriod"]);
                 omodel.HDate = Convert.ToDateTime(oData.Tables[0].Rows[0]["HDate"]);
                 omodel.HRemark = ClsPub.isStrNull(oData.Tables[0].Rows[0]["HRemark"]);
+                omodel.HBillSubType = ClsPub.isStrNull(oData.Tables[0].Rows[0]["HBillSubType"]);
                 omodel.HExplanation = ClsPub.isStrNull(oData.Tables[0].Rows[0]["HExplanation"]);
                 omodel.HBeginDate =Convert.ToDateTime(oData.Tables[0].Rows[0]["HBeginDate"]);
                 omodel.HEndDate = Convert.ToDateTime(oData.Tables[0].Rows[0]["HEndDate"]);
-                // HItMoneyID is filled from the HEmpID column, whereas AddBill and ModifyBill
-                // write it to HItMoneyID.
-                omodel.HItMoneyID = ClsPub.isLong(oData.Tables[0].Rows[0]["HEmpID"]);
+                omodel.HItMoneyID = ClsPub.isLong(oData.Tables[0].Rows[0]["HItMoneyID"]);
                 omodel.HRoomID = ClsPub.isLong(oData.Tables[0].Rows[0]["HRoomID"]);
                 omodel.HQty = ClsPub.isDoule(oData.Tables[0].Rows[0]["HQty"]);
                 omodel.HPrice = ClsPub.isDoule(oData.Tables[0].Rows[0]["HPrice"]);

@@ -20,6 +20,13 @@ namespace DAL.Tests
             Sweep.Check(TradeBills.Modify(Jobs.Finance));
         }
 
+        // Each bill's ShowBill reads every column of its header and lines into the field of the same name.
+        [Fact]
+        public void EveryBillReadsBackItsRows()
+        {
+            Sweep.Check(TradeBills.ReadBack(Jobs.Finance));
+        }
+
         // Splitting a cost bill's line moves the quantity (and its money) to a new bill of the given number; the old line keeps
         // the rest. A split of all the line (or more) is refused.
         [Fact]

@@ -21,6 +21,13 @@ namespace DAL.Tests
             Sweep.Check(TradeBills.Modify(Jobs.Purchasing));
         }
 
+        // Each bill's ShowBill reads every column of its header and lines into the field of the same name.
+        [Fact]
+        public void EveryBillReadsBackItsRows()
+        {
+            Sweep.Check(TradeBills.ReadBack(Jobs.Purchasing));
+        }
+
         // A receiving notice posts its quantity to the order line it was drawn from (a purchase order or an outsourcing
         // order, as its header says), a return notice takes its quantity off; loaded and deleted, each gives back what it
         // posted. A notice of another source posts nothing.

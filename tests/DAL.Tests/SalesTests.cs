@@ -20,6 +20,13 @@ namespace DAL.Tests
             Sweep.Check(TradeBills.Modify(Jobs.Sales));
         }
 
+        // Each bill's ShowBill reads every column of its header and lines into the field of the same name.
+        [Fact]
+        public void EveryBillReadsBackItsRows()
+        {
+            Sweep.Check(TradeBills.ReadBack(Jobs.Sales));
+        }
+
         // A delivery notice drawn from an order line adds its quantity to the line's relation quantity, which marks the order
         // as used and closes the line once it is delivered in full; a return notice against the line takes its quantity off
         // and opens the line again; deleting each gives back what it posted.
