@@ -20,6 +20,13 @@ namespace DAL.Tests
             Sweep.Check(TradeBills.Modify(Jobs.Finance));
         }
 
+        // Each bill's ShowBill reads every column of its header and lines into the field of the same name.
+        [Fact]
+        public void EveryBillReadsBackItsRows()
+        {
+            Sweep.Check(TradeBills.ReadBack(Jobs.Finance));
+        }
+
         // Splitting a cost bill's line moves the quantity (and its money) to a new bill of the given number; the old line keeps
         // the rest. A split of all the line (or more) is refused.
         [Fact]
@@ -64,6 +71,19 @@ namespace DAL.Tests
             Sql("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lDispose);
             Assert.False(oBill.IsSave(78, sBatch, ref s));
             Assert.Contains("订错退回", s);
+        }
+
+        // The customer of a K3 sales return bill is found by the return bill's number; an unknown number gives none.
+        [Fact]
+        public void CustomerIsFoundByTheReturnBill()
+        {
+            string sNo = No("RB");
+            long lID = 820000 + Environment.TickCount % 100000;
+            Sql("insert into k3.SEOutStock(FInterID,FBillNo,FTranType,FCustID,FROB) values(@p0,@p1,83,@p2,-1)", lID, sNo, 4711L);
+            Sql("insert into k3.SEOutStockEntry(FInterID,FEntryID,FQty) values(@p0,1,@p1)", lID, 2.0);
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            Assert.Equal(4711, oBill.Get_CusBySeOutStockBackBillNo(sNo));
+            Assert.Equal(0, oBill.Get_CusBySeOutStockBackBillNo(sNo + "9"));
         }
 
         // A cost bill's material is in stock in a warehouse and batch only when the stock there is above zero.
