@@ -245,17 +245,33 @@ begin
 end $$;
 
 -- A complement issue (补料) from a production BOM (copied here by h_p_WMS_ERPSourceBillToLocal): its
--- lines on the scan list with what is left to issue of each, as h_p_IF_SourceBill_Check_Add (1: on the
--- list already; 2: not one bill; 9: added), by p_Maker. The set quantity and plan mode the caller sends
--- are not kept anywhere here, so they change nothing.
+-- lines on the scan list as h_p_IF_SourceBill_Check_Add does (2: not one bill; 1: on the list already;
+-- 9: added), by p_Maker, each wanting what p_PPQty more of the BOM's production order's product takes
+-- of it (the line's quantity for the order's quantity, in proportion; p_PPQty 0: what is left of the
+-- line). 1 too when the plan mode chosen is not the production order's (K3 ICMO.FPlanMode).
 create function h_p_WMS_PPBOMComplementQTY(p_HInterID bigint, p_HBillNo varchar, p_HBillType varchar, p_SourceBillNo varchar,
     p_SourceBillType varchar, p_RedBlueFlag varchar, p_Maker varchar, p_PPQty numeric, p_PlanMode bigint)
 returns table(HBack integer) language plpgsql as $$
-declare r integer;
+declare
+    r integer;
+    v_IDs bigint[];
+    v_PlanMode numeric;
+    v_Qty numeric;
 begin
+    select array_agg(m.HInterID) into v_IDs from Sc_ppbomBillmain m where m.HBillNo = p_SourceBillNo;
+    if v_IDs is null then
+        select array_agg(m.HInterID) into v_IDs from Sc_ppbomBillmain m where m.HBillNo like '%' || p_SourceBillNo || '%';
+    end if;
+    if coalesce(array_length(v_IDs, 1), 0) = 1 then
+        select i.FPlanMode, i.Fauxqty into v_PlanMode, v_Qty from k3.PPBOM b join k3.ICMO i on i.FInterID = b.FICMOInterID where b.FInterID = v_IDs[1];
+        if v_PlanMode <> p_PlanMode then return query select 1; return; end if;
+    end if;
     select c.HBack into r from h_p_IF_SourceBill_Check_Add(p_HInterID, p_HBillNo, p_HBillType, p_SourceBillNo, p_SourceBillType, p_RedBlueFlag) c;
     if r = 9 then
-        update KF_PonderationBillMain_Temp t set HMaker = p_Maker where t.HInterID = p_HInterID and t.HBillType = p_HBillType;
+        update KF_PonderationBillMain_Temp t set HMaker = p_Maker,
+               HQtyMust = case when p_PPQty > 0 and coalesce(v_Qty, 0) > 0 then s.HQtyMust * p_PPQty / v_Qty else t.HQtyMust end
+        from Sc_PPBomBillSub s
+        where t.HInterID = p_HInterID and t.HBillType = p_HBillType and s.HInterID = t.HSourceInterID and s.HEntryID = t.HSourceEntryID;
     end if;
     return query select r;
 end $$;

@@ -344,7 +344,8 @@ create table PPBOM (
     FCustID bigint,
     FStatus integer default 0,
     FROB integer default 1,
-    FType integer
+    FType integer,
+    FICMOInterID bigint
 );
 
 create table PPBOMEntry (

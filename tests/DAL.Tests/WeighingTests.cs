@@ -204,12 +204,16 @@ namespace DAL.Tests
             DataRow b = oView.GetKf_PonderationBillMain_TempList_ChangeBox("30", " and HInterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { 10.0, lID + 1, "CB" + lID, "me" }, new object[] { Convert.ToDouble(b["HQtyMust"]), Convert.ToInt64(b["HRelationInterID"]), b["HRelationBillNo"], b["HMaker"] });
 
-            // A production BOM's lines, with what is left to issue, for a complement issue; once only.
-            K3("insert into PPBOM(FInterID,FTranType,FBillNo) values(@p0,88,'PB' || @p0)", lID);
-            K3("insert into PPBOMEntry(FInterID,FEntryID,FItemID,FQtyMust) values(@p0,1,@p0,7)", lID);
-            Assert.True(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 1, 0, ref s), s);
-            Assert.Equal(7, Convert.ToDouble(oView.GetKf_PonderationBillMain_TempList("25", " and HInterID=" + (lID + 2)).Tables[0].Rows[0]["HQtyMust"]));
-            Assert.False(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 1, 0, ref s));
+            // A production BOM of an order for 100 (plan mode 14036) wanting 50: a complement issue for 4 more
+            // wants 2; not in another plan mode, and once only.
+            K3("insert into ICMO(FInterID,FPlanMode,Fauxqty) values(@p0,14036,100)", lID);
+            K3("insert into PPBOM(FInterID,FTranType,FBillNo,FICMOInterID) values(@p0,88,'PB' || @p0,@p0)", lID);
+            K3("insert into PPBOMEntry(FInterID,FEntryID,FItemID,FQtyMust) values(@p0,1,@p0,50)", lID);
+            Assert.False(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 4, 14035, ref s));
+            Assert.Contains("计划模式", s);
+            Assert.True(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 4, 14036, ref s), s);
+            Assert.Equal(2, Convert.ToDouble(oView.GetKf_PonderationBillMain_TempList("25", " and HInterID=" + (lID + 2)).Tables[0].Rows[0]["HQtyMust"]));
+            Assert.False(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 4, 14036, ref s));
             Assert.Contains("已经被关联", s);
         }
 
