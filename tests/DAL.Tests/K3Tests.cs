@@ -23,17 +23,19 @@ namespace DAL.Tests
         public void EveryK3InsertOfK3BaseFunRunsOnTheK3Database()
         {
             long lID = Environment.TickCount;
+            string sNo = "KF" + lID;
             foreach (MethodInfo m in typeof(K3_BaseFun).GetMethods(BindingFlags.Public | BindingFlags.Static))
                 foreach (string sVersion in new[] { "12.1", "12.2" })
                 {
                     object oModel = Sweep.Fill(Activator.CreateInstance(m.GetParameters()[0].ParameterType), "1");
                     Sweep.Set(oModel, "HInterID", ++lID);
+                    Sweep.Set(oModel, "HBillNo", sNo);
                     Sweep.Set(oModel, "HBillType", 1);
                     new SQLHelper.ClsCNK3().RunProc((string)m.Invoke(null, new[] { oModel, sVersion }));
                 }
             // the task-order header is written for version 12.1 only
-            Assert.Equal(1, K3("select * from ICMO where FInterID>@p0", lID - 16).Rows.Count);
-            Assert.Equal(8, K3("select * from ICStockBill where FInterID>@p0", lID - 16).Rows.Count);
+            Assert.Equal(1, K3("select * from ICMO where FBillNo=@p0", sNo).Rows.Count);
+            Assert.Equal(8, K3("select * from ICStockBill where FBillNo=@p0", sNo).Rows.Count);
         }
 
         [Fact]
