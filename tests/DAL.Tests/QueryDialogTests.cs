@@ -111,7 +111,7 @@ namespace DAL.Tests
             // 工序: the process picker (frmHlpInfo_View over Gy_Process); the picked name is the condition.
             string sProc = "QP" + (++iSeed);
             Exec("insert into Gy_Process(HNumber,HName,HStopflag) values(@p0,@p0,0)", sProc);
-            long lProc = Convert.ToInt64(Rows("select HItemID from Gy_Process where HNumber='" + sProc + "'").Rows[0][0]);
+            long lProc = Convert.ToInt64(oCn.RunProcReturn("select HItemID from Gy_Process where HNumber=@p0", new[] { oCn.MakeInParam("@p0", SqlDbType.VarChar, 50, sProc) }, "t").Tables[0].Rows[0][0]);
             Exec("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", (double)(910000000 + iSeed), sProc);
             Exec("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID) values(@p0,1,@p1)", (double)(910000000 + iSeed), (double)lProc);
 
@@ -141,7 +141,7 @@ namespace DAL.Tests
             // 仓库代码: the warehouse picker (ClsIF_Warehouse_View); the picked warehouse's code is the value.
             string sWh = "QW" + (++iSeed);
             Exec("insert into Gy_Warehouse(HNumber,HName,HStopflag) values(@p0,@p1,0)", sWh, sWh + "仓");
-            long lWh = Convert.ToInt64(Rows("select HItemID from Gy_Warehouse where HNumber='" + sWh + "'").Rows[0][0]);
+            long lWh = Convert.ToInt64(oCn.RunProcReturn("select HItemID from Gy_Warehouse where HNumber=@p0", new[] { oCn.MakeInParam("@p0", SqlDbType.VarChar, 50, sWh) }, "t").Tables[0].Rows[0][0]);
             Exec("insert into Kf_ICStockBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1201')", (double)(930000000 + iSeed), sWh);
             Exec("insert into Kf_ICStockBillSub(HInterID,HEntryID,HQty,HWHID) values(@p0,1,5,@p1)", (double)(930000000 + iSeed), (double)lWh);
             foreach (Pub_Control.frmBillQueryCondition_Base f in new Pub_Control.frmBillQueryCondition_Base[] { new frmBillQueryCondition_New(), new frm_S_BillQueryCondition_New() })

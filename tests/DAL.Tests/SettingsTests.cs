@@ -82,7 +82,7 @@ namespace DAL.Tests
             long lLine = (long)Sql("insert into Gy_Source(HNumber,HName) values(@p0,@p1) returning HItemID", sOrder, "线" + iKey).Rows[0][0];
             Sql("insert into Sc_WorkBillAutoSortBillMain(HInterID,HICMOBillNo,HSourceID,HYX) values(@p0,@p1,@p2,'1')", (long)iKey, sOrder, lLine);
             for (int i = -1; i <= 1; i++)
-                Sql("insert into Sc_WorkBillAutoSortBillSub(HInterID,HEntryID,HDate,HQty) values(@p0,@p1,cast(getdate() as date)+" + i + ",10)", (long)iKey, (long)i + 2);
+                Sql("insert into Sc_WorkBillAutoSortBillSub(HInterID,HEntryID,HDate,HQty) values(@p0,@p1,cast(getdate() as date)+cast(@p2 as integer),10)", (long)iKey, (long)i + 2, (long)i);
             string s = "";
             DataRow[] oRows = new ClsSc_LEDInfoBoard().ShowBill(ref s).Tables[0].Select("任务单号='" + sOrder + "'");
             Assert.Equal(2, oRows.Length);   // today and tomorrow, in date order
