@@ -103,24 +103,6 @@ namespace DAL.Tests
             return o;
         }
 
-        static SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-
-        static DataTable Rows(string sSql, params object[] values)
-        {
-            return oCn.RunProcReturn(sSql, Params(values), "t").Tables[0];
-        }
-
-        static void Exec(string sSql, params object[] values)
-        {
-            oCn.RunProcReturn(sSql, Params(values), "t");
-        }
-
-        // @p0, @p1, ...: text or whole numbers
-        static System.Data.SqlClient.SqlParameter[] Params(object[] values)
-        {
-            return values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 200, v)).ToArray();
-        }
-
         [Fact]
         public void EveryLineListSavesApprovesAndShowsBack()
         {
@@ -133,13 +115,13 @@ namespace DAL.Tests
                     IList lLines = (IList)Sweep.Get(oCtl, "DetailColl");
                     lLines.Add(Sweep.Fill(Activator.CreateInstance(lLines.GetType().GetGenericArguments()[0]), "L"));
                     oCtl.AddNew();
-                    long lID = Convert.ToInt64(Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
+                    long lID = Convert.ToInt64(TestDb.Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
                     string s = "";
                     var mShow = oCtl.GetType().GetMethod("ShowBill");
                     var mCheck = oCtl.GetType().GetMethod("CheckBill");
                     if (mCheck != null && !(bool)mCheck.Invoke(oCtl, new object[] { lID, s })) { lFail.Add(sName + ": CheckBill"); continue; }
                     oCtl.ModifyByID(lID);
-                    lID = Convert.ToInt64(Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
+                    lID = Convert.ToInt64(TestDb.Rows("select max(HItemID) from " + oCtl.MvarItemKey).Rows[0][0]);
                     if (mShow != null)
                     {
                         ClsGy_Base_Ctl oLoad = (ClsGy_Base_Ctl)Activator.CreateInstance(oCtl.GetType());
@@ -147,7 +129,7 @@ namespace DAL.Tests
                         { lFail.Add(sName + ": line not shown back"); continue; }
                     }
                     oCtl.DeleteByID(lID);
-                    if (Rows("select HItemID from " + oCtl.MvarItemKey + " where HItemID=@p0", lID).Rows.Count != 0) lFail.Add(sName + ": still there after DeleteByID");
+                    if (TestDb.Rows("select HItemID from " + oCtl.MvarItemKey + " where HItemID=@p0", lID).Rows.Count != 0) lFail.Add(sName + ": still there after DeleteByID");
                 }
                 catch (Exception e)
                 {
@@ -226,7 +208,7 @@ namespace DAL.Tests
             oSup.AddNew();
             Assert.Equal(0, oSup.GetMatePriceBySup(lMater, lPartner));
             string s = "";
-            Assert.True(oSup.CheckBill(Convert.ToInt64(Rows("select HItemID from Gy_MatePriceSup where HMaterID=@p0", lMater).Rows[0][0]), ref s));
+            Assert.True(oSup.CheckBill(Convert.ToInt64(TestDb.Rows("select HItemID from Gy_MatePriceSup where HMaterID=@p0", lMater).Rows[0][0]), ref s));
             Assert.Equal(12.5, oSup.GetMatePriceBySup(lMater, lPartner));
             Assert.Equal(0, oSup.GetMatePriceBySup(lMater, lPartner + 1));
 
@@ -234,7 +216,7 @@ namespace DAL.Tests
             oCus.DetailColl.Add(new ClsGy_MatePriceCus_Model { HMaterID = lMater, HRelationID = lPartner, HPrice = 20,
                 HBeginDate = DateTime.Today.AddDays(-1), HEndDate = DateTime.Today.AddDays(30), HMakeDate = DateTime.Today });
             oCus.AddNew();
-            Assert.True(oCus.CheckBill(Convert.ToInt64(Rows("select HItemID from Gy_MatePriceCus where HMaterID=@p0", lMater).Rows[0][0]), ref s));
+            Assert.True(oCus.CheckBill(Convert.ToInt64(TestDb.Rows("select HItemID from Gy_MatePriceCus where HMaterID=@p0", lMater).Rows[0][0]), ref s));
             Assert.Equal(20, oCus.GetMatePriceByCus(lMater, lPartner));
         }
 
@@ -249,10 +231,10 @@ namespace DAL.Tests
             oCtl.DetailColl.Add(new ClsGy_UserDeptRelation_Model { HUserID = sUser, HDeptID = lDept + 1 });
             oCtl.AddNew();
             oCtl.AddNew();
-            DataTable t = Rows("select HItemID, HDeptID from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser);
+            DataTable t = TestDb.Rows("select HItemID, HDeptID from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser);
             string s = "";
             Assert.True(oCtl.CheckBill(Convert.ToInt64(t.Rows[2][0]), ref s));
-            Assert.Equal(new[] { 1, 0, 0, 0 }, Rows("select HStopflag from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser)
+            Assert.Equal(new[] { 1, 0, 0, 0 }, TestDb.Rows("select HStopflag from Gy_UserDeptRelation where HUserID=@p0 order by HItemID", sUser)
                 .Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
         }
 
@@ -285,7 +267,7 @@ namespace DAL.Tests
         public void BarCodeIsPrintedOnce()
         {
             string sCode = NewCode("BC"), s = "";
-            Exec("insert into Gy_BarCodeBill (HBarCode, HNumber, HName) values (@p0, @p0, @p0)", sCode);
+            TestDb.Run("insert into Gy_BarCodeBill (HBarCode, HNumber, HName) values (@p0, @p0, @p0)", sCode);
             ClsGy_BarCodeBill_Ctl oCtl = new ClsGy_BarCodeBill_Ctl();
             Assert.False(oCtl.Set_BPrintQty(sCode, ref s), s);
             Assert.True(new ClsGy_BarCodeBill_Ctl().Set_EPrintQty(sCode));
@@ -330,7 +312,7 @@ namespace DAL.Tests
             oCtl.oModel.HLength = 50;
             oCtl.AddNew();
             Assert.True(new ClsGy_DuSubsidyItem_View().GetInfoByNumber(sCode));
-            Assert.Equal(1, Rows("select column_name from information_schema.columns where table_name='pay_paymentbillsub' and column_name=@p0", ("HDu" + sCode).ToLower()).Rows.Count);
+            Assert.Equal(1, TestDb.Rows("select column_name from information_schema.columns where table_name='pay_paymentbillsub' and column_name=@p0", ("HDu" + sCode).ToLower()).Rows.Count);
         }
             // A mould's place comes from the mould stock bills (in less out) and its lives from its
         // latest count.
@@ -343,8 +325,8 @@ namespace DAL.Tests
             for (int i = 0; i < 3; i++)
             {
                 long lID = ++iSeed;
-                Exec("insert into Sc_MouldStockBillMain (HInterID, HBillType, HBillNo, HDate) values (@p0, @p1, @p1, getdate())", lID, types[i]);
-                Exec("insert into Sc_MouldStockBillSub (HInterID, HEntryID, HMaterID, HWHID, HSPID, HQty, HDesignLife, HUseLife, HLeaveLife)"
+                TestDb.Run("insert into Sc_MouldStockBillMain (HInterID, HBillType, HBillNo, HDate) values (@p0, @p1, @p1, getdate())", lID, types[i]);
+                TestDb.Run("insert into Sc_MouldStockBillSub (HInterID, HEntryID, HMaterID, HWHID, HSPID, HQty, HDesignLife, HUseLife, HLeaveLife)"
                     + " values (@p0, 1, @p1, @p2, @p3, @p4, 1000, 300, 700)", lID, lMould, lWh, lSp, (long)qtys[i]);
             }
             ClsGy_Mould_View oView = new ClsGy_Mould_View();
@@ -360,10 +342,10 @@ namespace DAL.Tests
         public void GroupPayPerHourOfAPeriod()
         {
             long lGroup = ++iSeed, lBal = ++iSeed, lTimes = ++iSeed;
-            Exec("insert into Pay_GroupBalBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lBal, lGroup);
-            Exec("insert into Pay_GroupBalBillSub (HInterID, HEntryID, HMoney) values (@p0, 1, 300), (@p0, 2, 100)", lBal);
-            Exec("insert into Pay_WorkTimesBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lTimes, lGroup);
-            Exec("insert into Pay_WorkTimesBillSub (HInterID, HEntryID, HBaseTimes, HOverTimes) values (@p0, 1, 150, 10), (@p0, 2, 40, 0)", lTimes);
+            TestDb.Run("insert into Pay_GroupBalBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lBal, lGroup);
+            TestDb.Run("insert into Pay_GroupBalBillSub (HInterID, HEntryID, HMoney) values (@p0, 1, 300), (@p0, 2, 100)", lBal);
+            TestDb.Run("insert into Pay_WorkTimesBillMain (HInterID, HYear, HPeriod, HGroupID) values (@p0, 2026, 11, @p1)", lTimes, lGroup);
+            TestDb.Run("insert into Pay_WorkTimesBillSub (HInterID, HEntryID, HBaseTimes, HOverTimes) values (@p0, 1, 150, 10), (@p0, 2, 40, 0)", lTimes);
             ClsGy_ClassTimePrjSub_Ctl oCtl = new ClsGy_ClassTimePrjSub_Ctl();
             Assert.True(oCtl.GetAvgMoney(2026, 11, lGroup));
             Assert.Equal(new[] { 400.0, 200, 2 }, new[] { oCtl.oModel.HSumMoney, oCtl.oModel.HSumWorkTimes, oCtl.oModel.HRate });
@@ -380,8 +362,8 @@ namespace DAL.Tests
             oSource.oModel.HCenterID = lCenter;
             oSource.AddNew();
             Assert.False(new ClsGy_Source_View().GetInfoByMater(lMater));
-            Exec("insert into Gy_RoutingBillMain (HInterID, HMaterID) values (@p0, @p1)", lRouting, lMater);
-            Exec("insert into Gy_RoutingBillSub (HInterID, HEntryID, HCenterID) values (@p0, 1, @p1)", lRouting, lCenter);
+            TestDb.Run("insert into Gy_RoutingBillMain (HInterID, HMaterID) values (@p0, @p1)", lRouting, lMater);
+            TestDb.Run("insert into Gy_RoutingBillSub (HInterID, HEntryID, HCenterID) values (@p0, 1, @p1)", lRouting, lCenter);
             ClsGy_Source_View oView = new ClsGy_Source_View();
             Assert.True(oView.GetInfoByMater(lMater));
             Assert.Equal(sSource, oView.omodel.HNumber);
@@ -406,7 +388,7 @@ namespace DAL.Tests
             oPay.oModel.HPeriod = 12;
             oPay.oModel.HRate = 2.5;
             oPay.AddNew();
-            long lEntry = Convert.ToInt64(Rows("select HEntryID from Gy_ClassTimePrjSub where HMaker=@p0", oPay.oModel.HMaker).Rows[0][0]);
+            long lEntry = Convert.ToInt64(TestDb.Rows("select HEntryID from Gy_ClassTimePrjSub where HMaker=@p0", oPay.oModel.HMaker).Rows[0][0]);
             ClsGy_ClassTimePrjSub_View oPayView = new ClsGy_ClassTimePrjSub_View();
             Assert.True(oPayView.GetInfoByID(lEntry));
             Assert.Equal(2.5, oPayView.omodel.HRate);
@@ -419,7 +401,7 @@ namespace DAL.Tests
             oWeight.oModel.HMaterID = ++iSeed;
             oWeight.oModel.HQty = 12.5;
             oWeight.AddNew();
-            long lID = Convert.ToInt64(Rows("select HItemID from hx_changebill where HInterID=@p0", oWeight.oModel.HInterID).Rows[0][0]);
+            long lID = Convert.ToInt64(TestDb.Rows("select HItemID from hx_changebill where HInterID=@p0", oWeight.oModel.HInterID).Rows[0][0]);
             ClsGy_NetWeight_View oWeightView = new ClsGy_NetWeight_View();
             Assert.True(oWeightView.GetInfoByID(lID));
             Assert.Equal(12.5, oWeightView.omodel.HQty);

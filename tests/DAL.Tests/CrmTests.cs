@@ -28,12 +28,12 @@ namespace DAL.Tests
         {
             string s = "", sCus = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
             ClsPub.CurUserName = "crm";
-            long lClue = PeopleDb.NewID("4014");
-            PeopleDb.Run("insert into Crm_ClueBillMain(HInterID,HBillNo,HBillType,HCusID,HCusName,HClueContext) values(@p0,@p1,'4014',@p2,@p3,@p4)",
+            long lClue = TestDb.NewID("4014");
+            TestDb.Run("insert into Crm_ClueBillMain(HInterID,HBillNo,HBillType,HCusID,HCusName,HClueContext) values(@p0,@p1,'4014',@p2,@p3,@p4)",
                 lClue, "CL" + lClue, 7L, sCus, "要报价");
 
             Assert.True(new ClsCrm_ClueBill().ProcessPlanBill_Add(lClue.ToString(), ref s), s);
-            DataTable t = PeopleDb.Rows("select HInterID,HCusID,HCusName,HMaker from Crm_SellChanceBillMain where HSourceInterID=@p0", lClue.ToString());
+            DataTable t = TestDb.Rows("select HInterID,HCusID,HCusName,HMaker from Crm_SellChanceBillMain where HSourceInterID=@p0", lClue.ToString());
             Assert.Equal(1, t.Rows.Count);
             Assert.Equal(sCus, t.Rows[0]["HCusName"]);
             Assert.Equal("crm", t.Rows[0]["HMaker"]);
@@ -43,7 +43,7 @@ namespace DAL.Tests
 
             long lChance = Convert.ToInt64(t.Rows[0]["HInterID"]);
             Assert.True(new ClsCrm_SellChanceBill().ProcessPlanBill_Add(lChance.ToString(), ref s), s);
-            long lChange = Convert.ToInt64(PeopleDb.Rows("select HInterID from Crm_SellChanceChangeBillMain where HSourceInterID=@p0", lChance).Rows[0][0]);
+            long lChange = Convert.ToInt64(TestDb.Rows("select HInterID from Crm_SellChanceChangeBillMain where HSourceInterID=@p0", lChance).Rows[0][0]);
             ClsCrm_SellChanceChangeBill oChange = new ClsCrm_SellChanceChangeBill();
             Assert.True(oChange.ShowBill(lChange, ref s));
             Assert.Equal(sCus, oChange.omodel.HCusName);
@@ -54,9 +54,9 @@ namespace DAL.Tests
             Assert.Equal("跟进中", oChance.omodel.HSellStatus);
 
             Assert.True(oChange.CheckBill_UpDate(lChange, "谈成结束", ref s));
-            Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0 and HBillType='4021'", sCus).Rows.Count);
+            Assert.Equal(1, TestDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0 and HBillType='4021'", sCus).Rows.Count);
             Assert.False(oChange.CheckBill_UpDate(lChange, "谈成结束", ref s));
-            Assert.Equal(1, PeopleDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0", sCus).Rows.Count);
+            Assert.Equal(1, TestDb.Rows("select HInterID from Crm_CustomerFileMain where HCusName=@p0", sCus).Rows.Count);
         }
 
         // A campaign comes back with what it was saved with, its planned and actual dates and its
@@ -103,8 +103,8 @@ namespace DAL.Tests
             Assert.Equal("13800000000", oManView.omodel.HMovePhone);
             Assert.Equal("李经理", oManView.omodel.HManager);
 
-            long lFile = PeopleDb.NewID("4021");
-            PeopleDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName,HNumber) values(@p0,@p1,'4021','张总','客户乙',@p1)", lFile, "CF" + lFile);
+            long lFile = TestDb.NewID("4021");
+            TestDb.Run("insert into Crm_CustomerFileMain(HInterID,HBillNo,HBillType,HName,HCusName,HNumber) values(@p0,@p1,'4021','张总','客户乙',@p1)", lFile, "CF" + lFile);
             ClsCrm_CustomerFile_View oFileView = new ClsCrm_CustomerFile_View();
             Assert.True(oFileView.GetInfoByID(lFile));
             Assert.Equal("张总", oFileView.omodel.HName);

@@ -61,20 +61,12 @@ namespace DAL.Tests
 
         static int iSeed = Environment.TickCount % 100000;
 
-        // A statement with its values as parameters (@p0, @p1, ...), on the project's own connection.
-        static DataTable Sql(string sSql, params object[] values)
-        {
-            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-            DataSet ds = oCn.RunProcReturn(sSql, values.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.BigInt, 50, v)).ToArray(), "t");
-            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
-        }
-
         // A header-only bill for the classes without AddBill, as Sweep puts it in.
         static long PlainBill(ClsXt_BaseBill oBill, string sNo)
         {
             string s = "";
             long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
-            Sql("insert into " + oBill.MvarItemKey + "(HInterID,HBillNo,HBillType) values(@p0,@p1,@p2)", lID, sNo, oBill.BillType);
+            TestDb.Rows("insert into " + oBill.MvarItemKey + "(HInterID,HBillNo,HBillType) values(@p0,@p1,@p2)", lID, sNo, oBill.BillType);
             return lID;
         }
 
@@ -85,7 +77,7 @@ namespace DAL.Tests
         {
             ClsPub.CurUserName = "eng";
             long lMater = 700000 + ++iSeed, lRouting = PlainBill(new ClsGy_RoutingBill(), "RT" + iSeed);
-            Sql("update Gy_RoutingBillMain set HMaterID=@p0 where HInterID=@p1", lMater, lRouting);
+            TestDb.Rows("update Gy_RoutingBillMain set HMaterID=@p0 where HInterID=@p1", lMater, lRouting);
             ClsGy_RoutingBill oRouting = new ClsGy_RoutingBill();
             string s = "";
             Assert.True(oRouting.IsExistRouting(lMater));
@@ -125,7 +117,7 @@ namespace DAL.Tests
                 foreach (int iLife in new[] { 100, 250 })
                 {
                     lBills.Add(PlainBill(oBill, "LF" + iSeed));
-                    Sql("insert into " + oBill.MvarItemKeySub + "(HInterID,HEntryID,HMaterID,HUseLife) values(@p0,1,@p1,@p2)", lBills.Last(), lMould, (long)iLife);
+                    TestDb.Rows("insert into " + oBill.MvarItemKeySub + "(HInterID,HEntryID,HMaterID,HUseLife) values(@p0,1,@p1,@p2)", lBills.Last(), lMould, (long)iLife);
                 }
                 MethodInfo oAdd1 = oBill.GetType().GetMethod("Add1");
                 Assert.Equal(350L, Convert.ToInt64(oAdd1.Invoke(oBill, new object[] { lMould })));
@@ -143,10 +135,10 @@ namespace DAL.Tests
         {
             long lMater = 900000 + ++iSeed;
             string sBarCode = "MB" + iSeed;
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',2)", sBarCode, lMater);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',2)", sBarCode, lMater);
             ClsSc_MouldProdOutBill oOut = new ClsSc_MouldProdOutBill();
             long lID = PlainBill(oOut, "BC" + iSeed);
-            Sql("insert into Sc_MouldStockBillSub(HInterID,HEntryID,HMaterID,HPrice) values(@p0,1,@p1,30)", lID, lMater);
+            TestDb.Rows("insert into Sc_MouldStockBillSub(HInterID,HEntryID,HMaterID,HPrice) values(@p0,1,@p1,30)", lID, lMater);
 
             Model.ClsSc_MouldProdInBillSub oIn = new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode);
             Assert.Equal(lMater, oIn.HMaterID);
@@ -159,7 +151,7 @@ namespace DAL.Tests
             Assert.Null(new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode + "X"));
             string s = "";
             oOut.DeleteBill(lID, ref s);
-            Sql("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
+            TestDb.Rows("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
         }
 
         // CheckBill stamps the checker on the bill: each bill of the job that has one (the mould maintenance plan also
@@ -177,7 +169,7 @@ namespace DAL.Tests
                 {
                     long lID = PlainBill(oBill, "CK" + ++iSeed);
                     t.GetMethod("CheckBill").Invoke(oBill, new object[] { lID, s });
-                    if (Convert.ToString(Sql("select HChecker from " + oBill.MvarItemKey + " where HInterID=@p0", lID).Rows[0][0]) != "eng") lFail.Add(t.Name + ": no checker");
+                    if (Convert.ToString(TestDb.Rows("select HChecker from " + oBill.MvarItemKey + " where HInterID=@p0", lID).Rows[0][0]) != "eng") lFail.Add(t.Name + ": no checker");
                     oBill.DeleteBill(lID, ref s);
                 }
                 catch (Exception e)
@@ -198,11 +190,11 @@ namespace DAL.Tests
             ClsSc_MouldMaintainPlanBill oPlan = new ClsSc_MouldMaintainPlanBill();
             long lPlan = PlainBill(oPlan, "MP" + ++iSeed);
             for (int i = 1; i <= 2; i++)
-                Sql("insert into Sc_MouldMaintainPlanBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,@p1,@p2,@p1)", lPlan, (long)i, 500L + i);
+                TestDb.Rows("insert into Sc_MouldMaintainPlanBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,@p1,@p2,@p1)", lPlan, (long)i, 500L + i);
             string s = "";
             Assert.True(oPlan.CheckBill(lPlan, ref s));
-            Assert.Equal("eng", Sql("select HChecker from Sc_MouldMaintainPlanBillMain where HInterID=@p0", lPlan).Rows[0][0]);
-            long lMove = Convert.ToInt64(Sql("select HInterID from Kf_ICStockBillSub where HSourceInterID=@p0 and HSourceBillType=@p1", lPlan, oPlan.BillType).Rows[0][0]);
+            Assert.Equal("eng", TestDb.Rows("select HChecker from Sc_MouldMaintainPlanBillMain where HInterID=@p0", lPlan).Rows[0][0]);
+            long lMove = Convert.ToInt64(TestDb.Rows("select HInterID from Kf_ICStockBillSub where HSourceInterID=@p0 and HSourceBillType=@p1", lPlan, oPlan.BillType).Rows[0][0]);
 
             ClsKf_MoveStockBill oMove = new ClsKf_MoveStockBill();
             Assert.True(oMove.ShowBill(lMove, ref s));
@@ -210,10 +202,10 @@ namespace DAL.Tests
             Assert.Equal(new[] { 501L, 502L }, oMove.DetailColl.Select(l => l.HMaterID).ToArray());
             Assert.Equal(3, oMove.DetailColl.Sum(l => l.HQty));
             Assert.All(oMove.DetailColl, l => Assert.Equal(lPlan, l.HSourceInterID));
-            Assert.Equal(0L, Sql("select count(*) from Sc_MouldMaintainPlanBillSub where HInterID=@p0 and HRelationQty<>HQty", lPlan).Rows[0][0]);
+            Assert.Equal(0L, TestDb.Rows("select count(*) from Sc_MouldMaintainPlanBillSub where HInterID=@p0 and HRelationQty<>HQty", lPlan).Rows[0][0]);
 
-            Sql("delete from Kf_ICStockBillSub where HInterID=@p0", lMove);
-            Sql("delete from Kf_ICStockBillMain where HInterID=@p0", lMove);
+            TestDb.Rows("delete from Kf_ICStockBillSub where HInterID=@p0", lMove);
+            TestDb.Rows("delete from Kf_ICStockBillMain where HInterID=@p0", lMove);
             oPlan.DeleteBill(lPlan, ref s);
         }
 
@@ -222,17 +214,17 @@ namespace DAL.Tests
         public void NextProcessPlanStepIsFound()
         {
             long lPlan = 1100000 + ++iSeed;
-            Sql("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + iSeed);
+            TestDb.Rows("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + iSeed);
             for (long i = 1; i <= 3; i++)
-                Sql("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HCenterID) values(@p0,@p1,@p2,@p3)", lPlan, i, 10 + i, 20 + i);
+                TestDb.Rows("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HCenterID) values(@p0,@p1,@p2,@p3)", lPlan, i, 10 + i, 20 + i);
             ClsGy_WorkTypeSub oSteps = new ClsGy_WorkTypeSub();
             string s = "";
             Assert.True(oSteps.GetNextProcessPlan(lPlan, 1, ref s));
             Assert.Equal(12, oSteps.omodel.HInProcID);
             Assert.Equal(22, oSteps.DetailColl.Single().HWorkCenterID);
             Assert.False(oSteps.GetNextProcessPlan(lPlan, 3, ref s));
-            Sql("delete from Sc_ProcessPlanSub where HInterID=@p0", lPlan);
-            Sql("delete from Sc_ProcessPlanMain where HInterID=@p0", lPlan);
+            TestDb.Rows("delete from Sc_ProcessPlanSub where HInterID=@p0", lPlan);
+            TestDb.Rows("delete from Sc_ProcessPlanMain where HInterID=@p0", lPlan);
         }
 
         // The sets of rows: AddBill writes a row that ShowBill finds by its own HItemID; ModifyBill writes it again; DeleteBill removes it.
@@ -249,13 +241,13 @@ namespace DAL.Tests
                 try
                 {
                     oSet.AddBill(ref s);
-                    long lID = Convert.ToInt64(Sql("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
+                    long lID = Convert.ToInt64(TestDb.Rows("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
                     ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);
                     oLoad.ShowBill(lID, ref s);
                     if (((IList)Sweep.Get(oLoad, "DetailColl")).Count != 1) { lFail.Add(t.Name + ": row not read back"); continue; }
                     // ModifyBill puts the set in again: a new row, with an ID of its own.
                     oLoad.ModifyBill(lID, ref s);
-                    long lNew = Convert.ToInt64(Sql("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
+                    long lNew = Convert.ToInt64(TestDb.Rows("select max(HItemID) from " + oSet.MvarItemKeySub).Rows[0][0]);
                     oLoad.ShowBill(lID, ref s);
                     if (lNew <= lID || ((IList)Sweep.Get(oLoad, "DetailColl")).Count != 0) { lFail.Add(t.Name + ": ModifyBill did not put the set in again"); continue; }
                     oLoad.DeleteBill(lNew, ref s);
@@ -327,7 +319,7 @@ namespace DAL.Tests
             ClsPub.CurUserName = "eng";
             long lMater = 1200000 + ++iSeed, lWh = 31;
             string sBarCode = "MS" + iSeed, s = "";
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',1)", sBarCode, lMater);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'B1',1)", sBarCode, lMater);
             Model.ClsSc_MouldProdInBillSub oScanned = new ClsSc_MouldProdInBill().get_MouldProdInInfoByBarCode(sBarCode);
             ClsGy_Mould_View oMould = new ClsGy_Mould_View();
             foreach (ClsXt_BaseBill oBill in new ClsXt_BaseBill[] { new ClsSc_MouldProdInBill(), new ClsSc_MouldProdOutBill(), new ClsSc_MouldProdBackBill() })
@@ -341,7 +333,7 @@ namespace DAL.Tests
                 Assert.Equal(!bOut, oMould.get_StockAndSPInfoByMould(lMater, 1));
                 if (!bOut) Assert.Equal(lWh, oMould.omodel.HWHID);
             }
-            Sql("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
+            TestDb.Rows("delete from Gy_BarCodeBill where HBarCode=@p0", sBarCode);
         }
 
         // A BOM's and a routing's lines come back in their order (HEntryID), each with its own values.
@@ -355,8 +347,8 @@ namespace DAL.Tests
             long lRouting = PlainBill(oRouting, "RO" + iSeed);
             foreach (long i in new long[] { 3, 1, 2 })
             {
-                Sql("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID) values(@p0,@p1,@p2)", lBom, i, 600 + i);
-                Sql("insert into Gy_RoutingBillSub(HInterID,HEntryID,HProcID) values(@p0,@p1,@p2)", lRouting, i, 70 + i);
+                TestDb.Rows("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID) values(@p0,@p1,@p2)", lBom, i, 600 + i);
+                TestDb.Rows("insert into Gy_RoutingBillSub(HInterID,HEntryID,HProcID) values(@p0,@p1,@p2)", lRouting, i, 70 + i);
             }
             Assert.True(oBom.ShowBill(lBom, ref s), s);
             Assert.Equal(new[] { 601L, 602L, 603L }, oBom.DetailColl.Select(l => (long)l.HMaterID).ToArray());
@@ -372,14 +364,14 @@ namespace DAL.Tests
         {
             ClsGy_MouldFile oFile = new ClsGy_MouldFile();
             int iID = 1000000 + ++iSeed;
-            Sql("insert into Gy_MouldFileMain(HInterID,HBillNo,HMaterID,HBarCode) values(@p0,@p1,@p2,@p1)", (long)iID, "MF" + iSeed, 77L);
+            TestDb.Rows("insert into Gy_MouldFileMain(HInterID,HBillNo,HMaterID,HBarCode) values(@p0,@p1,@p2,@p1)", (long)iID, "MF" + iSeed, 77L);
             Assert.True(oFile.GetByID(iID));
             Assert.Equal(77, oFile.omodel.HMaterID);
             Assert.Equal("MF" + iSeed, oFile.omodel.HBarCode);
             Assert.False(oFile.GetByID(iID + 1));
 
             ClsSc_MouldPOContractBill oContract = new ClsSc_MouldPOContractBill();
-            Sql("insert into Sc_MouldPOContractBillMain(HInterID,HBillNo) values(@p0,@p1)", (long)iID, "MC" + iSeed);
+            TestDb.Rows("insert into Sc_MouldPOContractBillMain(HInterID,HBillNo) values(@p0,@p1)", (long)iID, "MC" + iSeed);
             Assert.True(oContract.GetByID(iID));
             Assert.False(oContract.GetByID(iID + 1));
             string s = "";

@@ -36,13 +36,13 @@ namespace DAL.Tests
             ClsPub.CurUserName = "cost";
             ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
             long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HMaterID", 77L);
-            Sql("insert into CB_ItemMoneyBillSub(HInterID,HEntryID,HMaterID,HQty,HPrice,HMoney) values(@p0,1,77,@p1,@p2,@p3)", lID, 10.0, 2.0, 20.0);
+            TestDb.Rows("insert into CB_ItemMoneyBillSub(HInterID,HEntryID,HMaterID,HQty,HPrice,HMoney) values(@p0,1,77,@p1,@p2,@p3)", lID, 10.0, 2.0, 20.0);
 
             Assert.True(oBill.SplitQty(lID, 1, sNo, 4));
             Assert.True(oBill.ShowBill(lID, ref s), s);
             Assert.Equal(6, oBill.DetailColl[0].HQty);
             Assert.Equal(12, oBill.DetailColl[0].HMoney);
-            long lNew = Convert.ToInt64(Value("select HInterID from CB_ItemMoneyBillMain where HBillNo=@p0", sNo));
+            long lNew = Convert.ToInt64(TestDb.Value("select HInterID from CB_ItemMoneyBillMain where HBillNo=@p0", sNo));
             ClsCB_ItemMoneyBill oNew = new ClsCB_ItemMoneyBill();
             Assert.True(oNew.ShowBill(lNew, ref s), s);
             Assert.Equal(77, oNew.omodel.HMaterID);
@@ -65,10 +65,10 @@ namespace DAL.Tests
             ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
             Assert.True(oBill.IsSave(78, sBatch, ref s));
             long lAppeal = Header("Crm_CusAppealBillMain", "1471");
-            Sql("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,78,@p1)", lAppeal, sBatch);
+            TestDb.Rows("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,78,@p1)", lAppeal, sBatch);
             long lDispose = Header("Crm_CusAppealDisposeBillMain", "1472", ",HSourceInterID,HSourceEntryID,HBackType", lAppeal, 1L, "质量退回");
             Assert.True(oBill.IsSave(78, sBatch, ref s));
-            Sql("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lDispose);
+            TestDb.Rows("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lDispose);
             Assert.False(oBill.IsSave(78, sBatch, ref s));
             Assert.Contains("订错退回", s);
         }
@@ -79,8 +79,8 @@ namespace DAL.Tests
         {
             string sNo = No("RB");
             long lID = 820000 + Environment.TickCount % 100000;
-            Sql("insert into k3.SEOutStock(FInterID,FBillNo,FTranType,FCustID,FROB) values(@p0,@p1,83,@p2,-1)", lID, sNo, 4711L);
-            Sql("insert into k3.SEOutStockEntry(FInterID,FEntryID,FQty) values(@p0,1,@p1)", lID, 2.0);
+            TestDb.Rows("insert into k3.SEOutStock(FInterID,FBillNo,FTranType,FCustID,FROB) values(@p0,@p1,83,@p2,-1)", lID, sNo, 4711L);
+            TestDb.Rows("insert into k3.SEOutStockEntry(FInterID,FEntryID,FQty) values(@p0,1,@p1)", lID, 2.0);
             ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
             Assert.Equal(4711, oBill.Get_CusBySeOutStockBackBillNo(sNo));
             Assert.Equal(0, oBill.Get_CusBySeOutStockBackBillNo(sNo + "9"));
@@ -93,10 +93,10 @@ namespace DAL.Tests
             string sBatch = No("B");
             ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
             Assert.False(oBill.CheckStockQty(79, 3, sBatch));
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, 2.0);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, 2.0);
             Assert.True(oBill.CheckStockQty(79, 3, sBatch));
             Assert.False(oBill.CheckStockQty(79, 4, sBatch));
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, -2.0);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(79,3,@p0,@p1)", sBatch, -2.0);
             Assert.False(oBill.CheckStockQty(79, 3, sBatch));
         }
 
@@ -112,7 +112,7 @@ namespace DAL.Tests
             oTmp.omodel.HBillSubType = sKind;
             Assert.True(oTmp.AddBill(ref s), s);
             Assert.True(oTmp.AddBill(ref s), s);
-            long lID = Convert.ToInt64(Value("select min(HItemID) from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
+            long lID = Convert.ToInt64(TestDb.Value("select min(HItemID) from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
 
             oTmp.omodel.HQty = 7;
             Assert.True(oTmp.ModifyBill(lID, ref s), s);
@@ -122,7 +122,7 @@ namespace DAL.Tests
             Assert.Equal(sKind, oLoad.omodel.HRemark);
 
             Assert.True(oLoad.DeleteBill(0, 2026, 12, sKind, ref s), s);
-            Assert.Null(Value("select HItemID from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
+            Assert.Null(TestDb.Value("select HItemID from CB_ItemMoneyBill_Tmp where HBillSubType=@p0", sKind));
         }
 
         // A product's cost, from the cost rows saved for it: its material cost, and material with labour and outsourcing

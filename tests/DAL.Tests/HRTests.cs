@@ -21,29 +21,29 @@ namespace DAL.Tests
         {
             string s = "";
             ClsPub.CurUserName = "hr";
-            long lReq = PeopleDb.NewID("2301");
+            long lReq = TestDb.NewID("2301");
             string sNo = "EMP" + lReq;
-            PeopleDb.Run("insert into HR_EmpEngageRequestBillMain(HInterID,HBillNo,HDate,HName,HSex,HIDCard) values(@p0,@p1,getdate(),'张三','男','110101')", lReq, sNo);
+            TestDb.Run("insert into HR_EmpEngageRequestBillMain(HInterID,HBillNo,HDate,HName,HSex,HIDCard) values(@p0,@p1,getdate(),'张三','男','110101')", lReq, sNo);
             ClsHR_EmpEngageRequestBill oReq = new ClsHR_EmpEngageRequestBill();
             Assert.True(oReq.InPutBill(lReq, ref s));
             Assert.True(oReq.InPutBill(lReq, ref s));
-            DataTable t = PeopleDb.Rows("select HItemID,HName,HIDCard from Gy_Employee where HNumber=@p0", sNo);
+            DataTable t = TestDb.Rows("select HItemID,HName,HIDCard from Gy_Employee where HNumber=@p0", sNo);
             Assert.Equal(1, t.Rows.Count);
             Assert.Equal("张三", t.Rows[0]["HName"]);
             long lEmp = Convert.ToInt64(t.Rows[0]["HItemID"]);
 
-            long lChange = PeopleDb.NewID("2310");
-            PeopleDb.Run("insert into HR_EmpChangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "CH" + lChange);
-            PeopleDb.Run("insert into HR_EmpChangeBillSub(HInterID,HEntryID,HEmpID,HDeptID,HGroupID,HPostID) values(@p0,1,@p1,21,22,23)", lChange, lEmp);
+            long lChange = TestDb.NewID("2310");
+            TestDb.Run("insert into HR_EmpChangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "CH" + lChange);
+            TestDb.Run("insert into HR_EmpChangeBillSub(HInterID,HEntryID,HEmpID,HDeptID,HGroupID,HPostID) values(@p0,1,@p1,21,22,23)", lChange, lEmp);
             Assert.True(new ClsHR_EmpChangeBill().CheckBill(lChange, ref s));
-            Assert.Equal("hr", PeopleDb.Rows("select HChecker from HR_EmpChangeBillMain where HInterID=@p0", lChange).Rows[0][0]);
-            t = PeopleDb.Rows("select HDeptID,HGroupID,HPostID from Gy_Employee where HItemID=@p0", lEmp);
+            Assert.Equal("hr", TestDb.Rows("select HChecker from HR_EmpChangeBillMain where HInterID=@p0", lChange).Rows[0][0]);
+            t = TestDb.Rows("select HDeptID,HGroupID,HPostID from Gy_Employee where HItemID=@p0", lEmp);
             Assert.Equal(new object[] { 21L, 22L, 23L }, t.Rows[0].ItemArray);
 
-            long lDim = PeopleDb.NewID("2311");
-            PeopleDb.Run("insert into HR_EmpDimissionBillMain(HInterID,HBillNo,HEmpID,HDimissionDate,HDimissionType) values(@p0,@p1,@p2,'2026-11-30','辞职')", lDim, "DM" + lDim, lEmp);
+            long lDim = TestDb.NewID("2311");
+            TestDb.Run("insert into HR_EmpDimissionBillMain(HInterID,HBillNo,HEmpID,HDimissionDate,HDimissionType) values(@p0,@p1,@p2,'2026-11-30','辞职')", lDim, "DM" + lDim, lEmp);
             Assert.True(new ClsHR_EmpDimissionBill().DimissionBill(lDim, ref s));
-            t = PeopleDb.Rows("select HStopflag,HDimissionReason,HDimissionDate from Gy_Employee where HItemID=@p0", lEmp);
+            t = TestDb.Rows("select HStopflag,HDimissionReason,HDimissionDate from Gy_Employee where HItemID=@p0", lEmp);
             Assert.Equal(true, t.Rows[0]["HStopflag"]);
             Assert.Equal("辞职", t.Rows[0]["HDimissionReason"]);
             Assert.Equal(new DateTime(2026, 11, 30), t.Rows[0]["HDimissionDate"]);
@@ -64,10 +64,10 @@ namespace DAL.Tests
             oItem.oModel.HCaption = "夜班补贴";
             Assert.True(oItem.AddNew());
 
-            long lBill = PeopleDb.NewID("2202");
-            PeopleDb.Run("insert into Pay_PayMentBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'2202')", lBill, "PAY" + lBill);
-            PeopleDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay," + sCol + ") values(@p0,1,'张三',3000,120.5)", lBill);
-            PeopleDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay) values(@p0,2,'李四',2800)", lBill);
+            long lBill = TestDb.NewID("2202");
+            TestDb.Run("insert into Pay_PayMentBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'2202')", lBill, "PAY" + lBill);
+            TestDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay," + sCol + ") values(@p0,1,'张三',3000,120.5)", lBill);
+            TestDb.Run("insert into Pay_PayMentBillSub(HInterID,HEntryID,HEmpName,HRelPay) values(@p0,2,'李四',2800)", lBill);
 
             ClsPay_PayMentBill oPay = new ClsPay_PayMentBill();
             Assert.True(oPay.ShowBill(lBill, ref s));
@@ -80,12 +80,12 @@ namespace DAL.Tests
             Assert.True(oPay.DetailColl[0].HPayStatus);
             Assert.False(oPay.DetailColl[1].HPayStatus);
 
-            PeopleDb.Run("update Pay_PayMentBillSub set HRelationQty=1 where HInterID=@p0 and HEntryID=2", lBill);
+            TestDb.Run("update Pay_PayMentBillSub set HRelationQty=1 where HInterID=@p0 and HEntryID=2", lBill);
             Assert.False(oPay.AbandonPayFlag(lBill, 1, "退回", ref s));
-            Assert.Equal(1, Convert.ToInt32(PeopleDb.Rows("select HPayStatus from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill).Rows[0][0]));
-            PeopleDb.Run("update Pay_PayMentBillSub set HRelationQty=0 where HInterID=@p0", lBill);
+            Assert.Equal(1, Convert.ToInt32(TestDb.Rows("select HPayStatus from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill).Rows[0][0]));
+            TestDb.Run("update Pay_PayMentBillSub set HRelationQty=0 where HInterID=@p0", lBill);
             Assert.True(oPay.AbandonPayFlag(lBill, 1, "退回", ref s), s);
-            DataTable t = PeopleDb.Rows("select HPayStatus,HPayType,HUnPayRemark from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill);
+            DataTable t = TestDb.Rows("select HPayStatus,HPayType,HUnPayRemark from Pay_PayMentBillSub where HInterID=@p0 and HEntryID=1", lBill);
             Assert.Equal(new object[] { (short)0, "现金", "退回" }, t.Rows[0].ItemArray);
         }
 
@@ -96,15 +96,15 @@ namespace DAL.Tests
         {
             string s = "";
             ClsPub.CurUserName = "pay";
-            long lMater = PeopleDb.NewID("PM");
-            PeopleDb.Run("insert into Gy_ProcPrice(HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,0,0.5,100)", lMater);
-            long lReq = PeopleDb.NewID("2219");
-            PeopleDb.Run("insert into Pay_ProcPriceRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "PR" + lReq);
-            PeopleDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,@p1,1,0,0.8,120)", lReq, lMater);
-            PeopleDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,2,@p1,2,0,1.2,80)", lReq, lMater);
+            long lMater = TestDb.NewID("PM");
+            TestDb.Run("insert into Gy_ProcPrice(HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,0,0.5,100)", lMater);
+            long lReq = TestDb.NewID("2219");
+            TestDb.Run("insert into Pay_ProcPriceRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "PR" + lReq);
+            TestDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,1,@p1,1,0,0.8,120)", lReq, lMater);
+            TestDb.Run("insert into Pay_ProcPriceRequestBillSub(HInterID,HEntryID,HMaterID,HProcID,HSourceID,HPrice,HFixPrice) values(@p0,2,@p1,2,0,1.2,80)", lReq, lMater);
 
             Assert.True(new ClsPay_ProcPriceRequestBill().CheckBill(lReq, ref s));
-            DataTable t = PeopleDb.Rows("select HProcID,HPrice,HFixPrice,HChecker from Gy_ProcPrice where HMaterID=@p0 order by HProcID", lMater);
+            DataTable t = TestDb.Rows("select HProcID,HPrice,HFixPrice,HChecker from Gy_ProcPrice where HMaterID=@p0 order by HProcID", lMater);
             Assert.Equal(2, t.Rows.Count);
             Assert.Equal(new object[] { 1L, 0.8m, 120m, "pay" }, t.Rows[0].ItemArray);
             Assert.Equal(new object[] { 2L, 1.2m, 80m, "pay" }, t.Rows[1].ItemArray);
@@ -123,7 +123,7 @@ namespace DAL.Tests
             oCtl.oModel.HBasePay = 2500;
             Assert.False(oCtl.HavSameYearPeriod(0, lYear.ToString(), "11"));
             Assert.True(oCtl.AddNew());
-            long lID = Convert.ToInt64(PeopleDb.Rows("select HItemID from Pay_PeriodInfoSet where HYear=@p0 and HPeriod=11", lYear).Rows[0][0]);
+            long lID = Convert.ToInt64(TestDb.Rows("select HItemID from Pay_PeriodInfoSet where HYear=@p0 and HPeriod=11", lYear).Rows[0][0]);
             Assert.True(oCtl.HavSameYearPeriod(0, lYear.ToString(), "11"));
             Assert.False(oCtl.HavSameYearPeriod(lID, lYear.ToString(), "11"));
             Assert.False(oCtl.HavSameYearPeriod(0, lYear.ToString(), "12"));
@@ -141,8 +141,8 @@ namespace DAL.Tests
         {
             string s = "";
             ClsPay_ErrWorkTimesSendBill oSend = new ClsPay_ErrWorkTimesSendBill();
-            long lReq = PeopleDb.NewID("ERQ"), lSend = PeopleDb.NewID(oSend.BillType);
-            PeopleDb.Run("insert into Pay_ErrWorkTimesSendBillMain(HInterID,HBillNo,HSourceInterID,HDeptID,HGroupID,HBillStatus) values(@p0,@p1,@p2,5,6,1)", lSend, "ES" + lSend, lReq);
+            long lReq = TestDb.NewID("ERQ"), lSend = TestDb.NewID(oSend.BillType);
+            TestDb.Run("insert into Pay_ErrWorkTimesSendBillMain(HInterID,HBillNo,HSourceInterID,HDeptID,HGroupID,HBillStatus) values(@p0,@p1,@p2,5,6,1)", lSend, "ES" + lSend, lReq);
             Assert.True(oSend.DeptGroup(5, 6, lReq, lSend, ref s));
             Assert.False(oSend.DeptGroup(5, 6, lReq, 0, ref s));
             Assert.Contains("相同部门班组", s);

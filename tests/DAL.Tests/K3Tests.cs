@@ -8,17 +8,6 @@ namespace DAL.Tests
     // Job 17: the linked K3 system, over the K3 stand-in (stubs/K3) through SQLHelper.ClsCNK3.
     public class K3Tests
     {
-        // runs sSql on the K3 database with the values as @p0, @p1, ...
-        static DataTable K3(string sSql, params object[] values)
-        {
-            SQLHelper.ClsCNK3 oCn = new SQLHelper.ClsCNK3();
-            var para = new System.Data.SqlClient.SqlParameter[values.Length];
-            for (int i = 0; i < values.Length; i++)
-                para[i] = oCn.MakeInParam("@p" + i, values[i] is string ? SqlDbType.VarChar : SqlDbType.BigInt, 50, values[i]);
-            DataSet ds = oCn.RunProcReturn(sSql, para, "t");
-            return ds.Tables.Count == 0 ? null : ds.Tables[0];
-        }
-
         [Fact]
         public void EveryK3InsertOfK3BaseFunRunsOnTheK3Database()
         {
@@ -34,8 +23,8 @@ namespace DAL.Tests
                     new SQLHelper.ClsCNK3().RunProc((string)m.Invoke(null, new[] { oModel, sVersion }));
                 }
             // the task-order header is written for version 12.1 only
-            Assert.Equal(1, K3("select * from ICMO where FBillNo=@p0", sNo).Rows.Count);
-            Assert.Equal(8, K3("select * from ICStockBill where FBillNo=@p0", sNo).Rows.Count);
+            Assert.Equal(1, TestDb.K3("select * from ICMO where FBillNo=@p0", sNo).Rows.Count);
+            Assert.Equal(8, TestDb.K3("select * from ICStockBill where FBillNo=@p0", sNo).Rows.Count);
         }
 
         [Fact]
@@ -48,23 +37,23 @@ namespace DAL.Tests
             string s = "";
             Assert.True(oBill.AddBill(ref s));
             long lID = oBill.omodel1.HInterID;
-            Assert.Equal("P1", K3("select pname from Product_Base where id=@p0", lID).Rows[0][0]);
-            Assert.Equal("cut", K3("select strg1 from Product_gyjd where product_id=@p0", lID).Rows[0][0]);
-            Assert.Equal("steel", K3("select strm1 from Product_material where product_id=@p0", lID).Rows[0][0]);
+            Assert.Equal("P1", TestDb.K3("select pname from Product_Base where id=@p0", lID).Rows[0][0]);
+            Assert.Equal("cut", TestDb.K3("select strg1 from Product_gyjd where product_id=@p0", lID).Rows[0][0]);
+            Assert.Equal("steel", TestDb.K3("select strm1 from Product_material where product_id=@p0", lID).Rows[0][0]);
         }
 
         [Fact]
         public void ReceiptNoticeNumbersAuditAndBarcodes()
         {
             long lID = Environment.TickCount;
-            K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lID, "PN" + lID);
+            TestDb.K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lID, "PN" + lID);
             ClsWeb_BarCodeBill oBill = new ClsWeb_BarCodeBill();
             string s = "";
             Assert.True(oBill.IsExistBillNo(ref s, "PN" + lID, Pub_Class.ClsPub.Enum_BillStatus.isAdd, 0));
             Assert.False(oBill.IsExistBillNo(ref s, "PN" + lID, Pub_Class.ClsPub.Enum_BillStatus.Edit, lID));
 
             Assert.True(oBill.CheckBill(lID, 7, ref s));
-            Assert.Equal(7L, Convert.ToInt64(K3("select FCheckerID from POInStock where FInterID=@p0", lID).Rows[0][0]));
+            Assert.Equal(7L, Convert.ToInt64(TestDb.K3("select FCheckerID from POInStock where FInterID=@p0", lID).Rows[0][0]));
 
             Assert.True(oBill.CheckBarCode(lID, 1));
             oBill.SaveBarCode(5, 1, 25, 10, lID, 1, "PN" + lID, "72");
@@ -73,16 +62,16 @@ namespace DAL.Tests
                 new[] { new System.Data.SqlClient.SqlParameter("@p", lID) }, "t").Tables[0];
             Assert.Equal(new object[] { 10m, 10m, 5m }, new[] { dt.Rows[0][0], dt.Rows[1][0], dt.Rows[2][0] });
 
-            K3("insert into POInStockEntry (FInterID,FEntryID) values (@p0,1)", lID);
+            TestDb.K3("insert into POInStockEntry (FInterID,FEntryID) values (@p0,1)", lID);
             Assert.True(oBill.DeleteBill(lID, ref s), s);
-            Assert.Equal(0, K3("select FInterID from POInStock where FInterID=@p0 union all select FInterID from POInStockEntry where FInterID=@p0", lID).Rows.Count);
+            Assert.Equal(0, TestDb.K3("select FInterID from POInStock where FInterID=@p0 union all select FInterID from POInStockEntry where FInterID=@p0", lID).Rows.Count);
         }
     
         [Fact]
         public void K3UserIsReadThroughTheLinkedView()
         {
             long lID = Environment.TickCount;
-            K3("insert into t_User (FUserID,FName,FDescription) values (@p0,'li',@p1)", lID, "K3" + lID);
+            TestDb.K3("insert into t_User (FUserID,FName,FDescription) values (@p0,'li',@p1)", lID, "K3" + lID);
             ClsK3_User_View oView = new ClsK3_User_View();
             Assert.True(oView.GetInfoByNumber("K3" + lID));
             Assert.Equal("li", oView.omodel.HName);
@@ -94,7 +83,7 @@ namespace DAL.Tests
         public void K3PurchaseOrderLineIsPickedFromItsList()
         {
             long lID = Environment.TickCount;
-            K3("insert into POOrder (FInterID,FBillNo,FTranType) values (@p0,@p1,71);" +
+            TestDb.K3("insert into POOrder (FInterID,FBillNo,FTranType) values (@p0,@p1,71);" +
                "insert into POOrderEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,5,10);insert into POOrderEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,2,5,20)",
                lID, "PO" + lID);
             Cls_S_K3_POOrderBillList oList = new Cls_S_K3_POOrderBillList();
@@ -111,7 +100,7 @@ namespace DAL.Tests
         public void K3RoutingIsShownWithItsOperations()
         {
             long lID = Environment.TickCount;
-            K3("insert into t_Item (FItemID,FNumber,FName) values (@p0,'OP1','cut');" +
+            TestDb.K3("insert into t_Item (FItemID,FNumber,FName) values (@p0,'OP1','cut');" +
                "insert into t_Routing (FInterID,FBillNo,FName,FItemID) values (@p0,@p1,'R',5);" +
                "insert into t_RoutingOper (FInterID,FEntryID,FOperID,FOperSN,FQty) values (@p0,2,@p0,20,4);insert into t_RoutingOper (FInterID,FEntryID,FOperSN) values (@p0,1,10)",
                lID, "RT" + lID);

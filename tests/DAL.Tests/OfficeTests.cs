@@ -28,22 +28,22 @@ namespace DAL.Tests
         public void OpeningMarksReadForTheReader()
         {
             string s = "";
-            long lMsg = PeopleDb.NewID("4510");
-            PeopleDb.Run("insert into OA_EmpMessageBillMain(HInterID,HBillNo,HSendMan,HReceiveMan,HDescription) values(@p0,@p1,'boss','clerk,ann','开会')", lMsg, "MSG" + lMsg);
+            long lMsg = TestDb.NewID("4510");
+            TestDb.Run("insert into OA_EmpMessageBillMain(HInterID,HBillNo,HSendMan,HReceiveMan,HDescription) values(@p0,@p1,'boss','clerk,ann','开会')", lMsg, "MSG" + lMsg);
             ClsPub.CurUserName = "boss";
             Assert.True(new ClsOA_EmpMessageBill().ShowBill(lMsg, ref s), s);
-            Assert.Equal(0, Convert.ToInt32(PeopleDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
+            Assert.Equal(0, Convert.ToInt32(TestDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
             ClsPub.CurUserName = "ann";
             Assert.True(new ClsOA_EmpMessageBill().ShowBill(lMsg, ref s), s);
-            Assert.Equal(1, Convert.ToInt32(PeopleDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
+            Assert.Equal(1, Convert.ToInt32(TestDb.Rows("select HReadFlag from OA_EmpMessageBillMain where HInterID=@p0", lMsg).Rows[0][0]));
 
-            long lLink = PeopleDb.NewID("4501");
-            PeopleDb.Run("insert into OA_WorkLinkBillMain(HInterID,HBillNo,HBillType,HSendMan,HReceiveMan) values(@p0,@p1,'4501','boss','ann')", lLink, "WL" + lLink);
+            long lLink = TestDb.NewID("4501");
+            TestDb.Run("insert into OA_WorkLinkBillMain(HInterID,HBillNo,HBillType,HSendMan,HReceiveMan) values(@p0,@p1,'4501','boss','ann')", lLink, "WL" + lLink);
             Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
             Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
             ClsPub.CurUserName = "bob";
             Assert.True(new ClsOA_WorkLinkBill().ShowBill(lLink, ref s), s);
-            DataTable t = PeopleDb.Rows("select HReceiveMan,HReadFlag from OA_WorkLinkBillSub2 where HInterID=@p0 order by HEntryID", lLink);
+            DataTable t = TestDb.Rows("select HReceiveMan,HReadFlag from OA_WorkLinkBillSub2 where HInterID=@p0 order by HEntryID", lLink);
             Assert.Equal(2, t.Rows.Count);
             Assert.Equal("ann", t.Rows[0]["HReceiveMan"]);
             Assert.Equal("bob", t.Rows[1]["HReceiveMan"]);
@@ -57,16 +57,16 @@ namespace DAL.Tests
         {
             string s = "";
             ClsPub.CurUserName = "oa";
-            long lFile = PeopleDb.NewID("4507"), lReq = PeopleDb.NewID("4520");
-            PeopleDb.Run("insert into OA_ComFileBillMain(HInterID,HBillNo,HBillType,HWord) values(@p0,@p1,'4507','旧制度')", lFile, "CF" + lFile);
-            PeopleDb.Run("insert into OA_ComFileBillSub(HInterID,HEntryID,HReceiveMan) values(@p0,1,5)", lFile);
-            PeopleDb.Run("insert into OA_FileChangeRequestBillMain(HInterID,HBillNo,HBillType,HFileInterID) values(@p0,@p1,'4520',@p2)", lReq, "FC" + lReq, lFile);
+            long lFile = TestDb.NewID("4507"), lReq = TestDb.NewID("4520");
+            TestDb.Run("insert into OA_ComFileBillMain(HInterID,HBillNo,HBillType,HWord) values(@p0,@p1,'4507','旧制度')", lFile, "CF" + lFile);
+            TestDb.Run("insert into OA_ComFileBillSub(HInterID,HEntryID,HReceiveMan) values(@p0,1,5)", lFile);
+            TestDb.Run("insert into OA_FileChangeRequestBillMain(HInterID,HBillNo,HBillType,HFileInterID) values(@p0,@p1,'4520',@p2)", lReq, "FC" + lReq, lFile);
             Assert.True(new ClsOA_ComFileBill().ShowBill(lFile, ref s), s);
 
             Assert.True(new ClsOA_FileChangeRequestBill().CheckBill(lReq, lFile, ref s));
             Assert.False(new ClsOA_ComFileBill().ShowBill(lFile, ref s));
-            Assert.Equal(0, PeopleDb.Rows("select HInterID from OA_ComFileBillSub where HInterID=@p0", lFile).Rows.Count);
-            Assert.Equal("oa", PeopleDb.Rows("select HChecker from OA_FileChangeRequestBillMain where HInterID=@p0", lReq).Rows[0][0]);
+            Assert.Equal(0, TestDb.Rows("select HInterID from OA_ComFileBillSub where HInterID=@p0", lFile).Rows.Count);
+            Assert.Equal("oa", TestDb.Rows("select HChecker from OA_FileChangeRequestBillMain where HInterID=@p0", lReq).Rows[0][0]);
         }
 
         // An injury record comes back with its remark, so that saving it again keeps it.
@@ -91,12 +91,12 @@ namespace DAL.Tests
         {
             string s = "";
             ClsPub.CurUserName = "guard";
-            long lVisit = PeopleDb.NewID(new ClsOF_VisitorBookBill().BillType);
-            PeopleDb.Run("insert into OF_VisitorBookBillMain(HInterID,HBillNo) values(@p0,@p1)", lVisit, "VB" + lVisit);
+            long lVisit = TestDb.NewID(new ClsOF_VisitorBookBill().BillType);
+            TestDb.Run("insert into OF_VisitorBookBillMain(HInterID,HBillNo) values(@p0,@p1)", lVisit, "VB" + lVisit);
             ClsOF_VisitorBookBill oVisit = new ClsOF_VisitorBookBill();
             Assert.True(oVisit.SignBill(lVisit, ref s));
             Assert.True(oVisit.CusOutBill(lVisit, ref s));
-            DataTable t = PeopleDb.Rows("select HSignName,HOutComDate from OF_VisitorBookBillMain where HInterID=@p0", lVisit);
+            DataTable t = TestDb.Rows("select HSignName,HOutComDate from OF_VisitorBookBillMain where HInterID=@p0", lVisit);
             Assert.Equal("guard", t.Rows[0]["HSignName"]);
             Assert.True(Math.Abs((DateTime.Now - (DateTime)t.Rows[0]["HOutComDate"]).TotalMinutes) < 5);
         }
@@ -112,7 +112,7 @@ namespace DAL.Tests
             Assert.True(oCtl.AddNew());
             oCtl.oModel.HExpressPsd = "2222";
             Assert.True(oCtl.AddNew());
-            DataTable t = PeopleDb.Rows("select HItemID,HExpressPsd from OF_ReceiveExpressPassWord where HUserName=@p0", sUser);
+            DataTable t = TestDb.Rows("select HItemID,HExpressPsd from OF_ReceiveExpressPassWord where HUserName=@p0", sUser);
             Assert.Equal(1, t.Rows.Count);
             ClsOF_ReceiveExpressPassWord_View oView = new ClsOF_ReceiveExpressPassWord_View();
             Assert.True(oView.GetInfoByID(Convert.ToInt64(t.Rows[0]["HItemID"])));
@@ -131,7 +131,7 @@ namespace DAL.Tests
             oMsg.omodel.HDescription = sText;
             oMsg.omodel.HBillType = oMsg.BillType;
             Assert.True(oMsg.AddBill(ref s), s);
-            long lID = Convert.ToInt64(PeopleDb.Rows("select HItemID from OA_EmpMinMessage where HDescription=@p0", sText).Rows[0][0]);
+            long lID = Convert.ToInt64(TestDb.Rows("select HItemID from OA_EmpMinMessage where HDescription=@p0", sText).Rows[0][0]);
 
             ClsOA_EmpMinMessage oRead = new ClsOA_EmpMinMessage();
             Assert.True(oRead.ShowBill(lID, ref s));

@@ -62,26 +62,13 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-
-        static DataTable Run(string sSql, params object[] oValues)
-        {
-            DataSet ds = oCn.RunProcReturn(sSql, oValues.Select((v, i) => oCn.MakeInParam("@p" + i, v is string ? SqlDbType.VarChar : SqlDbType.Decimal, 50, v)).ToArray(), "t");
-            return ds.Tables.Count == 0 ? null : ds.Tables[0];
-        }
-
-        static object Value(string sSql, params object[] oValues)
-        {
-            return Run(sSql, oValues).Rows[0][0];
-        }
-
         // A flow card (no AddBill of its own: its rows put in plainly) with one line of 10.
         static long NewFlowCard()
         {
             string s = "";
             long lCard = ClsPub.CreateBillID("3772", ref s);
-            Run("insert into Sc_ProcessExchangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lCard, "FC" + lCard);
-            Run("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lCard);
+            TestDb.Rows("insert into Sc_ProcessExchangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lCard, "FC" + lCard);
+            TestDb.Rows("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lCard);
             return lCard;
         }
 
@@ -98,7 +85,7 @@ namespace DAL.Tests
 
         static double InQty(long lCard)
         {
-            return Convert.ToDouble(Value("select HRelationQty_In from Sc_ProcessExchangeBillSub where HInterID=@p0 and HEntryID=1", lCard));
+            return Convert.ToDouble(TestDb.Value("select HRelationQty_In from Sc_ProcessExchangeBillSub where HInterID=@p0 and HEntryID=1", lCard));
         }
 
         [Fact]
@@ -134,7 +121,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lCard = NewFlowCard(), lOrder = ClsPub.CreateBillID("1602", ref s);
-            Run("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lOrder);
+            TestDb.Rows("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,10)", lOrder);
             ClsSc_StationEntrustInBill oIn = new ClsSc_StationEntrustInBill();
             Sweep.Fill(oIn.omodel, "SE");
             oIn.omodel.HProcExchInterID = lCard;
@@ -143,7 +130,7 @@ namespace DAL.Tests
             oIn.omodel.HWWWorkOrderEntryID = 1;
             oIn.omodel.HQty = 6;
             Assert.True(oIn.AddBill(ref s), s);
-            Func<double> fOrderIn = () => Convert.ToDouble(Value("select HInQty from WW_EntrustWorkOrderBillSub where HInterID=@p0", lOrder));
+            Func<double> fOrderIn = () => Convert.ToDouble(TestDb.Value("select HInQty from WW_EntrustWorkOrderBillSub where HInterID=@p0", lOrder));
             Assert.Equal(6, fOrderIn());
             Assert.Equal(6, InQty(lCard));
 
@@ -161,19 +148,19 @@ namespace DAL.Tests
             // A station-out bill has no AddBill here: its row and its count on the line as its
             // (handheld) save leaves them.
             long lOut = ClsPub.CreateBillID("3793", ref s);
-            Run("insert into Sc_StationOutBillMain(HInterID,HBillNo,HBillType,HProcExchInterID,HProcExchEntryID,HQty) values(@p0,@p1,'3793',@p2,1,7)", lOut, "SO" + lOut, lCard);
-            Run("update Sc_ProcessExchangeBillSub set HRelationQty_Out=7 where HInterID=@p0", lCard);
+            TestDb.Rows("insert into Sc_StationOutBillMain(HInterID,HBillNo,HBillType,HProcExchInterID,HProcExchEntryID,HQty) values(@p0,@p1,'3793',@p2,1,7)", lOut, "SO" + lOut, lCard);
+            TestDb.Rows("update Sc_ProcessExchangeBillSub set HRelationQty_Out=7 where HInterID=@p0", lCard);
 
             ClsSc_StationEntrustOutBill oOut = new ClsSc_StationEntrustOutBill();
             Assert.False(oOut.CheckQty(lOut, 4, 0, ref s));
             Assert.True(oOut.CheckQty(lOut, 3, 0, ref s), s);
             Assert.True(oOut.CheckBill(lOut, ref s), s);
-            Assert.Equal(7, Convert.ToDouble(Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.Equal(7, Convert.ToDouble(TestDb.Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
             Assert.True(oOut.AbandonCheck(lOut, ref s), s);
-            Assert.Equal(0, Convert.ToDouble(Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.Equal(0, Convert.ToDouble(TestDb.Value("select HReportQty from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
 
             Assert.True(new ClsSc_StationOutBill().DeleteBill(lOut, lCard, 1, ref s), s);
-            Assert.Equal(0, Convert.ToDouble(Value("select HRelationQty_Out from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.Equal(0, Convert.ToDouble(TestDb.Value("select HRelationQty_Out from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
             Assert.False(new ClsSc_StationOutBill().ShowBill(lOut, ref s));
         }
 
@@ -188,7 +175,7 @@ namespace DAL.Tests
             Assert.True(oIn.DeleteCheck(lID, "进站", ref s), s);
 
             Assert.True(oIn.CheckBill(lID, ref s), s);
-            Assert.Equal("tester", Value("select HChecker from Sc_StationInBillMain where HInterID=@p0", lID));
+            Assert.Equal("tester", TestDb.Value("select HChecker from Sc_StationInBillMain where HInterID=@p0", lID));
             Assert.False(oIn.DeleteCheck(lID, "进站", ref s));
             Assert.Contains("审核", s);
 
@@ -211,9 +198,9 @@ namespace DAL.Tests
             // The report has no AddBill of its own: its rows are put in as its form saves them, then
             // the form calls AddNewRelation.
             long lRep = ClsPub.CreateBillID("3714", ref s);
-            Run("insert into Sc_ProcessReportMain(HInterID,HBillNo) values(@p0,@p1)", lRep, "PR" + lRep);
-            Run("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,1,@p1,30)", lRep, lIcmo);
-            Run("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,2,@p1,20)", lRep, lIcmo);
+            TestDb.Rows("insert into Sc_ProcessReportMain(HInterID,HBillNo) values(@p0,@p1)", lRep, "PR" + lRep);
+            TestDb.Rows("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,1,@p1,30)", lRep, lIcmo);
+            TestDb.Rows("insert into Sc_ProcessReportSub(HInterID,HEntryID,HICMOInterID,HQty) values(@p0,2,@p1,20)", lRep, lIcmo);
             ClsSc_ProcessReport oRep = new ClsSc_ProcessReport();
             oRep.AddNewRelation(ref s, lRep);
             Assert.Equal(50, fRelation());
@@ -228,7 +215,7 @@ namespace DAL.Tests
         public void ReportedBarcodeIsCountedAndRefusedASecondTime()
         {
             string s = "", sBar = "BC" + Environment.TickCount;
-            Run("insert into Gy_BarCodeBill(HBarCode,HQty,HinitQty) values(@p0,0,8)", sBar);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HQty,HinitQty) values(@p0,0,8)", sBar);
             DataSet ods = new ClsSc_ICMOReportBill().GetInfo(sBar, ref s);
             Assert.Equal(sBar, ods.Tables[0].Rows[0]["HBarCode"]);
             Assert.Equal(0, Convert.ToInt32(ods.Tables[1].Rows[0][0]));
@@ -246,22 +233,22 @@ namespace DAL.Tests
             oRep.omodel.HBillNo = oRep.GetNewBillNo();
             oRep.omodel.HCheckType = "合格";
             Assert.True(oRep.AddBillMul_PDA(lIcmo, ref s), s);
-            Assert.Equal(5, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+            Assert.Equal(5, Convert.ToDouble(TestDb.Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
 
             s = "";
             new ClsSc_ICMOReportBill().GetInfo(sBar, ref s);
             Assert.Equal("条码已汇报！", s);
 
             oRep.DeleteRelation(oRep.omodel.HInterID);
-            Assert.Equal(8, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
-            Assert.Equal("", Convert.ToString(Value("select HBarCodeStatus from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+            Assert.Equal(8, Convert.ToDouble(TestDb.Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+            Assert.Equal("", Convert.ToString(TestDb.Value("select HBarCodeStatus from Gy_BarCodeBill where HBarCode=@p0", sBar)));
 
             // Split (拆) into 3 good and 2 bad: two new reports of the barcode; the source one is voided.
             Assert.True(oRep.AddBill_Cai_PDA(oRep.omodel.HInterID, sBar, 3, 2, ref s), s);
-            Assert.Equal("admin", Value("select HDeleteMan from Sc_ICMOReportBillMain where HInterID=@p0", oRep.omodel.HInterID));
-            Assert.Equal(5, Convert.ToDouble(Value("select sum(s.HQty) from Sc_ICMOReportBillSub s join Sc_ICMOReportBillMain m on m.HInterID=s.HInterID"
+            Assert.Equal("admin", TestDb.Value("select HDeleteMan from Sc_ICMOReportBillMain where HInterID=@p0", oRep.omodel.HInterID));
+            Assert.Equal(5, Convert.ToDouble(TestDb.Value("select sum(s.HQty) from Sc_ICMOReportBillSub s join Sc_ICMOReportBillMain m on m.HInterID=s.HInterID"
                 + " where s.HBarCode=@p0 and m.HCheckType in ('合格','不合格') and m.HInterID<>@p1", sBar, oRep.omodel.HInterID)));
-            Assert.Equal(3, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
+            Assert.Equal(3, Convert.ToDouble(TestDb.Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sBar)));
         }
 
         [Fact]
@@ -273,13 +260,13 @@ namespace DAL.Tests
             oMain.HInterID = ClsPub.CreateBillID(oPack.BillType, ref s);
             oMain.HBarCode_Pack = sPack;
             // The scanned lines are written by the handheld as it scans.
-            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,1,'A',3)", oMain.HInterID);
-            Run("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,2,'B',4)", oMain.HInterID);
+            TestDb.Rows("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,1,'A',3)", oMain.HInterID);
+            TestDb.Rows("insert into Sc_PackUnionBillSub(HInterID,HEntryID,HBarCode,HQty) values(@p0,2,'B',4)", oMain.HInterID);
             Assert.True(oPack.AddBill_PDA(oMain, ref s), s);
             Assert.Equal(2, oPack.GetInfoByID_View(oMain.HInterID, "").Tables[0].Rows.Count);
 
             Assert.True(oPack.CheckBill(oMain.HInterID, ref s), s);
-            Assert.Equal(7, Convert.ToDouble(Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sPack)));
+            Assert.Equal(7, Convert.ToDouble(TestDb.Value("select HQty from Gy_BarCodeBill where HBarCode=@p0", sPack)));
         }
 
         [Fact]
@@ -288,10 +275,10 @@ namespace DAL.Tests
             string s = "";
             // Plan and change bill have no AddBill here: their rows put in as their forms save them.
             long lPlan = ClsPub.CreateBillID("3715", ref s), lChange = ClsPub.CreateBillID("3716", ref s);
-            Run("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + lPlan);
-            Run("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HQty) values(@p0,1,1,10)", lPlan);
-            Run("insert into Sc_ProcessPlanChangeMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "PC" + lChange);
-            Run("insert into Sc_ProcessPlanChangeSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HProcID,HQty) values(@p0,1,@p1,1,2,12)", lChange, lPlan);
+            TestDb.Rows("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + lPlan);
+            TestDb.Rows("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID,HQty) values(@p0,1,1,10)", lPlan);
+            TestDb.Rows("insert into Sc_ProcessPlanChangeMain(HInterID,HBillNo) values(@p0,@p1)", lChange, "PC" + lChange);
+            TestDb.Rows("insert into Sc_ProcessPlanChangeSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HProcID,HQty) values(@p0,1,@p1,1,2,12)", lChange, lPlan);
 
             ClsSc_ProcessPlanChange oChange = new ClsSc_ProcessPlanChange();
             Assert.True(oChange.ChangeBill(lChange, ref s), s);
@@ -313,7 +300,7 @@ namespace DAL.Tests
             Assert.True(oIcmo.AddBill(ref s), s);
             // The daily plan has no save of its own here: its row put in as the planning form writes it.
             long lPlan = ClsPub.CreateBillID("3708", ref s);
-            Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HDeptID,HSourceID,HDate,HPlanBeginDate,HPlanEndDate,HPlanQty,HDeleteMan)"
+            TestDb.Rows("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HDeptID,HSourceID,HDate,HPlanBeginDate,HPlanEndDate,HPlanQty,HDeleteMan)"
                 + " values(@p0,@p0,@p1,@p2,7,@p3,@p3,@p3,40,'')", lPlan, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
             ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
             Assert.True(oSort.ShowBill(lPlan, ref s), s);
@@ -328,7 +315,7 @@ namespace DAL.Tests
             Assert.True(oSort.Sub_GetICMOSortClose(lPlan, ref s));
 
             // A closed work order's plans are no longer shown.
-            Run("update Sc_ICMOBillMain set HCloseMan='tester' where HInterID=@p0", oIcmo.omodel.HInterID);
+            TestDb.Rows("update Sc_ICMOBillMain set HCloseMan='tester' where HInterID=@p0", oIcmo.omodel.HInterID);
             Assert.False(new ClsSc_ICMOSortBill().ShowBill(lPlan, ref s));
         }
 
@@ -339,8 +326,8 @@ namespace DAL.Tests
             long lDept = 700000 + Environment.TickCount % 100000;
             // A BOM of 2 of the product taking 3 of material 5 with 50% waste (BOM rows put in plainly).
             long lBom = ClsPub.CreateBillID("BOM", ref s) + 700000;
-            Run("insert into Gy_ICBomBillMain(HInterID,HMaterID,HQty) values(@p0,1,2)", lBom);
-            Run("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,1,5,3,50)", lBom);
+            TestDb.Rows("insert into Gy_ICBomBillMain(HInterID,HMaterID,HQty) values(@p0,1,2)", lBom);
+            TestDb.Rows("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,1,5,3,50)", lBom);
             ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
             Sweep.Fill(oIcmo.omodel, "WO");
             oIcmo.omodel.HBomID = lBom;
@@ -351,7 +338,7 @@ namespace DAL.Tests
             Assert.Equal("本任务单已经生成投料单！", s);
 
             // A daily plan of 4 of it: 4 x 3/2 x 1.5 to feed.
-            Run("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HICMOBillNo,HDeptID,HDate,HSplitPlanQty,HDeleteMan) values(@p0,@p0,@p1,'WO',@p2,@p3,4,'')",
+            TestDb.Rows("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HICMOBillNo,HDeptID,HDate,HSplitPlanQty,HDeleteMan) values(@p0,@p0,@p1,'WO',@p2,@p3,4,'')",
                 lDept, oIcmo.omodel.HInterID, lDept, DateTime.Today.ToString("yyyy-MM-dd"));
             ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
             oSort.FillData(lDept);

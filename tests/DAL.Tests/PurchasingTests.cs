@@ -79,7 +79,7 @@ namespace DAL.Tests
             Line(oInvoice.MvarItemKeySub, lInvoice, 1, 4, 40, lStock, 1);
             oInvoice.AddNewRelation(ref s, lInvoice);
             Assert.Equal(4, Relation("Kf_ICStockBillSub", lStock, 1));
-            Assert.Equal(40.0, Convert.ToDouble(Value("select HRelationMoney from Kf_ICStockBillSub where HInterID=@p0", lStock)));
+            Assert.Equal(40.0, Convert.ToDouble(TestDb.Value("select HRelationMoney from Kf_ICStockBillSub where HInterID=@p0", lStock)));
 
             Assert.True(new ClsCg_InvoiceBill().DeleteBill(lInvoice, ref s), s);
             Assert.Equal(0, Relation("Kf_ICStockBillSub", lStock, 1));
@@ -96,12 +96,12 @@ namespace DAL.Tests
             long lSup = 800000 + Environment.TickCount % 100000, lMater = lSup + 1;
             ClsCg_PORequestPriceBill oBill = new ClsCg_PORequestPriceBill();
             long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HSupID", lSup);
-            Sql("insert into Cg_PORequestPriceBillSub(HInterID,HEntryID,HMaterID,HOldPrice,HPrice) values(@p0,1,@p1,@p2,@p3)", lID, lMater, 10.0, 12.5);
+            TestDb.Rows("insert into Cg_PORequestPriceBillSub(HInterID,HEntryID,HMaterID,HOldPrice,HPrice) values(@p0,1,@p1,@p2,@p3)", lID, lMater, 10.0, 12.5);
             Assert.Equal(0, oBill.GetNewPrice(lSup, lMater));
 
             Assert.True(oBill.CheckBill(lID, ref s), s);
             Assert.Equal(12.5, oBill.GetNewPrice(lSup, lMater));
-            Assert.Equal("buyer", Value("select HChecker from Cg_PORequestPriceBillMain where HInterID=@p0", lID));
+            Assert.Equal("buyer", TestDb.Value("select HChecker from Cg_PORequestPriceBillMain where HInterID=@p0", lID));
             Assert.ThrowsAny<Exception>(() => oBill.CheckBill(lID, ref s));
 
             Assert.True(oBill.EntryClose(lID, 1, ref s), s);
@@ -125,17 +125,17 @@ namespace DAL.Tests
             string s = "";
             ClsPub.CurUserName = "ww";
             long lBom = Header("Gy_ICBomBillMain", "BOM", ",HQty", 2.0);
-            Sql("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,1,@p1,@p2,@p3)", lBom, 9001L, 3.0, 0.0);
-            Sql("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,2,@p1,@p2,@p3)", lBom, 9002L, 1.0, 10.0);
+            TestDb.Rows("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,1,@p1,@p2,@p3)", lBom, 9001L, 3.0, 0.0);
+            TestDb.Rows("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HQty,HWasteRate) values(@p0,2,@p1,@p2,@p3)", lBom, 9002L, 1.0, 10.0);
             ClsWW_EntrustOrderBill oOrder = new ClsWW_EntrustOrderBill();
             long lOrder = Header(oOrder.MvarItemKey, oOrder.BillType);
-            Sql("insert into WW_EntrustOrderBillSub(HInterID,HEntryID,HBomID,HQty) values(@p0,1,@p1,@p2)", lOrder, lBom, 4.0);
+            TestDb.Rows("insert into WW_EntrustOrderBillSub(HInterID,HEntryID,HBomID,HQty) values(@p0,1,@p1,@p2)", lOrder, lBom, 4.0);
 
             Assert.True(oOrder.GetWWOrderList(lOrder, ref s), s);
-            Assert.Equal(2, Sql("select HInterID from Sc_PPBomBillSub where HSourceInterID=@p0 and HSourceEntryID=1", lOrder).Rows.Count);
-            Assert.Equal(6.0, Convert.ToDouble(Value("select HQtyMust from Sc_PPBomBillSub where HSourceInterID=@p0 and HMaterID=9001", lOrder)));
-            Assert.Equal(2.2, Convert.ToDouble(Value("select HQtyMust from Sc_PPBomBillSub where HSourceInterID=@p0 and HMaterID=9002", lOrder)), 6);
-            Assert.Equal("ww", Value("select m.HMaker from Sc_ppbomBillmain m join Sc_PPBomBillSub s on s.HInterID=m.HInterID where s.HSourceInterID=@p0 limit 1", lOrder));
+            Assert.Equal(2, TestDb.Rows("select HInterID from Sc_PPBomBillSub where HSourceInterID=@p0 and HSourceEntryID=1", lOrder).Rows.Count);
+            Assert.Equal(6.0, Convert.ToDouble(TestDb.Value("select HQtyMust from Sc_PPBomBillSub where HSourceInterID=@p0 and HMaterID=9001", lOrder)));
+            Assert.Equal(2.2, Convert.ToDouble(TestDb.Value("select HQtyMust from Sc_PPBomBillSub where HSourceInterID=@p0 and HMaterID=9002", lOrder)), 6);
+            Assert.Equal("ww", TestDb.Value("select m.HMaker from Sc_ppbomBillmain m join Sc_PPBomBillSub s on s.HInterID=m.HInterID where s.HSourceInterID=@p0 limit 1", lOrder));
 
             Assert.False(oOrder.AddPPBom(lOrder, 1, ref s));
             Assert.Equal("本单已经生成投料单！", s);
@@ -148,16 +148,16 @@ namespace DAL.Tests
         {
             string s = "";
             long lCard = Header("Sc_ProcessExchangeBillMain", "3772");
-            Sql("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HQty,HRelationQty_WWOrder) values(@p0,1,@p1,@p2)", lCard, 10.0, 3.0);
+            TestDb.Rows("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HQty,HRelationQty_WWOrder) values(@p0,1,@p1,@p2)", lCard, 10.0, 3.0);
             ClsWW_EntrustWorkOrderBill oWork = new ClsWW_EntrustWorkOrderBill();
             long lWork = Header(oWork.MvarItemKey, oWork.BillType);
-            Sql("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty,HSourceInterID,HSourceEntryID) values(@p0,1,@p1,@p2,1)", lWork, 3.0, lCard);
+            TestDb.Rows("insert into WW_EntrustWorkOrderBillSub(HInterID,HEntryID,HQty,HSourceInterID,HSourceEntryID) values(@p0,1,@p1,@p2,1)", lWork, 3.0, lCard);
 
             Assert.True(oWork.Set_PrintQty(lWork));
             Assert.True(oWork.ShowBill(lWork, ref s), s);
-            Assert.Equal(1, Convert.ToInt32(Value("select HPrintQty from WW_EntrustWorkOrderBillMain where HInterID=@p0", lWork)));
+            Assert.Equal(1, Convert.ToInt32(TestDb.Value("select HPrintQty from WW_EntrustWorkOrderBillMain where HInterID=@p0", lWork)));
             Assert.True(oWork.DeleteBill(lWork, ref s), s);
-            Assert.Equal(0.0, Convert.ToDouble(Value("select HRelationQty_WWOrder from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
+            Assert.Equal(0.0, Convert.ToDouble(TestDb.Value("select HRelationQty_WWOrder from Sc_ProcessExchangeBillSub where HInterID=@p0", lCard)));
             Assert.False(new ClsWW_EntrustWorkOrderBill().ShowBill(lWork, ref s));
         }
     }

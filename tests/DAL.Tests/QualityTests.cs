@@ -10,19 +10,11 @@ namespace DAL.Tests
     // Job 14: quality, equipment, service, projects, MI.
     public class QualityTests : IDisposable
     {
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
         readonly string sUser = ClsPub.CurUserName;
 
         public void Dispose()
         {
             ClsPub.CurUserName = sUser;   // the user signed in is shared by the other tests
-        }
-
-        static DataTable Sql(string sSql, params object[] values)
-        {
-            return oCn.RunProcReturn(sSql, values.Select((v, i) => v is string
-                ? oCn.MakeInParam("@p" + i, SqlDbType.VarChar, 100, v)
-                : oCn.MakeInParam("@p" + i, SqlDbType.BigInt, 8, v)).ToArray(), "t").Tables.Cast<DataTable>().FirstOrDefault();
         }
 
         [Fact]
@@ -57,10 +49,10 @@ namespace DAL.Tests
             string s = "";
             lCard = ClsPub.CreateBillID(new ClsSc_ProcessExchangeBill().BillType, ref s);
             long lID = ClsPub.CreateBillID(new ClsQC_NoPassProdCheckBill().BillType, ref s);
-            Sql("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HRelationQty_Bad) values(@p0,1,3)", lCard);
-            Sql("insert into QC_NoPassProdCheckBillMain(HInterID,HBillNo,HBillStatus,HBadQty,HProcExchInterID,HProcExchEntryID) values(@p0,@p1,1,3,@p2,1)",
+            TestDb.Rows("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HRelationQty_Bad) values(@p0,1,3)", lCard);
+            TestDb.Rows("insert into QC_NoPassProdCheckBillMain(HInterID,HBillNo,HBillStatus,HBadQty,HProcExchInterID,HProcExchEntryID) values(@p0,@p1,1,3,@p2,1)",
                 lID, "NP" + lID, lCard);
-            Sql("insert into QC_NoPassProdCheckBillSub(HInterID,HEntryID,HBadQty) values(@p0,1,3)", lID);
+            TestDb.Rows("insert into QC_NoPassProdCheckBillSub(HInterID,HEntryID,HBadQty) values(@p0,1,3)", lID);
             return lID;
         }
 
@@ -70,7 +62,7 @@ namespace DAL.Tests
             string s = "";
             long lCard, lID = NewReview(out lCard);
             Assert.True(new ClsQC_NoPassProdCheckBill().DeleteBill(lID, ref s), s);
-            Assert.Equal(0m, Sql("select HRelationQty_Bad from Sc_ProcessExchangeBillSub where HInterID=@p0 and HEntryID=1", lCard).Rows[0][0]);
+            Assert.Equal(0m, TestDb.Rows("select HRelationQty_Bad from Sc_ProcessExchangeBillSub where HInterID=@p0 and HEntryID=1", lCard).Rows[0][0]);
             Assert.False(new ClsQC_NoPassProdCheckBill().ShowBill(lID, ref s));
         }
 
@@ -87,7 +79,7 @@ namespace DAL.Tests
             Assert.Equal(2, oBill.omodel.HBillStatus);
             Assert.True(oBill.UnCheck(lID, ref s));
 
-            Sql("insert into Sc_StationInBillMain(HInterID,HBillNo,HProcExchInterID,HProcExchEntryID) values(@p0,@p1,@p2,2)", lID, "SI" + lID, lCard);
+            TestDb.Rows("insert into Sc_StationInBillMain(HInterID,HBillNo,HProcExchInterID,HProcExchEntryID) values(@p0,@p1,@p2,2)", lID, "SI" + lID, lCard);
             Assert.False(oBill.UnCheck(lID, ref s));
             Assert.Equal("下道工序已经进站扫描，不允许反审核！", s);
 
@@ -106,7 +98,7 @@ namespace DAL.Tests
                 string s = "";
                 ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                 long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
-                Sql("insert into " + oBill.MvarItemKey + "(HInterID,HBillNo) values(@p0,@p1)", lID, "CK" + lID);
+                TestDb.Rows("insert into " + oBill.MvarItemKey + "(HInterID,HBillNo) values(@p0,@p1)", lID, "CK" + lID);
                 Assert.True((bool)t.GetMethod("CheckBill").Invoke(oBill, new object[] { lID, s }), t.Name);
                 Assert.True(oBill.ShowBill(lID, ref s), t.Name + ": " + s);
                 Assert.Equal("checker", Sweep.Get(Sweep.Get(oBill, "omodel") ?? Sweep.Get(oBill, "oModel"), "HChecker"));

@@ -12,23 +12,7 @@ namespace DAL.Tests
     // the value) builds the SQL that the list then runs.
     public class QueryDialogTests
     {
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
         static int iSeed = Environment.TickCount % 100000;
-
-        static void Exec(string sSql, params object[] a)
-        {
-            List<System.Data.SqlClient.SqlParameter> l = new List<System.Data.SqlClient.SqlParameter>();
-            for (int i = 0; i < a.Length; i++)
-                l.Add(oCn.MakeInParam("@p" + i, a[i] is string ? SqlDbType.VarChar : SqlDbType.Float, 50, a[i]));
-            oCn.RunProcReturn(sSql, l.ToArray(), "t");
-        }
-
-        static DataTable Rows(string sSql)
-        {
-            DataSet ds = oCn.RunProcReturn(sSql, "t", ref Pub_Class.ClsPub.sExeReturnInfo);
-            Assert.True(ds != null, Pub_Class.ClsPub.sExeReturnInfo);
-            return ds.Tables[0];
-        }
 
         /// <summary>Shows the dialog over the view; fill works its condition grid, then OK is clicked.</summary>
         static Pub_Control.frmBillQueryCondition_Base Show(Pub_Control.frmBillQueryCondition_Base f, string sView,
@@ -65,8 +49,8 @@ namespace DAL.Tests
             string sNo = "QD" + (++iSeed);
             for (int i = 1; i <= 3; i++)
             {
-                Exec("insert into Xs_SeOrderBillMain(HInterID,HBillNo,HChecker) values(@p0,@p1,'x')", (double)(900000000 + iSeed * 10 + i), sNo + "-" + i);
-                Exec("insert into Xs_SeOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", (double)(900000000 + iSeed * 10 + i));
+                TestDb.Run("insert into Xs_SeOrderBillMain(HInterID,HBillNo,HChecker) values(@p0,@p1,'x')", (double)(900000000 + iSeed * 10 + i), sNo + "-" + i);
+                TestDb.Run("insert into Xs_SeOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", (double)(900000000 + iSeed * 10 + i));
             }
             foreach (Pub_Control.frmBillQueryCondition_Base f in new Pub_Control.frmBillQueryCondition_Base[] { new frmBillQueryCondition_New(), new frm_S_BillQueryCondition_New() })
             {
@@ -81,7 +65,7 @@ namespace DAL.Tests
                 });
                 Assert.Equal("select * from h_v_Xs_SeOrderBillList where 1=1 and (单据号 = '" + sNo + "-1' or 单据号 = '" + sNo + "-3' or (单据号 like '%it''s%'))", f.SqlStr);
                 // The list runs the dialog's SQL with its own conditions after it (frmHlpBillList.Display).
-                Assert.Equal(new[] { sNo + "-1", sNo + "-3" }, Rows(f.SqlStr + " and isnull(审核人,'')<>'' order by 单据号").Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
+                Assert.Equal(new[] { sNo + "-1", sNo + "-3" }, TestDb.Rows(f.SqlStr + " and isnull(审核人,'')<>'' order by 单据号").Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
             }
 
             // Cancel builds nothing.
@@ -110,10 +94,10 @@ namespace DAL.Tests
         {
             // 工序: the process picker (frmHlpInfo_View over Gy_Process); the picked name is the condition.
             string sProc = "QP" + (++iSeed);
-            Exec("insert into Gy_Process(HNumber,HName,HStopflag) values(@p0,@p0,0)", sProc);
-            long lProc = Convert.ToInt64(oCn.RunProcReturn("select HItemID from Gy_Process where HNumber=@p0", new[] { oCn.MakeInParam("@p0", SqlDbType.VarChar, 50, sProc) }, "t").Tables[0].Rows[0][0]);
-            Exec("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", (double)(910000000 + iSeed), sProc);
-            Exec("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID) values(@p0,1,@p1)", (double)(910000000 + iSeed), (double)lProc);
+            TestDb.Run("insert into Gy_Process(HNumber,HName,HStopflag) values(@p0,@p0,0)", sProc);
+            long lProc = Convert.ToInt64(TestDb.Value("select HItemID from Gy_Process where HNumber=@p0", sProc));
+            TestDb.Run("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", (double)(910000000 + iSeed), sProc);
+            TestDb.Run("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HProcID) values(@p0,1,@p1)", (double)(910000000 + iSeed), (double)lProc);
 
             frm_S_BillQueryCondition_New f = new frm_S_BillQueryCondition_New();
             Show(f, "h_v_Sc_ProcessPlanList", g => { Set(g, 0, "并且", "工序", "=", ""); F7(g, 0); }, d =>
@@ -124,7 +108,7 @@ namespace DAL.Tests
                     FormDriver.Click(x, "cmdOK");
                 }));
             Assert.Equal("select * from h_v_Sc_ProcessPlanList where 1=1 and (工序 = '" + sProc + "')", f.SqlStr);
-            Assert.Equal(new[] { sProc }, Rows(f.SqlStr).Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
+            Assert.Equal(new[] { sProc }, TestDb.Rows(f.SqlStr).Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
 
             // 日期: the date picker; the picked day is the condition.
             frmBillQueryCondition_New f2 = new frmBillQueryCondition_New();
@@ -132,7 +116,7 @@ namespace DAL.Tests
             Show(f2, "h_v_Sc_ProcessPlanList", g => { Set(g, 0, "并且", "日期", ">=", ""); F7(g, 0); }, d =>
                 d.On<DBUtility.FrmSelectDate>(x => { x.MC1.SetDate(tDay); FormDriver.Click(x, "cmdOK"); }));
             Assert.Equal("select * from h_v_Sc_ProcessPlanList where 1=1 and (日期 >= '" + tDay.ToShortDateString() + "')", f2.SqlStr);
-            Rows(f2.SqlStr);
+            TestDb.Rows(f2.SqlStr);
         }
 
         [Fact]
@@ -140,10 +124,10 @@ namespace DAL.Tests
         {
             // 仓库代码: the warehouse picker (ClsIF_Warehouse_View); the picked warehouse's code is the value.
             string sWh = "QW" + (++iSeed);
-            Exec("insert into Gy_Warehouse(HNumber,HName,HStopflag) values(@p0,@p1,0)", sWh, sWh + "仓");
-            long lWh = Convert.ToInt64(oCn.RunProcReturn("select HItemID from Gy_Warehouse where HNumber=@p0", new[] { oCn.MakeInParam("@p0", SqlDbType.VarChar, 50, sWh) }, "t").Tables[0].Rows[0][0]);
-            Exec("insert into Kf_ICStockBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1201')", (double)(930000000 + iSeed), sWh);
-            Exec("insert into Kf_ICStockBillSub(HInterID,HEntryID,HQty,HWHID) values(@p0,1,5,@p1)", (double)(930000000 + iSeed), (double)lWh);
+            TestDb.Run("insert into Gy_Warehouse(HNumber,HName,HStopflag) values(@p0,@p1,0)", sWh, sWh + "仓");
+            long lWh = Convert.ToInt64(TestDb.Value("select HItemID from Gy_Warehouse where HNumber=@p0", sWh));
+            TestDb.Run("insert into Kf_ICStockBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1201')", (double)(930000000 + iSeed), sWh);
+            TestDb.Run("insert into Kf_ICStockBillSub(HInterID,HEntryID,HQty,HWHID) values(@p0,1,5,@p1)", (double)(930000000 + iSeed), (double)lWh);
             foreach (Pub_Control.frmBillQueryCondition_Base f in new Pub_Control.frmBillQueryCondition_Base[] { new frmBillQueryCondition_New(), new frm_S_BillQueryCondition_New() })
             {
                 object oCell = null;
@@ -154,7 +138,7 @@ namespace DAL.Tests
                         FormDriver.Click(x, "cmdOK");
                     }));
                 Assert.Equal(sWh, oCell);
-                Assert.Equal(new[] { sWh }, Rows(f.SqlStr).Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
+                Assert.Equal(new[] { sWh }, TestDb.Rows(f.SqlStr).Rows.Cast<DataRow>().Select(r => (string)r["单据号"]));
             }
         }
 
@@ -165,8 +149,8 @@ namespace DAL.Tests
             string sNo = "QL" + (++iSeed);
             for (int i = 1; i <= 2; i++)
             {
-                Exec("insert into Xs_SeOrderBillMain(HInterID,HBillNo,HChecker) values(@p0,@p1,'x')", (double)(920000000 + iSeed * 10 + i), sNo + "-" + i);
-                Exec("insert into Xs_SeOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", (double)(920000000 + iSeed * 10 + i));
+                TestDb.Run("insert into Xs_SeOrderBillMain(HInterID,HBillNo,HChecker) values(@p0,@p1,'x')", (double)(920000000 + iSeed * 10 + i), sNo + "-" + i);
+                TestDb.Run("insert into Xs_SeOrderBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", (double)(920000000 + iSeed * 10 + i));
             }
             Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
             List<string> lShown = new List<string>();

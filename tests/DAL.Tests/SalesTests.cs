@@ -59,7 +59,7 @@ namespace DAL.Tests
             Assert.True(Closed(lOrder));
             Assert.True(new ClsXs_SeOutStockBill().DeleteBill(lOut, ref s), s);
             Assert.Equal(0, Relation(oOrder.MvarItemKeySub, lOrder, 1));
-            Assert.Equal(0.0, Convert.ToDouble(Value("select HRelationMoney from Xs_SeOrderBillSub where HInterID=@p0", lOrder)));
+            Assert.Equal(0.0, Convert.ToDouble(TestDb.Value("select HRelationMoney from Xs_SeOrderBillSub where HInterID=@p0", lOrder)));
             Assert.False(Closed(lOrder));
             Assert.False(oOrder.isUse(lOrder, ref s));
         }
@@ -104,7 +104,7 @@ namespace DAL.Tests
             ClsXs_SellPlanExecuteBill oExec = new ClsXs_SellPlanExecuteBill();
             long lExec = Header(oExec.MvarItemKey, oExec.BillType);
             Line(oExec.MvarItemKeySub, lExec, 1, 6, 60, lPlan, 1);
-            Sql("update Xs_SellPlanBillSub set HRelationQty=6, HRelationMoney=60 where HInterID=@p0", lPlan); // as the save posted it
+            TestDb.Rows("update Xs_SellPlanBillSub set HRelationQty=6, HRelationMoney=60 where HInterID=@p0", lPlan); // as the save posted it
 
             Assert.True(oExec.DeleteBill(lExec, ref s), s);
             Assert.Equal(0, Relation("Xs_SellPlanBillSub", lPlan, 1));
@@ -129,7 +129,7 @@ namespace DAL.Tests
             Assert.Equal(50, oOrder.DetailColl.Find(l => l.HEntryID == 1).HMoney);
             Assert.Equal(20, oOrder.DetailColl.Find(l => l.HEntryID == 2).HMoney);
             Assert.Equal("sales", oOrder.omodel.HUpDater);
-            Assert.Equal(1, Convert.ToInt32(Value("select HPrintQty from Xs_SeOrderBillMain where HInterID=@p0", lOrder)));
+            Assert.Equal(1, Convert.ToInt32(TestDb.Value("select HPrintQty from Xs_SeOrderBillMain where HInterID=@p0", lOrder)));
         }
 
         // A quotation is found by the source it was drawn from: the latest of its quotations, with its lines.
@@ -139,9 +139,9 @@ namespace DAL.Tests
             string s = "", sSource = No("");
             ClsXs_SeQuotationBill oBill = new ClsXs_SeQuotationBill();
             long lOld = Header(oBill.MvarItemKey, oBill.BillType), lNew = Header(oBill.MvarItemKey, oBill.BillType);
-            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lOld, sSource, 1.0);
-            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lNew, sSource, 2.0);
-            Sql("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,2,@p1,@p2)", lNew, sSource, 3.0);
+            TestDb.Rows("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lOld, sSource, 1.0);
+            TestDb.Rows("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,1,@p1,@p2)", lNew, sSource, 2.0);
+            TestDb.Rows("insert into Xs_SeQuotationBillSub(HInterID,HEntryID,HSourceInterID,HQty) values(@p0,2,@p1,@p2)", lNew, sSource, 3.0);
 
             Assert.True(oBill.ShowBill_SourceInterID(sSource, ref s), s);
             Assert.Equal(lNew, oBill.omodel.HInterID);
@@ -158,8 +158,8 @@ namespace DAL.Tests
             ClsXs_SaleCutPriceBill oBill = new ClsXs_SaleCutPriceBill();
             long lID = Header(oBill.MvarItemKey, oBill.BillType);
             Assert.True(oBill.CheckBill(lID, ref s), s);
-            Assert.Equal("auditor", Value("select HChecker from Xs_SaleCutPriceBillMain where HInterID=@p0", lID));
-            Assert.Equal(DateTime.Today, Convert.ToDateTime(Value("select HCheckDate from Xs_SaleCutPriceBillMain where HInterID=@p0", lID)).Date);
+            Assert.Equal("auditor", TestDb.Value("select HChecker from Xs_SaleCutPriceBillMain where HInterID=@p0", lID));
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(TestDb.Value("select HCheckDate from Xs_SaleCutPriceBillMain where HInterID=@p0", lID)).Date);
         }
 
         // The sample requirement sheet: saving starts its sign-off chain at the manager; each sign-off moves it on, an unknown
@@ -191,7 +191,7 @@ namespace DAL.Tests
             Assert.True(oLoad.CloseBill(sNo, ref s), s);
             Assert.False(new ClsXs_SeSampleBill_Extend_Ctl().ShowBill(sNo, ref s));
             Assert.True(oLoad.DeleteBill(oLoad.omodel.HItemID, ref s), s);
-            Assert.Null(Value("select HItemID from Xs_SeSampleBill_Extend where HBillNo=@p0", sNo));
+            Assert.Null(TestDb.Value("select HItemID from Xs_SeSampleBill_Extend where HBillNo=@p0", sNo));
         }
     }
 }

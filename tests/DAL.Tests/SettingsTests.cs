@@ -10,7 +10,6 @@ namespace DAL.Tests
     // Job 18: system settings, imports, info boards, accounting periods.
     public class SettingsTests : IDisposable
     {
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
         static readonly int iKey = Environment.TickCount % 100000;
         readonly string sUser = ClsPub.CurUserName;
 
@@ -18,14 +17,7 @@ namespace DAL.Tests
         public void Dispose()
         {
             ClsPub.CurUserName = sUser;
-            Sql("delete from Gy_DuSubsidyItem where HNumber like @p0", "IM" + iKey + "%");
-        }
-
-        static DataTable Sql(string sSql, params object[] values)
-        {
-            return oCn.RunProcReturn(sSql, values.Select((v, i) => v is string
-                ? oCn.MakeInParam("@p" + i, SqlDbType.VarChar, 100, v)
-                : oCn.MakeInParam("@p" + i, SqlDbType.BigInt, 8, v)).ToArray(), "t").Tables.Cast<DataTable>().FirstOrDefault();
+            TestDb.Rows("delete from Gy_DuSubsidyItem where HNumber like @p0", "IM" + iKey + "%");
         }
 
         [Fact]
@@ -58,15 +50,15 @@ namespace DAL.Tests
         {
             string[] sFields = { "HEmpID", "HQty", "HMoney" };
             for (int i = 0; i < sFields.Length; i++)
-                Sql("insert into Gy_DuSubsidyItem(HNumber,HName,HSno,HSQLColumnName) values(@p0,@p1,@p2,@p3)", "IM" + iKey + i, "列" + iKey + i, (long)i + 1, sFields[i]);
+                TestDb.Rows("insert into Gy_DuSubsidyItem(HNumber,HName,HSno,HSQLColumnName) values(@p0,@p1,@p2,@p3)", "IM" + iKey + i, "列" + iKey + i, (long)i + 1, sFields[i]);
             BaseSet.ClsGy_DataInTmp_DuSubsidyItem oImport = new BaseSet.ClsGy_DataInTmp_DuSubsidyItem();
             for (int i = 0; i < sFields.Length; i++)
                 Assert.Equal(sFields[i], oImport.GetInfoByName("列" + iKey + i, i + 1));
             Assert.Equal("", oImport.GetInfoByName("列" + iKey + "0", 2));
 
             // The function table behind it: codes are unique, a function with children is a parent.
-            Sql("insert into Xt_Xtgnb(id,sjgnbm,gnbm) values(@p0,'',@p1)", (long)iKey, "F" + iKey);
-            Sql("insert into Xt_Xtgnb(id,sjgnbm,gnbm) values(@p0,@p1,@p2)", (long)iKey + 1, iKey.ToString(), "F" + iKey + "1");
+            TestDb.Rows("insert into Xt_Xtgnb(id,sjgnbm,gnbm) values(@p0,'',@p1)", (long)iKey, "F" + iKey);
+            TestDb.Rows("insert into Xt_Xtgnb(id,sjgnbm,gnbm) values(@p0,@p1,@p2)", (long)iKey + 1, iKey.ToString(), "F" + iKey + "1");
             Assert.True(oImport.HavSameNumber(iKey + 1, "F" + iKey));
             Assert.False(oImport.HavSameNumber(iKey, "F" + iKey));
             Assert.True(oImport.HavChildCodes(iKey));
@@ -79,10 +71,10 @@ namespace DAL.Tests
         public void InfoBoardsShowTheSchedule()
         {
             string sOrder = "LED" + iKey;
-            long lLine = (long)Sql("insert into Gy_Source(HNumber,HName) values(@p0,@p1) returning HItemID", sOrder, "线" + iKey).Rows[0][0];
-            Sql("insert into Sc_WorkBillAutoSortBillMain(HInterID,HICMOBillNo,HSourceID,HYX) values(@p0,@p1,@p2,'1')", (long)iKey, sOrder, lLine);
+            long lLine = (long)TestDb.Rows("insert into Gy_Source(HNumber,HName) values(@p0,@p1) returning HItemID", sOrder, "线" + iKey).Rows[0][0];
+            TestDb.Rows("insert into Sc_WorkBillAutoSortBillMain(HInterID,HICMOBillNo,HSourceID,HYX) values(@p0,@p1,@p2,'1')", (long)iKey, sOrder, lLine);
             for (int i = -1; i <= 1; i++)
-                Sql("insert into Sc_WorkBillAutoSortBillSub(HInterID,HEntryID,HDate,HQty) values(@p0,@p1,cast(getdate() as date)+cast(@p2 as integer),10)", (long)iKey, (long)i + 2, (long)i);
+                TestDb.Rows("insert into Sc_WorkBillAutoSortBillSub(HInterID,HEntryID,HDate,HQty) values(@p0,@p1,cast(getdate() as date)+cast(@p2 as integer),10)", (long)iKey, (long)i + 2, (long)i);
             string s = "";
             DataRow[] oRows = new ClsSc_LEDInfoBoard().ShowBill(ref s).Tables[0].Select("任务单号='" + sOrder + "'");
             Assert.Equal(2, oRows.Length);   // today and tomorrow, in date order
@@ -90,7 +82,7 @@ namespace DAL.Tests
             Assert.Equal(DateTime.Today, oRows[0]["日期"]);
             Assert.Equal(DateTime.Today.AddDays(1), oRows[1]["日期"]);
 
-            Sql("insert into Sc_WorkProcInfoBoard(HInterID,HSourceID,HCaption,HUnitPlanQty,HUnitQty) values(@p0,@p0,@p1,100,60)", (long)iKey, "线" + iKey);
+            TestDb.Rows("insert into Sc_WorkProcInfoBoard(HInterID,HSourceID,HCaption,HUnitPlanQty,HUnitQty) values(@p0,@p0,@p1,100,60)", (long)iKey, "线" + iKey);
             ClsSc_WorkProcInfoBoard oBoard = new ClsSc_WorkProcInfoBoard();
             Assert.True(oBoard.ShowBill(iKey, ref s), s);
             Assert.Equal("线" + iKey, oBoard.omodel.HCaption);
@@ -126,7 +118,7 @@ namespace DAL.Tests
                 oCtl.DetailColl.Add(new ClsXt_UserRelationSupplier_Model { HMaterID = iKey, HProcID = 1, HSupID = 1, HPrice = dPrice,
                     HBeginDate = DateTime.Today, HEndDate = DateTime.Today.AddDays(30), HMakeDate = ClsPub.GetServerDate(0) });
             Assert.True(oCtl.AddNew());
-            long[] lIDs = Sql("select HItemID from Xt_UserRelationSupplier where HMaterID=@p0 order by HItemID", (long)iKey).Rows.Cast<DataRow>().Select(r => (long)r[0]).ToArray();
+            long[] lIDs = TestDb.Rows("select HItemID from Xt_UserRelationSupplier where HMaterID=@p0 order by HItemID", (long)iKey).Rows.Cast<DataRow>().Select(r => (long)r[0]).ToArray();
             Assert.Equal(0, oCtl.LoadProcPrice(iKey, 1));
 
             string s = "";

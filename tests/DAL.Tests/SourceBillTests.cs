@@ -83,22 +83,12 @@ namespace DAL.Tests
             return lFail;
         }
 
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
         static int iSeed = Environment.TickCount % 100000;
-
-        static object Scalar(string sSql, params object[] a)
-        {
-            List<System.Data.SqlClient.SqlParameter> l = new List<System.Data.SqlClient.SqlParameter>();
-            for (int i = 0; i < a.Length; i++)
-                l.Add(oCn.MakeInParam("@p" + i, a[i] is string ? SqlDbType.VarChar : SqlDbType.Float, 50, a[i]));
-            DataSet ds = oCn.RunProcReturn(sSql, l.ToArray(), "t");
-            return ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0] : null;
-        }
 
         static long Customer(string sName)
         {
-            Scalar("insert into Gy_Customer(HNumber,HName) values(@p0,@p0)", sName);
-            return Convert.ToInt64(Scalar("select max(HItemID) from Gy_Customer where HNumber=@p0", sName));
+            TestDb.Value("insert into Gy_Customer(HNumber,HName) values(@p0,@p0)", sName);
+            return Convert.ToInt64(TestDb.Value("select max(HItemID) from Gy_Customer where HNumber=@p0", sName));
         }
 
         /// <summary>A saved source bill, header and lines, as its bill form leaves it: each line is
@@ -107,10 +97,10 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = ClsPub.CreateBillID(sTable, ref s);
-            Scalar("insert into " + sTable + "Main(HInterID,HBillNo,HDate,HChecker," + sPartyCol + ") values(@p0,@p1,@p2,@p3,@p4)",
+            TestDb.Value("insert into " + sTable + "Main(HInterID,HBillNo,HDate,HChecker," + sPartyCol + ") values(@p0,@p1,@p2,@p3,@p4)",
                 (double)lID, sNo, DateTime.Today.ToString("yyyy-MM-dd"), sChecker, (double)lParty);
             for (int i = 0; i < lines.Length; i++)
-                Scalar("insert into " + sTable + "Sub(HInterID,HEntryID,HQty,HRelationQty,HCloseMan) values(@p0,@p1,@p2,@p3,@p4)",
+                TestDb.Value("insert into " + sTable + "Sub(HInterID,HEntryID,HQty,HRelationQty,HCloseMan) values(@p0,@p1,@p2,@p3,@p4)",
                     (double)lID, (double)(i + 1), lines[i][0], lines[i][1], lines[i][2] == 1 ? "closer" : "");
             return lID;
         }
@@ -172,8 +162,8 @@ namespace DAL.Tests
             long lOrder = SaveBill("Xs_SeOrderBill", sNo, "checker", "HCusID", lCus, new[] { 5.0, 0, 0 }, new[] { 5.0, 0, 0 });
             string s = "";
             long lOut = ClsPub.CreateBillID("1402", ref s);
-            Scalar("insert into Xs_SeOutStockBillMain(HInterID,HBillNo) values(@p0,@p1)", (double)lOut, sNo);
-            Scalar("insert into Xs_SeOutStockBillSub(HInterID,HEntryID,HQty,HSourceInterID,HSourceEntryID) values(@p0,1,5,@p1,1)", (double)lOut, (double)lOrder);
+            TestDb.Value("insert into Xs_SeOutStockBillMain(HInterID,HBillNo) values(@p0,@p1)", (double)lOut, sNo);
+            TestDb.Value("insert into Xs_SeOutStockBillSub(HInterID,HEntryID,HQty,HSourceInterID,HSourceEntryID) values(@p0,1,5,@p1,1)", (double)lOut, (double)lOrder);
             new ClsXs_SeOutStockBill().AddNewRelation(ref s, lOut);
             Open(new Cls_S_Xs_SeOrderBill(), x => x.Refresh(""), new[] { new[] { "单据号", "=", sNo } }, null, out b, out v);
             Assert.Equal(new long[] { 2 }, v.Cast<DataRowView>().Select(r => Convert.ToInt64(r["hsubid"])));

@@ -15,28 +15,13 @@ namespace DAL.Tests
 
         public static string No(string sPrefix) { return sPrefix + ++iSeed; }
 
-        /// <summary>A statement with its values as parameters (@p0, @p1, ...), on the project's own connection.</summary>
-        public static DataTable Sql(string sSql, params object[] values)
-        {
-            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-            DataSet ds = oCn.RunProcReturn(sSql, values.Select((v, i) => oCn.MakeInParam("@p" + i,
-                v is string ? SqlDbType.VarChar : v is double ? SqlDbType.Float : SqlDbType.BigInt, 50, v)).ToArray(), "t");
-            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
-        }
-
-        public static object Value(string sSql, params object[] values)
-        {
-            DataTable t = Sql(sSql, values);
-            return t.Rows.Count == 0 ? null : t.Rows[0][0];
-        }
-
         /// <summary>A header of the bill type, with a new ID, in the bill's table, as its form saves it.</summary>
         public static long Header(string sTable, string sBillType, string sColumns = "", params object[] values)
         {
             string s = "";
             long lID = ClsPub.CreateBillID(sBillType, ref s);
             string sParams = string.Concat(values.Select((v, i) => ",@p" + (i + 3)));
-            Sql("insert into " + sTable + "(HInterID,HBillNo,HBillType" + sColumns + ") values(@p0,@p1,@p2" + sParams + ")",
+            TestDb.Rows("insert into " + sTable + "(HInterID,HBillNo,HBillType" + sColumns + ") values(@p0,@p1,@p2" + sParams + ")",
                 new object[] { lID, No("T"), sBillType }.Concat(values).ToArray());
             return lID;
         }
@@ -44,13 +29,13 @@ namespace DAL.Tests
         /// <summary>A line HEntryID of quantity and money, drawn (or not: 0) from a source line.</summary>
         public static void Line(string sTable, long lID, long lEntry, double dQty, double dMoney, long lSourceID = 0, long lSourceEntry = 0)
         {
-            Sql("insert into " + sTable + "(HInterID,HEntryID,HQty,HMoney,HSourceInterID,HSourceEntryID) values(@p0,@p1,@p2,@p3,@p4,@p5)",
+            TestDb.Rows("insert into " + sTable + "(HInterID,HEntryID,HQty,HMoney,HSourceInterID,HSourceEntryID) values(@p0,@p1,@p2,@p3,@p4,@p5)",
                 lID, lEntry, dQty, dMoney, lSourceID, lSourceEntry);
         }
 
         public static double Relation(string sTable, long lID, long lEntry)
         {
-            return Convert.ToDouble(Value("select HRelationQty from " + sTable + " where HInterID=@p0 and HEntryID=@p1", lID, lEntry));
+            return Convert.ToDouble(TestDb.Value("select HRelationQty from " + sTable + " where HInterID=@p0 and HEntryID=@p1", lID, lEntry));
         }
 
         // Set by the save itself, or by the audit, close and delete calls, not by what the form fills in.
@@ -73,7 +58,7 @@ namespace DAL.Tests
         static Dictionary<string, object> Row(string sTable, long lID, long lEntry)
         {
             Dictionary<string, object> d = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            DataTable tCols = Sql("select column_name, data_type, domain_name from information_schema.columns where table_name=lower(@p0) order by ordinal_position", sTable);
+            DataTable tCols = TestDb.Rows("select column_name, data_type, domain_name from information_schema.columns where table_name=lower(@p0) order by ordinal_position", sTable);
             for (int i = 0; i < tCols.Rows.Count; i++)
             {
                 string sCol = (string)tCols.Rows[i][0], sType = (string)tCols.Rows[i][1];
@@ -82,7 +67,7 @@ namespace DAL.Tests
                     : sType.Contains("int") ? (object)(i + 10 * lEntry) : sType == "numeric" || sType == "double precision" || sType == "real" ? (object)(i + 10 * lEntry + 0.5)
                     : sType.StartsWith("timestamp") ? new DateTime(2026, 1 + i % 12, 1 + (int)lEntry) : (object)(sCol + lEntry);
             }
-            Sql("insert into " + sTable + "(" + string.Join(",", d.Keys) + ") values(" + string.Join(",", d.Keys.Select((k, i) => "@p" + i)) + ")",
+            TestDb.Rows("insert into " + sTable + "(" + string.Join(",", d.Keys) + ") values(" + string.Join(",", d.Keys.Select((k, i) => "@p" + i)) + ")",
                 d.Values.Select(v => v is DateTime dt ? dt.ToString("yyyy-MM-dd") : v).ToArray());
             return d;
         }
@@ -110,7 +95,7 @@ namespace DAL.Tests
                     long lID = ClsPub.CreateBillID(oBill.BillType, ref s);
                     Dictionary<string, object> dMain = Row(oBill.MvarItemKey, lID, 0);
                     List<Dictionary<string, object>> lRows = oBill.MvarItemKeySub == "" ? new List<Dictionary<string, object>>() : new[] { 1, 2 }.Select(i => Row(oBill.MvarItemKeySub, lID, i)).ToList();
-                    long lKey = Convert.ToInt64(Value("select " + (Sql("select 1 from information_schema.columns where table_name=lower(@p0) and column_name='hitemid'", oBill.MvarItemKey).Rows.Count > 0 ? "HItemID" : "HInterID")
+                    long lKey = Convert.ToInt64(TestDb.Value("select " + (TestDb.Rows("select 1 from information_schema.columns where table_name=lower(@p0) and column_name='hitemid'", oBill.MvarItemKey).Rows.Count > 0 ? "HItemID" : "HInterID")
                         + " from " + oBill.MvarItemKey + " where HInterID=@p0", lID)); // a record keyed by HItemID is shown by it
                     if (!oBill.ShowBill(lKey, ref s)) { lFail.Add(t.Name + ": ShowBill: " + s); continue; }
                     string sDiff = Differ(Sweep.Get(oBill, "omodel") ?? Sweep.Get(oBill, "oModel"), dMain);
@@ -145,7 +130,7 @@ namespace DAL.Tests
                     Sweep.NewBill(oBill, sNo);
                     if (!oBill.AddBill(ref s)) { lFail.Add(t.Name + ": AddBill: " + s); continue; }
                     long lID = Convert.ToInt64(Sweep.Get(oMain, "HInterID"));
-                    int iLines = oBill.MvarItemKeySub == "" ? 0 : Sql("select HInterID from " + oBill.MvarItemKeySub + " where HInterID=@p0", lID).Rows.Count;
+                    int iLines = oBill.MvarItemKeySub == "" ? 0 : TestDb.Rows("select HInterID from " + oBill.MvarItemKeySub + " where HInterID=@p0", lID).Rows.Count;
                     Sweep.Set(oMain, "HBillNo", sNo + "M");
                     if (!oBill.ModifyBill(lID, ref s)) { lFail.Add(t.Name + ": ModifyBill: " + s); continue; }
                     ClsXt_BaseBill oLoad = (ClsXt_BaseBill)Activator.CreateInstance(t);

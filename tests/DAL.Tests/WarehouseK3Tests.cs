@@ -14,24 +14,6 @@ namespace DAL.Tests
     {
         static readonly DateTime dDate = new DateTime(2003, 3, 5);
 
-        // Runs SQL with @p0, @p1, ... on the main database (ClsCN) or the K3 one (ClsCNK3).
-        static DataTable Sql(SQLHelper.ClsCN oCn, string sSql, params object[] values)
-        {
-            var prams = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is long || v is int ? SqlDbType.BigInt : SqlDbType.VarChar, 100, v)).ToArray();
-            DataSet ds = oCn.RunProcReturn(sSql, prams, "t");
-            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
-        }
-
-        static DataTable Sql(string sSql, params object[] values) { return Sql(new SQLHelper.ClsCN(), sSql, values); }
-
-        static DataTable K3(string sSql, params object[] values)
-        {
-            SQLHelper.ClsCNK3 oCn = new SQLHelper.ClsCNK3();
-            var prams = values.Select((v, i) => oCn.MakeInParam("@p" + i, v is long || v is int ? SqlDbType.BigInt : SqlDbType.VarChar, 100, v)).ToArray();
-            DataSet ds = oCn.RunProcReturn(sSql, prams, "t");
-            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
-        }
-
         static long NewID()
         {
             string s = "";
@@ -44,7 +26,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = NewID();
-            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) select 2003,3,'2003-03-01','2003-03-31' " +
+            TestDb.Rows("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) select 2003,3,'2003-03-01','2003-03-31' " +
                 "where not exists (select 1 from Kf_BillDatePeriod where HYear=2003 and HPeriod=3)");
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
             bool bMove = oBill.BillType == "1207";
@@ -72,7 +54,7 @@ namespace DAL.Tests
         // The K3 stock bill a local bill was handed on as.
         static DataRow K3Bill(long lID)
         {
-            return K3("select * from ICStockBill where FBillNo=@p0", "HK" + lID).Rows.Cast<DataRow>().Single();
+            return TestDb.K3("select * from ICStockBill where FBillNo=@p0", "HK" + lID).Rows.Cast<DataRow>().Single();
         }
 
         [Fact]
@@ -102,10 +84,10 @@ namespace DAL.Tests
                     long lID = Handheld(oBill, lMater, 0);
                     if (!Save(oBill, sMethod, ref s)) { lFail.Add(sClass + "." + sMethod + ": " + s); continue; }
                     DataRow r = K3Bill(lID);
-                    DataRow e = K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(r["FInterID"])).Rows.Cast<DataRow>().Single();
+                    DataRow e = TestDb.K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(r["FInterID"])).Rows.Cast<DataRow>().Single();
                     var got = new object[] { Convert.ToInt32(r["FTranType"]), Convert.ToInt32(r["FROB"]), Convert.ToInt32(r["FStatus"]), Convert.ToInt64(r["FCheckerID"]),
                         Convert.ToInt64(e["FItemID"]), Convert.ToInt32(e["FQty"]),
-                        Convert.ToInt32(K3("select sum(FQty) from ICInventory where FItemID=@p0 and FStockID=8", lMater).Rows[0][0]) };
+                        Convert.ToInt32(TestDb.K3("select sum(FQty) from ICInventory where FItemID=@p0 and FStockID=8", lMater).Rows[0][0]) };
                     var want = new object[] { iTranType, iROB, 1, 16L, lMater, 5, iStock };
                     if (!got.SequenceEqual(want)) lFail.Add(sClass + "." + sMethod + ": " + string.Join(",", got));
                 }
@@ -119,20 +101,20 @@ namespace DAL.Tests
         {
             string s = "";
             long lNotice = NewID(), lMater = lNotice + 900000;
-            K3("insert into POInStock (FInterID,FTranType,FBillNo,FStatus) values (@p0,'72',@p1,1)", lNotice, "PN" + lNotice);
-            K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,5)", lNotice, lMater);
-            Sql("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
+            TestDb.K3("insert into POInStock (FInterID,FTranType,FBillNo,FStatus) values (@p0,'72',@p1,1)", lNotice, "PN" + lNotice);
+            TestDb.K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,5)", lNotice, lMater);
+            TestDb.Rows("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
             ClsKf_POStockInBill oBill = new ClsKf_POStockInBill();
             long lID = Handheld(oBill, lMater, lNotice);
             Assert.True(oBill.AddBill_PDA(ref s), s);
 
-            DataRow e = K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows.Cast<DataRow>().Single();
+            DataRow e = TestDb.K3("select * from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { 72, lNotice, 1L, "PN" + lNotice, 8L },
                 new object[] { Convert.ToInt32(e["FSourceTranType"]), Convert.ToInt64(e["FSourceInterId"]), Convert.ToInt64(e["FSourceEntryID"]), e["FSourceBillNo"], Convert.ToInt64(e["FDCStockID"]) });
             // the notice line is done (5 of 5) and the notice closed; the local notice line took the 5 too
-            Assert.Equal(5, Convert.ToInt32(K3("select FStockQty from POInStockEntry where FInterID=@p0", lNotice).Rows[0][0]));
-            Assert.Equal(3, Convert.ToInt32(K3("select FStatus from POInStock where FInterID=@p0", lNotice).Rows[0][0]));
-            Assert.Equal(5, Convert.ToInt32(Sql("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
+            Assert.Equal(5, Convert.ToInt32(TestDb.K3("select FStockQty from POInStockEntry where FInterID=@p0", lNotice).Rows[0][0]));
+            Assert.Equal(3, Convert.ToInt32(TestDb.K3("select FStatus from POInStock where FInterID=@p0", lNotice).Rows[0][0]));
+            Assert.Equal(5, Convert.ToInt32(TestDb.Rows("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
         }
 
         [Fact]
@@ -140,9 +122,9 @@ namespace DAL.Tests
         {
             string s = "";
             long lNotice = NewID(), lID = NewID(), lMater = lNotice + 900000;
-            K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lNotice, "SN" + lNotice);
-            K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,6)", lNotice, lMater);
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',4)", "SB" + lNotice, lMater);
+            TestDb.K3("insert into POInStock (FInterID,FTranType,FBillNo) values (@p0,'72',@p1)", lNotice, "SN" + lNotice);
+            TestDb.K3("insert into POInStockEntry (FInterID,FEntryID,FItemID,FQty) values (@p0,1,@p1,6)", lNotice, lMater);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',4)", "SB" + lNotice, lMater);
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
 
             // The notice, by a part of its number: copied here with its K3 ids and put on the bill as its source line.
@@ -151,13 +133,13 @@ namespace DAL.Tests
             Assert.True(oScan.AddNew_Source(lID, "B" + lID, "1201", lNotice.ToString(), "72", "0", ref s), s);
             Assert.False(oScan.AddNew_Source(lID, "B" + lID, "1201", "SN" + lNotice, "72", "0", ref s));
             Assert.Contains("已经被关联", s);
-            Assert.Equal(6, Convert.ToInt32(Sql("select HQty from Cg_POInStockBillSub where HInterID=@p0 and HEntryID=1", lNotice).Rows[0][0]));
-            Assert.Equal(6, Convert.ToInt32(Sql("select HQtyMust from KF_PonderationBillMain_Temp where HInterID=@p0 and HSourceInterID=@p1", lID, lNotice).Rows[0][0]));
+            Assert.Equal(6, Convert.ToInt32(TestDb.Rows("select HQty from Cg_POInStockBillSub where HInterID=@p0 and HEntryID=1", lNotice).Rows[0][0]));
+            Assert.Equal(6, Convert.ToInt32(TestDb.Rows("select HQtyMust from KF_PonderationBillMain_Temp where HInterID=@p0 and HSourceInterID=@p1", lID, lNotice).Rows[0][0]));
 
             // Its barcode scanned against the line brings the barcode's material and quantity.
             oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HWhID = 8, HBillType = "1201", HBarCode = "SB" + lNotice, HSourceInterID = lNotice, HSourceEntryID = 1 };
             Assert.True(oScan.AddNew_More());
-            DataRow r = Sql("select HMaterID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HBarCode=@p1", lID, "SB" + lNotice).Rows[0];
+            DataRow r = TestDb.Rows("select HMaterID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HBarCode=@p1", lID, "SB" + lNotice).Rows[0];
             Assert.Equal(new[] { lMater, 4L }, new[] { Convert.ToInt64(r[0]), Convert.ToInt64(r[1]) });
 
             // The line wants 2 more: a barcode of 3 is cut to 2, one of 2 fits; the list shows the bill 4 of 6 scanned.
@@ -176,8 +158,8 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = NewID(), lMater = lID + 900000;
-            Sql("insert into KF_PonderationBillMain_Temp(HInterID,HBillType,HMaterID,HQtyMust,HSourceInterID,HSourceEntryID) values(@p0,'1205',@p1,9,77,2)", lID, lMater);
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HQty) values(@p0,@p1,4)", "SL" + lID, lMater);
+            TestDb.Rows("insert into KF_PonderationBillMain_Temp(HInterID,HBillType,HMaterID,HQtyMust,HSourceInterID,HSourceEntryID) values(@p0,'1205',@p1,9,77,2)", lID, lMater);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HMaterID,HQty) values(@p0,@p1,4)", "SL" + lID, lMater);
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
             oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1205", HBarCode = "SL" + lID, HWhID = 8 };
             Assert.True(oScan.AddNew_More(ref s), s);
@@ -186,7 +168,7 @@ namespace DAL.Tests
             // 3 more of the barcode's batch line, then 7 off: the line goes
             Assert.True(oScan.AddNew_More_ChangGui(lID, lMater, 0, "", 8, 0, 0, 0, "", 77, 2, "SL" + lID, "1205", 3.0, ref s), s);
             Assert.True(oScan.AddNew_Clear_ChangGui(lID, lMater, 0, "", 8, 0, 0, 0, "", 77, 2, "SL" + lID, "1205", 7.0, ref s), s);
-            DataTable dt = Sql("select HSourceInterID,HSourceEntryID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HQty<>0", lID);
+            DataTable dt = TestDb.Rows("select HSourceInterID,HSourceEntryID,HQty from KF_PonderationBillMain_Temp where HInterID=@p0 and HQty<>0", lID);
             Assert.Equal(new[] { "77/2/2" }, dt.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + Convert.ToInt32(r[2])));
         }
 
@@ -195,7 +177,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = NewID(), lMater = lID + 900000, lWH = lID + 800000;
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p1,0,'',5)", lMater, lWH);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p1,0,'',5)", lMater, lWH);
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
             Assert.True(oScan.AddNew_CheckStock(lID, "C" + lID, "1215", lWH, 0, ref s), s);
             oScan.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1215", HMaterID = lMater, HQty = 3 };
@@ -209,9 +191,9 @@ namespace DAL.Tests
         {
             long lMater = NewID() + 900000;
             string sBar = "ST" + lMater;
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',9)", sBar, lMater);
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,8,0,'',5)", lMater);
-            K3("insert into ICInventory(FItemID,FStockID,FBatchNo,FQty) values(@p0,8,'',3)", lMater);
+            TestDb.Rows("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values(@p0,@p1,'',9)", sBar, lMater);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,8,0,'',5)", lMater);
+            TestDb.K3("insert into ICInventory(FItemID,FStockID,FBatchNo,FQty) values(@p0,8,'',3)", lMater);
             ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
             // 4 is more than K3 holds (3): cut to 3; 2 fits both.
             double dRel = 0;
@@ -236,8 +218,8 @@ namespace DAL.Tests
         {
             string s = "";
             long lNotice = NewID(), lID = NewID();
-            K3("insert into SEOutStock (FInterID,FTranType,FBillNo) values (@p0,83,@p1)", lNotice, "DN" + lNotice);
-            K3("insert into SEOutStockEntry (FInterID,FEntryID,FItemID,FQty,FStockQty) values (@p0,1,5,7,2)", lNotice);
+            TestDb.K3("insert into SEOutStock (FInterID,FTranType,FBillNo) values (@p0,83,@p1)", lNotice, "DN" + lNotice);
+            TestDb.K3("insert into SEOutStockEntry (FInterID,FEntryID,FItemID,FQty,FStockQty) values (@p0,1,5,7,2)", lNotice);
             ClsKF_PonderationBillMain_Audit_Temp_Ctl oAudit = new ClsKF_PonderationBillMain_Audit_Temp_Ctl();
             Assert.False(oAudit.AddNew_Source(lID, "A" + lID, "1205", "DN-none", "83", "0", ref s));
             Assert.Contains("较完整", s);
@@ -246,9 +228,9 @@ namespace DAL.Tests
             Assert.True(new ClsKF_PonderationBillMain_Temp_Ctl().AddNew_Source_OBDAREX(lID + 2, "A" + lID, "1205", "DN" + lNotice, "83", "0", ref s), s);
             // 5 of the line's 7 are left: to scan on the audit list, counted already when added directly, and on the scan list
             string sLine = "select HQtyMust,HQty from {0} where HInterID=@p0 and HSourceInterID=@p1 and HSourceEntryID=1";
-            DataRow[] r = { Sql(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID, lNotice).Rows[0],
-                Sql(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID + 1, lNotice).Rows[0],
-                Sql(string.Format(sLine, "KF_PonderationBillMain_Temp"), lID + 2, lNotice).Rows[0] };
+            DataRow[] r = { TestDb.Rows(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID, lNotice).Rows[0],
+                TestDb.Rows(string.Format(sLine, "KF_PonderationBillMain_Audit_Temp"), lID + 1, lNotice).Rows[0],
+                TestDb.Rows(string.Format(sLine, "KF_PonderationBillMain_Temp"), lID + 2, lNotice).Rows[0] };
             Assert.Equal(new[] { 5, 0, 5, 5, 5, 0 }, r.SelectMany(x => new[] { Convert.ToInt32(x[0]), Convert.ToInt32(x[1]) }));
         }
 
@@ -257,17 +239,17 @@ namespace DAL.Tests
         {
             string s = "";
             long lICMO = NewID(), lMater = lICMO + 900000;
-            K3("insert into ICMO (FInterID,FBillNo,FItemID,Fauxqty,FStockQty,Fstatus) values (@p0,@p1,@p2,8,0,1)", lICMO, "MO" + lICMO, lMater);
-            Sql("insert into Sc_ICMOBillMain(HInterID,HBillNo) values(@p0,@p1)", lICMO, "MO" + lICMO);
+            TestDb.K3("insert into ICMO (FInterID,FBillNo,FItemID,Fauxqty,FStockQty,Fstatus) values (@p0,@p1,@p2,8,0,1)", lICMO, "MO" + lICMO, lMater);
+            TestDb.Rows("insert into Sc_ICMOBillMain(HInterID,HBillNo) values(@p0,@p1)", lICMO, "MO" + lICMO);
             ClsKf_ProductInBill oBill = new ClsKf_ProductInBill();
             long lID = Handheld(oBill, lMater, lICMO);
             Assert.True(oBill.AddBill_PDA(ref s), s);
 
             // 5 of 8 received: the work order stays open
-            DataRow m = K3("select FStockQty,FStatus from ICMO where FInterID=@p0", lICMO).Rows[0];
+            DataRow m = TestDb.K3("select FStockQty,FStatus from ICMO where FInterID=@p0", lICMO).Rows[0];
             Assert.Equal(new[] { 5, 1 }, new[] { Convert.ToInt32(m[0]), Convert.ToInt32(m[1]) });
-            Assert.Equal(5, Convert.ToInt32(Sql("select HRelationQty from Sc_ICMOBillMain where HInterID=@p0", lICMO).Rows[0][0]));
-            Assert.Equal(85, Convert.ToInt32(K3("select FSourceTranType from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows[0][0]));
+            Assert.Equal(5, Convert.ToInt32(TestDb.Rows("select HRelationQty from Sc_ICMOBillMain where HInterID=@p0", lICMO).Rows[0][0]));
+            Assert.Equal(85, Convert.ToInt32(TestDb.K3("select FSourceTranType from ICStockBillEntry where FInterID=@p0", Convert.ToInt64(K3Bill(lID)["FInterID"])).Rows[0][0]));
         }
 
         [Fact]
@@ -276,25 +258,25 @@ namespace DAL.Tests
             string s = "";
             // The K3 server out of reach: the receipt's save throws and is rolled back, local relation too.
             long lNotice = NewID();
-            Sql("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
+            TestDb.Rows("insert into Cg_POInStockBillSub(HInterID,HEntryID,HQty) values(@p0,1,5)", lNotice);
             ClsKf_POStockInBill oIn = new ClsKf_POStockInBill();
             long lIn = Handheld(oIn, lNotice + 900000, lNotice);
-            Sql("alter server k3 options (set dbname 'k3_out_of_reach')");
+            TestDb.Rows("alter server k3 options (set dbname 'k3_out_of_reach')");
             try { Assert.ThrowsAny<Exception>(() => oIn.AddBill_PDA(ref s)); }
-            finally { Sql("alter server k3 options (set dbname '" + Sql("select current_database()").Rows[0][0] + "_k3')"); }
-            Assert.Empty(Sql("select 1 from Kf_ICStockBillMain where HInterID=@p0", lIn).Rows);
-            Assert.Equal(0, Convert.ToInt32(Sql("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
+            finally { TestDb.Rows("alter server k3 options (set dbname '" + TestDb.Rows("select current_database()").Rows[0][0] + "_k3')"); }
+            Assert.Empty(TestDb.Rows("select 1 from Kf_ICStockBillMain where HInterID=@p0", lIn).Rows);
+            Assert.Equal(0, Convert.ToInt32(TestDb.Rows("select HRelationQty from Cg_POInStockBillSub where HInterID=@p0", lNotice).Rows[0][0]));
 
             // Stock of the issued material already short here: the issue is refused after the hand-on,
             // and the K3 bill goes with the local one.
             ClsKf_SellOutBill oOut = new ClsKf_SellOutBill();
             long lMater = NewID() + 900000;
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'',-1)", lMater);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'',-1)", lMater);
             long lOut = Handheld(oOut, lMater, 0);
             Assert.False(oOut.AddBill_PDA(ref s));
             Assert.Contains("负库存", s);
-            Assert.Empty(Sql("select 1 from Kf_ICStockBillMain where HInterID=@p0", lOut).Rows);
-            Assert.Empty(K3("select 1 from ICStockBill where FBillNo=@p0", "HK" + lOut).Rows);
+            Assert.Empty(TestDb.Rows("select 1 from Kf_ICStockBillMain where HInterID=@p0", lOut).Rows);
+            Assert.Empty(TestDb.K3("select 1 from ICStockBill where FBillNo=@p0", "HK" + lOut).Rows);
         }
     }
 }

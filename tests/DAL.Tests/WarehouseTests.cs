@@ -10,17 +10,6 @@ namespace DAL.Tests
     // Job 4: warehouse bills.
     public class WarehouseTests
     {
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-
-        // Runs SQL with @p0, @p1, ... taken from the values in order.
-        static DataTable Sql(string sSql, params object[] values)
-        {
-            var prams = values.Select((v, i) => oCn.MakeInParam("@p" + i,
-                v is long || v is int ? SqlDbType.BigInt : v is double ? SqlDbType.Float : SqlDbType.VarChar, 100, v)).ToArray();
-            DataSet ds = oCn.RunProcReturn(sSql, prams, "t");
-            return ds.Tables.Count > 0 ? ds.Tables[0] : null;
-        }
-
         static long NewID()
         {
             string s = "";
@@ -29,7 +18,7 @@ namespace DAL.Tests
 
         static double Qty(string sSql, params object[] values)
         {
-            return Convert.ToDouble(Sql(sSql, values).Rows[0][0]);
+            return Convert.ToDouble(TestDb.Rows(sSql, values).Rows[0][0]);
         }
 
         // A stock bill as its form leaves it in the tables: a header and one line of qty 4 drawn from
@@ -37,9 +26,9 @@ namespace DAL.Tests
         static long StockBill(ClsXt_BaseBill oBill, string sSourceType, long lSrc)
         {
             long lID = NewID();
-            Sql("insert into Kf_ICStockBillMain(HInterID,HBillType,HBillNo,HMainSourceBillType) values(@p0,@p1,@p2,@p3)",
+            TestDb.Rows("insert into Kf_ICStockBillMain(HInterID,HBillType,HBillNo,HMainSourceBillType) values(@p0,@p1,@p2,@p3)",
                 lID, oBill.BillType, "WH" + lID, sSourceType);
-            Sql("insert into Kf_ICStockBillSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HQty,HMaterID,HWHID) values(@p0,1,@p1,1,4,7,8)", lID, lSrc);
+            TestDb.Rows("insert into Kf_ICStockBillSub(HInterID,HEntryID,HSourceInterID,HSourceEntryID,HQty,HMaterID,HWHID) values(@p0,1,@p1,1,4,7,8)", lID, lSrc);
             return lID;
         }
 
@@ -67,7 +56,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lSrc = NewID();
-            Sql("insert into " + sSourceTable + "(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,1)", lSrc);
+            TestDb.Rows("insert into " + sSourceTable + "(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,1)", lSrc);
             string sSrcQty = "select HRelationQty from " + sSourceTable + " where HInterID=@p0 and HEntryID=1";
 
             ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(Sweep.Find(sClass));
@@ -80,7 +69,7 @@ namespace DAL.Tests
             Assert.True(oLoad.ShowBill(lID, ref s), s);
             Assert.True(oLoad.DeleteBill(lID, ref s), s);
             Assert.Equal(1, Qty(sSrcQty, lSrc));
-            Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillSub where HInterID=@p0", lID).Rows.Count);
+            Assert.Equal(0, TestDb.Rows("select HInterID from Kf_ICStockBillSub where HInterID=@p0", lID).Rows.Count);
         }
 
         [Fact]
@@ -89,10 +78,10 @@ namespace DAL.Tests
             string s = "";
             // A process report line, an issue (1233) of 4 against it, and a receipt (1232) of 4 against the issue.
             long lReport = NewID();
-            Sql("insert into Sc_ProcessReportSub(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,4)", lReport);
+            TestDb.Rows("insert into Sc_ProcessReportSub(HInterID,HEntryID,HQty,HRelationQty) values(@p0,1,10,4)", lReport);
             ClsKf_EntrustProcOutBill oOut = new ClsKf_EntrustProcOutBill();
             long lOut = StockBill(oOut, "", lReport);
-            Sql("update Kf_ICStockBillSub set HRelationQty=4 where HInterID=@p0", lOut);
+            TestDb.Rows("update Kf_ICStockBillSub set HRelationQty=4 where HInterID=@p0", lOut);
             ClsKf_EntrustProcInBill oIn = new ClsKf_EntrustProcInBill();
             long lIn = StockBill(oIn, "", lOut);
 
@@ -100,7 +89,7 @@ namespace DAL.Tests
             Assert.Equal(0, Qty("select HRelationQty from Kf_ICStockBillSub where HInterID=@p0", lOut));
             Assert.True(oOut.DeleteBill(lOut, ref s), s);
             Assert.Equal(0, Qty("select HRelationQty from Sc_ProcessReportSub where HInterID=@p0", lReport));
-            Assert.Equal(0, Sql("select HInterID from Kf_ICStockBillMain where HInterID in (@p0,@p1)", lIn, lOut).Rows.Count);
+            Assert.Equal(0, TestDb.Rows("select HInterID from Kf_ICStockBillMain where HInterID in (@p0,@p1)", lIn, lOut).Rows.Count);
         }
 
         [Fact]
@@ -108,18 +97,18 @@ namespace DAL.Tests
         {
             string s = "", sQty = "";
             long lMater = NewID() + 900000;
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',3)", lMater);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',3)", lMater);
 
             // Auditing (2) a stock-out of 4 against 3 on hand is refused and posts nothing; with 5 on hand it
             // posts, leaving 1; unauditing (1) gives the 4 back.
             string sStock = "select sum(HQty) from Kf_ICInventory where HMaterID=@p0 and HWHID=@p1";
             ClsKf_SellOutBill oOut = new ClsKf_SellOutBill();
             long lID = StockBill(oOut, "", 0);
-            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
+            TestDb.Rows("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
             Assert.False(oOut.CheckKF(lID, 2, ref s));
             Assert.Contains("库存不足", s);
             Assert.Equal(3, Qty(sStock, lMater, 8));
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',2)", lMater);
+            TestDb.Rows("insert into Kf_ICInventory(HMaterID,HWHID,HBatchNo,HQty) values(@p0,8,'B1',2)", lMater);
             Assert.True(oOut.CheckKF(lID, 2, ref s), s);
             Assert.Equal(1, Qty(sStock, lMater, 8));
             Assert.True(oOut.CheckKF(lID, 1, ref s), s);
@@ -129,12 +118,12 @@ namespace DAL.Tests
             // A move of 4 from warehouse 8 to 9; a receipt of 4 into 8.
             ClsKf_MoveStockBill oMove = new ClsKf_MoveStockBill();
             lID = StockBill(oMove, "", 0);
-            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1',HSCWHID=8,HWHID=9 where HInterID=@p0", lID, lMater);
+            TestDb.Rows("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1',HSCWHID=8,HWHID=9 where HInterID=@p0", lID, lMater);
             Assert.True(oMove.CheckKF(lID, 2, ref s), s);
             Assert.Equal(new[] { 1.0, 4.0 }, new[] { Qty(sStock, lMater, 8), Qty(sStock, lMater, 9) });
             ClsKf_OtherInBill oIn = new ClsKf_OtherInBill();
             lID = StockBill(oIn, "", 0);
-            Sql("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
+            TestDb.Rows("update Kf_ICStockBillSub set HMaterID=@p1,HBatchNo='B1' where HInterID=@p0", lID, lMater);
             Assert.True(oIn.CheckKF(lID, 2, ref s), s);
 
             Assert.True(new ClsKf_CheckStockBill().Get_ICInventoryQty(lMater, 8, ref sQty, ref s));
@@ -183,8 +172,8 @@ namespace DAL.Tests
         {
             string s = "";
             int iID = (int)NewID();
-            Sql("insert into Kf_MateOutRequestBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1245')", iID, "MR" + iID);
-            Sql("insert into Kf_MateOutRequestBillSub(HInterID,HEntryID,HQty) values(@p0,1,3)", iID);
+            TestDb.Rows("insert into Kf_MateOutRequestBillMain(HInterID,HBillNo,HBillType) values(@p0,@p1,'1245')", iID, "MR" + iID);
+            TestDb.Rows("insert into Kf_MateOutRequestBillSub(HInterID,HEntryID,HQty) values(@p0,1,3)", iID);
             ClsKf_MateOutRequestBill oBill = new ClsKf_MateOutRequestBill();
             Assert.True(oBill.CXCardNo(iID, ref s));
             Assert.True(oBill.AddCardNo(iID, "C-01", ref s), s);
@@ -206,12 +195,12 @@ namespace DAL.Tests
             string s = "";
             ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
             long lID = StockBill(oBill, "", 0);
-            Sql("update Kf_ICStockBillSub set HQty=10,HPrice=2 where HInterID=@p0", lID);
+            TestDb.Rows("update Kf_ICStockBillSub set HQty=10,HPrice=2 where HInterID=@p0", lID);
 
             // 3 of the 10 go to a new bill; a split of all or more is refused.
             oBill.SplitQty(lID, 1, "WS" + lID, 3);
             Assert.Equal(7, Qty("select HQty from Kf_ICStockBillSub where HInterID=@p0", lID));
-            DataTable t = Sql("select m.HInterID,s.HQty from Kf_ICStockBillMain m join Kf_ICStockBillSub s on s.HInterID=m.HInterID where m.HBillNo=@p0", "WS" + lID);
+            DataTable t = TestDb.Rows("select m.HInterID,s.HQty from Kf_ICStockBillMain m join Kf_ICStockBillSub s on s.HInterID=m.HInterID where m.HBillNo=@p0", "WS" + lID);
             Assert.Equal(3, Convert.ToDouble(t.Rows[0]["HQty"]));
             Assert.ThrowsAny<Exception>(() => oBill.SplitQty(lID, 1, "WT" + lID, 7));
             Assert.True(oBill.DeleteBill(Convert.ToInt64(t.Rows[0]["HInterID"]), ref s), s);
@@ -221,7 +210,7 @@ namespace DAL.Tests
 
             // The line's scanned barcodes: one is dropped.
             for (int i = 1; i <= 2; i++)
-                Sql("insert into Kf_ICStockBillSub_WMS(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,@p2,5)", lID, oBill.BillType, "BC" + i);
+                TestDb.Rows("insert into Kf_ICStockBillSub_WMS(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,@p2,5)", lID, oBill.BillType, "BC" + i);
             Assert.True(oBill.ShowBill_Scheme(lID, ref s), s);
             Assert.Equal(2, oBill.DetailSubColl.Count);
             Assert.True(oBill.Sub_DelBarCode(oBill.DetailSubColl[0].HItemID, ref s), s);
@@ -260,10 +249,10 @@ namespace DAL.Tests
             Assert.True(oBill.IsSave(lMater, "B1", ref s), s);
 
             // A complaint on the batch, disposed of as 订错退回 (ordered wrongly, sent back).
-            Sql("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,@p1,'B1')", lID, lMater);
-            Sql("insert into Crm_CusAppealDisposeBillMain(HInterID,HSourceInterID,HSourceEntryID,HBackType) values(@p0,@p0,1,'退货')", lID);
+            TestDb.Rows("insert into Crm_CusAppealBillSub(HInterID,HEntryID,HMaterID,HBatchNo) values(@p0,1,@p1,'B1')", lID, lMater);
+            TestDb.Rows("insert into Crm_CusAppealDisposeBillMain(HInterID,HSourceInterID,HSourceEntryID,HBackType) values(@p0,@p0,1,'退货')", lID);
             Assert.True(oBill.IsSave(lMater, "B1", ref s), s);
-            Sql("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lID);
+            TestDb.Rows("update Crm_CusAppealDisposeBillMain set HBackType='订错退回' where HInterID=@p0", lID);
             Assert.False(oBill.IsSave(lMater, "B1", ref s));
             Assert.Contains("订错退回", s);
         }
@@ -273,8 +262,8 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = NewID();
-            Sql("insert into Kf_VirtualStockBillMain(HInterID,HBillType,HBillNo) values(@p0,@p1,@p2)", lID, oBill.BillType, "WV" + lID);
-            Sql("insert into Kf_VirtualStockBillSub(HInterID,HEntryID,HMaterID,HWHID,HSCWHID,HQty) values(@p0,1,@p1,@p2,@p3,@p4)",
+            TestDb.Rows("insert into Kf_VirtualStockBillMain(HInterID,HBillType,HBillNo) values(@p0,@p1,@p2)", lID, oBill.BillType, "WV" + lID);
+            TestDb.Rows("insert into Kf_VirtualStockBillSub(HInterID,HEntryID,HMaterID,HWHID,HSCWHID,HQty) values(@p0,1,@p1,@p2,@p3,@p4)",
                 lID, lMater, oBill is ClsKf_VirtualStockMoveBill ? 9 : 8, 8, dQty);
             return lID;
         }
@@ -313,8 +302,8 @@ namespace DAL.Tests
                 ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(t);
                 long lID = NewID();
                 string sTable = oBill.MvarItemKeySub.Replace("Sub", "Sub_WMS");
-                Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,'BC',2)", lID, oBill.BillType);
-                Sql("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,'other','BC',2)", lID);
+                TestDb.Rows("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,@p1,'BC',2)", lID, oBill.BillType);
+                TestDb.Rows("insert into " + sTable + "(HInterID,HEntryID,HBillType,HBarCode,HQty) values(@p0,1,'other','BC',2)", lID);
                 try
                 {
                     object[] args = { lID, s };
@@ -347,7 +336,7 @@ namespace DAL.Tests
             oBill.omodel.HDate = DateTime.Today;
             Assert.True(oBill.AddBill_PDA(ref s), s);
             Assert.True(oBill.AddBill_PDA(ref s), s);
-            Assert.Equal(1, Sql("select HInterID from Kf_VirtualStockBillMain where HInterID=@p0", lID).Rows.Count);
+            Assert.Equal(1, TestDb.Rows("select HInterID from Kf_VirtualStockBillMain where HInterID=@p0", lID).Rows.Count);
             ClsKf_VirtualStockOutBill oLoad = new ClsKf_VirtualStockOutBill();
             Assert.True(oLoad.ShowBill(lID, ref s), s);
             Assert.Equal(5, oLoad.DetailColl.Single().HQty);
@@ -355,9 +344,9 @@ namespace DAL.Tests
             Assert.Equal(2, oLoad.DetailSubColl.Count);
 
             // Audited against 4 in the virtual warehouse it is refused; against 6 it posts, leaving 1.
-            Sql("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,4)", lMater);
+            TestDb.Rows("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,4)", lMater);
             Assert.False(oLoad.CheckKF(lID, 1, ref s));
-            Sql("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,2)", lMater);
+            TestDb.Rows("insert into Kf_VirtualICInventory(HMaterID,HWHID,HQty) values(@p0,8,2)", lMater);
             Assert.True(oLoad.CheckKF(lID, 1, ref s), s);
             Assert.Equal(1, Qty("select sum(HQty) from Kf_VirtualICInventory where HMaterID=@p0", lMater));
         }
@@ -367,8 +356,8 @@ namespace DAL.Tests
         {
             string s = "";
             long lReq = NewID(), lID = NewID(), lMater = lID + 900000;
-            Sql("insert into Kf_MoveStockRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "MQ" + lReq);
-            Sql("insert into Kf_MoveStockRequestBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,@p1,10)", lReq, lMater);
+            TestDb.Rows("insert into Kf_MoveStockRequestBillMain(HInterID,HBillNo) values(@p0,@p1)", lReq, "MQ" + lReq);
+            TestDb.Rows("insert into Kf_MoveStockRequestBillSub(HInterID,HEntryID,HMaterID,HQty) values(@p0,1,@p1,10)", lReq, lMater);
             ClsKf_MoveStockBill oBill = new ClsKf_MoveStockBill();
             // Two barcodes scanned against the request line, from warehouse 8 to 9.
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
@@ -385,7 +374,7 @@ namespace DAL.Tests
             // Refused until June 2002 has an accounting period; then saved in it.
             Assert.False(oBill.AddBill_PDA_MoveStockRequest(ref s));
             Assert.Contains("会计期间", s);
-            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,6,'2002-06-01','2002-06-30')");
+            TestDb.Rows("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,6,'2002-06-01','2002-06-30')");
             Assert.True(oBill.AddBill_PDA_MoveStockRequest(ref s), s);
 
             ClsKf_MoveStockBill oLoad = new ClsKf_MoveStockBill();
@@ -400,8 +389,8 @@ namespace DAL.Tests
         {
             string s = "";
             long lNotice = NewID(), lID = NewID();
-            Sql("insert into Xs_SeOutStockBackBillSub(HInterID,HEntryID,HQty) values(@p0,1,6)", lNotice);
-            Sql("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,7,'2002-07-01','2002-07-31')");
+            TestDb.Rows("insert into Xs_SeOutStockBackBillSub(HInterID,HEntryID,HQty) values(@p0,1,6)", lNotice);
+            TestDb.Rows("insert into Kf_BillDatePeriod(HYear,HPeriod,HBeginDate,HEndDate) values(2002,7,'2002-07-01','2002-07-31')");
             ClsKf_SellOutBill oBill = new ClsKf_SellOutBill();
             ClsKF_PonderationBillMain_Temp_Ctl oScan = new ClsKF_PonderationBillMain_Temp_Ctl();
             foreach (int i in new[] { 1, 2 })

@@ -9,30 +9,16 @@ namespace DAL.Tests
     // Job 5: weighing and box change.
     public class WeighingTests
     {
-        static readonly SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-
-        static void Sql(string sSql, long lID)
-        {
-            oCn.RunProcReturn(sSql, new[] { oCn.MakeInParam("@p0", SqlDbType.BigInt, 8, lID) }, "t");
-        }
-
-        // Runs SQL with @p0 (the test's id) on the K3 stand-in.
-        static void K3(string sSql, long lID)
-        {
-            SQLHelper.ClsCNK3 oK3 = new SQLHelper.ClsCNK3();
-            oK3.RunProcReturn(sSql, new[] { oK3.MakeInParam("@p0", SqlDbType.BigInt, 8, lID) }, "t");
-        }
-
         // A K3 delivery notice SO<id> of customer <id> wanting 10 of material <id>, and that material in
         // warehouse <id>: batch A (older, place 1, barcode OA<id> of 10) and batch B (place 2, barcode NB<id> of 10).
         static long NoticeAndStock()
         {
             string s = "";
             long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
-            K3("insert into SEOutStock(FInterID,FTranType,FBillNo,FCustID) values(@p0,83,'SO' || @p0,@p0)", lID);
-            K3("insert into SEOutStockEntry(FInterID,FEntryID,FItemID,FQty) values(@p0,1,@p0,10)", lID);
-            Sql("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p0,1,'A',10),(@p0,@p0,2,'B',10)", lID);
-            Sql("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values('OA' || @p0,@p0,'A',10),('NB' || @p0,@p0,'B',10)", lID);
+            TestDb.K3("insert into SEOutStock(FInterID,FTranType,FBillNo,FCustID) values(@p0,83,'SO' || @p0,@p0)", lID);
+            TestDb.K3("insert into SEOutStockEntry(FInterID,FEntryID,FItemID,FQty) values(@p0,1,@p0,10)", lID);
+            TestDb.Run("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p0,1,'A',10),(@p0,@p0,2,'B',10)", lID);
+            TestDb.Run("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values('OA' || @p0,@p0,'A',10),('NB' || @p0,@p0,'B',10)", lID);
             return lID;
         }
 
@@ -68,7 +54,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
-            Sql("insert into Gy_BarCodeBill(HBarCode,HBarCodeType,HQty) values('WB' || @p0,'批次条码',10)", lID);
+            TestDb.Run("insert into Gy_BarCodeBill(HBarCode,HBarCodeType,HQty) values('WB' || @p0,'批次条码',10)", lID);
 
             // The source line: 10 wanted, nothing scanned.
             ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
@@ -136,7 +122,7 @@ namespace DAL.Tests
 
             // A bill with rows in the audit table counts as audited.
             Assert.True(oCtl.IsAuditBill(lID, "1202"));
-            Sql("insert into Kf_ICStockBillSub_Audit_WMS(HInterID,HBillType) values(@p0,'1202')", lID);
+            TestDb.Run("insert into Kf_ICStockBillSub_Audit_WMS(HInterID,HBillType) values(@p0,'1202')", lID);
             Assert.False(oCtl.IsAuditBill(lID, "1202"));
 
             Assert.True(oCtl.DeleteBillList(lID));
@@ -188,7 +174,7 @@ namespace DAL.Tests
             Assert.Equal("B", oView.GetMaterByBarCodeSP_View(" and HWHID=" + lID + " and HSPID=2").Tables[0].Rows[0]["HBatchNo"]);
 
             // Stock gone from place 1 takes its barcode off the lists.
-            Sql("update Kf_ICInventory set HQty=0 where HMaterID=@p0 and HSPID=1", lID);
+            TestDb.Run("update Kf_ICInventory set HQty=0 where HMaterID=@p0 and HSPID=1", lID);
             Assert.Equal("NB" + lID, oView.GetICInventoryByBarCode_View(" and HMaterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single()["HBarCode"]);
         }
 
@@ -206,9 +192,9 @@ namespace DAL.Tests
 
             // A production BOM of an order for 100 (plan mode 14036) wanting 50: a complement issue for 4 more
             // wants 2; not in another plan mode, and once only.
-            K3("insert into ICMO(FInterID,FPlanMode,Fauxqty) values(@p0,14036,100)", lID);
-            K3("insert into PPBOM(FInterID,FTranType,FBillNo,FICMOInterID) values(@p0,88,'PB' || @p0,@p0)", lID);
-            K3("insert into PPBOMEntry(FInterID,FEntryID,FItemID,FQtyMust) values(@p0,1,@p0,50)", lID);
+            TestDb.K3("insert into ICMO(FInterID,FPlanMode,Fauxqty) values(@p0,14036,100)", lID);
+            TestDb.K3("insert into PPBOM(FInterID,FTranType,FBillNo,FICMOInterID) values(@p0,88,'PB' || @p0,@p0)", lID);
+            TestDb.K3("insert into PPBOMEntry(FInterID,FEntryID,FItemID,FQtyMust) values(@p0,1,@p0,50)", lID);
             Assert.False(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 4, 14035, ref s));
             Assert.Contains("计划模式", s);
             Assert.True(oCtl.AddNew_Source_MateOut(lID + 2, "M" + lID, "25", "PB" + lID, "88", "0", "me", 4, 14036, ref s), s);
@@ -222,7 +208,7 @@ namespace DAL.Tests
         {
             string s = "";
             long lID = NoticeAndStock();
-            Sql("insert into Gy_CusNumberRelation(HCusID,HMaterID,HCusRelationNumber) values(@p0,@p0,'CP' || @p0)", lID);
+            TestDb.Run("insert into Gy_CusNumberRelation(HCusID,HMaterID,HCusRelationNumber) values(@p0,@p0,'CP' || @p0)", lID);
             ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
             Assert.True(oView.CheakBarCodeAndCP(lID, "CP" + lID, "OA" + lID, ref s), s);
             Assert.False(oView.CheakBarCodeAndCP(lID + 1, "CP" + lID, "OA" + lID, ref s));
