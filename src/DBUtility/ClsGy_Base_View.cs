@@ -46,16 +46,7 @@ namespace DBUtility
         /// </summary>
         public virtual bool GetInfoByID(long sItemID)
         {
-            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-            SqlParameter[] prams = {
-                oCn.MakeInParam("@HItemID", SqlDbType.BigInt, 8, sItemID)
-            };
-            DataSet Ds = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HItemID=@HItemID", prams, MvarItemKey);
-            if (Ds.Tables[0].Rows.Count == 0)
-            {
-                return false;
-            }
-            return GetInfo(Ds);
+            return GetInfoBy("HItemID", SqlDbType.BigInt, 8, sItemID);
         }
 
         /// <summary>
@@ -63,16 +54,7 @@ namespace DBUtility
         /// </summary>
         public virtual bool GetInfoByNumber(string sNumber)
         {
-            SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
-            SqlParameter[] prams = {
-                oCn.MakeInParam("@HNumber", SqlDbType.VarChar, 200, sNumber ?? "")
-            };
-            DataSet Ds = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HNumber=@HNumber", prams, MvarItemKey);
-            if (Ds.Tables[0].Rows.Count == 0)
-            {
-                return false;
-            }
-            return GetInfo(Ds);
+            return GetInfoBy("HNumber", SqlDbType.VarChar, 200, sNumber ?? "");
         }
 
         /// <summary>
@@ -80,11 +62,17 @@ namespace DBUtility
         /// </summary>
         public virtual bool GetInfoByName(string sName)
         {
+            return GetInfoBy("HName", SqlDbType.VarChar, 200, sName ?? "");
+        }
+
+        // 按一列的值取 MvarItemKey 的记录，找到时由 GetInfo 取第一行
+        private bool GetInfoBy(string sColumn, SqlDbType oType, int iSize, object oValue)
+        {
             SQLHelper.ClsCN oCn = new SQLHelper.ClsCN();
             SqlParameter[] prams = {
-                oCn.MakeInParam("@HName", SqlDbType.VarChar, 200, sName ?? "")
+                oCn.MakeInParam("@" + sColumn, oType, iSize, oValue)
             };
-            DataSet Ds = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HName=@HName", prams, MvarItemKey);
+            DataSet Ds = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where " + sColumn + "=@" + sColumn, prams, MvarItemKey);
             if (Ds.Tables[0].Rows.Count == 0)
             {
                 return false;

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 
 namespace SQLHelper
@@ -17,16 +16,7 @@ namespace SQLHelper
         public bool RunProc(string sSql, out string sReturn)
         {
             sReturn = "";
-            try
-            {
-                Execute(sSql, null);
-                return true;
-            }
-            catch (Exception e)
-            {
-                sReturn = e.Message;
-                throw;
-            }
+            return RunProc(sSql, ref sReturn);
         }
 
         public DataSet RunProcReturn(string sSql, string sTableName, out string sReturn)
