@@ -243,14 +243,9 @@ END $$;
 
 -- A rework operation plan (返工工序) being deleted: the process-plan lines its lines came from no
 -- longer count its quantities.
-CREATE OR REPLACE FUNCTION h_p_Sc_ProcessPlanUpdateToPlanDelete(p_HInterID bigint)
-RETURNS void LANGUAGE plpgsql AS $$
-BEGIN
-    UPDATE Sc_ProcessPlanSub p SET HRelationQty = coalesce(p.HRelationQty, 0) - b.HQty
-    FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty FROM Sc_ProcessBackPlanSub
-          WHERE HInterID = p_HInterID GROUP BY HSourceInterID, HSourceEntryID) b
-    WHERE p.HInterID = b.HSourceInterID AND p.HEntryID = b.HSourceEntryID;
-END $$;
+CREATE OR REPLACE FUNCTION h_p_Sc_ProcessPlanUpdateToPlanDelete(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Sc_ProcessPlanSub', 'Sc_ProcessBackPlanSub', p_HInterID, -1, false);
+$$;
 
 -- ---------------------------------------------------------------- daily plans (ICMO / process-plan sort)
 -- Plan begin / end date of a daily plan row (of either kind).

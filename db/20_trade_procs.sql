@@ -63,73 +63,31 @@ RETURNS void LANGUAGE sql AS $$
 $$;
 
 -- Sales invoices (Xs_InvoiceBillSub, both 1404 and 1406) -> sales out-stock lines (Kf_ICStockBillSub).
-CREATE OR REPLACE FUNCTION h_p_Kf_UpDateSellOutRelation_Add(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Kf_ICStockBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Xs_InvoiceBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Kf_UpDateSellOutRelation_Add(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Kf_ICStockBillSub', 'Xs_InvoiceBillSub', p_HInterID, 1, true);
 $$;
 
-CREATE OR REPLACE FUNCTION h_p_Kf_UpDateSellOutRelation_Del(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Kf_ICStockBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Xs_InvoiceBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Kf_UpDateSellOutRelation_Del(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Kf_ICStockBillSub', 'Xs_InvoiceBillSub', p_HInterID, -1, true);
 $$;
 
 -- Purchase invoices (Cg_InvoiceBillSub, ordinary and special) -> purchase in-stock lines (Kf_ICStockBillSub).
-CREATE OR REPLACE FUNCTION h_p_Kf_UpDatePOStockInRelation_Add(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Kf_ICStockBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_InvoiceBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Kf_UpDatePOStockInRelation_Add(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Kf_ICStockBillSub', 'Cg_InvoiceBillSub', p_HInterID, 1, true);
 $$;
 
-CREATE OR REPLACE FUNCTION h_p_Kf_UpDatePOStockInRelation_Del(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Kf_ICStockBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_InvoiceBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Kf_UpDatePOStockInRelation_Del(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Kf_ICStockBillSub', 'Cg_InvoiceBillSub', p_HInterID, -1, true);
 $$;
 
 -- Receiving notice (Cg_POInStockBillSub, 收料通知单) -> purchase order lines; the return notice
 -- (退料通知单, same line table) posts the other way (_Back_).
-CREATE OR REPLACE FUNCTION h_p_Cg_UpDatePOOrderRelation_Add(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Cg_POOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_POInStockBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Cg_UpDatePOOrderRelation_Add(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Cg_POOrderBillSub', 'Cg_POInStockBillSub', p_HInterID, 1, true);
 $$;
 
-CREATE OR REPLACE FUNCTION h_p_Cg_UpDatePOOrderRelation_Del(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Cg_POOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_POInStockBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Cg_UpDatePOOrderRelation_Del(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Cg_POOrderBillSub', 'Cg_POInStockBillSub', p_HInterID, -1, true);
 $$;
 
 CREATE OR REPLACE FUNCTION h_p_Cg_UpDatePOOrderRelation_Back_Add(p_HInterID bigint)
@@ -143,26 +101,12 @@ RETURNS void LANGUAGE sql AS $$
 $$;
 
 -- The same notices drawn from an outsourcing order (委外订单) -> WW_EntrustOrderBillSub.
-CREATE OR REPLACE FUNCTION h_p_WW_UpDateEntrustOrderRelation_Add(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE WW_EntrustOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) + s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) + s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_POInStockBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_WW_UpDateEntrustOrderRelation_Add(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('WW_EntrustOrderBillSub', 'Cg_POInStockBillSub', p_HInterID, 1, true);
 $$;
 
-CREATE OR REPLACE FUNCTION h_p_WW_UpDateEntrustOrderRelation_Del(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE WW_EntrustOrderBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Cg_POInStockBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_WW_UpDateEntrustOrderRelation_Del(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('WW_EntrustOrderBillSub', 'Cg_POInStockBillSub', p_HInterID, -1, true);
 $$;
 
 CREATE OR REPLACE FUNCTION h_p_WW_UpDateEntrustOrderRelation_Back_Add(p_HInterID bigint)
@@ -177,15 +121,8 @@ $$;
 
 -- Deleting a sales-plan execution bill takes its lines' quantity and money back from the plan lines
 -- (Xs_SellPlanBillSub) they executed.
-CREATE OR REPLACE FUNCTION h_p_Xs_SellPlanExecuteUpdateToPlanDelete(p_HInterID bigint)
-RETURNS void LANGUAGE sql AS $$
-    UPDATE Xs_SellPlanBillSub o
-       SET HRelationQty = coalesce(o.HRelationQty, 0) - s.HQty,
-           HRelationMoney = coalesce(o.HRelationMoney, 0) - s.HMoney
-      FROM (SELECT HSourceInterID, HSourceEntryID, sum(coalesce(HQty, 0)) HQty, sum(coalesce(HMoney, 0)) HMoney
-              FROM Xs_SellPlanExecuteBillSub WHERE HInterID = p_HInterID
-             GROUP BY HSourceInterID, HSourceEntryID) s
-     WHERE o.HInterID = s.HSourceInterID AND o.HEntryID = s.HSourceEntryID;
+CREATE OR REPLACE FUNCTION h_p_Xs_SellPlanExecuteUpdateToPlanDelete(p_HInterID bigint) RETURNS void LANGUAGE sql AS $$
+    select h_Relation_Post('Xs_SellPlanBillSub', 'Xs_SellPlanExecuteBillSub', p_HInterID, -1, true);
 $$;
 
 -- Deleting an outsourcing work order (委外加工单) takes its lines' quantity back from the process-card

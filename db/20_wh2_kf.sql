@@ -29,18 +29,12 @@ create function h_p_Kf_OtherOutBackBillSub_Insert_NoSource(p_HInterID bigint, p_
 -- Relation quantities posted by a stock bill's lines (Kf_ICStockBillSub, HSourceInterID/HSourceEntryID):
 -- purchase order lines (a receipt scanned against the order),
 create function h_p_Kf_UpDatePOOrderRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update Cg_POOrderBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Cg_POOrderBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 -- outsourcing order lines (an outsourced receipt scanned against the order),
 create function h_p_Kf_UpDateEntrustOrderRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update WW_EntrustOrderBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('WW_EntrustOrderBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 -- the work order (Sc_ICMOBillMain, one product an order: lines HSourceEntryID 0) a product receipt is
@@ -62,10 +56,7 @@ $$;
 -- feeding-list lines (Sc_PPBomBillSub) a material issue, an outsourced issue or a move to the
 -- workshop is made against.
 create function h_p_Sc_UpDatePPBomRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update Sc_PPBomBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Sc_PPBomBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Sc_UpDateMoveStockPPBomRelation_Add(p_HInterID bigint) returns void language sql as $$

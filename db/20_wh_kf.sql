@@ -50,17 +50,11 @@ end $$;
 -- add their HQty to the source lines' HRelationQty (_Add), or take it back (_Del).
 -- Receiving notice (收料通知单) and return notice (退料通知单) lines: Cg_POInStockBillSub.
 create function h_p_Cg_UpDatePOInStockRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update Cg_POInStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Cg_POInStockBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Cg_UpDatePOInStockRelation_Del(p_HInterID bigint) returns void language sql as $$
-    update Cg_POInStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Cg_POInStockBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
 $$;
 
 create function h_p_Cg_UpDatePOInStockRelation_Back_Add(p_HInterID bigint) returns void language sql as $$
@@ -73,50 +67,32 @@ $$;
 
 -- Delivery notice (发货通知单) lines: Xs_SeOutStockBillSub.
 create function h_p_Xs_UpDateSeOutStockRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update Xs_SeOutStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Xs_SeOutStockBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Xs_UpDateSeOutStockRelation_Del(p_HInterID bigint) returns void language sql as $$
-    update Xs_SeOutStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Xs_SeOutStockBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
 $$;
 
 -- Sales return notice (退货通知单) lines: Xs_SeOutStockBackBillSub.
 create function h_p_Xs_UpDateSeOutStockRelation_Back_Add(p_HInterID bigint) returns void language sql as $$
-    update Xs_SeOutStockBackBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Xs_SeOutStockBackBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Xs_UpDateSeOutStockRelation_Back_Del(p_HInterID bigint) returns void language sql as $$
-    update Xs_SeOutStockBackBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Xs_SeOutStockBackBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
 $$;
 
 -- Deleting an outsourced-process receipt (1232) takes its quantities back from the issue lines
 -- (1233, Kf_ICStockBillSub) it was received against.
 create function h_p_Kf_EntrustProcInUpdateToProcOutDelete(p_HInterID bigint) returns void language sql as $$
-    update Kf_ICStockBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Kf_ICStockBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
 $$;
 
 -- Deleting an outsourced-process issue (1233) takes its quantities back from the process report
 -- lines (Sc_ProcessReportSub) it was issued against.
 create function h_p_Kf_EntrustProcInUpdateToProcessReportListDelete(p_HInterID bigint) returns void language sql as $$
-    update Sc_ProcessReportSub s set HRelationQty = coalesce(s.HRelationQty, 0) - k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Sc_ProcessReportSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
 $$;
 
 -- Material requisitions, a row a line, for the requisition picker (ClsKf_MateOutRequestBill_View).
@@ -262,10 +238,7 @@ $$;
 
 -- Move request lines (Kf_MoveStockRequestBillSub) take the quantities moved against them.
 create function h_p_Kf_UpDateMoveStockRequestRelation_Add(p_HInterID bigint) returns void language sql as $$
-    update Kf_MoveStockRequestBillSub s set HRelationQty = coalesce(s.HRelationQty, 0) + k.HQty
-    from (select HSourceInterID, HSourceEntryID, sum(HQty) as HQty from Kf_ICStockBillSub
-          where HInterID = p_HInterID group by HSourceInterID, HSourceEntryID) k
-    where s.HInterID = k.HSourceInterID and s.HEntryID = k.HSourceEntryID;
+    select h_Relation_Post('Kf_MoveStockRequestBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
 $$;
 
 -- No stock may be left negative (不能出现负库存): HBack 1 when none of the stock of the bill's
