@@ -345,14 +345,22 @@ BEGIN
     RETURN QUERY SELECT 0;
 END $$;
 
--- A daily-plan change bill applied to its daily plan row: the new quantity (HChangeQty) replaces
--- the old one.
+-- A daily-plan change bill applied to its daily plan: the new quantity (HChangeQty) replaces the old
+-- one on the plan of its work order (HSourceInterID), resource, split number and day (HSortDate), on
+-- that plan's line of the day and on the work order's production-status row of the day.
 CREATE OR REPLACE FUNCTION h_p_Sc_ICMOSortBill_UPDATE(p_HInterID bigint)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
-    UPDATE Sc_ICMOSortBillMain s SET HPlanQty = c.HChangeQty
+    WITH p AS (UPDATE Sc_ICMOSortBillMain s SET HPlanQty = c.HChangeQty
+        FROM Sc_ICMOSortChangeBillMain c
+        WHERE c.HInterID = p_HInterID AND s.HICMOInterID = c.HSourceInterID AND s.HSourceID = c.HSourceID
+          AND s.HSplitNo = c.HSplitNO AND s.HDate::date = c.HSortDate::date
+        RETURNING s.HInterID, c.HChangeQty, c.HSortDate)
+    UPDATE Sc_ICMOSortBillSub d SET HQty = p.HChangeQty FROM p WHERE d.HInterID = p.HInterID AND d.HDate::date = p.HSortDate::date;
+    UPDATE Sc_ICMOBillStatus_Tmp t SET HDatePlanQty = c.HChangeQty
     FROM Sc_ICMOSortChangeBillMain c
-    WHERE c.HInterID = p_HInterID AND s.HInterID = c.HSourceInterID;
+    WHERE c.HInterID = p_HInterID AND t.HICMOInterID = c.HSourceInterID AND t.HSourceID = c.HSourceID
+      AND t.HSplitNO = c.HSplitNO AND t.HDate::date = c.HSortDate::date;
 END $$;
 
 -- ---------------------------------------------------------------- production report (barcodes)

@@ -65,22 +65,28 @@ create function h_p_Cg_UpDatePOInStockRelation_Back_Del(p_HInterID bigint) retur
     select h_p_Cg_UpDatePOInStockRelation_Del(p_HInterID);
 $$;
 
--- Delivery notice (发货通知单) lines: Xs_SeOutStockBillSub.
+-- Delivery notice (发货通知单) lines: Xs_SeOutStockBillSub. These and the return notices are drawn on
+-- by stock bills (Kf_ICStockBillSub) and by expense bills (CB_ItemMoneyBillSub): the lines of the
+-- key are posted from both tables (bill IDs come from one sequence, so only one holds them).
 create function h_p_Xs_UpDateSeOutStockRelation_Add(p_HInterID bigint) returns void language sql as $$
     select h_Relation_Post('Xs_SeOutStockBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
+    select h_Relation_Post('Xs_SeOutStockBillSub', 'CB_ItemMoneyBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Xs_UpDateSeOutStockRelation_Del(p_HInterID bigint) returns void language sql as $$
     select h_Relation_Post('Xs_SeOutStockBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
+    select h_Relation_Post('Xs_SeOutStockBillSub', 'CB_ItemMoneyBillSub', p_HInterID, -1, false);
 $$;
 
 -- Sales return notice (退货通知单) lines: Xs_SeOutStockBackBillSub.
 create function h_p_Xs_UpDateSeOutStockRelation_Back_Add(p_HInterID bigint) returns void language sql as $$
     select h_Relation_Post('Xs_SeOutStockBackBillSub', 'Kf_ICStockBillSub', p_HInterID, 1, false);
+    select h_Relation_Post('Xs_SeOutStockBackBillSub', 'CB_ItemMoneyBillSub', p_HInterID, 1, false);
 $$;
 
 create function h_p_Xs_UpDateSeOutStockRelation_Back_Del(p_HInterID bigint) returns void language sql as $$
     select h_Relation_Post('Xs_SeOutStockBackBillSub', 'Kf_ICStockBillSub', p_HInterID, -1, false);
+    select h_Relation_Post('Xs_SeOutStockBackBillSub', 'CB_ItemMoneyBillSub', p_HInterID, -1, false);
 $$;
 
 -- Deleting an outsourced-process receipt (1232) takes its quantities back from the issue lines

@@ -56,6 +56,27 @@ namespace DAL.Tests
             Assert.Equal(6, oBill.DetailColl[0].HQty);
         }
 
+        // An expense bill drawn from delivery (or return) notice lines posts its quantities to them; deleting it takes them back.
+        [Theory]
+        [InlineData("发货通知单", "Xs_SeOutStockBillSub")]
+        [InlineData("退货通知单", "Xs_SeOutStockBackBillSub")]
+        public void ExpenseBillKeepsItsNoticeRelationInStep(string sSourceType, string sNotice)
+        {
+            string s = "";
+            long lNotice = ClsPub.CreateBillID("N", ref s);
+            Line(sNotice, lNotice, 1, 10, 0);
+            Line(sNotice, lNotice, 2, 3, 0);
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            long lID = Header(oBill.MvarItemKey, oBill.BillType);
+            Line(oBill.MvarItemKeySub, lID, 1, 10, 100, lNotice, 1);
+            Line(oBill.MvarItemKeySub, lID, 2, 3, 30, lNotice, 2);
+            oBill.omodel.HMainSourceBillType = sSourceType; // as the form holds it: the bill's table keeps no source type
+            oBill.AddNewRelation(ref s, lID);
+            Assert.Equal(new[] { 10.0, 3.0 }, new[] { Relation(sNotice, lNotice, 1), Relation(sNotice, lNotice, 2) });
+            Assert.True(oBill.DeleteBill(lID, ref s), s);
+            Assert.Equal(new[] { 0.0, 0.0 }, new[] { Relation(sNotice, lNotice, 1), Relation(sNotice, lNotice, 2) });
+        }
+
         // A cost bill may not be saved for a material and batch whose complaint was disposed of as a wrong-order return;
         // a complaint disposed of otherwise, or none, lets it be saved.
         [Fact]

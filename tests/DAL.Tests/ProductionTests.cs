@@ -319,6 +319,47 @@ namespace DAL.Tests
             Assert.False(new ClsSc_ICMOSortBill().ShowBill(lPlan, ref s));
         }
 
+        // A daily-plan change drawn from the work order's production-status row of the day, saved and applied: the plan of
+        // that work order, resource, split number and day, its line of the day and the status row take the new quantity;
+        // the plan of another split number keeps its own.
+        [Fact]
+        public void DailyPlanChangeIsAppliedToThePlanOfItsDay()
+        {
+            string s = "", sDay = DateTime.Today.ToString("yyyy-MM-dd");
+            ClsSc_ICMOBill oIcmo = new ClsSc_ICMOBill();
+            Sweep.Fill(oIcmo.omodel, "WO");
+            Assert.True(oIcmo.AddBill(ref s), s);
+            long lPlan = ClsPub.CreateBillID("3708", ref s), lOther = ClsPub.CreateBillID("3708", ref s);
+            foreach (var p in new[] { (lPlan, "S1"), (lOther, "S2") })
+            {
+                TestDb.Rows("insert into Sc_ICMOSortBillMain(HInterID,HRelationInterID,HICMOInterID,HSourceID,HSplitNo,HDate,HPlanBeginDate,HPlanEndDate,HPlanQty,HDeleteMan)"
+                    + " values(@p0,@p1,@p2,7,@p3,@p4,@p4,@p4,40,'')", p.Item1, lPlan, oIcmo.omodel.HInterID, p.Item2, sDay);
+                TestDb.Rows("insert into Sc_ICMOSortBillSub(HInterID,HEntryID,HMasterDate,HDate,HQty) values(@p0,1,@p1,@p1,40)", p.Item1, sDay);
+            }
+            ClsSc_ICMOBillStatus_Tmp oStatus = new ClsSc_ICMOBillStatus_Tmp();
+            Sweep.Fill(oStatus.omodel, "ST");
+            oStatus.omodel.HDate = DateTime.Today;
+            oStatus.omodel.HSourceID = 7;
+            oStatus.omodel.HICMOInterID = oIcmo.omodel.HInterID;
+            oStatus.omodel.HSplitNO = "S1";
+            oStatus.omodel.HDatePlanQty = 40;
+            Assert.True(oStatus.AddBill(ref s), s);
+
+            ClsSc_ICMOSortChangeBill oChange = new ClsSc_ICMOSortChangeBill();
+            Sweep.Fill(oChange.omodel, "CH");
+            Assert.True(oChange.GetICMOSortInfoByID(oStatus.omodel.HInterID, ref s), s);
+            oChange.omodel.HChangeQty = 32;
+            Assert.True(oChange.AddBill(ref s), s);
+            oChange.UpDateICMOSortBillByID(oChange.omodel.HInterID, ref s);
+
+            ClsSc_ICMOSortBill oSort = new ClsSc_ICMOSortBill();
+            Assert.True(oSort.ShowBill(lPlan, ref s), s);
+            Assert.Equal(new[] { "S1:32:32", "S2:40:40" }, oSort.MainColl.OrderBy(m => m.HSplitNo)
+                .Select(m => m.HSplitNo + ":" + m.HPlanQty + ":" + m.DetailColl.Single().HQty));
+            Assert.True(oChange.GetICMOSortInfoByID(oStatus.omodel.HInterID, ref s), s);
+            Assert.Equal(32, oChange.omodel.HOldQty);
+        }
+
         [Fact]
         public void WorkOrderFeedingListFromItsBomOnce()
         {
