@@ -87,8 +87,7 @@ create table Xt_PrintBill (
     HPrintType varchar default '',
     HPrintMan  varchar default '',
     HPrintDate timestamp,
-    HCardID    bigint default 0,
-    HLevel     bigint default 0
+    HCardID    bigint default 0
 );
 
 create table Xt_UserRelationSupplier (

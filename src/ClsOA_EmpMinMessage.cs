@@ -147,5 +147,11 @@ namespace DAL
 				throw ex;
 			}
 		}
+
+		// The row is keyed by HItemID, which the base class's delete by HInterID never finds.
+		public override void DeleteBillMain(long lngBillKey)
+		{
+			oCn.Execute("Delete from OA_EmpMinMessage where HItemID=@HItemID", new[] { oCn.MakeInParam("@HItemID", SqlDbType.BigInt, 8, lngBillKey) });
+		}
 	}
 }

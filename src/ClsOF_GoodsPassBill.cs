@@ -69,7 +69,7 @@ namespace DAL
                             + "',HRemark='" + SqlText(omodel.HRemark) + "',HUpDater='" + SqlText(ClsPub.CurUserName) + "',HUpDateDate=getdate(),HEmpID=" + omodel.HEmpID + ",HDeptID=" + omodel.HDeptID + ",HMaterName='"
                             + SqlText(omodel.HMaterName) + "',HMaterModel='" + SqlText(omodel.HMaterModel) + "',HQty =" + omodel.HQty + ",HVolume =" + omodel.HVolume + ",HWeight =" + omodel.HWeight + ",HOutComDate ='" + omodel.HOutComDate
                             + "',HMainSourceBillType='" + SqlText(omodel.HMainSourceBillType) + "',HMainSourceInterID=" + omodel.HMainSourceInterID + ",HMainSourceEntryID=" + omodel.HMainSourceEntryID + ",HMainSourceBillNo='" + SqlText(omodel.HMainSourceBillNo)
-                            + "' where HInterID=" + lngBillKey.ToString());
+                            + "',HReason='" + SqlText(omodel.HReason) + "' where HInterID=" + lngBillKey.ToString());
                 #endregion
 
                 #region 删除单据的关系表

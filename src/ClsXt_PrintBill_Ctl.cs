@@ -65,8 +65,7 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
-                // The card ID is written to HLevel here, while AddNew writes it to HCardID.
-                oCn.RunProc("Update " + MvarItemKey + " set  HPrintType='" + SqlText(oModel.HPrintType) + "',HPrintMan='" + SqlText(oModel.HPrintMan) + "',HPrintDate='" + oModel.HPrintDate.ToString() + "',HLevel=" + oModel.HCardID.ToString() + " Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                oCn.RunProc("Update " + MvarItemKey + " set  HPrintType='" + SqlText(oModel.HPrintType) + "',HPrintMan='" + SqlText(oModel.HPrintMan) + "',HPrintDate='" + oModel.HPrintDate.ToString() + "',HCardID=" + oModel.HCardID.ToString() + " Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
                 oCn.Commit();
                 return true;
             }

@@ -105,7 +105,7 @@ namespace SqlServerStandIn
             {
                 result = body(inner);
             }
-            catch
+            catch (Exception e)
             {
                 try
                 {
@@ -117,7 +117,11 @@ namespace SqlServerStandIn
                 catch
                 {
                 }
-                throw;
+                // SQL Server gives the caller the raised text alone; PostgresException.Message puts the SQLSTATE before it
+                PostgresException pg = e as PostgresException;
+                if (pg == null)
+                    throw;
+                throw new NpgsqlException(pg.MessageText, pg);
             }
             if (own != null)
                 own.Commit();

@@ -85,6 +85,21 @@ namespace DAL.Tests
             Assert.Equal("已送医", oLoad.omodel.HRemark);
         }
 
+        // A goods pass keeps the reason a modify gives it.
+        [Fact]
+        public void GoodsPassKeepsAChangedReason()
+        {
+            string s = "";
+            ClsOF_GoodsPassBill oBill = new ClsOF_GoodsPassBill();
+            Sweep.Fill(oBill.omodel, "外出维修");
+            Assert.True(oBill.AddBill(ref s), s);
+            oBill.omodel.HReason = "客户演示";
+            Assert.True(oBill.ModifyBill(oBill.omodel.HInterID, ref s), s);
+            ClsOF_GoodsPassBill oLoad = new ClsOF_GoodsPassBill();
+            Assert.True(oLoad.ShowBill(oBill.omodel.HInterID, ref s), s);
+            Assert.Equal("客户演示", oLoad.omodel.HReason);
+        }
+
         // A visitor is signed for by the current user and leaves at the server's time.
         [Fact]
         public void VisitorIsSignedForAndLeaves()
@@ -142,6 +157,26 @@ namespace DAL.Tests
             Assert.True(oRead.ModifyBill(lID, ref s), s);
             Assert.True(oMsg.ShowBill(lID, ref s));
             Assert.True(oMsg.omodel.HReadFlag);
+        }
+
+        // Deleting a short message by its row removes that message and no other.
+        [Fact]
+        public void ShortMessageIsDeletedByItsRow()
+        {
+            string s = "", sText = "微讯" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ClsOA_EmpMinMessage oMsg = new ClsOA_EmpMinMessage();
+            oMsg.omodel.HDate = DateTime.Today;
+            oMsg.omodel.HDescription = sText;
+            foreach (string sTo in new[] { "ann", "bob" })
+            {
+                oMsg.omodel.HReceiveMan = sTo;
+                Assert.True(oMsg.AddBill(ref s), s);
+            }
+            DataTable t = TestDb.Rows("select HItemID from OA_EmpMinMessage where HDescription=@p0 order by HItemID", sText);
+            Assert.True(oMsg.DeleteBill(Convert.ToInt64(t.Rows[0][0]), ref s), s);
+            Assert.False(oMsg.ShowBill(Convert.ToInt64(t.Rows[0][0]), ref s));
+            Assert.True(oMsg.ShowBill(Convert.ToInt64(t.Rows[1][0]), ref s));
+            Assert.Equal("bob", oMsg.omodel.HReceiveMan);
         }
     }
 }

@@ -85,9 +85,9 @@ namespace DAL.Tests
             Assert.Equal(0, Relation("Kf_ICStockBillSub", lStock, 1));
         }
 
-        // An approved price-change request gives the supplier's new price of the material; it can't be approved twice; a
-        // closed line gives none until it is opened again; withdrawing the approval takes the price back, and a bill that is
-        // not approved can't be withdrawn.
+        // An approved price-change request gives the supplier's new price of the material; it can't be approved twice (the
+        // caller gets the procedure's text as raised); a closed line gives none until it is opened again; withdrawing the
+        // approval takes the price back, and a bill that is not approved can't be withdrawn.
         [Fact]
         public void PriceRequestIsApprovedClosedAndWithdrawn()
         {
@@ -103,6 +103,7 @@ namespace DAL.Tests
             Assert.Equal(12.5, oBill.GetNewPrice(lSup, lMater));
             Assert.Equal("buyer", TestDb.Value("select HChecker from Cg_PORequestPriceBillMain where HInterID=@p0", lID));
             Assert.ThrowsAny<Exception>(() => oBill.CheckBill(lID, ref s));
+            Assert.Equal("单据已审核，不能再次审核！", s);
 
             Assert.True(oBill.EntryClose(lID, 1, ref s), s);
             Assert.True(oBill.ShowBill(lID, ref s), s);

@@ -45,6 +45,21 @@ namespace DAL.Tests
             Assert.False(oRead.ShowBill(oLayout.omodel.HInterID, ref s));
         }
 
+        // The print log keeps the card number a modify gives it.
+        [Fact]
+        public void PrintLogKeepsAChangedCard()
+        {
+            ClsXt_PrintBill_Ctl oCtl = new ClsXt_PrintBill_Ctl();
+            oCtl.oModel.HPrintType = "PL" + iKey;
+            oCtl.oModel.HPrintDate = DateTime.Now;
+            oCtl.oModel.HCardID = 1001;
+            Assert.True(oCtl.AddNew());
+            long lID = Convert.ToInt64(TestDb.Value("select max(HItemID) from Xt_PrintBill where HPrintType=@p0", "PL" + iKey));
+            oCtl.oModel.HCardID = 1005;
+            Assert.True(oCtl.ModifyByID(lID));
+            Assert.Equal(1005L, Convert.ToInt64(TestDb.Value("select HCardID from Xt_PrintBill where HItemID=@p0", lID)));
+        }
+
         [Fact]
         public void ImportTemplateMapsSheetColumnsToFields()
         {
