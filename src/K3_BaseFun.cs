@@ -378,7 +378,7 @@ namespace DAL
                     + " values("
                     + oSub.HInterID + "," + oSub.HEntryID + ",'0'," + oSub.HMaterID + "," + oSub.HPropertyID + ""
                     + ",'" + Fun_SqlStr(oSub.HBatchNo) + "'," + oSub.HQty + "," + oSub.HUnitID + "," + oSub.HQty + ",0,0,0,0"
-                    + "" + oSub.HPrice + "," + oSub.HMoney + ",0,0,0"
+                    + "," + oSub.HPrice + "," + oSub.HMoney + ",0,0"
                     + ",'" + Fun_SqlStr(oSub.HRemark) + "',null,0,null," + oSub.HSCWHID + "," + oSub.HSCSPID + "," + oSub.HWHID + "," + oSub.HSPID
                     + ",0,'" + Fun_SqlStr(oSub.HSourceBillNo) + "','" + Fun_SqlStr(oSub.HSourceBillType) + "'," + oSub.HSourceInterID + "," + oSub.HSourceEntryID + ""
                     + ",'',0,0"
@@ -396,7 +396,7 @@ namespace DAL
                     + " values("
                     + oSub.HInterID + "," + oSub.HEntryID + ",'0'," + oSub.HMaterID + "," + oSub.HPropertyID + ""
                     + ",'" + Fun_SqlStr(oSub.HBatchNo) + "'," + oSub.HQty + "," + oSub.HUnitID + "," + oSub.HQty + ",0,0,0,0"
-                    + "" + oSub.HPrice + "," + oSub.HMoney + ",0,0,0"
+                    + "," + oSub.HPrice + "," + oSub.HMoney + ",0,0"
                     + ",'" + Fun_SqlStr(oSub.HRemark) + "',null,0,null," + oSub.HSCWHID + "," + oSub.HSCSPID + "," + oSub.HWHID + "," + oSub.HSPID
                     + ",0,'" + Fun_SqlStr(oSub.HSourceBillNo) + "','" + Fun_SqlStr(oSub.HSourceBillType) + "'," + oSub.HSourceInterID + "," + oSub.HSourceEntryID + ""
                     + ",'',0,0"

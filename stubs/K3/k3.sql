@@ -80,7 +80,7 @@ create table ICStockBill (
     FCancellation numeric,
     FStatus integer,
     FUpStockWhenSave numeric,
-    FROB smallint,
+    FROB smallint default 1,
     FHookStatus integer,
     Fdate timestamp,
     FDeptID bigint,

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -113,6 +114,28 @@ namespace DAL.Tests
             Assert.False(oBill.ShowBill(-1, ref s));
         }
     
+        [Fact]
+        public void K3TransferIsOfferedByBothTransferListsWithItsPriceAndAmount()
+        {
+            long lID = Environment.TickCount;
+            SQLHelper.ClsCNK3 oCn = new SQLHelper.ClsCNK3();
+            oCn.RunProc(K3_BaseFun.Fun_GetAddBillMainSQL_MoveStock(new Model.ClsKf_MoveStockBillMain_K3 { HInterID = lID, HBillNo = "DB" + lID, HBillType = "41", HDate = DateTime.Today }, "12.2"));
+            // one line through each version's branch
+            foreach (string sVersion in new[] { "12.1", "12.2" })
+                oCn.RunProc(K3_BaseFun.Fun_GetAddBillSubSQL_MoveStock(new Model.ClsKf_MoveStockBillSub_K3 { HInterID = lID, HEntryID = sVersion == "12.1" ? 1 : 2, HQty = 15, HPrice = 2.5, HMoney = 37.5 }, sVersion));
+            foreach (Type t in new[] { typeof(Cls_S_K3_MoveStockBill), typeof(Cls_S_OBDAREX_MoveStockBill_Lite) })
+            {
+                Cls_S_Xt_BaseBill oList = (Cls_S_Xt_BaseBill)Activator.CreateInstance(t);
+                bool b;
+                DataView v;
+                FormDriver d = SourceBillTests.Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "=", "DB" + lID } }, r => true, out b, out v);
+                Assert.True(b, t.Name + ": " + string.Join(" / ", d.Messages));
+                Assert.Equal(new[] { 1L, 2L }, oList.oBillSelectColl.Select(x => x.BillSubID).OrderBy(x => x));
+            }
+            foreach (DataRow r in TestDb.K3("select Fauxprice,Famount from ICStockBillEntry where FInterID=@p0", lID).Rows)
+                Assert.Equal(new object[] { 2.5m, 37.5m }, r.ItemArray);
+        }
+
         [Fact]
         public void EveryK3AndOBDAREXListRunsItsQuery()
         {
