@@ -106,3 +106,21 @@ RETURNS TABLE(HSumMoney numeric, HSumWorkTimes numeric, HRate numeric) LANGUAGE 
          (SELECT coalesce(sum(s.HBaseTimes + s.HOverTimes), 0) s FROM Pay_WorkTimesBillMain h JOIN Pay_WorkTimesBillSub s ON s.HInterID = h.HInterID
           WHERE h.HYear = $1 AND h.HPeriod = $2 AND h.HGroupID = $3) t
 $$;
+
+-- A stock place is in the warehouse of its group (Gy_StockPlaceGroup.HWHID): its Ctl writes the
+-- group only, so its HWhID, by which the pickers and lookups find a warehouse's places, follows the
+-- group as saved and as changed (the place's group, or the group's warehouse).
+CREATE OR REPLACE FUNCTION Gy_StockPlace_WhID() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+    NEW.HWhID := coalesce((SELECT g.HWHID FROM Gy_StockPlaceGroup g WHERE g.HItemID = NEW.HSPGroupID), 0);
+    RETURN NEW;
+END $$;
+CREATE TRIGGER Gy_StockPlace_WhID BEFORE INSERT OR UPDATE OF HSPGroupID ON Gy_StockPlace
+    FOR EACH ROW EXECUTE FUNCTION Gy_StockPlace_WhID();
+CREATE OR REPLACE FUNCTION Gy_StockPlaceGroup_WhID() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE Gy_StockPlace SET HWhID = NEW.HWHID WHERE HSPGroupID = NEW.HItemID;
+    RETURN NULL;
+END $$;
+CREATE TRIGGER Gy_StockPlaceGroup_WhID AFTER UPDATE OF HWHID ON Gy_StockPlaceGroup
+    FOR EACH ROW EXECUTE FUNCTION Gy_StockPlaceGroup_WhID();

@@ -102,7 +102,7 @@ select t.HItemID,
        t.HSPID,
        ''::varchar as HBarCode,
        0 as HErpclsID,
-       0 as HMinPickQty,
+       t.HQtyMin as HMinPickQty,
        ''::varchar as HPicNo
 from Gy_Material t;
 
@@ -230,11 +230,12 @@ select t.*,
        ''::varchar as HBarCode
 from Gy_Unit t;
 
+-- A warehouse is managed by place (HIsStockMgr) when a stock-place group is in it (HSPGroupID).
 create or replace view h_v_IF_Warehouse as
 select t.*,
        ''::varchar as HBarCode,
-       0::sqlbit as HIsStockMgr,
-       0 as HSPGroupID,
+       cast(exists(select 1 from Gy_StockPlaceGroup g where g.HWHID=t.HItemID) as int)::sqlbit as HIsStockMgr,
+       coalesce((select min(g.HItemID) from Gy_StockPlaceGroup g where g.HWHID=t.HItemID),0) as HSPGroupID,
        0 as HUSEORGID
 from Gy_Warehouse t;
 

@@ -103,6 +103,22 @@ namespace DAL.Tests
             return o;
         }
 
+        // A material's minimum comes back through its own View and through the lookup.
+        [Fact]
+        public void MaterialMinimumComesBackThroughBothViews()
+        {
+            string sCode = NewCode("WL");
+            ClsGy_Material_Ctl oCtl = new ClsGy_Material_Ctl();
+            Sweep.Fill(oCtl.oModel, sCode);
+            oCtl.oModel.HQtyMin = 15;
+            oCtl.AddNew();
+            ClsGy_Material_View oView = new ClsGy_Material_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            ClsIF_Material_View oLookup = new ClsIF_Material_View();
+            Assert.True(oLookup.GetInfoByNumber(sCode));
+            Assert.Equal(new[] { 15.0, 15.0 }, new[] { oView.omodel.HQtyMin, oLookup.omodel.HQtyMin });
+        }
+
         [Fact]
         public void EveryLineListSavesApprovesAndShowsBack()
         {

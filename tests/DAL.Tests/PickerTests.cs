@@ -141,6 +141,67 @@ namespace DAL.Tests
             Assert.Equal(7.5, double.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
         }
 
+        // A record saved through its Ctl (its model filled with sCode, and sField set to v), read
+        // back by its code through its View.
+        static V Add<V>(ClsGy_Base_Ctl oCtl, string sCode, string sField = null, long v = 0) where V : ClsGy_Base_View, new()
+        {
+            object oModel = Sweep.Fill(Sweep.Get(oCtl, "oModel"), sCode);
+            if (sField != null) Sweep.Set(oModel, sField, v);
+            oCtl.AddNew();
+            V oView = new V();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            return oView;
+        }
+
+        // Stock places are in the warehouse of their group, as saved and as changed (the group's
+        // warehouse, a place's group): the pickers and lookups by warehouse find them there only.
+        [Fact]
+        public void StockPlaceIsFoundUnderItsGroupsWarehouse()
+        {
+            string sWh = "CK" + (++iSeed), sPlace = "CW" + (++iSeed), sOther = "CW" + (++iSeed);
+            long lWh = Add<ClsGy_Warehouse_View>(new ClsGy_Warehouse_Ctl(), sWh).omodel.HItemID;
+            long lWh2 = Add<ClsGy_Warehouse_View>(new ClsGy_Warehouse_Ctl(), "CK" + (++iSeed)).omodel.HItemID;
+            Model.ClsGy_StockPlaceGroup_Model oGroup = Add<ClsGy_StockPlaceGroup_View>(new ClsGy_StockPlaceGroup_Ctl(), "CWZ" + (++iSeed), "HWHID", lWh).omodel;
+            Add<ClsGy_StockPlace_View>(new ClsGy_StockPlace_Ctl(), sPlace, "HSPGroupID", oGroup.HItemID);
+            Model.ClsGy_StockPlace_Model oOther = Add<ClsGy_StockPlace_View>(new ClsGy_StockPlace_Ctl(), sOther, "HSPGroupID", oGroup.HItemID).omodel;
+
+            Assert.True(Pick(() => new ClsGy_StockPlace_View().RefreshViewByWh(lWh), sPlace, "cmdOK"));
+            ClsIF_StockPlace_View oView = new ClsIF_StockPlace_View();
+            Assert.True(Pick(() => oView.RefreshViewByWh(lWh), sOther, "cmdOK"));
+            Assert.True(oView.GetInfoByNumber(sPlace));
+            Assert.Equal(new object[] { lWh, sWh, sWh }, new object[] { oView.omodel.HWHID, oView.omodel.HWhNumber, oView.omodel.HWhName });
+            Assert.True(new ClsIF_StockPlace_View().GetInfoByID(oView.omodel.HItemID, lWh));
+            Assert.True(new ClsIF_StockPlace_View().GetInfoByNumber(sOther, lWh));
+            Assert.False(new ClsGy_StockPlace_View().RefreshViewByWh(lWh2));
+            Assert.False(new ClsIF_StockPlace_View().GetInfoByNumber(sOther, lWh2));
+
+            oGroup.HWHID = lWh2;
+            new ClsGy_StockPlaceGroup_Ctl { oModel = oGroup, HOldNumber = oGroup.HNumber }.ModifyByID(oGroup.HItemID);
+            oOther.HSPGroupID = 0;
+            new ClsGy_StockPlace_Ctl { oModel = oOther, HOldNumber = sOther }.ModifyByID(oOther.HItemID);
+            Assert.True(new ClsIF_StockPlace_View().GetInfoByNumber(sPlace, lWh2));
+            Assert.False(new ClsIF_StockPlace_View().GetInfoByNumber(sPlace, lWh));
+            Assert.False(new ClsIF_StockPlace_View().GetInfoByNumber(sOther, lWh2));
+        }
+
+        // A warehouse with a stock-place group has that group and is managed by place; one without
+        // has neither.
+        [Fact]
+        public void WarehouseHasItsStockPlaceGroup()
+        {
+            string sWh = "CK" + (++iSeed), sBare = "CK" + (++iSeed);
+            long lWh = Add<ClsGy_Warehouse_View>(new ClsGy_Warehouse_Ctl(), sWh).omodel.HItemID;
+            long lGroup = Add<ClsGy_StockPlaceGroup_View>(new ClsGy_StockPlaceGroup_Ctl(), "CWZ" + (++iSeed), "HWHID", lWh).omodel.HItemID;
+            Add<ClsGy_Warehouse_View>(new ClsGy_Warehouse_Ctl(), sBare);
+            ClsIF_Warehouse_View oView = new ClsIF_Warehouse_View();
+            Assert.True(oView.GetInfoByNumber(sWh));
+            Assert.Equal(lGroup, oView.omodel.HSPGroupID);
+            Assert.True(oView.omodel.HIsStockMgr);
+            Assert.True(oView.GetInfoByNumber(sBare));
+            Assert.Equal(0, oView.omodel.HSPGroupID);
+            Assert.False(oView.omodel.HIsStockMgr);
+        }
+
         // A supplier saved through its Ctl class is found by the IF lookup by its number and ID.
         [Fact]
         public void LookupLoadsSupplierByNumber()
