@@ -149,10 +149,10 @@ select m.HInterID as hmainid,
   left join Gy_Supplier sup on sup.HItemID = m.HSupID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 市场活动
+-- 市场活动 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_Crm_CampaignBillList as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -170,7 +170,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Crm_CampaignBillMain m
-  join Crm_CampaignBillSub s on s.HInterID = m.HInterID;
+  left join Crm_CampaignBillSub s on s.HInterID = m.HInterID;
 
 -- 线索
 create or replace view h_v_Crm_ClueBillList as
@@ -269,10 +269,10 @@ select m.HInterID as hmainid,
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = s.HDeptID;
 
--- 销售机会
+-- 销售机会 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_Crm_SellChanceBillList as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -297,7 +297,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Crm_SellChanceBillMain m
-  join Crm_SellChanceBillSub s on s.HInterID = m.HInterID
+  left join Crm_SellChanceBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID;
 
@@ -368,10 +368,10 @@ select m.HInterID as hmainid,
   left join Gy_Supplier sup on sup.HItemID = s.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID;
 
--- 生产订单
+-- 生产订单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IFCLD_ICMOBillList_Source as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -392,8 +392,8 @@ select m.HInterID as hmainid,
        m.HRelationQty as 入库数量,
        case when coalesce(m.HCloseMan, '') <> '' then '结案'::varchar else '下达'::varchar end as 状态,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -401,15 +401,15 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 倒箱单
+-- 倒箱单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ChangeBoxBillList_Source as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -434,7 +434,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from KF_ChangeBoxBillMain m
-  join KF_ChangeBoxBillSub s on s.HInterID = m.HInterID
+  left join KF_ChangeBoxBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
@@ -551,10 +551,10 @@ select m.HInterID as hmainid,
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1211';
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBackBillList_Lite as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -572,8 +572,8 @@ select m.HInterID as hmainid,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -581,15 +581,15 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBillList as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -607,8 +607,8 @@ select m.HInterID as hmainid,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -616,15 +616,15 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBillList_Lite as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -642,8 +642,8 @@ select m.HInterID as hmainid,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -651,15 +651,15 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBillList_Source as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -680,8 +680,8 @@ select m.HInterID as hmainid,
        m.HRelationQty as 入库数量,
        case when coalesce(m.HCloseMan, '') <> '' then '结案'::varchar else '下达'::varchar end as 状态,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -689,7 +689,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
@@ -2168,10 +2168,10 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_XFICMOBillList_Lite as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -2189,8 +2189,8 @@ select m.HInterID as hmainid,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -2198,15 +2198,15 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 倒箱单
+-- 倒箱单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_KF_ChangeBoxBillList_Lite as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -2231,7 +2231,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from KF_ChangeBoxBillMain m
-  join KF_ChangeBoxBillSub s on s.HInterID = m.HInterID
+  left join KF_ChangeBoxBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
@@ -2441,10 +2441,10 @@ select m.HInterID as hmainid,
   left join Gy_Process pro on pro.HItemID = s.HProcID
  where m.HBillType = '1205';
 
--- 异常工时申请单
+-- 异常工时申请单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_Pay_ErrWorkTimesRequestBillList as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -2462,21 +2462,21 @@ select m.HInterID as hmainid,
        mat.HName as 物料名称,
        mat.HModel as 规格型号,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HDeptID as hdeptid,
        dept.HName as 部门,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Pay_ErrWorkTimesRequestBillMain m
-  join Pay_ErrWorkTimesRequestBillSub s on s.HInterID = m.HInterID
+  left join Pay_ErrWorkTimesRequestBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单
+-- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_Sc_ICMOBillList as
 select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
+       coalesce(s.HEntryID, 0) as hsubid,
        m.HBillNo as 单据号,
        m.HDate as 日期,
        m.HBillType as HBillType,
@@ -2495,8 +2495,8 @@ select m.HInterID as hmainid,
        mat.HModel as 规格型号,
        dept.HName as 生产车间,
        m.HPlanQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
+       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
+       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
        m.HCusID as hcusid,
        cus.HName as 客户,
        m.HDeptID as hdeptid,
@@ -2504,7 +2504,7 @@ select m.HInterID as hmainid,
        m.HRemark as 表头备注,
        m.HRemark as 备注
   from Sc_ICMOBillMain m
-  join Sc_ICMOBillSub s on s.HInterID = m.HInterID
+  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = m.HMaterID
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;

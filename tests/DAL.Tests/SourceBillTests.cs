@@ -211,5 +211,47 @@ namespace DAL.Tests
             Assert.Null(oList.oFrm.grdMain.DataSource);
             Assert.Empty(oList.oBillSelectColl);
         }
+
+        [Fact]
+        public void BillsSavedWithoutLinesAreOfferedByTheirLists()
+        {
+            // These bills' AddBill saves the header only: each saved bill is a row of its lists
+            // (hsubid 0) and comes back when picked.
+            Dictionary<Type, Type[]> lLists = new Dictionary<Type, Type[]> {
+                { typeof(ClsSc_ICMOBill), new[] { typeof(Cls_S_Sc_ICMOBill), typeof(Cls_S_Sc_ICMOList), typeof(Cls_S_IF_ICMOBill), typeof(Cls_S_IF_ICMOBillList),
+                    typeof(Cls_S_IF_ICMOBill_Lite), typeof(Cls_S_IF_ICMOList), typeof(Cls_S_IF_ICMOBackBill_Lite), typeof(Cls_S_IF_XFICMOBill_Lite), typeof(Cls_S_IFCLD_ICMOList) } },
+                { typeof(ClsCrm_CampaignBill), new[] { typeof(Cls_S_Crm_CampaignBill) } },
+                { typeof(ClsCrm_SellChanceBill), new[] { typeof(Cls_S_Crm_SellChanceBill) } },
+                { typeof(ClsKF_ChangeBoxBill), new[] { typeof(Cls_S_IF_ChangeBoxBillList), typeof(Cls_S_KF_ChangeBoxBill_Lite), typeof(Cls_S_KF_ChangeBoxBillList) } },
+                { typeof(ClsPay_ErrWorkTimesRequestBill), new[] { typeof(Cls_S_Pay_ErrWorkTimesRequestBill) } } };
+            List<string> lFail = new List<string>();
+            foreach (KeyValuePair<Type, Type[]> c in lLists)
+            {
+                // Two bills saved through AddBill and audited.
+                string sPrefix = No("HO"), s = "";
+                long[] lIDs = new long[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    DBUtility.ClsXt_BaseBill oBill = (DBUtility.ClsXt_BaseBill)Activator.CreateInstance(c.Key);
+                    Sweep.NewBill(oBill, sPrefix + i);
+                    Sweep.Set(Sweep.Get(oBill, "omodel"), "HRelationQty", 0);
+                    Assert.True(oBill.AddBill(ref s), s);
+                    lIDs[i] = Convert.ToInt64(Sweep.Get(Sweep.Get(oBill, "omodel"), "HInterID"));
+                    TestDb.Run("update " + oBill.MvarItemKey + " set HChecker='checker' where HInterID=@p0", lIDs[i]);
+                }
+                foreach (Type t in c.Value)
+                {
+                    bool b;
+                    DataView v;
+                    Cls_S_Xt_BaseBill oList = (Cls_S_Xt_BaseBill)Activator.CreateInstance(t);
+                    FormDriver d = Open(oList, x => x.Refresh(""), new[] { new[] { "单据号", "包含", sPrefix } }, r => Convert.ToInt64(r["hmainid"]) == lIDs[1], out b, out v);
+                    string sRows = v == null ? "" : string.Join(",", v.Cast<DataRowView>().OrderBy(r => Convert.ToInt64(r["hmainid"])).Select(r => r["hmainid"] + "/" + r["hsubid"]));
+                    string sPicked = string.Join(",", oList.oBillSelectColl.Select(o => o.BillMainID + "/" + o.BillSubID + "/" + o.BillNo));
+                    if (d.Messages.Count > 0 || sRows != lIDs[0] + "/0," + lIDs[1] + "/0" || sPicked != lIDs[1] + "/0/" + sPrefix + "1")
+                        lFail.Add(t.Name + ": rows " + sRows + ", picked " + sPicked + " " + string.Join(" / ", d.Messages));
+                }
+            }
+            Sweep.Check(lFail);
+        }
     }
 }
