@@ -1,5 +1,6 @@
 -- Job 15: the source-bill lists (Cls_S_* -> frmHlpBillList). One view a list: the source bill's
--- lines (hmainid = header HInterID, hsubid = line HEntryID, 单据号) with the columns the lists filter,
+-- lines (hmainid = header HInterID, hsubid = line HEntryID, 单据号; a bill saved without lines is a row of
+-- its header, hsubid 0) with the columns the lists filter,
 -- order and key by (审核人, 关闭人, 行关闭人, 作废人, 数量, 关联数量, 客户, 供应商, 部门, ...).
 -- A header or line closed by its flag (HCloseType = 1, e.g. a sales-order line delivered in full) with no
 -- closer's name shows 关闭人 / 行关闭人 '自动关闭', so the lists that offer open lines leave it out.
