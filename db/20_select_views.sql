@@ -369,44 +369,6 @@ select m.HInterID as hmainid,
   left join Gy_Supplier sup on sup.HItemID = s.HSupID
   left join Gy_Process pro on pro.HItemID = s.HProcID;
 
--- 生产订单 (a bill saved without lines: its header, hsubid 0)
-create or replace view h_v_IFCLD_ICMOBillList_Source as
-select m.HInterID as hmainid,
-       coalesce(s.HEntryID, 0) as hsubid,
-       m.HBillNo as 单据号,
-       m.HDate as 日期,
-       m.HBillType as HBillType,
-       m.HBillType as 单据类型,
-       m.HChecker as 审核人,
-       m.HCheckDate as 审核日期,
-       m.HCloseMan as 关闭人,
-       ''::varchar as 行关闭人,
-       m.HDeleteMan as 作废人,
-       m.HDeleteMan as HDeleteMan,
-       m.HMaker as 制单人,
-       m.HMaterID as hmaterid,
-       mat.HNumber as hmaternumber,
-       mat.HNumber as 物料代码,
-       mat.HName as 物料名称,
-       mat.HModel as 规格型号,
-       m.HPlanQty as 任务数量,
-       m.HRelationQty as 入库数量,
-       case when coalesce(m.HCloseMan, '') <> '' then '结案'::varchar else '下达'::varchar end as 状态,
-       m.HPlanQty as 数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
-       m.HCusID as hcusid,
-       cus.HName as 客户,
-       m.HDeptID as hdeptid,
-       dept.HName as 部门,
-       m.HRemark as 表头备注,
-       m.HRemark as 备注
-  from Sc_ICMOBillMain m
-  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
-  left join Gy_Material mat on mat.HItemID = m.HMaterID
-  left join Gy_Customer cus on cus.HItemID = m.HCusID
-  left join Gy_Department dept on dept.HItemID = m.HDeptID;
-
 -- 倒箱单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ChangeBoxBillList_Source as
 select m.HInterID as hmainid,
@@ -553,41 +515,6 @@ select m.HInterID as hmainid,
  where m.HBillType = '1211';
 
 -- 生产任务单 (a bill saved without lines: its header, hsubid 0)
-create or replace view h_v_IF_ICMOBackBillList_Lite as
-select m.HInterID as hmainid,
-       coalesce(s.HEntryID, 0) as hsubid,
-       m.HBillNo as 单据号,
-       m.HDate as 日期,
-       m.HBillType as HBillType,
-       m.HBillType as 单据类型,
-       m.HChecker as 审核人,
-       m.HCheckDate as 审核日期,
-       m.HCloseMan as 关闭人,
-       ''::varchar as 行关闭人,
-       m.HDeleteMan as 作废人,
-       m.HDeleteMan as HDeleteMan,
-       m.HMaker as 制单人,
-       m.HMaterID as hmaterid,
-       mat.HNumber as hmaternumber,
-       mat.HNumber as 物料代码,
-       mat.HName as 物料名称,
-       mat.HModel as 规格型号,
-       m.HPlanQty as 数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
-       m.HCusID as hcusid,
-       cus.HName as 客户,
-       m.HDeptID as hdeptid,
-       dept.HName as 部门,
-       m.HRemark as 表头备注,
-       m.HRemark as 备注
-  from Sc_ICMOBillMain m
-  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
-  left join Gy_Material mat on mat.HItemID = m.HMaterID
-  left join Gy_Customer cus on cus.HItemID = m.HCusID
-  left join Gy_Department dept on dept.HItemID = m.HDeptID;
-
--- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBillList as
 select m.HInterID as hmainid,
        coalesce(s.HEntryID, 0) as hsubid,
@@ -622,40 +549,10 @@ select m.HInterID as hmainid,
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产任务单 (a bill saved without lines: its header, hsubid 0)
-create or replace view h_v_IF_ICMOBillList_Lite as
-select m.HInterID as hmainid,
-       coalesce(s.HEntryID, 0) as hsubid,
-       m.HBillNo as 单据号,
-       m.HDate as 日期,
-       m.HBillType as HBillType,
-       m.HBillType as 单据类型,
-       m.HChecker as 审核人,
-       m.HCheckDate as 审核日期,
-       m.HCloseMan as 关闭人,
-       ''::varchar as 行关闭人,
-       m.HDeleteMan as 作废人,
-       m.HDeleteMan as HDeleteMan,
-       m.HMaker as 制单人,
-       m.HMaterID as hmaterid,
-       mat.HNumber as hmaternumber,
-       mat.HNumber as 物料代码,
-       mat.HName as 物料名称,
-       mat.HModel as 规格型号,
-       m.HPlanQty as 数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
-       m.HCusID as hcusid,
-       cus.HName as 客户,
-       m.HDeptID as hdeptid,
-       dept.HName as 部门,
-       m.HRemark as 表头备注,
-       m.HRemark as 备注
-  from Sc_ICMOBillMain m
-  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
-  left join Gy_Material mat on mat.HItemID = m.HMaterID
-  left join Gy_Customer cus on cus.HItemID = m.HCusID
-  left join Gy_Department dept on dept.HItemID = m.HDeptID;
+-- The Lite, back and XF work-order lists offer the same rows.
+create or replace view h_v_IF_ICMOBillList_Lite as select * from h_v_IF_ICMOBillList;
+create or replace view h_v_IF_ICMOBackBillList_Lite as select * from h_v_IF_ICMOBillList;
+create or replace view h_v_IF_XFICMOBillList_Lite as select * from h_v_IF_ICMOBillList;
 
 -- 生产任务单 (a bill saved without lines: its header, hsubid 0)
 create or replace view h_v_IF_ICMOBillList_Source as
@@ -695,6 +592,8 @@ select m.HInterID as hmainid,
   left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
+create or replace view h_v_IFCLD_ICMOBillList_Source as select * from h_v_IF_ICMOBillList_Source;
+
 -- 生产汇报单
 create or replace view h_v_IF_ICMOReportBillList_Source as
 select m.HInterID as hmainid,
@@ -727,37 +626,7 @@ select m.HInterID as hmainid,
   left join Gy_Material mat on mat.HItemID = s.HMaterID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
--- 生产汇报单
-create or replace view h_v_IF_ICMOReportBillList_Lite as
-select m.HInterID as hmainid,
-       s.HEntryID as hsubid,
-       m.HBillNo as 单据号,
-       m.HDate as 日期,
-       m.HBillType as HBillType,
-       m.HBillType as 单据类型,
-       m.HChecker as 审核人,
-       m.HCheckDate as 审核日期,
-       m.HCloseMan as 关闭人,
-       case when s.HCloseType = 1 and coalesce(s.HCloseMan, '') = '' then '自动关闭'::varchar else s.HCloseMan end as 行关闭人,
-       m.HDeleteMan as 作废人,
-       m.HDeleteMan as HDeleteMan,
-       m.HMaker as 制单人,
-       s.HMaterID as hmaterid,
-       mat.HNumber as hmaternumber,
-       mat.HNumber as 物料代码,
-       mat.HName as 物料名称,
-       mat.HModel as 规格型号,
-       s.HQty as 数量,
-       s.HRelationQty as 关联数量,
-       s.HRelationQty as HRelationQty,
-       m.HDeptID as hdeptid,
-       dept.HName as 部门,
-       m.HRemark as 表头备注,
-       s.HRemark as 备注
-  from Sc_ICMOReportBillMain m
-  join Sc_ICMOReportBillSub s on s.HInterID = m.HInterID
-  left join Gy_Material mat on mat.HItemID = s.HMaterID
-  left join Gy_Department dept on dept.HItemID = m.HDeptID;
+create or replace view h_v_IF_ICMOReportBillList_Lite as select * from h_v_IF_ICMOReportBillList_Source;
 
 -- 生产退料单
 create or replace view h_v_IF_MateOutBackBillList_Source as
@@ -2167,41 +2036,6 @@ select m.HInterID as hmainid,
   from Sc_PPBomBillMain m
   join Sc_PPBomBillSub s on s.HInterID = m.HInterID
   left join Gy_Material mat on mat.HItemID = s.HMaterID
-  left join Gy_Department dept on dept.HItemID = m.HDeptID;
-
--- 生产任务单 (a bill saved without lines: its header, hsubid 0)
-create or replace view h_v_IF_XFICMOBillList_Lite as
-select m.HInterID as hmainid,
-       coalesce(s.HEntryID, 0) as hsubid,
-       m.HBillNo as 单据号,
-       m.HDate as 日期,
-       m.HBillType as HBillType,
-       m.HBillType as 单据类型,
-       m.HChecker as 审核人,
-       m.HCheckDate as 审核日期,
-       m.HCloseMan as 关闭人,
-       ''::varchar as 行关闭人,
-       m.HDeleteMan as 作废人,
-       m.HDeleteMan as HDeleteMan,
-       m.HMaker as 制单人,
-       m.HMaterID as hmaterid,
-       mat.HNumber as hmaternumber,
-       mat.HNumber as 物料代码,
-       mat.HName as 物料名称,
-       mat.HModel as 规格型号,
-       m.HPlanQty as 数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as 关联数量,
-       coalesce(s.HRelationQty, m.HRelationQty) as HRelationQty,
-       m.HCusID as hcusid,
-       cus.HName as 客户,
-       m.HDeptID as hdeptid,
-       dept.HName as 部门,
-       m.HRemark as 表头备注,
-       m.HRemark as 备注
-  from Sc_ICMOBillMain m
-  left join Sc_ICMOBillSub s on s.HInterID = m.HInterID
-  left join Gy_Material mat on mat.HItemID = m.HMaterID
-  left join Gy_Customer cus on cus.HItemID = m.HCusID
   left join Gy_Department dept on dept.HItemID = m.HDeptID;
 
 -- 倒箱单 (a bill saved without lines: its header, hsubid 0)
