@@ -64,7 +64,7 @@ create table CB_ChangeMoneyBillSub (
     HMaterID        bigint default 0,
     HUnitID         bigint default 0,
     HQty            numeric default 0,
-    HQtyMust        bigint default 0,
+    HQtyMust        numeric default 0,
     HPrice          numeric default 0,
     HMoney          numeric default 0,
     HWHID           bigint default 0,

@@ -345,9 +345,9 @@ namespace DAL
                     mSub.HRelationMoney = ClsPub.isDoule(ds.Tables[0].Rows[i]["HRelationMoney"]);
                     mSub.HMaterID = ClsPub.isLong(ds.Tables[0].Rows[i]["HMaterID"]);
                     mSub.HUnitID = ClsPub.isLong(ds.Tables[0].Rows[i]["HUnitID"]);
-                    // HQtyMust is read through isLong, so a fractional stored value is not kept as
+                    // HQtyMust is read through isDoule, so a fractional stored value is kept as
                     // a fraction.
-                    mSub.HQtyMust = ClsPub.isLong(ds.Tables[0].Rows[i]["HQtyMust"]);
+                    mSub.HQtyMust = ClsPub.isDoule(ds.Tables[0].Rows[i]["HQtyMust"]);
                     mSub.HQty = ClsPub.isDoule(ds.Tables[0].Rows[i]["HQty"]);
                     mSub.HPrice = ClsPub.isDoule(ds.Tables[0].Rows[i]["HPrice"]);
                     mSub.HMoney = ClsPub.isDoule(ds.Tables[0].Rows[i]["HMoney"]);

@@ -21,7 +21,7 @@ namespace Model
         public long HMaterID;
         public long HUnitID;
         public double HQty;
-        public long HQtyMust;
+        public double HQtyMust;
         public double HPrice;
         public double HMoney;
         public long HWHID;
