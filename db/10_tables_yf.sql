@@ -169,7 +169,8 @@ create table CB_ItemMoneyBillMain (
     HInnerBillNo     varchar default '',
     HBeginDate       timestamp,
     HEndDate         timestamp,
-    HFrom            varchar default ''
+    HFrom            varchar default '',
+    HMainSourceBillType varchar default ''
 );
 
 create table CB_ItemMoneyBillSub (

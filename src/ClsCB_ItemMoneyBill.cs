@@ -155,6 +155,7 @@ namespace DAL
                 omodel.HBeginDate = ClsPub.isDate(oData.Tables[0].Rows[0]["HBeginDate"]);
                 omodel.HEndDate = ClsPub.isDate(oData.Tables[0].Rows[0]["HEndDate"]);
                 omodel.HFrom = ClsPub.isStrNull(oData.Tables[0].Rows[0]["HFrom"]);
+                omodel.HMainSourceBillType = ClsPub.isStrNull(oData.Tables[0].Rows[0]["HMainSourceBillType"]);
 
                 // The lines are ordered by HEntryID so that the list order matches the entry
                 // numbers.
