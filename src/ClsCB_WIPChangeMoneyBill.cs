@@ -96,9 +96,7 @@ namespace DAL
                     oDet.HBatchNo = sd1.Tables[0].Rows[i]["HBatchNo"].ToString().Trim();
                     oDet.HRemark = sd1.Tables[0].Rows[i]["HRemark"].ToString().Trim();
                     oDet.HCloseMan = sd1.Tables[0].Rows[i]["HCloseMan"].ToString().Trim();
-                    // HCloseType must not be NULL here, because the direct bool cast fails on
-                    // DBNull.
-                    oDet.HCloseType = (bool)sd1.Tables[0].Rows[i]["HCloseType"];
+                    oDet.HCloseType = ClsPub.isBool(sd1.Tables[0].Rows[i]["HCloseType"]);
                     oDet.HSourceInterID = ClsPub.isLong(sd1.Tables[0].Rows[i]["HSourceInterID"].ToString());
                     oDet.HSourceEntryID = ClsPub.isLong(sd1.Tables[0].Rows[i]["HSourceEntryID"].ToString());
                     oDet.HSourceBillType = sd1.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
