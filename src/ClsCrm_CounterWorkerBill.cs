@@ -82,6 +82,8 @@ namespace DAL
                 + ",HAdvantage = '" + SqlText(omodel.HAdvantage) + "'"
                 + ",HInferior ='" + SqlText(omodel.HInferior) + "'"
                 + ",HPolicy ='" + SqlText(omodel.HPolicy) + "'"
+                + ",HExplanation ='" + SqlText(omodel.HExplanation) + "'"
+                + ",HInnerBillNo ='" + SqlText(omodel.HInnerBillNo) + "'"
                 + ",HYear=" + omodel.HYear.ToString() + ""
                 + ",HPeriod=" + omodel.HPeriod.ToString() + ""
                 + ",HRemark='" + SqlText(omodel.HRemark) + "'"
@@ -201,6 +203,8 @@ namespace DAL
                 omodel.HInferior = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HInferior"]);
 
                 omodel.HPolicy = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HPolicy"]);
+                omodel.HExplanation = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HExplanation"]);
+                omodel.HInnerBillNo = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HInnerBillNo"]);
                 omodel.HRemark = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HRemark"]);
                 // Audit columns are kept as trimmed text, and a null becomes an empty string.
                 omodel.HMaker = ds.Tables[0].Rows[0]["HMaker"].ToString().Trim();
