@@ -70,9 +70,8 @@ namespace DAL
                 omodel.HInterID = ClsPub.isLong(Ds.Tables[0].Rows[0]["HMainID"]);
                 omodel.HName = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["姓名"]);
                 omodel.HCallName = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["称呼"]);
-                // The 英文名 column goes into HPost, not HEngName, so any code that reads HPost after
-                // this lookup gets that value.
-                omodel.HPost = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["英文名"]);
+                // The 英文名 column goes into HEngName.
+                omodel.HEngName = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["英文名"]);
                 omodel.HCusID = ClsPub.isLong(Ds.Tables[0].Rows[0]["HCusID"]);
                 omodel.HLinkPhone = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["办公电话"]);
                 omodel.HMovePhone = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["手机"]);
