@@ -143,10 +143,10 @@ namespace DAL
                 omodel.HWorkStatus = ClsPub.isStrNull(dsSelect.Tables[0].Rows[0]["HWorkStatus"]);
                 omodel.HAddr = ClsPub.isStrNull(dsSelect.Tables[0].Rows[0]["HAddr"]);
                 omodel.HFareMoney = ClsPub.isDoule(dsSelect.Tables[0].Rows[0]["HFareMoney"]);
-                // Only the date part is kept, so a saved time of day does not come back into
-                // omodel.
-                omodel.HBeginTime = ClsPub.isDate(dsSelect.Tables[0].Rows[0]["HBeginTime"]).ToShortDateString();
-                omodel.HEndTime = ClsPub.isDate(dsSelect.Tables[0].Rows[0]["HEndTime"]).ToShortDateString();
+                // The date and the time of day are both kept, in a form that reads the same in
+                // every culture, so ModifyBill writes the saved time of day back.
+                omodel.HBeginTime = ClsPub.isDate(dsSelect.Tables[0].Rows[0]["HBeginTime"]).ToString("yyyy-MM-dd'T'HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                omodel.HEndTime = ClsPub.isDate(dsSelect.Tables[0].Rows[0]["HEndTime"]).ToString("yyyy-MM-dd'T'HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 omodel.HProblem = ClsPub.isStrNull(dsSelect.Tables[0].Rows[0]["HProblem"]);
                 omodel.HResolvent = ClsPub.isStrNull(dsSelect.Tables[0].Rows[0]["HResolvent"]);
                 omodel.HNote = ClsPub.isStrNull(dsSelect.Tables[0].Rows[0]["HNote"]);
