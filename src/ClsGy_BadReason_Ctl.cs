@@ -79,7 +79,7 @@ namespace DAL
             {
                 oCn.BeginTran();
                 oCn.RunProc("Update " + MvarItemKey + " set  HNumber='" + SqlText(this.oModel.HNumber) + "',HName='" + SqlText(this.oModel.HName) +
-                    "',HShortNumber='" + SqlText(this.oModel.HShortNumber) + "',HHelpCode='" + SqlText(this.oModel.HHelpCode) + "',HLevel=" + this.oModel.HLevel.ToString() +
+                    "',HShortNumber='" + SqlText(this.oModel.HShortNumber) + "',HHelpCode='" + SqlText(this.oModel.HHelpCode) + "',HParentID=" + this.oModel.HParentID.ToString() + ",HLevel=" + this.oModel.HLevel.ToString() +
                     ",HDeptID=" + this.oModel.HDeptID.ToString() + ",HProcID=" + this.oModel.HProcID.ToString() + ",HEndflag=" + Convert.ToString(this.oModel.HEndFlag == true ? 1 : 0) +
                     ",HStopflag=" + Convert.ToString(this.oModel.HStopflag == true ? 1 : 0) + ",HRemark= '" + SqlText(this.oModel.HRemark) +
                     "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
