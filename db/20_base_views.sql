@@ -352,10 +352,12 @@ create or replace view h_v_Sc_GetSource2 as select * from h_v_Sc_GetSource;
 -- The departments of the linked K3 system as this database keeps them: its own departments.
 create or replace view h_v_K3_Department as select * from Gy_Department;
 
--- Bar codes on the stock bills' lines (Kf_ICStockBillSub_WMS), with their material.
+-- Bar codes on the stock bills' lines (Kf_ICStockBillSub_WMS), with their bill's number and their material.
 create or replace view h_v_Kf_StockBarCodeList as
-select s.*, coalesce(m.HNumber, '') as HMaterNumber, coalesce(m.HName, '') as HMaterName, coalesce(m.HModel, '') as HMaterModel
+select s.*, coalesce(b.HBillNo, '') as HBillNo,
+       coalesce(m.HNumber, '') as HMaterNumber, coalesce(m.HName, '') as HMaterName, coalesce(m.HModel, '') as HMaterModel
 from Kf_ICStockBillSub_WMS s
+left join Kf_ICStockBillMain b on b.HInterID = s.HInterID
 left join Gy_Material m on m.HItemID = s.HMaterID;
 
 -- Mould counts (模具盘点单, 3822): the lines with the moulds' lives, the latest count first.

@@ -76,7 +76,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn("Select * from h_v_Kf_StockBarCodeList Where HBillType='" + SqlText(sBillNo) + "'", "h_v_Kf_StockBarCodeList", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn("Select * from h_v_Kf_StockBarCodeList Where HBillNo='" + SqlText(sBillNo) + "'", "h_v_Kf_StockBarCodeList", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
