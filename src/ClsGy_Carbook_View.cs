@@ -131,8 +131,9 @@ namespace DAL
 				omodel.HModel=DS.Tables[0].Rows[0]["HModel"].ToString().Trim();
 				omodel.HColor=DS.Tables[0].Rows[0]["HColor"].ToString().Trim();
 				// The date goes through a string first, so parsing depends on the current culture.
-				// An empty or null HBuyDate throws.
-				omodel.HBuyDate=Convert.ToDateTime(DS.Tables[0].Rows[0]["HBuyDate"].ToString().Trim());
+				// An empty or null HBuyDate leaves the model's default value.
+				if (DS.Tables[0].Rows[0]["HBuyDate"].ToString().Trim()!="")
+					omodel.HBuyDate=Convert.ToDateTime(DS.Tables[0].Rows[0]["HBuyDate"].ToString().Trim());
 				omodel.HParentID=Convert.ToInt64(DS.Tables[0].Rows[0]["HParentID"]);
 				omodel.HLevel=Convert.ToInt64( DS.Tables[0].Rows[0]["HLevel"]);
 				// The direct cast requires the column to come back as a bit, that is, bool. Any
