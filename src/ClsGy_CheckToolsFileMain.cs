@@ -261,9 +261,13 @@ namespace DAL
                  omodel.HSPID = ClsPub.isLong(ds.Tables[0].Rows[0]["HSPID"]);
                  omodel.HDesignLife = ClsPub.isSingle(ds.Tables[0].Rows[0]["HDesignLife"]);
                  
-                // The life and quantity fields that ModifyBill writes, such as HUseLife,
-                // HLeaveLife, HProdQty and HProdWeight, are not loaded here. Saving after a show
-                // sends whatever values the model already held.
+                 omodel.HPrintQty = ClsPub.isLong(ds.Tables[0].Rows[0]["HPrintQty"]);
+                 omodel.HUseLife = ClsPub.isDoule(ds.Tables[0].Rows[0]["HUseLife"]);
+                 omodel.HLeaveLife = ClsPub.isLong(ds.Tables[0].Rows[0]["HLeaveLife"]);
+                 omodel.HProdQty = ClsPub.isSingle(ds.Tables[0].Rows[0]["HProdQty"]);
+                 omodel.HProdWeight = ClsPub.isSingle(ds.Tables[0].Rows[0]["HProdWeight"]);
+                // The life and quantity fields that ModifyBill writes are loaded above, so saving
+                // after a show sends the stored values back.
                 sReturn = "显示单据成功！";
                 return true;
 
@@ -305,7 +309,7 @@ namespace DAL
 
                 // The table name comes from MvarItemKey, so this method follows whatever table the
                 // constructor set.
-                oCn.RunProc(" Update " + this.MvarItemKey + " set HChecker='" + sChecker + "',HCheckDate='" + sCheckDate + "' Where HInterID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update " + this.MvarItemKey + " set HChecker='" + SqlStr(sChecker) + "',HCheckDate='" + sCheckDate + "' Where HInterID=" + lngBillKey.ToString());
 
 
 
