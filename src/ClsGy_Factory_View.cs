@@ -17,9 +17,8 @@ namespace DAL
 		{
             MvarReportTitle = "车辆厂家设置";
             MvarItemKey = "Gy_Factory";
-            // This list query reads Gy_Car with active rows only, while the lookups below read
-            // MvarItemKey.
-            SQLName = "Select HItemID,HNumber 车名代码,HName 车名 from Gy_Car where HStopflag=0 Order by HItemID ";
+            // This list query reads the table of the lookups below (MvarItemKey), active rows only.
+            SQLName = "Select HItemID,HNumber 车名代码,HName 车名 from Gy_Factory where HStopflag=0 Order by HItemID ";
 		}
         public void Dispose()
         {
