@@ -112,9 +112,7 @@ namespace DAL
                     odetail.HQty = ClsPub.isDoule(oData2.Tables[0].Rows[i]["HQty"].ToString());//用量分子；
                     odetail.HProcID = ClsPub.isLong(oData2.Tables[0].Rows[i]["HProcID"].ToString());//工序编码；
                     odetail.HCloseMan = oData2.Tables[0].Rows[i]["HCloseMan"].ToString().Trim();
-                    // A direct cast throws InvalidCastException when HCloseType is DBNull. Other
-                    // fields go through ClsPub helpers instead.
-                    odetail.HCloseType = (bool)oData2.Tables[0].Rows[i]["HCloseType"];
+                    odetail.HCloseType = ClsPub.isBool(oData2.Tables[0].Rows[i]["HCloseType"]);
                     odetail.HChildType = ClsPub.isStrNull(oData2.Tables[0].Rows[i]["HChildType"]);
                     odetail.HSourceInterID = ClsPub.isLong(oData2.Tables[0].Rows[i]["HSourceInterID"].ToString());
                     odetail.HSourceEntryID = ClsPub.isLong(oData2.Tables[0].Rows[i]["HSourceEntryID"].ToString());
