@@ -46,7 +46,7 @@ namespace DAL
             {
                 // Unlike the other approvals here, this one changes only the checker and date and
                 // sets no stop or used flag.
-                oCn.RunProc(" Update Gy_MateMouldInfo set HChecker='" + ClsPub.CurUserName + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update Gy_MateMouldInfo set HChecker='" + SqlText(ClsPub.CurUserName) + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
                 sReturn = "";
                 return true;
             }
@@ -67,7 +67,7 @@ namespace DAL
                     // Dates are written with ToShortDateString, so the text depends on the client
                     // culture and must be one the database parses; HMaker is always the current
                     // user and HMakeDate the server time.
-                    oCn.RunProc("Insert into Gy_MateMouldInfo  (HInterID,HEntryID,HBeginDate,HEndDate,HUsed,HMaterID,HRelationID,HUnitID,HType,HMouldQty,HRemark,HMaker,HMakeDate) values(" + detail.HInterID + "," + detail.HEntryID + ",'" + detail.HBeginDate.ToShortDateString() + "','" + detail.HEndDate.ToShortDateString() + "'," + Convert.ToString(detail.HUsed ? 1 : 0) + "," + detail.HMaterID + "," + detail.HRelationID + "," + detail.HUnitID + ",'" + SqlText(detail.HType) + "'," + detail.HMouldQty + ",'" + SqlText(detail.HRemark) + "','" + ClsPub.CurUserName + "',getdate()) ");
+                    oCn.RunProc("Insert into Gy_MateMouldInfo  (HInterID,HEntryID,HBeginDate,HEndDate,HUsed,HMaterID,HRelationID,HUnitID,HType,HMouldQty,HRemark,HMaker,HMakeDate) values(" + detail.HInterID + "," + detail.HEntryID + ",'" + detail.HBeginDate.ToShortDateString() + "','" + detail.HEndDate.ToShortDateString() + "'," + Convert.ToString(detail.HUsed ? 1 : 0) + "," + detail.HMaterID + "," + detail.HRelationID + "," + detail.HUnitID + ",'" + SqlText(detail.HType) + "'," + detail.HMouldQty + ",'" + SqlText(detail.HRemark) + "','" + SqlText(ClsPub.CurUserName) + "',getdate()) ");
                 }
                 oCn.Commit();
                 return true;
@@ -91,7 +91,7 @@ namespace DAL
                 {
                     // Re-inserting sets HMaker and HMakeDate afresh, so the original maker and
                     // date of the rows are not kept.
-                    oCn.RunProc("Insert into Gy_MateMouldInfo  (HInterID,HEntryID,HBeginDate,HEndDate,HUsed,HMaterID,HRelationID,HUnitID,HType,HMouldQty,HRemark,HMaker,HMakeDate) values(" + detail.HInterID + "," + detail.HEntryID + ",'" + detail.HBeginDate.ToShortDateString() + "','" + detail.HEndDate.ToShortDateString() + "'," + Convert.ToString(detail.HUsed ? 1 : 0) + "," + detail.HMaterID + "," + detail.HRelationID + "," + detail.HUnitID + ",'" + SqlText(detail.HType) + "'," + detail.HMouldQty + ",'" + SqlText(detail.HRemark) + "','" + ClsPub.CurUserName + "',getdate()) ");
+                    oCn.RunProc("Insert into Gy_MateMouldInfo  (HInterID,HEntryID,HBeginDate,HEndDate,HUsed,HMaterID,HRelationID,HUnitID,HType,HMouldQty,HRemark,HMaker,HMakeDate) values(" + detail.HInterID + "," + detail.HEntryID + ",'" + detail.HBeginDate.ToShortDateString() + "','" + detail.HEndDate.ToShortDateString() + "'," + Convert.ToString(detail.HUsed ? 1 : 0) + "," + detail.HMaterID + "," + detail.HRelationID + "," + detail.HUnitID + ",'" + SqlText(detail.HType) + "'," + detail.HMouldQty + ",'" + SqlText(detail.HRemark) + "','" + SqlText(ClsPub.CurUserName) + "',getdate()) ");
                 }
                 oCn.Commit();
                 return true;
