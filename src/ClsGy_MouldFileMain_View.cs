@@ -49,8 +49,8 @@ namespace DAL
             try
             {
                 DataSet Ds;
-                // Looks up by HCheckToolsNumber, a column GetInfo does not read into omodel.
-                Ds = oCn.RunProcReturn("Select * from " + this.MvarItemKey + " Where HCheckToolsNumber='" + (sNumber == null ? "" : sNumber.Replace("'", "''")) + "'", this.MvarItemKey, ref ClsPub.sExeReturnInfo);
+                // Looks up by HMouldNo, the mould code column GetInfo reads into omodel.
+                Ds = oCn.RunProcReturn("Select * from " + this.MvarItemKey + " Where HMouldNo='" + (sNumber == null ? "" : sNumber.Replace("'", "''")) + "'", this.MvarItemKey, ref ClsPub.sExeReturnInfo);
                 if (Ds.Tables[0].Rows.Count == 0)
                     return false;
                 return GetInfo(Ds);
