@@ -109,9 +109,9 @@ namespace DAL
                 oCn.BeginTran();
                 oCn.RunProc(sSQL + sItemID, ref ClsPub.sExeReturnInfo);
                 // Both numbers get a trailing dot, so descendants are matched by prefix: old "01."
-                // becoming "02." would carry "01.03" to "02.03". The old value comes from HItemID,
-                // not HOldNumber, so callers of this class must place the old number there.
-                oCn.RunProc("exec h_p_Gy_UpdateNumber '" + MvarItemKey + "','" + SqlText(oModel.HNumber) + ".','" + SqlText(HItemID) + ".'", ref ClsPub.sExeReturnInfo);
+                // becoming "02." would carry "01.03" to "02.03". The old value comes from HOldNumber,
+                // falling back to HItemID when HOldNumber is not set.
+                oCn.RunProc("exec h_p_Gy_UpdateNumber '" + MvarItemKey + "','" + SqlText(oModel.HNumber) + ".','" + SqlText(HOldNumber ?? HItemID) + ".'", ref ClsPub.sExeReturnInfo);
                 oCn.RunProc("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID, ref ClsPub.sExeReturnInfo);
                 oCn.Commit();
                 return true;
