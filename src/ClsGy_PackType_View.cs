@@ -89,7 +89,7 @@ namespace DAL
 
         }
         /// <summary>
-        /// 根据代码获得数据
+        /// 根据名称获得数据
         /// </summary>
         /// <param name="sNumber"></param>
         /// <returns></returns>
@@ -99,7 +99,7 @@ namespace DAL
             DataSet oTb;
             try
             {
-                sSQL = "Select * from " + MvarItemKey + " Where HNumber='" + SqlText(sNumber) + "'";
+                sSQL = "Select * from " + MvarItemKey + " Where HName='" + SqlText(sNumber) + "'";
                 oTb = oCn.RunProcReturn(sSQL, MvarItemKey, ref ClsPub.sExeReturnInfo);
                 if (oTb.Tables[0].Rows.Count == 0) return false;
                 return GetInfo(oTb);
