@@ -30,8 +30,8 @@ namespace DAL
          SQLName = "Select HinterID HItemID,HBillNo 检验方案代码,HName 方案名称 from Gy_QCCheckProjectMain     Order by HinterID ";
          
          // Drop-down lookups fetch at most 30 rows, filtered and ordered by the parts below.
-         SQLNameForDown = " Select top 30 HItemID,HNumber 部门代码,HName 部门 from Gy_QCCheckProjectMain ";
-         SQLOrderForDown = "  Order by HNumber ";
+         SQLNameForDown = " Select top 30 HinterID HItemID,HBillNo 检验方案代码,HName 方案名称 from Gy_QCCheckProjectMain ";
+         SQLOrderForDown = "  Order by HBillNo ";
          SQLWhereForDown = "  where HStopflag=0  ";
         }
         //Dispose方法
