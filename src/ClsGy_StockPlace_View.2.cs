@@ -137,7 +137,7 @@ namespace DAL
                 // The warehouse filter is built from the numeric id, so no quoting is needed. It
                 // is stored in SQLWhere, where it stays for later uses of this instance.
                 SQLWhere = " and HWhID=" + HWhID.ToString();
-                String S = SQLName + SQLWhere + SQLOrder;
+                String S = SQLName.Replace(" Order by HItemID ", SQLWhere + " Order by HItemID ") + SQLOrder;
                 o.sTitle = MvarReportTitle;
                 o.sBill = MvarItemKey;
                 o.txtFindInfo.Text = WherePart;
