@@ -21,7 +21,8 @@ namespace DAL
             //单据用
             MvarItemKey = "h_v_IF_Group";
             //引用时用，返回记录集，需要时扩展内容(后面不能有分组和排序)
-            SQLName = "Select HItemID,HNumber 班组代码,HName 班组 from h_v_IF_Group where HStopflag=0 Order by HItemID ";
+            SQLName = "Select HItemID,HNumber 班组代码,HName 班组 from h_v_IF_Group where HStopflag=0 ";
+            SQLOrder = " Order by HItemID ";
             //维护时用
             SQLList = "Select * from " + MvarItemKey + " ";
             //下拉网格中用
