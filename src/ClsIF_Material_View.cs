@@ -252,9 +252,8 @@ namespace DAL
                 // Every "." becomes "。" before the lookup, so "A.1" is searched as "A。1"; the
                 // stored picture numbers must use the same character.
                 sShortNum = sShortNum.Replace(System.Convert.ToChar("."), System.Convert.ToChar("。"));
-                // Only these columns are selected, so HEndFlag, HStopflag and HBarCode, which
-                // GetInfo reads, are not in the row.
-                DataSet DS = oCn.RunProcReturn("Select HItemID,HNumber,Hname,HModel,HUnitID,HUnitNumber,HUnitName,HErpclsID,HParentID,HPicNo,HShortNumber,HUnitGroupID,HRemark from h_v_IF_Material Where HStopflag=0 and HPicNo='" + sShortNum.Replace("'", "''") + "'", MvarItemKey, ref ClsPub.sExeReturnInfo);
+                // The selected columns include every field that GetInfo reads.
+                DataSet DS = oCn.RunProcReturn("Select HItemID,HNumber,Hname,HModel,HUnitID,HUnitNumber,HUnitName,HErpclsID,HParentID,HPicNo,HShortNumber,HUnitGroupID,HRemark,HLevel,HEndFlag,HStopflag,HBarCode,HMinPickQty from h_v_IF_Material Where HStopflag=0 and HPicNo='" + sShortNum.Replace("'", "''") + "'", MvarItemKey, ref ClsPub.sExeReturnInfo);
                 // Both no match and an ambiguous match (two or more rows) return false.
                 if (DS.Tables[0].Rows.Count == 0 || DS.Tables[0].Rows.Count >=2 )
                     return false;
