@@ -303,6 +303,9 @@ namespace DAL
                     oModel.HQty = oModel.HQtyMust - ClsPub.isDoule(T.Tables[0].Rows[0]["HQty"]);
                     if (oModel.HQty <= 0)
                     {
+                        oCn.RollBack();
+                        oCn.CnClose();
+                        oCn.CnDispose();
                         sReturn = "扫描数量总和不能大于实际数量！";
                         return false;
                     }
@@ -314,11 +317,17 @@ namespace DAL
                     oModel.HQty = ClsPub.isDoule(sQty);
                     if (oModel.HQty < 0)
                     {
+                        oCn.RollBack();
+                        oCn.CnClose();
+                        oCn.CnDispose();
                         sReturn = "输入的数量不能小于0！";
                         return false;
                     }
                     else if (oModel.HQtyMust <= ClsPub.isDoule(T.Tables[0].Rows[0]["HQty"]))
                     {
+                        oCn.RollBack();
+                        oCn.CnClose();
+                        oCn.CnDispose();
                         sReturn = "扫描数量总和不能大于实际数量！";
                         return false;
                     }
@@ -626,9 +635,9 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
+                oCn.Commit();
                 oCn.CnClose();
                 oCn.CnDispose();
-                oCn.Commit();
                 return true;
             }
             catch (Exception ex)
