@@ -112,12 +112,12 @@ namespace DAL
 
                 if (sQty > sWMSQty && sQty > sK3Qty)
                 {
-                    sRelQty = sK3Qty;
+                    sRelQty = Math.Min(sWMSQty, sK3Qty);
 
                     return false;
                 }
 
-                if (sQty > sWMSQty && sQty < sK3Qty)
+                if (sQty > sWMSQty && sQty <= sK3Qty)
                 {
                     sRelQty = sWMSQty;
 
@@ -125,7 +125,7 @@ namespace DAL
                 }
 
 
-                if (sQty < sWMSQty && sQty > sK3Qty)
+                if (sQty <= sWMSQty && sQty > sK3Qty)
                 {
                     sRelQty = sK3Qty;
 
@@ -199,12 +199,12 @@ namespace DAL
                 //判断逻辑
                 if (sQty > sWMSQty && sQty > sK3Qty)
                 {
-                    sRelQty = sK3Qty;
+                    sRelQty = Math.Min(sWMSQty, sK3Qty);
 
                     return false;
                 }
 
-                if (sQty > sWMSQty && sQty < sK3Qty)
+                if (sQty > sWMSQty && sQty <= sK3Qty)
                 {
                     sRelQty = sWMSQty;
 
@@ -212,7 +212,7 @@ namespace DAL
                 }
 
 
-                if (sQty < sWMSQty && sQty > sK3Qty)
+                if (sQty <= sWMSQty && sQty > sK3Qty)
                 {
                     sRelQty = sK3Qty;
 
@@ -649,7 +649,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_Audit_TempList '" + SqlStr(sBillType) + "','" + sWhere + "'", "h_p_KF_GetPonderationBillMain_Audit_TempList", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_Audit_TempList '" + SqlStr(sBillType) + "','" + SqlStr(sWhere) + "'", "h_p_KF_GetPonderationBillMain_Audit_TempList", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
@@ -674,7 +674,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_Audit_TempList_ChangeBox '" + SqlStr(sBillType) + "','" + sWhere + "'", "h_p_KF_GetPonderationBillMain_Audit_TempList_ChangeBox", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_Audit_TempList_ChangeBox '" + SqlStr(sBillType) + "','" + SqlStr(sWhere) + "'", "h_p_KF_GetPonderationBillMain_Audit_TempList_ChangeBox", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
@@ -699,7 +699,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Main '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeMater_Main", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Main '" + SqlStr(sWhere) + "'", "h_p_KF_ICInventory_BarCodeMater_Main", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
@@ -724,7 +724,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Sub '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeMater_Sub", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Sub '" + SqlStr(sWhere) + "'", "h_p_KF_ICInventory_BarCodeMater_Sub", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
@@ -743,7 +743,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Sub '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeSP_Sub", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Sub '" + SqlStr(sWhere) + "'", "h_p_KF_ICInventory_BarCodeSP_Sub", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
@@ -760,7 +760,7 @@ namespace DAL
         {
             try
             {
-                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Main '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeSP_Main", ref ClsPub.sExeReturnInfo);
+                DataSet Ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Main '" + SqlStr(sWhere) + "'", "h_p_KF_ICInventory_BarCodeSP_Main", ref ClsPub.sExeReturnInfo);
 
                 if (Ds.Tables[0].Rows.Count == 0) return null;
 
