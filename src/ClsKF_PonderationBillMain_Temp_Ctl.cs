@@ -255,11 +255,17 @@ namespace DAL
                                 // with source 500/3 and a barcode with source 0/0 is refused here.
                                 if ((isHSourceInterID + isHSourceEntryID) != 0 && (BarCodeHSourceInterID + BarCodeHSourceEntryID) == 0)
                                 {
+                                    oCn.RollBack();
+                                    oCn.CnClose();
+                                    oCn.CnDispose();
                                     sReturn = "有源单单据，不允许扫描无源单条码！";
                                     return false;
                                 }
                                 else if ((isHSourceInterID + isHSourceEntryID) != 0 && (BarCodeHSourceInterID.ToString() != isHSourceInterID.ToString()))
                                 {
+                                    oCn.RollBack();
+                                    oCn.CnClose();
+                                    oCn.CnDispose();
                                     sReturn = "扫描条码源单，与所选源单不匹配！";
                                     return false;
                                 }
@@ -289,6 +295,9 @@ namespace DAL
                             oModel.HQty = oModel.HQtyMust - ClsPub.isDoule(ds.Tables[0].Rows[0]["HQty"]);
                             if (oModel.HQty <= 0)
                             {
+                                oCn.RollBack();
+                                oCn.CnClose();
+                                oCn.CnDispose();
                                 sReturn = "扫描数量总和不能大于实际数量！";
                                 return false;
                             }
@@ -299,11 +308,17 @@ namespace DAL
                         qty = ClsPub.isDoule(sQty);
                         if (qty < 0)
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "输入的数量不能小于0！";
                             return false;
                         }
                         else if (oModel.HQtyMust <= ClsPub.isDoule(ds.Tables[0].Rows[0]["HQty"]))
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "扫描数量总和不能大于实际数量！";
                             return false;
                         }
@@ -328,6 +343,9 @@ namespace DAL
                         qty = ClsPub.isDoule(sQty);
                         if (qty < 0)
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "输入的数量不能小于0！";
                             return false;
                         }
@@ -1118,8 +1136,8 @@ namespace DAL
                 ds = oCn.RunProcReturn("select HQtyMust,HSourceInterID,HSourceEntryID,HSourceBillType,HSourceBillNo  from " + MvarItemKey + " where HInterID=" + oModel.HInterID.ToString() + " and HBillType='" + SqlStr(oModel.HBillType) + "'  and HMaterID=" + oModel.HMaterID.ToString() + " and HQty=0 ", "KF_PonderationBillMain_Temp");
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    // HQtyMust is cleared before the checks below, so any later comparison against
-                    // oModel.HQtyMust compares against 0.
+                    // HQtyMust is cleared, so the scan row is inserted with 0; the checks below use
+                    // the source line's required quantity read into the local HQtyMust.
                     oModel.HQtyMust = 0;
                     oModel.HSourceInterID = ClsPub.isLong(ds.Tables[0].Rows[0]["HSourceInterID"]);
                     oModel.HSourceEntryID = ClsPub.isLong(ds.Tables[0].Rows[0]["HSourceEntryID"]);
@@ -1140,6 +1158,9 @@ namespace DAL
                         oModel.HQty = HQtyMust - ClsPub.isDoule(ds.Tables[0].Rows[0]["HQty"]);
                         if (oModel.HQty <= 0)
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "扫描数量总和不能大于实际数量！";
                             return false;
                         }
@@ -1149,11 +1170,17 @@ namespace DAL
                         oModel.HQty = ClsPub.isDoule(sQty);
                         if (oModel.HQty < 0)
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "输入的数量不能小于0！";
                             return false;
                         }
-                        else if (oModel.HQtyMust <= ClsPub.isDoule(ds.Tables[0].Rows[0]["HQty"]))
+                        else if (HQtyMust <= ClsPub.isDoule(ds.Tables[0].Rows[0]["HQty"]))
                         {
+                            oCn.RollBack();
+                            oCn.CnClose();
+                            oCn.CnDispose();
                             sReturn = "扫描数量总和不能大于实际数量！";
                             return false;
                         }
@@ -1701,11 +1728,13 @@ namespace DAL
             {
                 DataSet ds = new DataSet();
                 oCn.BeginTran();
-                // Returns false without committing when the material has no line on this bill. The
-                // transaction is left for ClsCN to handle.
+                // Returns false, rolled back, when the material has no line on this bill.
                 ds = oCn.RunProcReturn("select * from " + MvarItemKey + " where HInterID=" + oModel.HInterID.ToString() + " and HMaterID=" + oModel.HMaterID.ToString() , "KF_PonderationBillMain_Temp");
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
+                    oCn.RollBack();
+                    oCn.CnClose();
+                    oCn.CnDispose();
                     return false;
                 }
                 // The required quantity and source link come from the first line of the same
@@ -1764,6 +1793,9 @@ namespace DAL
                 ds = oCn.RunProcReturn("select * from " + MvarItemKey + " where HInterID=" + oModel.HInterID.ToString() + " and HMaterID=" + oModel.HMaterID.ToString() + " and HSourceInterID=" + oModel.HSourceInterID.ToString() + " and HSourceEntryID=" + oModel.HSourceEntryID.ToString(), "KF_PonderationBillMain_Temp");
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
+                    oCn.RollBack();
+                    oCn.CnClose();
+                    oCn.CnDispose();
                     return false;
                 }
                 oModel.HQtyMust = ClsPub.isLong(ds.Tables[0].Rows[0]["HQtyMust"]);
