@@ -83,15 +83,15 @@ namespace DAL
                 iIF = ClsPub.isDoule(dsKf.Tables[0].Rows[0]["HKFQty"]);
                 if (sQty > iKF && sQty > iIF)
                 {
-                    sRelQty = iIF;
+                    sRelQty = Math.Min(iKF, iIF);
                     return false;
                 }
-                else if (sQty > iKF && sQty < iIF)
+                else if (sQty > iKF && sQty <= iIF)
                 {
                     sRelQty = iKF;
                     return false;
                 }
-                else if (sQty < iKF && sQty > iIF)
+                else if (sQty <= iKF && sQty > iIF)
                 {
                     sRelQty = iIF;
                     return false;
@@ -164,15 +164,15 @@ namespace DAL
                 iIF = ClsPub.isDoule(dsIF.Tables[0].Rows[0]["HQty"]);
                 if (sQty > iKF && sQty > iIF)
                 {
-                    sRelQty = iIF;
+                    sRelQty = Math.Min(iKF, iIF);
                     return false;
                 }
-                else if (sQty > iKF && sQty < iIF)
+                else if (sQty > iKF && sQty <= iIF)
                 {
                     sRelQty = iKF;
                     return false;
                 }
-                else if (sQty < iKF && sQty > iIF)
+                else if (sQty <= iKF && sQty > iIF)
                 {
                     sRelQty = iIF;
                     return false;
@@ -481,7 +481,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_TempList '" + SqlText(sBillType) + "','" + sWhere + "'", "h_p_KF_GetPonderationBillMain_TempList", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_TempList '" + SqlText(sBillType) + "','" + SqlText(sWhere) + "'", "h_p_KF_GetPonderationBillMain_TempList", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
@@ -495,7 +495,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_TempList_ChangeBox '" + SqlText(sBillType) + "','" + sWhere + "'", "h_p_KF_GetPonderationBillMain_TempList_ChangeBox", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn("exec  h_p_KF_GetPonderationBillMain_TempList_ChangeBox '" + SqlText(sBillType) + "','" + SqlText(sWhere) + "'", "h_p_KF_GetPonderationBillMain_TempList_ChangeBox", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
@@ -509,7 +509,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Main '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeMater_Main", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Main '" + SqlText(sWhere) + "'", "h_p_KF_ICInventory_BarCodeMater_Main", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
@@ -523,7 +523,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Sub '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeMater_Sub", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeMater_Sub '" + SqlText(sWhere) + "'", "h_p_KF_ICInventory_BarCodeMater_Sub", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
@@ -537,7 +537,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Sub '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeSP_Sub", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Sub '" + SqlText(sWhere) + "'", "h_p_KF_ICInventory_BarCodeSP_Sub", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
@@ -551,7 +551,7 @@ namespace DAL
         {
             try
             {
-                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Main '" + sWhere + "'", "h_p_KF_ICInventory_BarCodeSP_Main", ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn(" exec h_p_KF_ICInventory_BarCodeSP_Main '" + SqlText(sWhere) + "'", "h_p_KF_ICInventory_BarCodeSP_Main", ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return null;
                 return ds;
             }
