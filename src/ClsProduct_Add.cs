@@ -86,6 +86,7 @@ namespace DAL
                 // written.
                 if (tDs == null || tDs.Tables[0].Rows.Count == 0)
                 {
+                    oCn.RollBack();
                     return false;
                 }
                 // The same HInterID links the process-step row and the material row to this
