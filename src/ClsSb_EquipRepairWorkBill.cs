@@ -30,7 +30,7 @@ namespace DAL
             MvarItemKeySub4 = "";
             //设置主表类型和单据标题；
             MvarItemKey = "Sb_EquipRepairWorkBillMain";
-            MvarReportTitle = "模具维修单";
+            MvarReportTitle = "设备维修工单";
             // Bill type and sub type use the same code; the report title is what this class shows
             // for printing.
             BillType = "3910";
