@@ -184,7 +184,7 @@ namespace DAL
 
 
 
-                sChecker = ClsPub.CurUserName;
+                sChecker = ClsPub.isStrNull(ClsPub.CurUserName).Replace("'", "''");
                 sCheckDate = ClsPub.GetServerDate(-1);
 
 
