@@ -137,12 +137,12 @@ namespace DAL
                     omodelSub.HSecUnitRate = ClsPub.isSingle(odsSub.Tables[0].Rows[i]["HSecUnitRate"]);     
                     omodelSub.HUnitID = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HUnitID"]);     
                     omodelSub.HBatchNo = ClsPub.isStrNull(odsSub.Tables[0].Rows[i]["HBatchNo"]);     
-                    // Quantities, price and money pass through isLong, so any fractional part in
-                    // the stored value is not kept in the model.
-                    omodelSub.HQtyMust = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HQtyMust"]);     
-                    omodelSub.HQty = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HQty"]);     
-                    omodelSub.HPrice = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HPrice"]);     
-                    omodelSub.HMoney = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HMoney"]);     
+                    // Quantities, price and money pass through isDoule, so any fractional part in
+                    // the stored value is kept in the model.
+                    omodelSub.HQtyMust = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HQtyMust"]);     
+                    omodelSub.HQty = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HQty"]);     
+                    omodelSub.HPrice = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HPrice"]);     
+                    omodelSub.HMoney = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HMoney"]);     
                     omodelSub.HDesignLife = ClsPub.isSingle(odsSub.Tables[0].Rows[i]["HDesignLife"]);     
                     omodelSub.HLeaveLife = ClsPub.isSingle(odsSub.Tables[0].Rows[i]["HLeaveLife"]);     
                     omodelSub.HUseLife = ClsPub.isSingle(odsSub.Tables[0].Rows[i]["HUseLife"]);     
