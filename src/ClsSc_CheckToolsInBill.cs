@@ -156,11 +156,11 @@ namespace DAL
 
                     omodelSub.HUnitID = ClsPub.isLong(DsDetail.Tables[0].Rows[i]["HUnitID"]);
                     omodelSub.HBatchNo = ClsPub.isStrNull(DsDetail.Tables[0].Rows[i]["HBatchNo"]);
-                    // Quantity, price and money go through isLong, so any fractional part stored
-                    // in the database is not kept in the model.
-                    omodelSub.HQty = ClsPub.isLong(DsDetail.Tables[0].Rows[i]["HQty"]);
-                    omodelSub.HPrice = ClsPub.isLong(DsDetail.Tables[0].Rows[i]["HPrice"]);
-                    omodelSub.HMoney = ClsPub.isLong(DsDetail.Tables[0].Rows[i]["HMoney"]);
+                    // Quantity, price and money go through isDoule, so any fractional part stored
+                    // in the database is kept in the model.
+                    omodelSub.HQty = ClsPub.isDoule(DsDetail.Tables[0].Rows[i]["HQty"]);
+                    omodelSub.HPrice = ClsPub.isDoule(DsDetail.Tables[0].Rows[i]["HPrice"]);
+                    omodelSub.HMoney = ClsPub.isDoule(DsDetail.Tables[0].Rows[i]["HMoney"]);
                     // Life figures use isSingle, single precision.
                     omodelSub.HDesignLife = ClsPub.isSingle(DsDetail.Tables[0].Rows[i]["HDesignLife"]);
                     omodelSub.HLeaveLife = ClsPub.isSingle(DsDetail.Tables[0].Rows[i]["HLeaveLife"]);
