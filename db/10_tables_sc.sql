@@ -573,8 +573,8 @@ create table Sc_CheckToolsMaintainRuleBillSub (
     HRelationMoney  numeric default 0,
     HMaterID        bigint default 0,
     HUnitID         bigint default 0,
-    HQtyMust        bigint default 0,
-    HQty            bigint default 0
+    HQtyMust        numeric default 0,
+    HQty            numeric default 0
 );
 
 create table Sc_CheckToolsMaintainRuleBillSub_Item (

@@ -124,10 +124,10 @@ namespace DAL
                     oSub.HRelationMoney = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HRelationMoney"]);
                     oSub.HMaterID = ClsPub.isLong(subDs.Tables[0].Rows[i]["HMaterID"]);
                     oSub.HUnitID = ClsPub.isLong(subDs.Tables[0].Rows[i]["HUnitID"]);
-                    // Quantities go through isLong, so the values stored in the model are whole
-                    // numbers.
-                    oSub.HQtyMust = ClsPub.isLong(subDs.Tables[0].Rows[i]["HQtyMust"]);
-                    oSub.HQty = ClsPub.isLong(subDs.Tables[0].Rows[i]["HQty"]);
+                    // Quantities go through isDoule, so fractional values stored in the model are
+                    // kept.
+                    oSub.HQtyMust = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HQtyMust"]);
+                    oSub.HQty = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HQty"]);
                     DetailColl.Add(oSub);
                 }
 
