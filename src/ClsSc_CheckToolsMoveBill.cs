@@ -126,11 +126,11 @@ namespace DAL
                     oSub.HSecUnitRate = ClsPub.isSingle(subDs.Tables[0].Rows[i]["HSecUnitRate"]);
                     oSub.HUnitID = ClsPub.isLong(subDs.Tables[0].Rows[i]["HUnitID"]);
                     oSub.HBatchNo = ClsPub.isStrNull(subDs.Tables[0].Rows[i]["HBatchNo"]);
-                    // Quantity, price and money all go through isLong, so any fractional part is
-                    // not carried into the model.
-                    oSub.HQty = ClsPub.isLong(subDs.Tables[0].Rows[i]["HQty"]);
-                    oSub.HPrice = ClsPub.isLong(subDs.Tables[0].Rows[i]["HPrice"]);
-                    oSub.HMoney = ClsPub.isLong(subDs.Tables[0].Rows[i]["HMoney"]);
+                    // Quantity, price and money all go through isDoule, so any fractional part is
+                    // carried into the model.
+                    oSub.HQty = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HQty"]);
+                    oSub.HPrice = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HPrice"]);
+                    oSub.HMoney = ClsPub.isDoule(subDs.Tables[0].Rows[i]["HMoney"]);
                     oSub.HDesignLife = ClsPub.isSingle(subDs.Tables[0].Rows[i]["HDesignLife"]);
                     oSub.HLeaveLife = ClsPub.isSingle(subDs.Tables[0].Rows[i]["HLeaveLife"]);
                     oSub.HUseLife = ClsPub.isSingle(subDs.Tables[0].Rows[i]["HUseLife"]);
