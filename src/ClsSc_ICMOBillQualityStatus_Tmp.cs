@@ -139,6 +139,7 @@ namespace DAL
                     omodel.HSourceEntryID = ClsPub.isLong(oDataSet.Tables[0].Rows[0]["HSourceEntryID"]);
                     omodel.HSourceBillNo = ClsPub.isStrNull(oDataSet.Tables[0].Rows[0]["HSourceBillNo"]);
                     omodel.HSourceBillType = ClsPub.isStrNull(oDataSet.Tables[0].Rows[0]["HSourceBillType"]);
+                    omodel.HSplitNO = ClsPub.isStrNull(oDataSet.Tables[0].Rows[0]["HSplitNO"]);
                     omodel.HRelationInterID = ClsPub.isLong(oDataSet.Tables[0].Rows[0]["HRelationInterID"]);
                     omodel.HRelationEntryID = ClsPub.isLong(oDataSet.Tables[0].Rows[0]["HRelationEntryID"]);
                     omodel.HRelationBillNo = ClsPub.isStrNull(oDataSet.Tables[0].Rows[0]["HRelationBillNo"]);
