@@ -128,7 +128,7 @@ namespace DAL
 				+ ",HRemark,HICMOInterID,HICMOBillNo,HProcPlanInterID,HProcPlanEntryID"
 				+ ",HProcPlanBillNo,HProcExchInterID,HProcExchEntryID,HProcExchBillNo,HMaterID"
 				+ ",HProcID,HICMOQty,HPlanQty,HBeginWorkTime,HSourceID"
-				+ ",HGroupID,HDeptID,HEmpID,HBarCode,HAddr,HBarCodeMaker,HBarCodeMakeDate"
+				+ ",HGroupID,HDeptID,HEmpID,HReportType,HBarCode,HAddr,HBarCodeMaker,HBarCodeMakeDate"
 				+ ")  values('" + BillType + "'"
 				+ ",'" + HBillSubType + "'"
 				+ "," + omodel.HInterID
@@ -157,6 +157,7 @@ namespace DAL
 				+ "," + omodel.HGroupID
 				+ "," + omodel.HDeptID
 				+ "," + omodel.HEmpID
+				+ ",'" + SqlStr(omodel.HReportType) + "'"
 				+ ",'" + SqlStr(omodel.HBarCode) + "'"
 				+ ",'" + SqlStr(omodel.HAddr) + "'"
 				+ ",'" + SqlStr(omodel.HBarCodeMaker) + "'"
