@@ -2292,7 +2292,7 @@ create table Sc_MouldEntrustOutBillSub (
     HMaterID        bigint default 0,
     HPropertyID     bigint default 0,
     HSecUnitID      bigint default 0,
-    HSecUnitRate    bigint default 0,
+    HSecUnitRate    numeric default 0,
     HUnitID         bigint default 0,
     HBatchNo        varchar default '',
     HQtyMust        numeric default 0,

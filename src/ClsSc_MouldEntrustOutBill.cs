@@ -109,9 +109,9 @@ namespace DAL
                     omodelDetail.HMaterID = ClsPub.isLong(DS.Tables[0].Rows[i]["HMaterID"]);
                     omodelDetail.HPropertyID = ClsPub.isLong(DS.Tables[0].Rows[i]["HPropertyID"]);
                     omodelDetail.HSecUnitID = ClsPub.isLong(DS.Tables[0].Rows[i]["HSecUnitID"]);
-                    // HSecUnitRate is read with isLong, so any fractional part of the unit rate is
-                    // not carried into the model.
-                    omodelDetail.HSecUnitRate = ClsPub.isLong(DS.Tables[0].Rows[i]["HSecUnitRate"]);
+                    // HSecUnitRate is read with isSingle, so any fractional part of the unit rate is
+                    // carried into the model.
+                    omodelDetail.HSecUnitRate = ClsPub.isSingle(DS.Tables[0].Rows[i]["HSecUnitRate"]);
                     omodelDetail.HUnitID = ClsPub.isLong(DS.Tables[0].Rows[i]["HUnitID"]);
                     omodelDetail.HBatchNo = DS.Tables[0].Rows[i]["HBatchNo"].ToString().Trim();
                     // Quantities, prices and money are read as stored; nothing here recomputes
