@@ -2363,7 +2363,7 @@ create table Sc_MouldEntrustOutPlanBillSub (
     HMaterID        bigint default 0,
     HPropertyID     bigint default 0,
     HSecUnitID      bigint default 0,
-    HSecUnitRate    bigint default 0,
+    HSecUnitRate    numeric default 0,
     HUnitID         bigint default 0,
     HBatchNo        varchar default '',
     HQtyMust        numeric default 0,

@@ -145,9 +145,9 @@ namespace DAL
                     omodelDetail.HMaterID = ClsPub.isLong(oDataSetDetail.Tables[0].Rows[i]["HMaterID"]);
                     omodelDetail.HPropertyID = ClsPub.isLong(oDataSetDetail.Tables[0].Rows[i]["HPropertyID"]);
                     omodelDetail.HSecUnitID = ClsPub.isLong(oDataSetDetail.Tables[0].Rows[i]["HSecUnitID"]);
-                    // HSecUnitRate is read with isLong here, so any fractional part is not kept;
+                    // HSecUnitRate is read with isSingle here, so any fractional part is kept;
                     // the life-change bill reads the same column with isSingle.
-                    omodelDetail.HSecUnitRate = ClsPub.isLong(oDataSetDetail.Tables[0].Rows[i]["HSecUnitRate"]);
+                    omodelDetail.HSecUnitRate = ClsPub.isSingle(oDataSetDetail.Tables[0].Rows[i]["HSecUnitRate"]);
                     omodelDetail.HUnitID = ClsPub.isLong(oDataSetDetail.Tables[0].Rows[i]["HUnitID"]);
                     omodelDetail.HBatchNo = oDataSetDetail.Tables[0].Rows[i]["HBatchNo"].ToString().Trim();
                     omodelDetail.HQtyMust = ClsPub.isDoule(oDataSetDetail.Tables[0].Rows[i]["HQtyMust"]);

@@ -22,7 +22,7 @@ namespace Model
         public long HMaterID;
         public long HPropertyID;
         public long HSecUnitID;
-        public long HSecUnitRate;
+        public float HSecUnitRate;
         public long HUnitID;
         public string HBatchNo;
         public double HQtyMust;
