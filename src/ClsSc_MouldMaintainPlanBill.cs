@@ -169,9 +169,9 @@ namespace DAL
                 sSql = " Update " + this.MvarItemKey + " set HChecker='" + sSqlOperator + "',"
                  + " HCheckDate='" + sYecCheckedDate + "'"
                  + " Where HInterID=" + lngBillKey;
-                // The checker and date are written before the transfer is created, and the
-                // statements run separately, so a failure in the later steps leaves the plan
-                // marked as approved with no transfer.
+                // The checker and date are written in one transaction with the transfer, so a
+                // failure in the later steps leaves the plan unapproved.
+                oCn.BeginTran();
                 oCn.RunProc(sSql);
 
                 // An ID and a bill number are reserved under bill type 1207 for the new transfer
@@ -185,6 +185,7 @@ namespace DAL
                 // escaped approver name, in that order.
                 sSql = "exec h_p_Kf_MoveStockBill_Add " + lngBillKey.ToString() + "," + lngTypeID.ToString() + ",'" + BillCode + "','" + sSqlOperator + "'";
                 oCn.RunProc(sSql);
+                oCn.Commit();
 
                 // An empty sReturn with true means the approval succeeded.
                 sReturn = "";
@@ -195,6 +196,7 @@ namespace DAL
             {
 
                 sReturn = e.Message;
+                oCn.RollBack();
                 //异常:将异常信息返回给上一层程序
                 throw (e);
             }
