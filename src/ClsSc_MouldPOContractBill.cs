@@ -46,8 +46,8 @@ namespace DAL
             return oValue == null ? "" : oValue.ToString().Replace("'", "''");
         }
         /// <summary>
-        /// Overwrites the header row for lngBillKey with omodel inside one transaction; HMoney,
-        /// bill type and status are not updated here.
+        /// Overwrites the header row for lngBillKey with omodel inside one transaction; bill
+        /// type and status are not updated here.
         /// </summary>
         public override bool ModifyBill(long lngBillKey, ref string sReturn)
         {
@@ -68,7 +68,7 @@ namespace DAL
                 sSql += "HContractName='" + SqlStr(omodel.HContractName) + "',HDeptID='" + omodel.HDeptID.ToString() + "',HEmpID='" + omodel.HEmpID.ToString() + "',HSupID='" + omodel.HSupID.ToString()
                     + "',HCurID='" + omodel.HCurID.ToString() + "',HPlanEndDate='" + omodel.HPlanEndDate.ToString() + "',HAnalyse='" + SqlStr(omodel.HAnalyse) + "',HKeyAolve='" + SqlStr(omodel.HKeyAolve)
                     + "',HPlanResult='" + SqlStr(omodel.HPlanResult) + "',HAdvice='" + SqlStr(omodel.HAdvice) + "',HMouldNo='" + SqlStr(omodel.HMouldNo) + "',HName='" + SqlStr(omodel.HName) + "',HModel='" + SqlStr(omodel.HModel)
-                    + "',HModel2='" + SqlStr(omodel.HModel2) + "',HQty='" + omodel.HQty.ToString() + "',HPrice='" + omodel.HPrice.ToString() + "',HDesignLife='" + omodel.HDesignLife.ToString()
+                    + "',HModel2='" + SqlStr(omodel.HModel2) + "',HQty='" + omodel.HQty.ToString() + "',HPrice='" + omodel.HPrice.ToString() + "',HMoney='" + omodel.HMoney.ToString() + "',HDesignLife='" + omodel.HDesignLife.ToString()
                     + "',HExplanation='" + SqlStr(omodel.HExplanation) + "',HInnerBillNo='" + SqlStr(omodel.HInnerBillNo)
 
 
