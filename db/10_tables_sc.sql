@@ -2674,7 +2674,7 @@ create table Sc_MouldPlanBillSub (
     HTimes          bigint default 0,
     HQty            numeric default 0,
     HPrice          numeric default 0,
-    HMoney          bigint default 0,
+    HMoney          numeric default 0,
     HProcID         bigint default 0
 );
 

@@ -136,9 +136,9 @@ namespace DAL
                     sDetail.HTimes = ClsPub.isLong(ds2.Tables[0].Rows[i]["HTimes"]);
                     sDetail.HQty = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HQty"]);
                     sDetail.HPrice = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HPrice"]);
-                    // HMoney is read as a long while HPrice is a double, so a fractional money
-                    // amount does not survive the load.
-                    sDetail.HMoney = ClsPub.isLong(ds2.Tables[0].Rows[i]["HMoney"]);
+                    // HMoney is read as a double like HPrice, so a fractional money amount
+                    // survives the load.
+                    sDetail.HMoney = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HMoney"]);
                     sDetail.HProcID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HProcID"]);
 
                     DetailColl.Add(sDetail);

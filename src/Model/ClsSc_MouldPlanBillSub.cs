@@ -35,7 +35,7 @@ namespace Model
         public long HTimes;
         public double HQty;
         public double HPrice;
-        public long HMoney;
+        public double HMoney;
         public long HProcID;
     }
 }
