@@ -157,7 +157,7 @@ namespace DAL
                     omodelDetail.HQty = ClsPub.isDoule(ds.Tables[0].Rows[i]["HQty"]);
                     omodelDetail.HTimeUnit = ds.Tables[0].Rows[i]["HTimeUnit"].ToString().Trim();
                     omodelDetail.HPlanWorkTimes = ClsPub.isSingle(ds.Tables[0].Rows[i]["HPlanWorkTimes"]);
-                    omodelDetail.HPlanEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanEndDate"]);
+                    omodelDetail.HPlanBeginDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanBeginDate"]);
                     omodelDetail.HPlanEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanEndDate"]);
                     omodelDetail.HRelBeginDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HRelBeginDate"]);
                     omodelDetail.HRelEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HRelEndDate"]);
@@ -322,7 +322,7 @@ namespace DAL
                     }
                     omodelDetail.HTimeUnit = ds.Tables[0].Rows[i]["HTimeUnit"].ToString().Trim();
                     omodelDetail.HPlanWorkTimes = ClsPub.isSingle(ds.Tables[0].Rows[i]["HPlanWorkTimes"]);
-                    omodelDetail.HPlanEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanEndDate"]);
+                    omodelDetail.HPlanBeginDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanBeginDate"]);
                     omodelDetail.HPlanEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HPlanEndDate"]);
                     omodelDetail.HRelBeginDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HRelBeginDate"]);
                     omodelDetail.HRelEndDate = ClsPub.isDate(ds.Tables[0].Rows[i]["HRelEndDate"]);

@@ -35,6 +35,7 @@ namespace Model
         public double HQty;
         public string HTimeUnit;
         public float HPlanWorkTimes;
+        public DateTime HPlanBeginDate;
         public DateTime HPlanEndDate;
         public DateTime HRelBeginDate;
         public DateTime HRelEndDate;
