@@ -3832,7 +3832,8 @@ create table Sc_ProcessReportMain (
     HCloseDate       timestamp,
     HCloseType       sqlbit   default 0,
     HDeleteMan       varchar default '',
-    HDeleteDate      timestamp
+    HDeleteDate      timestamp,
+    HMainSourceBillType varchar default ''
 );
 
 create table Sc_ProcessReportSub (

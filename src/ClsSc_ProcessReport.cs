@@ -107,6 +107,7 @@ namespace DAL
                     this.omodel.HCloseType =ClsPub.isBool(ds1.Tables[0].Rows[0]["HCloseType"]);
                     this.omodel.HDeleteMan = ClsPub.isStrNull(ds1.Tables[0].Rows[0]["HDeleteMan"]);
                     this.omodel.HDeleteDate = ClsPub.isStrNull(ds1.Tables[0].Rows[0]["HDeleteDate"]);
+                    this.omodel.HMainSourceBillType = ClsPub.isStrNull(ds1.Tables[0].Rows[0]["HMainSourceBillType"]);
                  
                 }
 
