@@ -6,6 +6,7 @@ using DBUtility;
 using System.Data;
 using Pub_Class;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace DAL
 {
@@ -84,7 +85,7 @@ namespace DAL
                         + ",HProcID=" + this.omodel.HProcID.ToString()
                         + ",HICMOQty=" + this.omodel.HICMOQty.ToString()
                         + ",HPlanQty=" + this.omodel.HPlanQty.ToString()
-                        + ",HStationInTime='" + this.omodel.HStationInTime.ToShortDateString()
+                        + ",HStationInTime='" + this.omodel.HStationInTime.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture)
                         + "',HSourceID=" + this.omodel.HSourceID.ToString()
                         + ",HGroupID=" + this.omodel.HGroupID.ToString()
                         + ",HDeptID=" + this.omodel.HDeptID.ToString()
