@@ -4694,8 +4694,8 @@ create table Sc_WIPStockChangeBillMain (
     HProcExchInterID bigint default 0,
     HProcExchBillNo  varchar default '',
     HMaterID         bigint default 0,
-    HICMOQty         bigint default 0,
-    HPlanQty         bigint default 0
+    HICMOQty         numeric default 0,
+    HPlanQty         numeric default 0
 );
 
 create table Sc_WIPStockChangeBillSub (
@@ -4714,8 +4714,8 @@ create table Sc_WIPStockChangeBillSub (
     HRelationMoney   numeric default 0,
     HProcExchEntryID bigint default 0,
     HProcID          bigint default 0,
-    HMustQty         bigint default 0,
-    HQty             bigint default 0
+    HMustQty         numeric default 0,
+    HQty             numeric default 0
 );
 
 create table Sc_WIPStockCheckBillMain (

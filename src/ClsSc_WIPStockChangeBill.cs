@@ -107,11 +107,11 @@ namespace DAL
                 omodel.HProcExchBillNo = Pub_Class.ClsPub.isStrNull(ousers.Tables[0].Rows[0]["HProcExchBillNo"]);
                 omodel.HMaterID = Pub_Class.ClsPub.isLong(ousers.Tables[0].Rows[0]["HMaterID"]);
 
-                // Both quantities are read as whole numbers here, so any fraction stored in the
-                // database is lost.
-                omodel.HICMOQty = Pub_Class.ClsPub.isLong(ousers.Tables[0].Rows[0]["HICMOQty"]);
+                // Both quantities are read as decimal values here, so any fraction stored in the
+                // database is kept.
+                omodel.HICMOQty = Pub_Class.ClsPub.isDoule(ousers.Tables[0].Rows[0]["HICMOQty"]);
 
-                omodel.HPlanQty = Pub_Class.ClsPub.isLong(ousers.Tables[0].Rows[0]["HPlanQty"]);
+                omodel.HPlanQty = Pub_Class.ClsPub.isDoule(ousers.Tables[0].Rows[0]["HPlanQty"]);
 
                 // Lines are ordered by HEntryID, so DetailColl follows entry order. A bill with no
                 // lines still returns true with an empty list.
@@ -139,10 +139,10 @@ namespace DAL
                     m.HProcExchEntryID = Pub_Class.ClsPub.isLong(ds.Tables[0].Rows[i]["HProcExchEntryID"]);
                     m.HProcID = Pub_Class.ClsPub.isLong(ds.Tables[0].Rows[i]["HProcID"]);
 
-                    // Line quantities are also read as whole numbers.
-                    m.HMustQty = Pub_Class.ClsPub.isLong(ds.Tables[0].Rows[i]["HMustQty"]);
+                    // Line quantities are also read as decimal values.
+                    m.HMustQty = Pub_Class.ClsPub.isDoule(ds.Tables[0].Rows[i]["HMustQty"]);
 
-                    m.HQty = Pub_Class.ClsPub.isLong(ds.Tables[0].Rows[i]["HQty"]);
+                    m.HQty = Pub_Class.ClsPub.isDoule(ds.Tables[0].Rows[i]["HQty"]);
 
 
                     DetailColl.Add(m);

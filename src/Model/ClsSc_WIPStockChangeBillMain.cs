@@ -39,7 +39,7 @@ namespace Model
         public long HProcExchInterID;
         public string HProcExchBillNo;
         public long HMaterID;
-        public long HICMOQty;
-        public long HPlanQty;
+        public double HICMOQty;
+        public double HPlanQty;
     }
 }

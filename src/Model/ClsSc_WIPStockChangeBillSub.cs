@@ -22,7 +22,7 @@ namespace Model
         public double HRelationMoney;
         public long HProcExchEntryID;
         public long HProcID;
-        public long HMustQty;
-        public long HQty;
+        public double HMustQty;
+        public double HQty;
     }
 }
