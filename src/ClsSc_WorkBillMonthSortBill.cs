@@ -448,15 +448,14 @@ namespace DAL
         #region  显示预测
         /// <summary>
         /// Loads a distinct projection of the headers for a relation number. Rows that match on
-        /// every selected column collapse into one. HInterID is not selected, so each header model
-        /// keeps HInterID at its default value.
+        /// every projected column collapse into one, which carries the highest HInterID among them.
         /// </summary>
         public bool ShowBillByProc(long lngBillKey, ref string sReturn)
         {
             try
             {
                 DataSet odata;
-                odata = oCn.RunProcReturn("Select distinct hicmointerid,hicmobillno,"
+                odata = oCn.RunProcReturn("Select hicmointerid,hicmobillno,"
                      + "hmaterid,hunitid,"
                      + "hplanqty,hprodtimes,HYX,"
                     + "hreadyqty,"
@@ -465,8 +464,11 @@ namespace DAL
                     + ",hseorderbillno,"
                     + "HOrderCommitDate,"
                     + "HSourceBillNo,HSourceBillType,"
-                    + "HLocked,HRemark,HHangUp,Horderlev"
-                    + " from h_v_Sc_WorkBillMonthSortBillMain Where HDeleteMan='' and HRelationInterID=" + lngBillKey.ToString(), "Sc_WorkBillMonthSortBillMain");
+                    + "HLocked,HRemark,HHangUp,Horderlev,max(HInterID) HInterID"
+                    + " from h_v_Sc_WorkBillMonthSortBillMain Where HDeleteMan='' and HRelationInterID=" + lngBillKey.ToString()
+                    + " group by hicmointerid,hicmobillno,hmaterid,hunitid,hplanqty,hprodtimes,HYX,hreadyqty,"
+                    + "hplanbegindate,hplanenddate,hlastbegindate,hlastenddate,horderneedqty,hseorderbillno,"
+                    + "HOrderCommitDate,HSourceBillNo,HSourceBillType,HLocked,HRemark,HHangUp,Horderlev", "Sc_WorkBillMonthSortBillMain");
                 if (odata.Tables[0].Rows.Count == 0)
                 {
                     sReturn = "单据未找到！";
@@ -477,6 +479,7 @@ namespace DAL
                 for (int i = 0; i < odata.Tables[0].Rows.Count; i++)
                 {
                     Model.ClsSc_WorkBillMonthSortBillMain myModel = new Model.ClsSc_WorkBillMonthSortBillMain();
+                    myModel.HInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HInterID"]);
                     myModel.HRemark = odata.Tables[0].Rows[i]["HRemark"].ToString().Trim();
 
                     myModel.HMaterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HMaterID"]);
@@ -502,9 +505,9 @@ namespace DAL
                     myModel.HHangUp = ClsPub.isBool(odata.Tables[0].Rows[i]["HHangUp"]);
                     myModel.Horderlev = ClsPub.isStrNull(odata.Tables[0].Rows[i]["Horderlev"]);
 
-                    // HInterID was never read from this query, so the detail query below filters
-                    // on the model's default value, not on the row's own id. The same
-                    // last-header-wins rule as ShowBill applies to DetailColl.
+                    // HInterID is read from the grouped query above, so the detail query below
+                    // filters on that header's id. The same last-header-wins rule as ShowBill
+                    // applies to DetailColl.
                     if (myModel.HLocked == true)
                     {
 
