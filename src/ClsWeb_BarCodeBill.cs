@@ -193,7 +193,14 @@ namespace DAL
            SQLHelper.ClsCN oHOaCnH = new ClsCN();
            string sSafeBillNo = (HSourceBillNo ?? "").Replace("'", "''");
            string sSafeBillType = (HSourceBillType ?? "").Replace("'", "''");
-           oHOaCnH.RunProc("exec h_p_Web_BarCodeBill " + HMaterID.ToString()+ "," + HUnitID.ToString()+ "," + HQty.ToString()+ "," + HMinQty.ToString()+ "," + HSourceInterID.ToString()+ "," + HSourceEntryID.ToString()+ ",'" + sSafeBillNo + "','"+sSafeBillType + "'");
+           try
+           {
+               oHOaCnH.RunProc("exec h_p_Web_BarCodeBill " + HMaterID.ToString()+ "," + HUnitID.ToString()+ "," + HQty.ToString()+ "," + HMinQty.ToString()+ "," + HSourceInterID.ToString()+ "," + HSourceEntryID.ToString()+ ",'" + sSafeBillNo + "','"+sSafeBillType + "'");
+           }
+           finally
+           {
+               oHOaCnH.CnDispose();
+           }
            return true;
        }
        /// <summary>
@@ -203,7 +210,15 @@ namespace DAL
        public bool CheckBarCode(long HSourceInterID, long HSourceEntryID)
        {
            SQLHelper.ClsCN oHOaCnH = new ClsCN();
-          System.Data.DataSet odsExport = oHOaCnH.RunProcReturn("select * from Gy_BarCodeBill where HSourceInterID=" + HSourceInterID.ToString() + " and HSourceEntryID=" + HSourceEntryID.ToString()  ,"Gy_BarCodeBill");
+          System.Data.DataSet odsExport;
+          try
+          {
+              odsExport = oHOaCnH.RunProcReturn("select * from Gy_BarCodeBill where HSourceInterID=" + HSourceInterID.ToString() + " and HSourceEntryID=" + HSourceEntryID.ToString()  ,"Gy_BarCodeBill");
+          }
+          finally
+          {
+              oHOaCnH.CnDispose();
+          }
            if (odsExport == null )
            {
                return false;
