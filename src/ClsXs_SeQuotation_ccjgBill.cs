@@ -105,7 +105,7 @@ namespace DAL
                     oNewModelEntry.HMaterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HMaterID"]);	
                     oNewModelEntry.HProdQty = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HProdQty"]);	
                     oNewModelEntry.HRelMaterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HRelMaterID"]);	
-                    // Prices, money and the sell rate all go through isLong like the quantities,
+                    // The net price and pack columns go through isLong like the quantities,
                     // so the model holds whole numbers for them.
                     oNewModelEntry.HNetProdPrice = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HNetProdPrice"]);	
                     oNewModelEntry.HBigPack = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HBigPack"]);	
@@ -118,10 +118,10 @@ namespace DAL
                     oNewModelEntry.HPlasticCard = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HPlasticCard"]);	
                     oNewModelEntry.HMantle = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HMantle"]);	
                     oNewModelEntry.HPlasticShelves = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HPlasticShelves"]);	
-                    oNewModelEntry.HProdPrice = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HProdPrice"]);	
-                    oNewModelEntry.HProdMoney = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HProdMoney"]);	
-                    oNewModelEntry.HSellRate = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSellRate"]);	
-                    oNewModelEntry.HSellPrice = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSellPrice"]);	
+                    oNewModelEntry.HProdPrice = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HProdPrice"]);	
+                    oNewModelEntry.HProdMoney = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HProdMoney"]);	
+                    oNewModelEntry.HSellRate = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HSellRate"]);	
+                    oNewModelEntry.HSellPrice = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HSellPrice"]);	
                     oNewModelEntry.HRemark = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HRemark"]);
 				
 
@@ -130,7 +130,7 @@ namespace DAL
                     oNewModelEntry.HSourceBillType = dsSub.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
                     oNewModelEntry.HSourceBillNo = dsSub.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
                     // The relation quantity and money use isDoule and keep their fractions, unlike
-                    // the price columns above.
+                    // the net price and pack columns above.
                     oNewModelEntry.HRelationQty = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationQty"].ToString());
                     oNewModelEntry.HRelationMoney = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationMoney"].ToString());
                     DetailColl.Add(oNewModelEntry);

@@ -21,10 +21,10 @@ namespace Model
         public long HPlasticCard;
         public long HMantle;
         public long HPlasticShelves;
-        public long HProdPrice;
-        public long HProdMoney;
-        public long HSellRate;
-        public long HSellPrice;
+        public double HProdPrice;
+        public double HProdMoney;
+        public double HSellRate;
+        public double HSellPrice;
         public string HRemark;
         public long HSourceInterID;
         public long HSourceEntryID;
