@@ -96,23 +96,21 @@ namespace DAL
                 omodel.HExRate = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HExRate"]);
                 omodel.HDeptID = ClsPub.isLong(Ds.Tables[0].Rows[0]["HDeptID"]);
                 omodel.HEmpID = ClsPub.isLong(Ds.Tables[0].Rows[0]["HEmpID"]);
-                // HSumMoney is read through isDoule. The other header amounts and HExRate are read
-                // through isSingle, so they keep only single precision; a value of 12345678.91
-                // comes back as about 12345679.
+                // The header amounts are read through isDoule; HExRate and HDiscountRate through isSingle.
                 omodel.HSumMoney = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HSumMoney"]);
                 omodel.HBankID = ClsPub.isLong(Ds.Tables[0].Rows[0]["HBankID"]);
                 omodel.HBankNo = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["HBankNo"]);
                 omodel.HExplanation = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["HExplanation"]);
                 omodel.HInnerBillNo = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["HInnerBillNo"]);
-                omodel.HCheckMoney = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HCheckMoney"]);
-                omodel.HCheckMoneyFor = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HCheckMoneyFor"]);
-                omodel.HRemainMoney = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HRemainMoney"]);
+                omodel.HCheckMoney = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HCheckMoney"]);
+                omodel.HCheckMoneyFor = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HCheckMoneyFor"]);
+                omodel.HRemainMoney = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HRemainMoney"]);
                 omodel.HCheckStatus = ClsPub.isLong(Ds.Tables[0].Rows[0]["HCheckStatus"]);
                 omodel.HSSNum = ClsPub.isStrNull(Ds.Tables[0].Rows[0]["HSSNum"]);
                 omodel.HDiscountRate = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HDiscountRate"]);
-                omodel.HRelSumMoney = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HRelSumMoney"]);
-                omodel.HSumMoneyBB = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HSumMoneyBB"]);
-                omodel.HRelSumMoneyBB = ClsPub.isSingle(Ds.Tables[0].Rows[0]["HRelSumMoneyBB"]);
+                omodel.HRelSumMoney = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HRelSumMoney"]);
+                omodel.HSumMoneyBB = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HSumMoneyBB"]);
+                omodel.HRelSumMoneyBB = ClsPub.isDoule(Ds.Tables[0].Rows[0]["HRelSumMoneyBB"]);
 
                 DataSet Dsdetail;
                 // Sorting by HEntryID keeps DetailColl in entry order, so index i matches the i-th
