@@ -60,9 +60,9 @@ namespace DAL
                 oFrm.tSQL = sSql;
                 oFrm.ViewName = ViewName;
                 oFrm.ShowDialog();
+                oBillSelectColl.Clear();
                 if (oFrm.OKTag == ClsPub.Enum_OKTag.OK)
                 {
-                    oBillSelectColl.Clear();
                     int iMainID = oFrm.Fun_GetCol("hmainid");
                     int iSubID = oFrm.Fun_GetCol("hsubid");
                     int iBillNoID = oFrm.Fun_GetCol("单据号");
@@ -91,7 +91,7 @@ namespace DAL
                 s = ex.Message;
 
             }
-            return true;
+            return false;
         }
 
 
@@ -112,9 +112,9 @@ namespace DAL
                 oFrm.tSQL = sSql;
                 oFrm.ViewName = ViewName2;
                 oFrm.ShowDialog();
+                oBillSelectColl.Clear();
                 if (oFrm.OKTag == ClsPub.Enum_OKTag.OK)
                 {
-                    oBillSelectColl.Clear();
                     int iMainID = oFrm.Fun_GetCol("hmainid");
                     int iSubID = oFrm.Fun_GetCol("hsubid");
                     int iBillNoID = oFrm.Fun_GetCol("单据号");
@@ -144,7 +144,7 @@ namespace DAL
                 s = ex.Message;
 
             }
-            return true;
+            return false;
         }
 
         public virtual bool Refresh_A3(string sWhere)
@@ -163,9 +163,9 @@ namespace DAL
                 oFrm.tSQL = sSql;
                 oFrm.ViewName = ViewName2;
                 oFrm.ShowDialog();
+                oBillSelectColl2.Clear();
                 if (oFrm.OKTag == ClsPub.Enum_OKTag.OK)
                 {
-                    oBillSelectColl2.Clear();
                     int iMainID = oFrm.Fun_GetCol("hmainid");
                     int iSubID = oFrm.Fun_GetCol("hsubid");
                     int iBillNoID = oFrm.Fun_GetCol("单据号");
@@ -195,7 +195,7 @@ namespace DAL
                 s = ex.Message;
 
             }
-            return true;
+            return false;
         }
 
 
@@ -283,7 +283,7 @@ namespace DAL
                 s = ex.Message;
 
             }
-            return true;
+            return false;
         }
         #endregion
     }
