@@ -85,13 +85,12 @@ namespace DAL
                 // The field update, the code renumbering and the parent flag change are committed
                 // as one unit.
                 oCn.BeginTran();
-                // HParentID is not in this update, so a scrap reason keeps its parent, yet the
-                // last step still clears that parent's end flag.
                 oCn.RunProc("Update " + MvarItemKey + " set  "
                     + "HNumber='" + SqlText(oModel.HNumber) + "',"
                     + "HName='" + SqlText(oModel.HName) + "',"
                     + "HShortNumber='" + SqlText(oModel.HShortNumber) + "',"
                     + "HHelpCode='" + SqlText(oModel.HHelpCode) + "',"
+                    + "HParentID=" + oModel.HParentID.ToString() + ","
                     + "HLevel=" + oModel.HLevel.ToString() + ","
                     + "HDeptID=" + oModel.HDeptID.ToString() + ","
                     + "HProcID=" + oModel.HProcID.ToString() + ","
