@@ -174,8 +174,9 @@ namespace DAL
                 // maker of the transfer bill.
                 string sChecker = ClsPub.CurUserName;
                 string sCheckDate = ClsPub.GetServerDate(-1);
-                // This update and the procedure call below run without a transaction, so if the
-                // procedure fails the checker stamp stays.
+                // This update and the procedure call below run in one transaction, so if the
+                // procedure fails the checker stamp is undone.
+                oCn.BeginTran();
                 oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlText(sChecker) + "',HCheckDate='" + SqlText(sCheckDate) + "' Where HInterID=" + lngBillKey.ToString());
 
 
@@ -186,6 +187,7 @@ namespace DAL
                 // Procedure arguments in order: the scrap bill key, the new bill ID, the new bill
                 // number, and the checker.
                 oCn.RunProc("exec h_p_Kf_MoveStockBill_Add " + lngBillKey.ToString() + "," + lngBillID.ToString() + ",'" + SqlText(sBillNo) + "','" + SqlText(sChecker) + "'");
+                oCn.Commit();
 
 
                 sReturn = "";
@@ -194,6 +196,7 @@ namespace DAL
             catch (Exception error)
             {
                 sReturn = error.Message;
+                oCn.RollBack();
                 throw error;
             }
 
