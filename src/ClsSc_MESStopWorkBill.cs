@@ -176,8 +176,7 @@ namespace DAL
 
                 // HDate, HMakeDate, HStopBeginWorkTime and HBarCodeMakeDate take the server time
                 // from getdate(), so the values of these fields in omodel are ignored on insert.
-                // HStopEndWorkTime keeps only its date part, because ToShortDateString drops the
-                // time.
+                // HStopEndWorkTime is written with its time, as in ModifyBill.
                 this.oCn.RunProc("Insert Into Sc_MESStopWorkBillMain (HBillType,HBillSubType,HInterID,HBillNo,HBillStatus,HDate,HMaker,"
                                 + "HMakeDate,HYear,HPeriod,HRemark,HICMOInterID,HICMOBillNo,HProcPlanInterID,HProcPlanEntryID,HProcPlanBillNo,HProcExchInterID,HProcExchEntryID,HProcExchBillNo,HMaterID,HProcID,HICMOQty,HPlanQty,HStopBeginWorkTime,HStopEndWorkTime,HSourceID,HGroupID,HDeptID,HEmpID,HStopReason,HReportType,HBarCode,HAddr,HBarCodeMaker,HBarCodeMakeDate) "
                                 + " values("
@@ -205,7 +204,7 @@ namespace DAL
                                 + "," + this.omodel.HICMOQty.ToString()
                                 + "," + this.omodel.HPlanQty.ToString()
                                 + ",getdate()"
-                                + ",'" + this.omodel.HStopEndWorkTime.ToShortDateString() + "'"
+                                + ",'" + this.omodel.HStopEndWorkTime.ToString() + "'"
                                 + "," + this.omodel.HSourceID.ToString()
                                 + "," + this.omodel.HGroupID.ToString()
                                 + "," + this.omodel.HDeptID.ToString()
