@@ -139,8 +139,8 @@ namespace DAL
                     oSonModel.HRelationMoney = ClsPub.isDoule(odataSub.Tables[0].Rows[i]["HRelationMoney"]);
                     oSonModel.HMaterID = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HMaterID"]);
                     oSonModel.HUnitID = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HUnitID"]);
-                    oSonModel.HQtyMust = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HQtyMust"]);
-                    oSonModel.HQty = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HQty"]);
+                    oSonModel.HQtyMust = ClsPub.isDoule(odataSub.Tables[0].Rows[i]["HQtyMust"]);
+                    oSonModel.HQty = ClsPub.isDoule(odataSub.Tables[0].Rows[i]["HQty"]);
                     oSonModel.HManagerID = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HManagerID"]);
                     DetailColl.Add(oSonModel);
                 }

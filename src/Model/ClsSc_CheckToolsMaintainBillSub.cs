@@ -22,8 +22,8 @@ namespace Model
         public double HRelationMoney;
         public long HMaterID;
         public long HUnitID;
-        public long HQtyMust;
-        public long HQty;
+        public double HQtyMust;
+        public double HQty;
         public long HManagerID;
     }
 }
