@@ -500,8 +500,8 @@ create table Sc_CheckToolsMaintainPlanBillSub (
     HRelationMoney  numeric default 0,
     HMaterID        bigint default 0,
     HUnitID         bigint default 0,
-    HQtyMust        bigint default 0,
-    HQty            bigint default 0
+    HQtyMust        numeric default 0,
+    HQty            numeric default 0
 );
 
 create table Sc_CheckToolsMaintainPlanBillSub_Item (

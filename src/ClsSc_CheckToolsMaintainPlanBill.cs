@@ -132,8 +132,8 @@ namespace DAL
                     oSonModel.HMaterID = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HMaterID"]);
                     oSonModel.HUnitID = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HUnitID"]);
                     // Unlike the record bill, plan detail lines read no HManagerID.
-                    oSonModel.HQtyMust = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HQtyMust"]);
-                    oSonModel.HQty = ClsPub.isLong(odataSub.Tables[0].Rows[i]["HQty"]);
+                    oSonModel.HQtyMust = ClsPub.isDoule(odataSub.Tables[0].Rows[i]["HQtyMust"]);
+                    oSonModel.HQty = ClsPub.isDoule(odataSub.Tables[0].Rows[i]["HQty"]);
                     DetailColl.Add(oSonModel);
                 }
 

@@ -22,7 +22,7 @@ namespace Model
         public double HRelationMoney;
         public long HMaterID;
         public long HUnitID;
-        public long HQtyMust;
-        public long HQty;
+        public double HQtyMust;
+        public double HQty;
     }
 }
