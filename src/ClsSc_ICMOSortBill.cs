@@ -181,9 +181,7 @@ namespace DAL
                         oModelSub.HiBackColor = odsSub.Tables[0].Rows[j]["HiBackColor"].ToString();
                         oModelSub.HRemark = odsSub.Tables[0].Rows[j]["HRemark"].ToString().Trim();
                         oModelSub.HCloseMan = odsSub.Tables[0].Rows[j]["HCloseMan"].ToString().Trim();
-                        // This is a direct cast, so a NULL HCloseType throws and the whole
-                        // ShowBill call fails with that message.
-                        oModelSub.HCloseType = (bool)odsSub.Tables[0].Rows[j]["HCloseType"];
+                        oModelSub.HCloseType = ClsPub.isBool(odsSub.Tables[0].Rows[j]["HCloseType"]);
                         omodel.DetailColl.Add(oModelSub);
                     }
                     MainColl.Add(omodel);
