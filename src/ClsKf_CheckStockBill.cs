@@ -117,8 +117,7 @@ namespace DAL
                     oSub.HPrice = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HPrice"].ToString());
                     oSub.HMoney = ClsPub.isDoule(ds2.Tables[0].Rows[i]["HMoney"].ToString());
                     oSub.HCloseMan = ds2.Tables[0].Rows[i]["HCloseMan"].ToString().Trim();
-                    // As with HRedBlueFlag, HCloseType must be a non-null bit, or the cast throws.
-                    oSub.HCloseType = ((bool)ds2.Tables[0].Rows[i]["HCloseType"]);
+                    oSub.HCloseType = ClsPub.isBool(ds2.Tables[0].Rows[i]["HCloseType"]);
                     oSub.HSourceInterID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HSourceInterID"].ToString());
                     oSub.HSourceEntryID = ClsPub.isLong(ds2.Tables[0].Rows[i]["HSourceEntryID"].ToString());
                     oSub.HSourceBillType = ds2.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
