@@ -181,10 +181,7 @@ namespace DAL
                         oSubItem.HiBackColor = rsSub.Tables[0].Rows[ii]["HiBackColor"].ToString();
                         oSubItem.HRemark = rsSub.Tables[0].Rows[ii]["HRemark"].ToString().Trim();
                         oSubItem.HCloseMan = rsSub.Tables[0].Rows[ii]["HCloseMan"].ToString().Trim();
-                        // This is a direct cast, not a ClsPub conversion. A row whose HCloseType
-                        // is not a boolean throws, the catch returns false, and the headers
-                        // already added stay in MainColl.
-                        oSubItem.HCloseType = (bool)rsSub.Tables[0].Rows[ii]["HCloseType"];
+                        oSubItem.HCloseType = ClsPub.isBool(rsSub.Tables[0].Rows[ii]["HCloseType"]);
 
                         oItem.DetailColl.Add(oSubItem);
                     }
