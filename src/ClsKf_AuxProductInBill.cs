@@ -214,8 +214,7 @@ using Model;
 					osub.HPrice = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HPrice"].ToString());
 					osub.HMoney = ClsPub.isDoule(odsSub.Tables[0].Rows[i]["HMoney"].ToString());
 					osub.HCloseMan = odsSub.Tables[0].Rows[i]["HCloseMan"].ToString().Trim();
-					// Same cast rule as the header flag: a null HCloseType throws.
-					osub.HCloseType = (bool)odsSub.Tables[0].Rows[i]["HCloseType"] ;
+					osub.HCloseType = ClsPub.isBool(odsSub.Tables[0].Rows[i]["HCloseType"]);
 					osub.HSourceInterID = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HSourceInterID"].ToString());
 					osub.HSourceEntryID = ClsPub.isLong(odsSub.Tables[0].Rows[i]["HSourceEntryID"].ToString());
 					osub.HSourceBillType = odsSub.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
