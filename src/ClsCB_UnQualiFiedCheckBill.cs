@@ -208,7 +208,7 @@ namespace DAL
                     oDet.HSunHao = ClsPub.isDoule(sd1.Tables[0].Rows[i]["HSunHao"].ToString());
                     oDet.HUnRate = ClsPub.isDoule(sd1.Tables[0].Rows[i]["HUnRate"].ToString());
                     oDet.HCloseMan = sd1.Tables[0].Rows[i]["HCloseMan"].ToString().Trim();
-                    oDet.HCloseType = (bool)sd1.Tables[0].Rows[i]["HCloseType"];
+                    oDet.HCloseType = ClsPub.isBool(sd1.Tables[0].Rows[i]["HCloseType"]);
                     oDet.HSourceInterID = ClsPub.isLong(sd1.Tables[0].Rows[i]["HSourceInterID"].ToString());
                     oDet.HSourceEntryID = ClsPub.isLong(sd1.Tables[0].Rows[i]["HSourceEntryID"].ToString());
                     oDet.HSourceBillType = sd1.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
