@@ -129,9 +129,7 @@ namespace DAL
                     NewMaster.HMaterID = ClsPub.isLong(odataSet.Tables[0].Rows[I]["HMaterID"]);
                     NewMaster.HPropertyID = ClsPub.isLong(odataSet.Tables[0].Rows[I]["HPropertyID"]);
                     NewMaster.HSecUnitID = ClsPub.isLong(odataSet.Tables[0].Rows[I]["HSecUnitID"]);
-                    // HSecUnitRate is read through ClsPub.isLong here, while the transfer bill
-                    // reads the same column through ClsPub.isSingle.
-                    NewMaster.HSecUnitRate = ClsPub.isLong(odataSet.Tables[0].Rows[I]["HSecUnitRate"]);
+                    NewMaster.HSecUnitRate = ClsPub.isSingle(odataSet.Tables[0].Rows[I]["HSecUnitRate"]);
                     NewMaster.HUnitID = ClsPub.isLong(odataSet.Tables[0].Rows[I]["HUnitID"]);
                     NewMaster.HBatchNo = odataSet.Tables[0].Rows[I]["HBatchNo"].ToString().Trim();
                     NewMaster.HQtyMust = ClsPub.isDoule(odataSet.Tables[0].Rows[I]["HQtyMust"]);
