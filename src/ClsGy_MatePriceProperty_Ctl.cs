@@ -47,7 +47,7 @@ namespace DAL
             {
                 // Approval also sets HUsed to 0, so an approved entry is always stored with HUsed
                 // false.
-                oCn.RunProc(" Update Gy_MatePriceProperty set HUsed=0,HChecker='" + ClsPub.CurUserName + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update Gy_MatePriceProperty set HUsed=0,HChecker='" + SqlText(ClsPub.CurUserName) + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
                 sReturn = "";
                 return true;
             }
