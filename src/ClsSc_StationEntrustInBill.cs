@@ -316,7 +316,7 @@ namespace DAL
                 // across workstations.
                 string sDate = ClsPub.GetServerDate(-1);    //获取服务器时间
                 oCn.BeginTran();
-                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + CurUserName + "',HCheckDate='" + sDate + "' Where HInterID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlStr(CurUserName) + "',HCheckDate='" + sDate + "' Where HInterID=" + lngBillKey.ToString());
                 oCn.RunProc("exec h_p_Mes_ProcessExchangeRelationQty_Check_In " + lngBillKey.ToString()+",1");
                 
                 sReturn = sReturn + " 审核功能！";
