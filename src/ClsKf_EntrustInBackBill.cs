@@ -307,7 +307,7 @@ namespace DAL
                     " values(" +
                     "'" + BillType + "','" + HBillSubType + "'," +
                     omodel.HInterID.ToString() + ",'" +
-                    SqlText(omodel.HBillNo) + "',convert(varchar(10),getdate(),120),'" + this.omodel.HMainSourceBillType + "', " +
+                    SqlText(omodel.HBillNo) + "','" + this.omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + this.omodel.HMainSourceBillType + "', " +
                     omodel.HYear.ToString() + "," + omodel.HPeriod.ToString() + ",'" +
                      SqlText(omodel.HRemark) + "','" + SqlText(omodel.HMaker) + "',convert(varchar(10),getdate(),120), " +
                      omodel.HSupID.ToString() + "," + omodel.HWHID.ToString() + "," + omodel.HSCWHID.ToString() + "," +
