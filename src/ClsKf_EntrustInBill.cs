@@ -207,9 +207,9 @@ namespace DAL
                 // back all of them.
                 oCn.RunProc("Delete From Kf_ICStockBillMain  where HInterID=" + this.omodel.HInterID.ToString());
                 // The detail rows are built by a stored procedure from the bill's id and number
-                // before the header is inserted. The header always stores today's server date in
-                // HDate and HMakeDate, cut to yyyy-mm-dd by style 120. The year and period checked
-                // above come from omodel.HDate, so the two dates can differ.
+                // before the header is inserted. The header stores omodel.HDate, which the year
+                // and period checked above come from, in HDate, and today's server date in
+                // HMakeDate, cut to yyyy-mm-dd by style 120.
                 oCn.RunProc("EXEC h_p_Kf_EntrustInBillSub_Insert " + this.omodel.HInterID.ToString() + ",'" + SqlText(this.omodel.HBillNo) + "'");
                 oCn.RunProc("Insert Into Kf_ICStockBillMain   (HBillType,HBillSubType,HInterID" +
                    ",HBillNo,HDate,HMainSourceBillType,HYear,HPeriod,HRemark" +
@@ -217,7 +217,7 @@ namespace DAL
                    ",HSupID,HWHID,HSCWHID,HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID" +
                    ",HExplanation,HInnerBillNo,HRedBlueFlag)  " +
                    "values('" + this.BillType + "','" + this.HBillSubType + "'," + this.omodel.HInterID.ToString() +
-                   ",'" + SqlText(this.omodel.HBillNo) + "',convert(varchar(10),getdate(),120),'" + SqlText(this.omodel.HMainSourceBillType) + "'" +
+                   ",'" + SqlText(this.omodel.HBillNo) + "','" + this.omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlText(this.omodel.HMainSourceBillType) + "'" +
                    ", " + this.omodel.HYear.ToString() + "," + this.omodel.HPeriod.ToString() + ",'" + SqlText(this.omodel.HRemark) + "'" +
                    ",'" + SqlText(this.omodel.HMaker) + "',convert(varchar(10),getdate(),120)" +
 
@@ -294,7 +294,7 @@ namespace DAL
                    ",HSupID,HWHID,HSCWHID,HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID" +
                    ",HExplanation,HInnerBillNo,HRedBlueFlag)  " +
                    "values('" + this.BillType + "','" + this.HBillSubType + "'," + this.omodel.HInterID.ToString() +
-                   ",'" + SqlText(this.omodel.HBillNo) + "',convert(varchar(10),getdate(),120),'" + SqlText(this.omodel.HMainSourceBillType) + "'" +
+                   ",'" + SqlText(this.omodel.HBillNo) + "','" + this.omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlText(this.omodel.HMainSourceBillType) + "'" +
                    ", " + this.omodel.HYear.ToString() + "," + this.omodel.HPeriod.ToString() + ",'" + SqlText(this.omodel.HRemark) + "'" +
                    ",'" + SqlText(this.omodel.HMaker) + "',convert(varchar(10),getdate(),120)" +
 
