@@ -258,14 +258,13 @@ namespace DAL
                 this.oCn.RunProc("EXEC h_p_Kf_MateOutBackBillSub_Insert_NoSource " + this.omodel.HInterID.ToString() + ",'" + SqlText(this.omodel.HBillNo) + "'");
 
                 #region 不带参
-                // HDate and HMakeDate come from the server clock, not from omodel.HDate. Style 120
-                // cut to 10 characters keeps only yyyy-mm-dd, so a slip made at 23:50 is stored
-                // with that day's date and no time. HYear and HPeriod were worked out from
-                // omodel.HDate, so they can differ from the stored date around a period boundary.
+                // HDate is omodel.HDate, which HYear and HPeriod were worked out from. HMakeDate
+                // comes from the server clock; style 120 cut to 10 characters keeps only
+                // yyyy-mm-dd, so a slip made at 23:50 is stored with that day's date and no time.
                 this.oCn.RunProc("Insert Into Kf_ICStockBillMain   (HBillType,HBillSubType,HInterID,HBillNo,HDate,HMainSourceBillType,HYear,HPeriod," +
                     "HRemark,HMaker,HMakeDate,HSupID,HWHID,HSCWHID," +
                     "HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID,HExplanation,HInnerBillNo,HRedBlueFlag)  values('" + BillType + "','" + HBillSubType + "'," + this.omodel.HInterID.ToString() + ",'" + SqlText(this.omodel.HBillNo) + "'," +
-                    "convert(varchar(10),getdate(),120),'" + SqlText(this.omodel.HMainSourceBillType) + "', " + this.omodel.HYear.ToString() + "," + this.omodel.HPeriod.ToString() + ",'" + SqlText(this.omodel.HRemark) + "'," +
+                    "'" + this.omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlText(this.omodel.HMainSourceBillType) + "', " + this.omodel.HYear.ToString() + "," + this.omodel.HPeriod.ToString() + ",'" + SqlText(this.omodel.HRemark) + "'," +
                     "'" + SqlText(this.omodel.HMaker) + "',convert(varchar(10),getdate(),120), " + this.omodel.HSupID.ToString() + "," + this.omodel.HWHID.ToString() + "," + this.omodel.HSCWHID.ToString() + "," +
                                this.omodel.HEmpID.ToString() + "," + this.omodel.HManagerID.ToString() + "," + this.omodel.HSecManagerID.ToString() + ", " + this.omodel.HKeeperID.ToString() + "," +
                                this.omodel.HDeptID.ToString() + ",'" + SqlText(this.omodel.HExplanation) + "','" + SqlText(this.omodel.HInnerBillNo) + "'," + ClsPub.BoolToString(this.omodel.HRedBlueFlag) + ") ");
