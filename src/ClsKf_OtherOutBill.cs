@@ -252,13 +252,13 @@ namespace DAL
 
               
                 #region 插入数据
-                // HDate and HMakeDate both store today's server date in yyyy-mm-dd form. The
-                // omodel.HDate value is used only to work out the year and period.
+                // HDate stores omodel.HDate, the date the year and period were worked out from;
+                // HMakeDate stores today's server date in yyyy-mm-dd form.
                 oCn.RunProc("Insert Into Kf_ICStockBillMain "
                                + "  (HBillType,HBillSubType,HInterID,HBillNo,HDate,HMainSourceBillType,HYear,HPeriod,HRemark,HMaker,HMakeDate,"
                                + "HSupID,HWHID,HSCWHID,HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID,HExplanation,HInnerBillNo,HRedBlueFlag) "
                                + " values('" + BillType + "','" + HBillSubType + "'," + omodel.HInterID.ToString() + ",'" + SqlText(omodel.HBillNo) + "',"
-                               + "convert(varchar(10),getdate(),120),'" + SqlText(omodel.HMainSourceBillType) + "',"
+                               + "'" + omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlText(omodel.HMainSourceBillType) + "',"
                                + " " + omodel.HYear.ToString() + "," + omodel.HPeriod.ToString() + ",'" + SqlText(omodel.HRemark) + "','" + SqlText(omodel.HMaker) + "',"
                                + "convert(varchar(10),getdate(),120),"
                                + " " + omodel.HSupID.ToString() + "," + omodel.HWHID.ToString() + "," + omodel.HSCWHID.ToString() + "," + omodel.HEmpID.ToString() + ","
