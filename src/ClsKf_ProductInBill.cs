@@ -229,8 +229,8 @@ namespace DAL
                     sReturn = sReturnInfo;
                     return false;
                 }
-                // The year and period come from omodel.HDate. The header's own HDate and HMakeDate
-                // are written as the server's current day in yyyy-mm-dd form (style 120).
+                // The year and period come from omodel.HDate, which the header's HDate stores;
+                // HMakeDate is written as the server's current day in yyyy-mm-dd form (style 120).
                 omodel.HYear = iYear;
                 omodel.HPeriod = iPeriod;
 
@@ -248,7 +248,7 @@ namespace DAL
                     + " (HBillType,HBillSubType,HInterID,HBillNo,HDate,HMainSourceBillType,HYear,HPeriod,HRemark,HMaker,HMakeDate,"
                     + " HSupID,HWHID,HSCWHID,HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID,HExplanation,HInnerBillNo,HRedBlueFlag)  "
                     + "values('" + BillType + "','" + HBillSubType + "'," + omodel.HInterID.ToString() + ",'" + SqlStr(omodel.HBillNo)
-                    + "',convert(varchar(10),getdate(),120),'" + SqlStr(omodel.HMainSourceBillType) + "', "
+                    + "','" + omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlStr(omodel.HMainSourceBillType) + "', "
                     + omodel.HYear.ToString() + "," + omodel.HPeriod.ToString()
                     + ",'" + SqlStr(omodel.HRemark) + "','" + SqlStr(omodel.HMaker) + "',convert(varchar(10),getdate(),120), "
                     + omodel.HSupID.ToString() + "," + omodel.HWHID.ToString() + "," + omodel.HSCWHID.ToString()
@@ -324,7 +324,7 @@ namespace DAL
                     + " (HBillType,HBillSubType,HInterID,HBillNo,HDate,HMainSourceBillType,HYear,HPeriod,HRemark,HMaker,HMakeDate,"
                     + " HSupID,HWHID,HSCWHID,HEmpID,HManagerID,HSecManagerID,HKeeperID,HDeptID,HExplanation,HInnerBillNo,HRedBlueFlag)  "
                     + "values('" + BillType + "','" + HBillSubType + "'," + omodel.HInterID.ToString() + ",'" + SqlStr(omodel.HBillNo)
-                    + "',convert(varchar(10),getdate(),120),'" + SqlStr(omodel.HMainSourceBillType) + "', "
+                    + "','" + omodel.HDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) + "','" + SqlStr(omodel.HMainSourceBillType) + "', "
                     + omodel.HYear.ToString() + "," + omodel.HPeriod.ToString()
                     + ",'" + SqlStr(omodel.HRemark) + "','" + SqlStr(omodel.HMaker) + "',convert(varchar(10),getdate(),120), "
                     + omodel.HSupID.ToString() + "," + omodel.HWHID.ToString() + "," + omodel.HSCWHID.ToString()
