@@ -134,11 +134,11 @@ namespace DAL
                 omodel.HInnerBillNo = ClsPub.isStrNull(dsMain.Tables[0].Rows[0]["HInnerBillNo"]);
                 //核算模块
                 //已核销金额(本位币)
-                omodel.HCheckMoney = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HCheckMoney"]);
+                omodel.HCheckMoney = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HCheckMoney"]);
                 //已核销金额
-                omodel.HCheckMoneyFor = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HCheckMoneyFor"]);
+                omodel.HCheckMoneyFor = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HCheckMoneyFor"]);
                 //未核销金额
-                omodel.HRemainMoney = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HRemainMoney"]);
+                omodel.HRemainMoney = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HRemainMoney"]);
                 //核销状态
                 omodel.HCheckStatus = ClsPub.isLong(dsMain.Tables[0].Rows[0]["HCheckStatus"]);
                 //结算号
@@ -146,11 +146,11 @@ namespace DAL
                 //折扣比率
                 omodel.HDiscountRate = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HDiscountRate"]);
                 //关联退票金额(外币)
-                omodel.HRelSumMoney = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HRelSumMoney"]);
+                omodel.HRelSumMoney = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HRelSumMoney"]);
                 //合计金额(本位币)
-                omodel.HSumMoneyBB = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HSumMoneyBB"]);
+                omodel.HSumMoneyBB = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HSumMoneyBB"]);
                 //关联退票金额(本位币)
-                omodel.HRelSumMoneyBB = ClsPub.isSingle(dsMain.Tables[0].Rows[0]["HRelSumMoneyBB"]);
+                omodel.HRelSumMoneyBB = ClsPub.isDoule(dsMain.Tables[0].Rows[0]["HRelSumMoneyBB"]);
                 //显示明细
                 DataSet dsSub = oCn.RunProcReturn("Select * from YF_PayMentBillSub Where HInterID=" + lngBillKey.ToString() + " order by HEntryID ", "YF_PayMentBillSub");
                 //显示明细
