@@ -53,7 +53,7 @@ namespace DAL
             {
                 // Approval also resets HStopflag to 0 before the stored procedure runs on the same
                 // key, so the procedure sees the row as approved and active.
-                oCn.RunProc(" Update Gy_CostItemAccount set HStopflag=0,HChecker='" + ClsPub.CurUserName + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update Gy_CostItemAccount set HStopflag=0,HChecker='" + SqlText(ClsPub.CurUserName) + "',HCheckDate='" + ClsPub.GetServerDate(-1) + "' Where HItemID=" + lngBillKey.ToString());
                 oCn.RunProc(" exec h_p_Gy_CostItemAccountStopflag   " + lngBillKey.ToString());
                 sReturn = "";
                 return true;
