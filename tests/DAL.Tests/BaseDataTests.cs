@@ -177,6 +177,61 @@ namespace DAL.Tests
             Assert.Equal(sOld + "9", Department(lOther).omodel.HNumber);
         }
 
+        // A packing type's new code reaches its children from the old code the caller sets in
+        // HOldNumber, as with the other records.
+        [Fact]
+        public void NewCodeOfPackTypeReachesItsChildren()
+        {
+            string sOld = NewCode("PT"), sNew = NewCode("PT");
+            foreach (string sCode in new[] { sOld, sOld + ".01" })
+            {
+                ClsGy_PackType_Ctl oAdd = new ClsGy_PackType_Ctl();
+                Sweep.Fill(oAdd.oModel, sCode);
+                oAdd.AddNew();
+            }
+            ClsGy_PackType_View oView = new ClsGy_PackType_View();
+            Assert.True(oView.GetInfoByNumber(sOld));
+
+            ClsGy_PackType_Ctl oCtl = new ClsGy_PackType_Ctl();
+            oCtl.oModel = oView.omodel;
+            oCtl.HOldNumber = sOld;
+            oCtl.oModel.HNumber = sNew;
+            oCtl.ModifyByID(oView.omodel.HItemID);
+
+            Assert.True(new ClsGy_PackType_View().GetInfoByNumber(sNew + ".01"));
+        }
+
+        // A defect or scrap reason edited to sit under another parent is read back under it.
+        [Fact]
+        public void ReasonMovedToAnotherParentIsReadBackUnderIt()
+        {
+            List<string> lFail = new List<string>();
+            foreach (string sName in new[] { "ClsGy_BadReason", "ClsGy_ScrapReason" })
+            {
+                long[] lIDs = new long[3];
+                object oRead = null;
+                for (int i = 0; i < 3; i++)
+                {
+                    ClsGy_Base_Ctl oAdd = (ClsGy_Base_Ctl)Activator.CreateInstance(Sweep.Find(sName + "_Ctl"));
+                    string sCode = NewCode("MV");
+                    Sweep.Set(Sweep.Fill(Sweep.Get(oAdd, "oModel"), sCode), "HParentID", i == 2 ? lIDs[0] : 0L);
+                    oAdd.AddNew();
+                    ClsGy_Base_View oView = (ClsGy_Base_View)Activator.CreateInstance(Sweep.Find(sName + "_View"));
+                    Assert.True(oView.GetInfoByNumber(sCode));
+                    oRead = Sweep.Get(oView, "omodel");
+                    lIDs[i] = (long)Sweep.Get(oRead, "HItemID");
+                }
+                ClsGy_Base_Ctl oCtl = (ClsGy_Base_Ctl)Activator.CreateInstance(Sweep.Find(sName + "_Ctl"));
+                Sweep.Set(oCtl, "oModel", oRead);
+                Sweep.Set(oRead, "HParentID", lIDs[1]);
+                oCtl.ModifyByID(lIDs[2]);
+                ClsGy_Base_View oLoad = (ClsGy_Base_View)Activator.CreateInstance(Sweep.Find(sName + "_View"));
+                Assert.True(oLoad.GetInfoByID(lIDs[2]));
+                if ((long)Sweep.Get(Sweep.Get(oLoad, "omodel"), "HParentID") != lIDs[1]) lFail.Add(sName + ": the move is lost");
+            }
+            Sweep.Check(lFail);
+        }
+
         static long AddDepartment(string sCode, long lParent, bool bStop)
         {
             ClsGy_Department_Ctl oCtl = new ClsGy_Department_Ctl();
@@ -236,6 +291,32 @@ namespace DAL.Tests
             Assert.Equal(20, oCus.GetMatePriceByCus(lMater, lPartner));
         }
 
+        // Lookups by another column than the code: a pack type by its name, a mould file by its
+        // mould code, a stock bill's bar codes by the bill's number.
+        [Fact]
+        public void RecordsAreFoundByTheColumnTheirLookupNames()
+        {
+            string sCode = NewCode("PT");
+            ClsGy_PackType_Ctl oPack = new ClsGy_PackType_Ctl();
+            Sweep.Fill(oPack.oModel, sCode);
+            oPack.oModel.HName = "包装" + sCode;
+            oPack.AddNew();
+            ClsGy_PackType_View oPackView = new ClsGy_PackType_View();
+            Assert.True(oPackView.GetInfoByName("包装" + sCode));
+            Assert.Equal(sCode, oPackView.omodel.HNumber);
+
+            TestDb.Run("insert into Gy_MouldFileMain (HInterID, HMouldNo, HName) values (@p0, @p1, @p1)", TestDb.NewID("MJ"), "MJ" + sCode);
+            Assert.True(new ClsGy_MouldFileMain_View().GetInfoByNumber("MJ" + sCode));
+
+            long lBill = TestDb.NewID("1207");
+            TestDb.Run("insert into Kf_ICStockBillMain (HInterID, HBillType, HBillNo) values (@p0, '1207', @p1)", lBill, "DB" + sCode);
+            ClsGy_BarCodeEdit_Ctl oCodes = new ClsGy_BarCodeEdit_Ctl();
+            for (int i = 1; i <= 2; i++)
+                oCodes.DetailColl.Add(new ClsGy_BarCodeEdit_Model { HInterID = lBill, HEntryID = i, HBillType = "1207", HBarCode = sCode + "-" + i });
+            oCodes.AddNew();
+            Assert.Equal(2, new ClsGy_BarCodeEdit_Ctl().SetGridViewByBillNo("DB" + sCode).Tables[0].Rows.Count);
+        }
+
         // Approving a user's department row stops the user's earlier row for the same department.
         [Fact]
         public void ApprovedRelationStopsTheEarlierOneOfTheSameKey()
@@ -292,6 +373,17 @@ namespace DAL.Tests
             Assert.True(new ClsGy_BarCodeBill_Ctl().Set_BPrintQty(sCode + "X", ref s));
             ClsGy_BarCodeBill_View oView = new ClsGy_BarCodeBill_View();
             Assert.True(oView.GetInfoByNumber(sCode));
+        }
+
+        // A vehicle with no purchase date stored is found by its code.
+        [Fact]
+        public void VehicleWithNoPurchaseDateIsFound()
+        {
+            string sCode = NewCode("CB");
+            TestDb.Rows("insert into Gy_Carbook(HNumber,HName,HBuyDate) values(@p0,@p0,null)", sCode);
+            ClsGy_Carbook_View oView = new ClsGy_Carbook_View();
+            Assert.True(oView.GetInfoByNumber(sCode));
+            new ClsGy_Carbook_Ctl().DeleteByID(oView.omodel.HItemID);
         }
 
         // A BOM group is found by its code only as a leaf group.

@@ -85,6 +85,56 @@ namespace DAL.Tests
             Assert.Equal(new[] { "新品推介", "春季", "展会" }, new[] { oLoad.omodel.HCampaignContext, oLoad.omodel.HCampaignTag, oLoad.omodel.HCampaignProc });
         }
 
+        // A competitor record saved again with a new explanation and inner bill number comes back with them.
+        [Fact]
+        public void CompetitorKeepsItsEditedExplanationAndInnerBillNo()
+        {
+            string s = "";
+            ClsCrm_CounterWorkerBill oBill = new ClsCrm_CounterWorkerBill();
+            Sweep.NewBill(oBill, "cw");
+            Assert.True(oBill.AddBill(ref s), s);
+            oBill.omodel.HExplanation = "价格战";
+            oBill.omodel.HInnerBillNo = "IN-2";
+            Assert.True(oBill.ModifyBill(oBill.omodel.HInterID, ref s), s);
+
+            ClsCrm_CounterWorkerBill oLoad = new ClsCrm_CounterWorkerBill();
+            Assert.True(oLoad.ShowBill(oBill.omodel.HInterID, ref s), s);
+            Assert.Equal(new[] { "价格战", "IN-2" }, new[] { oLoad.omodel.HExplanation, oLoad.omodel.HInnerBillNo });
+        }
+
+        // A work note shown and saved again keeps the times of day it began and ended at.
+        [Fact]
+        public void WorkNoteKeepsItsTimesOfDayWhenShownAndSaved()
+        {
+            string s = "";
+            ClsCrm_WorkNoteBill oBill = new ClsCrm_WorkNoteBill();
+            Sweep.NewBill(oBill, "wn");
+            oBill.omodel.HBeginTime = "2026-03-14 08:30";
+            oBill.omodel.HEndTime = "2026-03-14 17:45";
+            Assert.True(oBill.AddBill(ref s), s);
+
+            ClsCrm_WorkNoteBill oLoad = new ClsCrm_WorkNoteBill();
+            Assert.True(oLoad.ShowBill(oBill.omodel.HInterID, ref s), s);
+            Assert.True(oLoad.ModifyBill(oBill.omodel.HInterID, ref s), s);
+            DataTable t = TestDb.Rows("select HBeginTime, HEndTime from Crm_WorkNoteBillMain where HInterID=@p0", oBill.omodel.HInterID);
+            Assert.Equal(new DateTime(2026, 3, 14, 8, 30, 0), t.Rows[0][0]);
+            Assert.Equal(new DateTime(2026, 3, 14, 17, 45, 0), t.Rows[0][1]);
+        }
+
+        // A contact's English name comes back as its English name.
+        [Fact]
+        public void ContactComesBackWithItsEnglishName()
+        {
+            string s = "";
+            ClsCrm_LinkManBill oMan = new ClsCrm_LinkManBill();
+            Sweep.Fill(oMan.omodel, "x");
+            oMan.omodel.HEngName = "Zhao Liu";
+            Assert.True(oMan.AddBill(ref s), s);
+            ClsCrm_LinkManBill_View oView = new ClsCrm_LinkManBill_View();
+            Assert.True(oView.GetInfoByID(oMan.omodel.HInterID));
+            Assert.Equal("Zhao Liu", oView.omodel.HEngName);
+        }
+
         // Contacts and customer files are picked through their lists (h_v_Crm_LinkManBillList,
         // h_v_Crm_CustomerFileList); a link note finds the sell chance it follows (h_v_Crm_SellChanceBillMain).
         [Fact]

@@ -358,6 +358,80 @@ namespace DAL.Tests
             oRouting.DeleteBill(lRouting, ref s);
         }
 
+        // A mould purchase contract modified with a new quantity, price and amount comes back with the new amount.
+        [Fact]
+        public void MouldContractKeepsItsModifiedAmount()
+        {
+            string s = "";
+            ClsSc_MouldPOContractBill oContract = new ClsSc_MouldPOContractBill();
+            Sweep.NewBill(oContract, "MC" + ++iSeed);
+            Assert.True(oContract.AddBill(ref s), s);
+            long lID = oContract.omodel.HInterID;
+            oContract.omodel.HQty = 4;
+            oContract.omodel.HPrice = 2.5;
+            oContract.omodel.HMoney = 10;
+            Assert.True(oContract.ModifyBill(lID, ref s), s);
+            ClsSc_MouldPOContractBill oLoad = new ClsSc_MouldPOContractBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.Equal(10, oLoad.omodel.HMoney);
+            oLoad.DeleteBill(lID, ref s);
+        }
+
+        // A BOM line with no close-type flag stored loads, as an open line.
+        [Fact]
+        public void BomLineWithNoCloseTypeLoads()
+        {
+            string s = "";
+            ClsGy_ICBomBill oBom = new ClsGy_ICBomBill();
+            long lBom = PlainBill(oBom, "BN" + ++iSeed);
+            TestDb.Rows("insert into Gy_ICBomBillSub(HInterID,HEntryID,HMaterID,HCloseType) values(@p0,1,601,null)", lBom);
+            Assert.True(oBom.ShowBill(lBom, ref s), s);
+            Assert.False(oBom.DetailColl.Single().HCloseType);
+            oBom.DeleteBill(lBom, ref s);
+        }
+
+        // A check tool's life and quantity figures, shown and saved again, keep their stored values.
+        [Fact]
+        public void CheckToolFileKeepsItsLifeWhenShownAndSaved()
+        {
+            string s = "";
+            ClsGy_CheckToolsFileMain oFile = new ClsGy_CheckToolsFileMain();
+            long lID = PlainBill(oFile, "CF" + ++iSeed);
+            TestDb.Rows("update Gy_CheckToolsFileMain set HPrintQty=2,HUseLife=2.5,HLeaveLife=7,HProdQty=3.5,HProdWeight=1.25 where HInterID=@p0", lID);
+            Assert.True(oFile.ShowBill(lID, ref s), s);
+            Assert.True(oFile.ModifyBill(lID, ref s), s);
+            DataRow r = TestDb.Rows("select HPrintQty,HUseLife,HLeaveLife,HProdQty,HProdWeight from Gy_CheckToolsFileMain where HInterID=@p0", lID).Rows[0];
+            Assert.Equal(new[] { 2, 2.5, 7, 3.5, 1.25 }, r.ItemArray.Select(Convert.ToDouble).ToArray());
+            oFile.DeleteBill(lID, ref s);
+        }
+
+        // A check-tool or mould bill's lines keep the fractions of their quantities, unit rate, price and money.
+        [Theory]
+        [InlineData("ClsSc_CheckToolsCheckStockBill", "HQtyMust,HQty,HPrice,HMoney")]
+        [InlineData("ClsSc_CheckToolsInBill", "HQty,HPrice,HMoney")]
+        [InlineData("ClsSc_CheckToolsMaintainRuleBill", "HQtyMust,HQty")]
+        [InlineData("ClsSc_CheckToolsMaintainBill", "HQtyMust,HQty")]
+        [InlineData("ClsSc_CheckToolsMaintainPlanBill", "HQtyMust,HQty")]
+        [InlineData("ClsSc_CheckToolsMoveBill", "HQty,HPrice,HMoney")]
+        [InlineData("ClsSc_MouldPlanBill", "HMoney")]
+        [InlineData("ClsSc_MouldEntrustOutBill", "HSecUnitRate")]
+        [InlineData("ClsSc_MouldEntrustOutPlanBill", "HSecUnitRate")]
+        [InlineData("ClsSc_MouldProdCheckStockBill", "HSecUnitRate")]
+        public void ToolBillLinesKeepTheirFractions(string sClass, string sColumns)
+        {
+            string s = "";
+            string[] sCols = sColumns.Split(',');
+            double[] dValues = sCols.Select((c, i) => i + 1.5).ToArray();
+            ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(Sweep.Find(sClass));
+            long lID = PlainBill(oBill, "CT" + ++iSeed);
+            TestDb.Rows("insert into " + oBill.MvarItemKeySub + "(HInterID,HEntryID," + sColumns + ") values(@p0,1," + string.Join(",", sCols.Select((c, i) => "@p" + (i + 1))) + ")",
+                new object[] { lID }.Concat(dValues.Cast<object>()).ToArray());
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            object oLine = ((IList)Sweep.Get(oBill, "DetailColl")).Cast<object>().Single();
+            Assert.Equal(dValues, sCols.Select(c => Convert.ToDouble(Sweep.Get(oLine, c))).ToArray());
+            oBill.DeleteBill(lID, ref s);
+        }
+
         // A mould file and a mould purchase contract are found by their key (GetByID), a BOM's number by its key; not by another key.
         [Fact]
         public void RecordsAreFoundByKey()

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using DBUtility;
 using Pub_Class;
 using Xunit;
 using static DAL.Tests.TradeBills;
@@ -56,6 +58,38 @@ namespace DAL.Tests
             Assert.Equal(6, oBill.DetailColl[0].HQty);
         }
 
+        // A cost bill's line with no close-type flag stored loads, as an open line.
+        [Theory]
+        [InlineData("ClsCB_WIPChangeMoneyBill")]
+        [InlineData("ClsCB_UnQualiFiedCheckBill")]
+        public void CostLineWithNoCloseTypeLoads(string sClass)
+        {
+            string s = "";
+            ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(Sweep.Find(sClass));
+            long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HDate", DateTime.Today);
+            TestDb.Rows("insert into " + oBill.MvarItemKeySub + "(HInterID,HEntryID,HCloseType) values(@p0,1,null)", lID);
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.False((bool)Sweep.Get(((IList)Sweep.Get(oBill, "DetailColl"))[0], "HCloseType"));
+            oBill.DeleteBill(lID, ref s);
+        }
+
+        // The header amounts of the payment table, past seven significant digits, are loaded in full by the payment,
+        // prepayment and refund bills.
+        [Fact]
+        public void PaymentBillAmountsAreLoadedInFull()
+        {
+            string s = "";
+            double d = 12345678.91;
+            string[] sAmounts = { "HCheckMoney", "HCheckMoneyFor", "HRemainMoney", "HRelSumMoney", "HSumMoneyBB", "HRelSumMoneyBB" };
+            foreach (DBUtility.ClsXt_BaseBill oBill in new DBUtility.ClsXt_BaseBill[] { new ClsYF_PayMentBill(), new ClsYF_PayMentBeforeBill(), new ClsYF_PayMentBackBill() })
+            {
+                long lID = Header(oBill.MvarItemKey, oBill.BillType, "," + string.Join(",", sAmounts), d, d, d, d, d, d);
+                Assert.True(oBill.ShowBill(lID, ref s), s);
+                foreach (string sAmount in sAmounts)
+                    Assert.Equal(oBill.GetType().Name + "." + sAmount + " " + d, oBill.GetType().Name + "." + sAmount + " " + Sweep.Get(Sweep.Get(oBill, "omodel"), sAmount));
+            }
+        }
+
         // An expense bill drawn from delivery (or return) notice lines posts its quantities to them; deleting it takes them back.
         [Theory]
         [InlineData("发货通知单", "Xs_SeOutStockBillSub")]
@@ -70,11 +104,30 @@ namespace DAL.Tests
             long lID = Header(oBill.MvarItemKey, oBill.BillType);
             Line(oBill.MvarItemKeySub, lID, 1, 10, 100, lNotice, 1);
             Line(oBill.MvarItemKeySub, lID, 2, 3, 30, lNotice, 2);
-            oBill.omodel.HMainSourceBillType = sSourceType; // as the form holds it: the bill's table keeps no source type
+            oBill.omodel.HMainSourceBillType = sSourceType; // as the form holds it
             oBill.AddNewRelation(ref s, lID);
             Assert.Equal(new[] { 10.0, 3.0 }, new[] { Relation(sNotice, lNotice, 1), Relation(sNotice, lNotice, 2) });
             Assert.True(oBill.DeleteBill(lID, ref s), s);
             Assert.Equal(new[] { 0.0, 0.0 }, new[] { Relation(sNotice, lNotice, 1), Relation(sNotice, lNotice, 2) });
+        }
+
+        // An expense bill shown from its stored header (source type and all) and deleted takes back what it posted to its notice.
+        [Fact]
+        public void ShownExpenseBillTakesBackItsNoticeRelationOnDelete()
+        {
+            string s = "";
+            long lNotice = ClsPub.CreateBillID("N", ref s);
+            Line("Xs_SeOutStockBillSub", lNotice, 1, 10, 0);
+            ClsCB_ItemMoneyBill oBill = new ClsCB_ItemMoneyBill();
+            long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HMainSourceBillType", "发货通知单");
+            Line(oBill.MvarItemKeySub, lID, 1, 10, 100, lNotice, 1);
+            oBill.omodel.HMainSourceBillType = "发货通知单";
+            oBill.AddNewRelation(ref s, lID);
+
+            ClsCB_ItemMoneyBill oLoad = new ClsCB_ItemMoneyBill();
+            Assert.True(oLoad.ShowBill(lID, ref s), s);
+            Assert.True(oLoad.DeleteBill(lID, ref s), s);
+            Assert.Equal(0.0, Relation("Xs_SeOutStockBillSub", lNotice, 1));
         }
 
         // A cost bill may not be saved for a material and batch whose complaint was disposed of as a wrong-order return;

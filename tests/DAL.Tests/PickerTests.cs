@@ -98,6 +98,24 @@ namespace DAL.Tests
             Assert.Equal("before", oView.oModel.HNumber);
         }
 
+        // The factory picker lists the factories; the team picker takes a condition that a caller
+        // appends (SQLWhere).
+        [Fact]
+        public void PickersListTheirOwnRecordsAndTakeAnAppendedCondition()
+        {
+            string sFactory = "FC" + (++iSeed), sGroup = "GP" + (++iSeed);
+            Add<ClsGy_Factory_View>(new ClsGy_Factory_Ctl(), sFactory);
+            ClsGy_Factory_View oFactory = new ClsGy_Factory_View();
+            Assert.True(Pick(oFactory.RefreshView, sFactory, "cmdOK"));
+            Assert.Equal(sFactory, oFactory.oModel.HNumber);
+
+            Add<ClsGy_Group_View>(new ClsGy_Group_Ctl(), sGroup);
+            ClsIF_Group_View oGroup = new ClsIF_Group_View();
+            oGroup.SQLWhere = " and HNumber='" + sGroup + "'";
+            Assert.True(Pick(oGroup.RefreshView, sGroup, "cmdOK"));
+            Assert.Equal(sGroup, oGroup.oModel.HNumber);
+        }
+
         // The material picker reads the picked row's cells by place: model and unit come back.
         [Fact]
         public void PickedMaterialComesBackWithModelAndUnit()

@@ -17,10 +17,10 @@ namespace DAL.Tests
         }
 
         // Fields the bill's own code sets (the user and server time at save, audit) or does not keep:
-        // ShowBill does not read HPrintQty, nor the status rows their HInterID / HSplitNO; ModifyBill keeps
+        // ShowBill does not read HPrintQty, nor the status rows their HInterID; ModifyBill keeps
         // the bill number; the outsourced station-in bill's save writes no HReportType / HSourceName.
         static readonly System.Text.RegularExpressions.Regex NotKept = new System.Text.RegularExpressions.Regex(
-            "^(HMaker|HMakeDate|HUpDater|HUpDateDate|HBacker|HBackDate|HChecker|HCheckDate|HCloseMan|HCloseDate|HDeleteMan|HDeleteDate|HBillStatus|HPrintQty|HDate|HStationInTime|HBarCodeMakeDate|HReportType|HSourceName|HBillNo|HInterID|HSplitNO)$");
+            "^(HMaker|HMakeDate|HUpDater|HUpDateDate|HBacker|HBackDate|HChecker|HCheckDate|HCloseMan|HCloseDate|HDeleteMan|HDeleteDate|HBillStatus|HPrintQty|HDate|HStationInTime|HBarCodeMakeDate|HReportType|HSourceName|HBillNo|HInterID)$");
 
         // AddBill of a header with two lines, ModifyBill with a new remark where the bill has its own,
         // then ShowBill gives back the values saved, header and first line.
@@ -60,6 +60,27 @@ namespace DAL.Tests
                 catch (Exception e) { lFail.Add(t.Name + ": " + e.GetBaseException().Message); }
             }
             Sweep.Check(lFail);
+        }
+
+        // A start-work or end-work bill added with a report type keeps it.
+        [Fact]
+        public void MesWorkBillsKeepTheirReportType()
+        {
+            string s = "";
+            ClsSc_MESBeginWorkBill oBegin = new ClsSc_MESBeginWorkBill();
+            Sweep.NewBill(oBegin, "rt");
+            oBegin.omodel.HReportType = "返工";
+            Assert.True(oBegin.AddBill(ref s), s);
+            ClsSc_MESEndWorkBill oEnd = new ClsSc_MESEndWorkBill();
+            Sweep.NewBill(oEnd, "rt");
+            oEnd.omodel.HReportType = "返工";
+            Assert.True(oEnd.AddBill(ref s), s);
+
+            ClsSc_MESBeginWorkBill oBeginLoad = new ClsSc_MESBeginWorkBill();
+            Assert.True(oBeginLoad.ShowBill(oBegin.omodel.HInterID, ref s), s);
+            ClsSc_MESEndWorkBill oEndLoad = new ClsSc_MESEndWorkBill();
+            Assert.True(oEndLoad.ShowBill(oEnd.omodel.HInterID, ref s), s);
+            Assert.Equal(new[] { "返工", "返工" }, new[] { oBeginLoad.omodel.HReportType, oEndLoad.omodel.HReportType });
         }
 
         // A flow card (no AddBill of its own: its rows put in plainly) with one line of 10.
@@ -114,6 +135,33 @@ namespace DAL.Tests
             Assert.True(oIn.DeleteBill(oIn.omodel.HInterID, lCard, 1, ref s), s);
             Assert.Equal(0, InQty(lCard));
             Assert.True(oCard.Fun_AllowDeleteBill(lCard, ref s), s);
+        }
+
+        // A station-in time keeps its time of day through ModifyBill, a stop-work end time through AddBill.
+        [Fact]
+        public void StationAndStopTimesKeepTheirTimeOfDay()
+        {
+            string s = "";
+            DateTime dTime = new DateTime(2024, 5, 6, 14, 30, 15);
+            long lCard = NewFlowCard();
+            ClsSc_StationInBill oIn = StationIn(lCard, 6);
+            Assert.True(oIn.AddBill(ref s), s);
+            oIn.omodel.HStationInTime = dTime;
+            Assert.True(oIn.ModifyBill(oIn.omodel.HInterID, ref s), s);
+            ClsSc_StationInBill oInLoad = new ClsSc_StationInBill();
+            Assert.True(oInLoad.ShowBill(oIn.omodel.HInterID, ref s), s);
+            Assert.Equal(dTime, oInLoad.omodel.HStationInTime);
+            oIn.DeleteBill(oIn.omodel.HInterID, lCard, 1, ref s);
+
+            ClsSc_MESStopWorkBill oStop = new ClsSc_MESStopWorkBill();
+            Sweep.NewBill(oStop, "SW");
+            oStop.omodel.HStopEndWorkTime = dTime;
+            Assert.True(oStop.AddBill(ref s), s);
+            long lStop = oStop.omodel.HInterID;
+            ClsSc_MESStopWorkBill oStopLoad = new ClsSc_MESStopWorkBill();
+            Assert.True(oStopLoad.ShowBill(lStop, ref s), s);
+            Assert.Equal(dTime, oStopLoad.omodel.HStopEndWorkTime);
+            oStopLoad.DeleteBill(lStop, ref s);
         }
 
         [Fact]
@@ -209,6 +257,30 @@ namespace DAL.Tests
             Assert.True(oRep.ShowBill(lRep, ref s) && oRep.DeleteBill(lRep, ref s), s);
             Assert.Equal(0, fRelation());
             Assert.True(oIcmo.Fun_AllowDeleteBill(lIcmo, ref s), s);
+        }
+
+        // A report against a process plan (its form saves the source type): its lines go into the plan line's
+        // related quantity, and come off it when the report, loaded by ShowBill, is deleted.
+        [Fact]
+        public void ProcessReportFromAPlanIsTakenOffThePlanOnDelete()
+        {
+            string s = "";
+            long lPlan = TestDb.NewID("3713"), lRep = TestDb.NewID("3714");
+            TestDb.Rows("insert into Sc_ProcessPlanMain(HInterID,HBillNo) values(@p0,@p1)", lPlan, "PP" + lPlan);
+            TestDb.Rows("insert into Sc_ProcessPlanSub(HInterID,HEntryID,HQty) values(@p0,1,50)", lPlan);
+            TestDb.Rows("insert into Sc_ProcessReportMain(HInterID,HBillNo,HMainSourceBillType) values(@p0,@p1,'工序计划单')", lRep, "PR" + lRep);
+            TestDb.Rows("insert into Sc_ProcessReportSub(HInterID,HEntryID,HProcPlanInterID,HProcPlanEntryID,HQty) values(@p0,1,@p1,1,30)", lRep, lPlan);
+            Func<double> fRelation = () => Convert.ToDouble(TestDb.Value("select HRelationQty from Sc_ProcessPlanSub where HInterID=@p0", lPlan));
+            ClsSc_ProcessReport oRep = new ClsSc_ProcessReport();
+            oRep.omodel.HMainSourceBillType = "工序计划单";
+            oRep.AddNewRelation(ref s, lRep);
+            Assert.Equal(30, fRelation());
+
+            ClsSc_ProcessReport oLoad = new ClsSc_ProcessReport();
+            Assert.True(oLoad.ShowBill(lRep, ref s) && oLoad.DeleteBill(lRep, ref s), s);
+            Assert.Equal(0, fRelation());
+            TestDb.Rows("delete from Sc_ProcessPlanSub where HInterID=@p0", lPlan);
+            TestDb.Rows("delete from Sc_ProcessPlanMain where HInterID=@p0", lPlan);
         }
 
         [Fact]
@@ -426,6 +498,31 @@ namespace DAL.Tests
             Assert.False(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s));
         }
 
+        // Loaded by process (ShowBillByProc), a locked monthly schedule row comes with its own day lines.
+        [Fact]
+        public void MonthScheduleByProcessBringsTheLockedRowsLines()
+        {
+            string s = "";
+            ClsSc_WorkBillMonthSortBill oMonth = new ClsSc_WorkBillMonthSortBill();
+            Model.ClsSc_WorkBillMonthSortBillMain oMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "ML");
+            oMain.HInterID = ClsPub.CreateBillID(oMonth.BillType, ref s);
+            oMain.HLocked = true;
+            oMonth.MainColl.Add(oMain);
+            for (int i = 1; i <= 2; i++)
+            {
+                Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "ML");
+                oLine.HEntryID = i;
+                oMonth.DetailColl.Add(oLine);
+            }
+            Assert.True(oMonth.AddBill(0, oMain.HInterID, ref s), s);
+            ClsSc_WorkBillMonthSortBill oLoad = new ClsSc_WorkBillMonthSortBill();
+            Assert.True(oLoad.ShowBillByProc(oMain.HInterID, ref s), s);
+            Assert.Equal(oMain.HInterID, oLoad.MainColl.Single().HInterID);
+            Assert.Equal(new[] { oMain.HInterID + ":1", oMain.HInterID + ":2" }, oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
+            TestDb.Rows("delete from Sc_WorkBillMonthSortBillSub where HInterID=@p0", oMain.HInterID);
+            TestDb.Rows("delete from Sc_WorkBillMonthSortBillMain where HInterID=@p0", oMain.HInterID);
+        }
+
         // A department's schedule on resource lSource as the scheduling form saves it: a main row per
         // (work order, process, locked), each with the form's two day lines; batch key = first row's ID.
         static ClsSc_WorkBillAutoSortBill Schedule(long lDept, long lSource, params (long lIcmo, long lProc, bool bLocked)[] rows)
@@ -473,6 +570,35 @@ namespace DAL.Tests
             Assert.True(oLoad.ShowBill(lBatch, ref s), s);
             Assert.Equal(lDept + 1, oLoad.MainColl.Single().HICMOInterID);
             Assert.Equal(2, oLoad.DetailColl.Count);
+        }
+
+        // A WIP stock change bill's quantities, header and line, are loaded with their fractions.
+        [Fact]
+        public void WipStockChangeKeepsFractionalQuantities()
+        {
+            string s = "";
+            ClsSc_WIPStockChangeBill oBill = new ClsSc_WIPStockChangeBill();
+            long lID = TestDb.NewID(oBill.BillType);
+            TestDb.Rows("insert into Sc_WIPStockChangeBillMain(HInterID,HBillNo,HICMOQty,HPlanQty) values(@p0,@p1,@p2,@p3)", lID, "WC" + lID, 10.5, 8.25);
+            TestDb.Rows("insert into Sc_WIPStockChangeBillSub(HInterID,HEntryID,HMustQty,HQty) values(@p0,1,@p1,@p2)", lID, 4.5, 0.75);
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(new[] { 10.5, 8.25, 4.5, 0.75 }, new[] { oBill.omodel.HICMOQty, oBill.omodel.HPlanQty, oBill.DetailColl[0].HMustQty, oBill.DetailColl[0].HQty });
+        }
+
+        // Both loaders of the process exchange return bill read each line's planned begin date as well as its end date.
+        [Fact]
+        public void ProcessExchangeReturnLinesKeepTheirPlannedBeginDate()
+        {
+            string s = "";
+            ClsSc_ProcessExchangeBackBill oBill = new ClsSc_ProcessExchangeBackBill();
+            long lID = TestDb.NewID(oBill.BillType);
+            TestDb.Rows("insert into Sc_ProcessExchangeBillMain(HInterID,HBillNo) values(@p0,@p1)", lID, "PB" + lID);
+            TestDb.Rows("insert into Sc_ProcessExchangeBillSub(HInterID,HEntryID,HPlanBeginDate,HPlanEndDate) values(@p0,1,@p1,@p2)", lID, "2026-03-02", "2026-03-09");
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(new DateTime(2026, 3, 2), oBill.DetailColl[0].HPlanBeginDate);
+            Assert.True(oBill.ShowBill(lID, ref s, false), s);
+            Assert.Equal(new DateTime(2026, 3, 2), oBill.DetailColl[0].HPlanBeginDate);
+            Assert.Equal(new DateTime(2026, 3, 9), oBill.DetailColl[0].HPlanEndDate);
         }
 
         [Fact]

@@ -212,6 +212,30 @@ namespace DAL.Tests
             Assert.Empty(oList.oBillSelectColl);
         }
 
+        // A list used again and left with 退出 gives nothing, not the line picked the first time
+        // (Refresh, and Refresh_A3 over the second view).
+        [Fact]
+        public void ListLeftOnALaterCallGivesNothing()
+        {
+            string sNo = No("SOR");
+            SaveBill("Xs_SeOrderBill", sNo, "checker", "HCusID", Customer(sNo), new[] { 5.0, 0, 0 });
+            foreach (Func<Cls_S_Xt_BaseBill, bool> call in new Func<Cls_S_Xt_BaseBill, bool>[] { x => x.Refresh(""), x => x.Refresh_A3("") })
+            {
+                Cls_S_Xs_SeOrderBill oList = new Cls_S_Xs_SeOrderBill();
+                bool b;
+                DataView v;
+                Open(oList, call, new[] { new[] { "单据号", "=", sNo } }, r => true, out b, out v);
+                Assert.True(b);
+                using (FormDriver d = new FormDriver { Mine = f => f == oList.oFrm.frmCondition })
+                {
+                    d.On<frmHlpBillList>(f => f == oList.oFrm, f => FormDriver.Click(f, "tc"));
+                    Assert.False(call(oList));
+                }
+                Assert.Empty(oList.oBillSelectColl);
+                Assert.Empty(oList.oBillSelectColl2);
+            }
+        }
+
         [Fact]
         public void BillsSavedWithoutLinesAreOfferedByTheirLists()
         {

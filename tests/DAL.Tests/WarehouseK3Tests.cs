@@ -97,6 +97,36 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void HandheldBillIsStoredWithItsOwnDate()
+        {
+            // Each handheld save of a bill dated 2003-03-05: the header keeps that date, with its year and period.
+            string[] saves = { "ClsKf_POStockInBill.AddBill_PDA", "ClsKf_POStockInBill.AddBill_PDA_POOrder", "ClsKf_POStockInBackBill.AddBill_PDA_NoSource",
+                "ClsKf_ProductInBill.AddBill_PDA", "ClsKf_ProductInBackBill.AddBill_PDA_NoSource", "ClsKf_EntrustInBill.AddBill_PDA",
+                "ClsKf_EntrustInBill.AddBill_PDA_ByWWOrder", "ClsKf_EntrustInBackBill.AddBill_PDA_NoSource", "ClsKf_OtherInBill.AddBill_PDA",
+                "ClsKf_OtherInBackBill.AddBill_PDA_NoSource", "ClsKf_SellOutBill.AddBill_PDA", "ClsKf_SellOutBackBill.AddBill_PDA_NoSource",
+                "ClsKf_MateOutBill.AddBill_PDA", "ClsKf_MateOutBackBill.AddBill_PDA_NoSource", "ClsKf_EntrustOutBill.AddBill_PDA",
+                "ClsKf_EntrustOutBackBill.AddBill_PDA_NoSource", "ClsKf_OtherOutBill.AddBill_PDA", "ClsKf_OtherOutBackBill.AddBill_PDA_NoSource",
+                "ClsKf_MoveStockBill.AddBill_PDA", "ClsKf_MoveStockBill.AddBill_PDA_SeOutStock" };
+            var lFail = new List<string>();
+            foreach (string sSave in saves)
+            {
+                string s = "";
+                string[] a = sSave.Split('.');
+                try
+                {
+                    ClsXt_BaseBill oBill = (ClsXt_BaseBill)Activator.CreateInstance(Sweep.Find(a[0]));
+                    long lID = Handheld(oBill, NewID() + 900000, 0);
+                    if (!Save(oBill, a[1], ref s)) { lFail.Add(sSave + ": " + s); continue; }
+                    DataRow r = TestDb.Rows("select HDate,HYear,HPeriod from Kf_ICStockBillMain where HInterID=@p0", lID).Rows[0];
+                    string sGot = Convert.ToDateTime(r[0]).ToString("yyyy-MM-dd") + "/" + r[1] + "/" + r[2];
+                    if (sGot != "2003-03-05/2003/3") lFail.Add(sSave + ": " + sGot);
+                }
+                catch (Exception x) { lFail.Add(sSave + ": " + (x.InnerException ?? x).Message + " " + s); }
+            }
+            Sweep.Check(lFail);
+        }
+
+        [Fact]
         public void HandheldReceiptExecutesTheK3NoticeLineItCameFrom()
         {
             string s = "";

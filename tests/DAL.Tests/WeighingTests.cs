@@ -99,6 +99,42 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void StockCountScanTakesATypedQuantity()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
+            TestDb.Run("insert into KF_PonderationBillMain_Temp(HInterID,HBillType,HMaterID,HQty,HQtyMust,HSourceInterID,HSourceEntryID) values(@p0,'1215',@p0,0,10,@p0,1)", lID);
+            ClsKF_PonderationBillMain_Temp_Ctl oCtl = new ClsKF_PonderationBillMain_Temp_Ctl();
+            oCtl.oModel = new Model.ClsKF_PonderationBillMain_Temp { HInterID = lID, HBillType = "1215", HMaterID = lID };
+            Assert.True(oCtl.AddNew_CheckAdd(4, ref s), s);
+            Assert.Equal(4, Convert.ToInt32(TestDb.Value("select sum(HQty) from KF_PonderationBillMain_Temp where HInterID=@p0", lID)));
+        }
+
+        [Fact]
+        public void ScannedQuantityIsHeldToTheSmallerStock()
+        {
+            string s = "";
+            long lID = ClsPub.CreateBillID("WeighingTests", ref s) + 6000000;
+            // In warehouse <id>: barcode SL<id> with 3 here and 5 in K3, barcode SK<id> with 5 here and 3 in K3.
+            TestDb.Run("insert into Gy_BarCodeBill(HBarCode,HMaterID,HBatchNo,HQty) values('SL' || @p0,@p0,'',9),('SK' || @p0,@p1,'',9)", lID, lID + 1);
+            TestDb.Run("insert into Kf_ICInventory(HMaterID,HWHID,HSPID,HBatchNo,HQty) values(@p0,@p0,0,'',3),(@p1,@p0,0,'',5)", lID, lID + 1);
+            TestDb.K3("insert into ICInventory(FItemID,FStockID,FBatchNo,FQty) values(@p0,@p0,'',5),(@p1,@p0,'',3)", lID, lID + 1);
+            ClsKF_PonderationBillMain_Temp_View oView = new ClsKF_PonderationBillMain_Temp_View();
+            ClsKF_PonderationBillMain_Audit_Temp_View oAudit = new ClsKF_PonderationBillMain_Audit_Temp_View();
+            Func<string, double, string> check = (sBar, dQty) =>
+            {
+                double a = 0, b = 0, c = 0, d = 0;
+                long lWH = lID, lSP = 0, lWH2 = lID, lSP2 = 0;
+                return oView.CheckQtyByBarCode(sBar, lID, 0, 0, "", "", dQty, ref a) + "/" + a + " " + oView.CheckQtyByBarCode(1, "1205", sBar, ref lWH, ref lSP, dQty, ref b) + "/" + b
+                    + " " + oAudit.CheckQtyByBarCode(sBar, lID, 0, "", dQty, ref c) + "/" + c + " " + oAudit.CheckQtyByBarCode(1, "1205", sBar, ref lWH2, ref lSP2, dQty, ref d) + "/" + d;
+            };
+            // Over both: cut to the smaller; equal to one and over the other: cut to the other; equal to the smaller: taken.
+            Assert.Equal("False/3 False/3 False/3 False/3", check("SL" + lID, 6));
+            Assert.Equal("False/3 False/3 False/3 False/3", check("SK" + lID, 5));
+            Assert.Equal("True/3 True/3 True/3 True/3", check("SK" + lID, 3));
+        }
+
+        [Fact]
         public void AuditScansStopAtTheSourceQuantityAndAuditedBillsAreKnown()
         {
             string s = "";
@@ -176,6 +212,16 @@ namespace DAL.Tests
             // Stock gone from place 1 takes its barcode off the lists.
             TestDb.Run("update Kf_ICInventory set HQty=0 where HMaterID=@p0 and HSPID=1", lID);
             Assert.Equal("NB" + lID, oView.GetICInventoryByBarCode_View(" and HMaterID=" + lID).Tables[0].Rows.Cast<DataRow>().Single()["HBarCode"]);
+        }
+
+        [Fact]
+        public void BarcodeStockListIsFilteredOnText()
+        {
+            long lID = NoticeAndStock();
+            string sWhere = " and HBarCode='NB" + lID + "'";
+            DataRow[] r = { new ClsKF_PonderationBillMain_Temp_View().GetICInventoryByBarCode_View(sWhere).Tables[0].Rows.Cast<DataRow>().Single(),
+                new ClsKF_PonderationBillMain_Audit_Temp_View().GetICInventoryByBarCode_View(sWhere).Tables[0].Rows.Cast<DataRow>().Single() };
+            Assert.Equal(new[] { "B/2", "B/2" }, r.Select(x => x["HBatchNo"] + "/" + x["HSPID"]));
         }
 
         [Fact]
