@@ -1,5 +1,5 @@
 -- Warehouse (Kf): the handheld saves' line procedures and the source relations they post
--- (the stock bills handed on to K3 are in db/20_wh2_k3.sql).
+-- (the stock bills handed on to K3 are in db/20_wh_handheld_k3.sql).
 
 -- A handheld stock bill's lines from its scans, one procedure a save (h_p_Kf_ICStockBillSub_FromScans,
 -- db/20_wh_kf.sql, loaded after this file, so plpgsql), with the bill's type.
