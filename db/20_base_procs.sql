@@ -1,4 +1,4 @@
--- Procedures of the base-data records (job 2, ClsGy_*_Ctl and kin).
+-- Procedures of the base-data records (ClsGy_*_Ctl and kin).
 
 -- h_p_Gy_UpdateNumber(table, new code + '.', old code + '.'): after a record's code changed
 -- (ModifyByID), the codes of its children in the same table (which start with the parent's code

@@ -1,4 +1,4 @@
--- Views of the base-data records and pickers (jobs 2 and 3): h_v_IF_* present the base data to the
+-- Views of the base-data records and pickers: h_v_IF_* present the base data to the
 -- rest of the code; in their plainest form they read this database's own base-data tables (t.*),
 -- with the columns the callers read that the table lacks (a name looked up, or a constant).
 

@@ -1,4 +1,4 @@
--- Job 7 (moulds, check tools, engineering data): the handheld saves (AddBill_PDA). A handheld bill's
+-- Moulds, check tools, engineering data: the handheld saves (AddBill_PDA). A handheld bill's
 -- barcodes are scanned into the handheld's scan lines (KF_PonderationBillMain_Temp, by the bill's
 -- HInterID and type, through ClsKF_PonderationBillMain_Temp_Ctl, as for the warehouse's handheld
 -- bills); AddBill_PDA deletes the header, runs the bill's h_p_*BillSub_Insert with the bill's

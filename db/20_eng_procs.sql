@@ -1,4 +1,4 @@
--- Job 7 (moulds, check tools, engineering data): procedures.
+-- Moulds, check tools, engineering data: procedures.
 
 -- Routing (and SOP) approval with use: the checker and the user who puts it in use, with the time, and the use flag.
 -- ClsGy_RoutingBill and ClsGy_SOPBill both call it with their own bill's key.

@@ -1,4 +1,4 @@
--- The source-bill lists of the linked systems (job 17): the K3 bills (and those of the OBDAREX system,
+-- The source-bill lists of the linked systems: the K3 bills (and those of the OBDAREX system,
 -- which the stand-in keeps in the same K3 stand-in database) as the lists and frmHlpBillList read them:
 -- hmainid/hsubid/单据号 for the picked lines, the columns the lists filter, order and group by.
 -- Over the K3 database (k3.*, db/05_k3_link.sql) and the barcodes made here (Gy_BarCodeBill).

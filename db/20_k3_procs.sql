@@ -1,4 +1,4 @@
--- Procedures of the linked-system interface (job 17) that run on the main database.
+-- Procedures of the linked-system interface that run on the main database.
 
 -- h_p_Web_BarCodeBill: makes the barcodes of a source line (ClsWeb_BarCodeBill.SaveBarCode): the
 -- quantity split into packs of HMinQty (the last one takes the rest), one Gy_BarCodeBill row a pack.

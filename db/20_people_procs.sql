@@ -1,4 +1,4 @@
--- Jobs 11-13 (CRM; HR and payroll; OA and office): the procedures their classes call, as
+-- CRM, HR and payroll, OA and office: the procedures their classes call, as
 -- PL/pgSQL functions of the same names (see README: void = no result table).
 
 -- h_p_Crm_SellChanceBill_Add(HICMOID, HInterID, HBillNo, HMaker): ClsCrm_ClueBill.ProcessPlanBill_Add

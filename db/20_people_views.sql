@@ -1,4 +1,4 @@
--- Jobs 11-13 (CRM; HR and payroll; OA and office): the views their classes select from.
+-- CRM, HR and payroll, OA and office: the views their classes select from.
 
 -- ClsCrm_LinkNoteBill.ShowBillMainBySource: the sell chance a link note is drawn from, with its
 -- customer's code and name.

@@ -1,4 +1,4 @@
--- Stand-in for the production database: procedures of Production (Sc, MES), job 6, as PL/pgSQL
+-- Stand-in for the production database: procedures of Production (Sc, MES), as PL/pgSQL
 -- functions of the same names (see README: a procedure returns TABLE(...) with the columns its
 -- callers read, or void). Plainest working forms: what the names, the callers and their comments say.
 
@@ -499,7 +499,7 @@ END $$;
 
 -- ---------------------------------------------------------------- feeding lists (PPBOM)
 -- A feeding list (投料单, 3720) of a work order from its BOM: each BOM line's quantity per unit times
--- the planned quantity, plus its waste rate (HWasteRate, in per cent). (The feeding-list columns come with the source-bill job's table edit.)
+-- the planned quantity, plus its waste rate (HWasteRate, in per cent).
 CREATE OR REPLACE FUNCTION h_p_Sc_AddPPBomByICMO(p_HICMOInterID bigint, p_HInterID bigint, p_HBillNo varchar, p_Maker varchar)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN

@@ -1,4 +1,4 @@
--- Stand-in for the production database: views of Production (Sc, MES), job 6, with the columns the
+-- Stand-in for the production database: views of Production (Sc, MES), with the columns the
 -- code selects, filters, orders by and reads, built on the tables.
 
 -- Scheduling (排程派工) and monthly scheduling: the main rows, with the audit columns these tables

@@ -1,4 +1,4 @@
--- Procedures of job 14 (quality, equipment, service, projects, MI).
+-- Procedures of quality, equipment, service, projects and MI.
 
 -- h_p_Xs_UpDateSeOrderRelation_Add / _Del, which the MI lists call too: db/20_trade_procs.sql.
 

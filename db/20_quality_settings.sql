@@ -1,4 +1,4 @@
--- Views and procedures of job 18 (system settings, imports, info boards).
+-- Views and procedures of the system settings, imports and info boards.
 
 -- h_p_Xt_UserRelationSupplierStopflag(HItemID): after row HItemID is approved (CheckBill), the other
 -- rows for the same material, process and supplier are stopped, so LoadProcPrice finds one price.

@@ -1,4 +1,4 @@
--- Job 15: the source-bill lists (Cls_S_* -> frmHlpBillList). One view a list: the source bill's
+-- The source-bill lists (Cls_S_* -> frmHlpBillList). One view a list: the source bill's
 -- lines (hmainid = header HInterID, hsubid = line HEntryID, 单据号; a bill saved without lines is a row of
 -- its header, hsubid 0) with the columns the lists filter,
 -- order and key by (审核人, 关闭人, 行关闭人, 作废人, 数量, 关联数量, 客户, 供应商, 部门, ...).

@@ -1,4 +1,4 @@
--- Procedures of jobs 8, 9, 10 (sales; purchasing, supplier, outsourcing; payables, receivables, costing).
+-- Procedures of sales; purchasing, supplier, outsourcing; payables, receivables, costing.
 
 -- Relation quantities. A bill's lines point at the source lines they were drawn from
 -- (HSourceInterID/HSourceEntryID); saving the bill adds the lines' HQty and HMoney to the source lines'
@@ -7,7 +7,7 @@
 
 -- h_p_Xs_UpDateSeOrderRelation_Add / _Del: delivery notice (Xs_SeOutStockBillSub) -> sales order lines;
 -- an order line delivered in full is closed (HCloseType), and opened again when it no longer is.
--- Job 14 (the MI lists) calls the pair too.
+-- The MI lists call the pair too.
 CREATE OR REPLACE FUNCTION h_p_Xs_UpDateSeOrderRelation_Add(HInterID bigint)
 RETURNS void LANGUAGE plpgsql AS $$
 BEGIN
