@@ -1,4 +1,4 @@
-// Test data: the classes of each job (the sections of the design notes' module list), by their type names.
+// Test data: the classes of each job (a part of the program that a test class covers), by their type names.
 namespace DAL.Tests
 {
     internal static class Jobs
