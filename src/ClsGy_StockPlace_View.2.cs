@@ -165,7 +165,6 @@ namespace DAL
                 o.ShowDialog();
                 // Cell positions match the select list: 0 is HItemID, 1 is the code and 2 is the
                 // name.
-                int n0 = 0, n1 = 1, n2 = 2;
                 if (o.OKTag == ClsPub.Enum_OKTag.OK)
                 {
                     // The user can confirm with no row selected. That case is treated like a
@@ -175,9 +174,9 @@ namespace DAL
                         return false;
                     }
                     oModel = new Model.ClsGy_StockPlace_Model();
-                    oModel.HItemID = ClsPub.isLong(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n0].Value);
-                    oModel.HNumber = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n1].Value);
-                    oModel.HName = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[n2].Value);
+                    oModel.HItemID = ClsPub.isLong(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[0].Value);
+                    oModel.HNumber = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[1].Value);
+                    oModel.HName = ClsPub.isStrNull(o.grdShow.Rows[o.grdShow.CurrentRow.Index].Cells[2].Value);
                 }
                 else
                     return false;
