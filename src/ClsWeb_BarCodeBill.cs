@@ -159,27 +159,27 @@ namespace DAL
         {
             // Approval opens its own connection and transaction instead of using oK3Cn, so it does
             // not join any transaction already open on that connection.
-            SQLHelper.ClsCNK3 oHOaCnH = new ClsCNK3();
+            SQLHelper.ClsCNK3 oCheckK3Cn = new ClsCNK3();
             try
             {
-                oHOaCnH.BeginTran();
+                oCheckK3Cn.BeginTran();
                 //执行存储过程 审核单据
-                oHOaCnH.RunProc("exec h_p_K3_Cg_POInStockBill_Check " + lngBillKey.ToString() + "," + HBillerID.ToString());
+                oCheckK3Cn.RunProc("exec h_p_K3_Cg_POInStockBill_Check " + lngBillKey.ToString() + "," + HBillerID.ToString());
     
                 sReturn = "审核单据成功！";
 
 
-                oHOaCnH.Commit();
+                oCheckK3Cn.Commit();
                 // The connection is disposed only on success; on failure it is rolled back and the
                 // exception is rethrown, so callers get both sReturn and the exception.
-                oHOaCnH.CnDispose();
+                oCheckK3Cn.CnDispose();
                 return true;
                   
             }
             catch (Exception e)
             {
                 sReturn = e.Message;
-                oHOaCnH.RollBack();
+                oCheckK3Cn.RollBack();
                 throw e;
             }
         }
@@ -190,16 +190,16 @@ namespace DAL
        /// </summary>
        public bool SaveBarCode(long HMaterID,long HUnitID,long HQty,long HMinQty,long HSourceInterID,long HSourceEntryID,string HSourceBillNo, string HSourceBillType)
        {
-           SQLHelper.ClsCN oHOaCnH = new ClsCN();
+           SQLHelper.ClsCN oBarCodeCn = new ClsCN();
            string sSafeBillNo = (HSourceBillNo ?? "").Replace("'", "''");
            string sSafeBillType = (HSourceBillType ?? "").Replace("'", "''");
            try
            {
-               oHOaCnH.RunProc("exec h_p_Web_BarCodeBill " + HMaterID.ToString()+ "," + HUnitID.ToString()+ "," + HQty.ToString()+ "," + HMinQty.ToString()+ "," + HSourceInterID.ToString()+ "," + HSourceEntryID.ToString()+ ",'" + sSafeBillNo + "','"+sSafeBillType + "'");
+               oBarCodeCn.RunProc("exec h_p_Web_BarCodeBill " + HMaterID.ToString()+ "," + HUnitID.ToString()+ "," + HQty.ToString()+ "," + HMinQty.ToString()+ "," + HSourceInterID.ToString()+ "," + HSourceEntryID.ToString()+ ",'" + sSafeBillNo + "','"+sSafeBillType + "'");
            }
            finally
            {
-               oHOaCnH.CnDispose();
+               oBarCodeCn.CnDispose();
            }
            return true;
        }
@@ -209,15 +209,15 @@ namespace DAL
        /// </summary>
        public bool CheckBarCode(long HSourceInterID, long HSourceEntryID)
        {
-           SQLHelper.ClsCN oHOaCnH = new ClsCN();
+           SQLHelper.ClsCN oBarCodeCn = new ClsCN();
           System.Data.DataSet odsExport;
           try
           {
-              odsExport = oHOaCnH.RunProcReturn("select * from Gy_BarCodeBill where HSourceInterID=" + HSourceInterID.ToString() + " and HSourceEntryID=" + HSourceEntryID.ToString()  ,"Gy_BarCodeBill");
+              odsExport = oBarCodeCn.RunProcReturn("select * from Gy_BarCodeBill where HSourceInterID=" + HSourceInterID.ToString() + " and HSourceEntryID=" + HSourceEntryID.ToString()  ,"Gy_BarCodeBill");
           }
           finally
           {
-              oHOaCnH.CnDispose();
+              oBarCodeCn.CnDispose();
           }
            if (odsExport == null )
            {
