@@ -241,7 +241,7 @@ namespace DAL
                     + "FMultiCheckDate1,FMultiCheckDate2,FMultiCheckDate3,FMultiCheckDate4,FMultiCheckDate5,"
                     + "FVchInterID,FMultiCheckDate6,FPOOrdBillNo,FRelateBrID,FSelTranType,FBrID,FManagerID,FEmpID,FExplanation,FNote)"
                     + " VALUES (" + omodel.HInterID + ",'" + Fun_SqlStr(omodel.HBillNo) + "','0'," + omodel.HBillType + ",0,0,0,1,0,'" + omodel.HDate.ToShortDateString() + "'," + omodel.HSupplyID
-                    + ",Null," + omodel.HFManagerID + "," + omodel.HManagerID + "," + omodel.HBillerID + "," + omodel.HDeptID + ",0" // FDeptID,FBillTypeID
+                    + ",Null," + omodel.HFManagerID + "," + omodel.HSManagerID + "," + omodel.HBillerID + "," + omodel.HDeptID + ",0" // FDeptID,FBillTypeID
                     + ",Null,Null,Null,Null,Null"
                     + ",0,Null,'',0,0,0," + omodel.HManagerID + "," + omodel.HEmpID + ",'" + Fun_SqlStr(omodel.HExplanation) + "','" + Fun_SqlStr(omodel.HRemark) + "') ";
                     break;

@@ -29,6 +29,17 @@ namespace DAL.Tests
         }
 
         [Fact]
+        public void OtherInHeaderKeepsItsStorekeeperInBothVersions()
+        {
+            long lID = Environment.TickCount;
+            foreach (string sVersion in new[] { "12.1", "12.2" })
+                new SQLHelper.ClsCNK3().RunProc(K3_BaseFun.Fun_GetAddBillMainSQL_OtherIn(new Model.ClsKf_OtherInBillMain_K3
+                    { HInterID = ++lID, HBillNo = "QI" + lID, HBillType = "10", HDate = DateTime.Today, HManagerID = 3, HSManagerID = 4 }, sVersion));
+            foreach (DataRow r in TestDb.K3("select FSManagerID,FManagerID from ICStockBill where FInterID in (@p0,@p1)", lID - 1, lID).Rows)
+                Assert.Equal(new[] { 4L, 3L }, new[] { Convert.ToInt64(r[0]), Convert.ToInt64(r[1]) });
+        }
+
+        [Fact]
         public void ProductCardIsSavedWithItsStepAndMaterialRows()
         {
             ClsProduct_Add oBill = new ClsProduct_Add();
