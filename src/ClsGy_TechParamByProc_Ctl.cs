@@ -33,18 +33,14 @@ namespace DAL
         }
 
         /// <summary>
-        /// The same delete runs once per entry in DetailColl, so with an empty list nothing is
-        /// deleted; repeats after the first remove nothing more.
+        /// Deletes the rows with this HEntryID, whatever DetailColl holds.
         /// </summary>
         public bool DeleteByID1(long sItemID)
         {
             try
             {
                 oCn.BeginTran();
-                for (int i = 0; i < DetailColl.Count; i++)
-                {
-                    oCn.RunProc("delete from  " + MvarItemKey + " where HEntryID=" + sItemID.ToString());
-                }
+                oCn.RunProc("delete from  " + MvarItemKey + " where HEntryID=" + sItemID.ToString());
                 oCn.Commit();
                 return true;
             }
@@ -128,12 +124,7 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
-                // The delete only runs when DetailColl has entries, so an empty list leaves the
-                // old rows untouched.
-                for (int i = 0; i < DetailColl.Count; i++)
-                {
-                    oCn.RunProc("delete from  " + MvarItemKey + " where HEntryID=" + sItemID.ToString());
-                }
+                oCn.RunProc("delete from  " + MvarItemKey + " where HEntryID=" + sItemID.ToString());
                 for (int i = 0; i < DetailColl.Count; i++)
                 {
                     oCn.RunProc("Insert into " + MvarItemKey + "  (HTechParamID,HProcID,HTechParamUnitID,HBeginDate,HEndDate,HDeptID,HStd,HStopflag,HRemark,HMaker,HMakeDate) values(" + DetailColl[i].HTechParamID.ToString() + "," + DetailColl[i].HProcID.ToString() + "," + DetailColl[i].HTechParamUnitID.ToString() + ",'" + DetailColl[i].HBeginDate.ToString() + "','" + DetailColl[i].HEndDate.ToString() + "'," + DetailColl[i].HDeptID.ToString() + "," + DetailColl[i].HStd.ToString() + "," + Convert.ToString(DetailColl[i].HStopflag ? 1 : 0) + ",'" + SqlText(DetailColl[i].HRemark) + "','" + SqlText(DetailColl[i].HMaker) + "',getdate()) ");

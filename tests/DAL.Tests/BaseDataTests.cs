@@ -156,6 +156,16 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
+        // Process parameters saved with all their lines removed: the old lines are gone.
+        [Fact]
+        public void TechParamsSavedWithNoLinesLeaveNone()
+        {
+            long lEntry = ++iSeed;
+            TestDb.Run("insert into Gy_TechParamByProc (HEntryID, HStd) values (@p0, 5)", lEntry);
+            Assert.True(new ClsGy_TechParamByProc_Ctl().ModifyByID(lEntry));
+            Assert.Equal(0, TestDb.Rows("select HItemID from Gy_TechParamByProc where HEntryID=@p0", lEntry).Rows.Count);
+        }
+
         // A department with a child: the parent's new code reaches the child (and no other code
         // that only starts with the same characters).
         [Fact]
