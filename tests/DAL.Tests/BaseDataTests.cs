@@ -486,6 +486,20 @@ namespace DAL.Tests
             Assert.True(oView.GetInfoByMater(lMater));
             Assert.Equal(sSource, oView.omodel.HNumber);
         }
+
+        // A resource's group is read back by the resource's ID.
+        [Fact]
+        public void GroupOfResourceIsReadBackByItsID()
+        {
+            ClsGy_Source_Ctl oSource = new ClsGy_Source_Ctl();
+            Sweep.Fill(oSource.oModel, NewCode("RS"));
+            oSource.oModel.HGroupID = ++iSeed;
+            oSource.AddNew();
+            long lID = Convert.ToInt64(TestDb.Rows("select HItemID from Gy_Source where HNumber=@p0", oSource.oModel.HNumber).Rows[0][0]);
+            ClsGy_Source_View oView = new ClsGy_Source_View();
+            Assert.True(oView.GetGroupBySourceID(lID));
+            Assert.Equal(oSource.oModel.HGroupID, oView.omodel.HGroupID);
+        }
             // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
         // by its entry ID, a net weight by its ID; each saved, read back and deleted.
         [Fact]
