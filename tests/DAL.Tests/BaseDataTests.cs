@@ -156,6 +156,16 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
+        // Process parameters saved with all their lines removed: the old lines are gone.
+        [Fact]
+        public void TechParamsSavedWithNoLinesLeaveNone()
+        {
+            long lEntry = ++iSeed;
+            TestDb.Run("insert into Gy_TechParamByProc (HEntryID, HStd) values (@p0, 5)", lEntry);
+            Assert.True(new ClsGy_TechParamByProc_Ctl().ModifyByID(lEntry));
+            Assert.Equal(0, TestDb.Rows("select HItemID from Gy_TechParamByProc where HEntryID=@p0", lEntry).Rows.Count);
+        }
+
         // A department with a child: the parent's new code reaches the child (and no other code
         // that only starts with the same characters).
         [Fact]
@@ -475,6 +485,20 @@ namespace DAL.Tests
             ClsGy_Source_View oView = new ClsGy_Source_View();
             Assert.True(oView.GetInfoByMater(lMater));
             Assert.Equal(sSource, oView.omodel.HNumber);
+        }
+
+        // A resource's group is read back by the resource's ID.
+        [Fact]
+        public void GroupOfResourceIsReadBackByItsID()
+        {
+            ClsGy_Source_Ctl oSource = new ClsGy_Source_Ctl();
+            Sweep.Fill(oSource.oModel, NewCode("RS"));
+            oSource.oModel.HGroupID = ++iSeed;
+            oSource.AddNew();
+            long lID = Convert.ToInt64(TestDb.Rows("select HItemID from Gy_Source where HNumber=@p0", oSource.oModel.HNumber).Rows[0][0]);
+            ClsGy_Source_View oView = new ClsGy_Source_View();
+            Assert.True(oView.GetGroupBySourceID(lID));
+            Assert.Equal(oSource.oModel.HGroupID, oView.omodel.HGroupID);
         }
             // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
         // by its entry ID, a net weight by its ID; each saved, read back and deleted.
