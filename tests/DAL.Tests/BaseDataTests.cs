@@ -156,14 +156,21 @@ namespace DAL.Tests
             Sweep.Check(lFail);
         }
 
-        // Process parameters saved with all their lines removed: the old lines are gone.
+        // Process parameters: a saved line is found by its entry ID, and saved again with all its lines removed, it is gone.
         [Fact]
         public void TechParamsSavedWithNoLinesLeaveNone()
         {
-            long lEntry = ++iSeed;
-            TestDb.Run("insert into Gy_TechParamByProc (HEntryID, HStd) values (@p0, 5)", lEntry);
-            Assert.True(new ClsGy_TechParamByProc_Ctl().ModifyByID(lEntry));
-            Assert.Equal(0, TestDb.Rows("select HItemID from Gy_TechParamByProc where HEntryID=@p0", lEntry).Rows.Count);
+            string s = "";
+            long lStd = ++iSeed;
+            ClsGy_TechParamByProc_Ctl oCtl = new ClsGy_TechParamByProc_Ctl();
+            oCtl.DetailColl.Add(new ClsGy_TechParamByProc_Model { HStd = lStd, HBeginDate = DateTime.Today, HEndDate = DateTime.Today, HRemark = "", HMaker = "" });
+            Assert.True(oCtl.AddNew());
+            long lEntry = Convert.ToInt64(TestDb.Value("select HEntryID from Gy_TechParamByProc where HStd=@p0", lStd));
+            Assert.True(oCtl.ShowBill(lEntry, ref s), s);
+            Assert.Equal(lStd, Assert.Single(oCtl.DetailColl).HStd);
+            oCtl.DetailColl.Clear();
+            Assert.True(oCtl.ModifyByID(lEntry));
+            Assert.Null(TestDb.Value("select HEntryID from Gy_TechParamByProc where HEntryID=@p0", lEntry));
         }
 
         // A department with a child: the parent's new code reaches the child (and no other code
@@ -500,7 +507,8 @@ namespace DAL.Tests
             Assert.True(oView.GetGroupBySourceID(lID));
             Assert.Equal(oSource.oModel.HGroupID, oView.omodel.HGroupID);
         }
-            // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
+
+        // Records keyed otherwise than by a code: an IC card by its card number, a group's pay line
         // by its entry ID, a net weight by its ID; each saved, read back and deleted.
         [Fact]
         public void RecordsKeyedOtherwiseAreSavedAndReadBack()
