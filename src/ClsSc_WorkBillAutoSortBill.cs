@@ -116,11 +116,10 @@ namespace DAL
                  // HICMOInterID is overwritten on every pass and never read afterwards in this
                  // method, so its value after the loop is only the HInterID of the last main row.
                  HICMOInterID = MainModel.HInterID;
-                    // Each detail row is written with the HInterID of the current main row and
-                    // with the HRelationInterID argument. The detail row's own HInterID and
-                    // HRelationInterID are not used, so the caller decides which main rows the
-                    // plan lines belong to.
-                    foreach (ClsSc_WorkBillAutoSortBillSub omodel in this.DetailColl)
+                    // Only the plan lines whose HInterID is this main row's HInterID are written
+                    // under it, with the HRelationInterID argument; the line's own
+                    // HRelationInterID is not used.
+                    foreach (ClsSc_WorkBillAutoSortBillSub omodel in this.DetailColl.Where(d => d.HInterID == MainModel.HInterID))
                     {
                         this.oCn.RunProc("Insert into Sc_WorkBillAutoSortBillSub  "
                                 + "(HInterID,HEntryID,HLocked,HMasterDate,HDate,HQty,HTimes,HUseTimes,HStatusTag,HiForeColor,HiBackColor,HRemark,HRelationInterID,HBTimes,HETimes,HInStockDays) "

@@ -472,7 +472,9 @@ namespace DAL.Tests
             oMain.HICMOInterID = lDept;
             oMain.HLocked = false;
             oAuto.MainColl.Add(oMain);
-            oAuto.DetailColl.Add((Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS"));
+            Model.ClsSc_WorkBillAutoSortBillSub oLine = (Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS");
+            oLine.HInterID = oMain.HInterID;
+            oAuto.DetailColl.Add(oLine);
             Assert.True(oAuto.AddBill(lDept, oMain.HInterID, ref s), s);
             Assert.Equal(oMain.HInterID, oAuto.GetRelationInterIDByDept(lDept));
             ClsSc_WorkBillAutoSortBill oLoad = new ClsSc_WorkBillAutoSortBill();
@@ -524,7 +526,7 @@ namespace DAL.Tests
         }
 
         // A department's schedule on resource lSource as the scheduling form saves it: a main row per
-        // (work order, process, locked), each with the form's two day lines; batch key = first row's ID.
+        // (work order, process, locked), each with two day lines keyed by its HInterID; batch key = first row's ID.
         static ClsSc_WorkBillAutoSortBill Schedule(long lDept, long lSource, params (long lIcmo, long lProc, bool bLocked)[] rows)
         {
             string s = "";
@@ -539,12 +541,13 @@ namespace DAL.Tests
                 oMain.HProcID = r.lProc;
                 oMain.HLocked = r.bLocked;
                 oAuto.MainColl.Add(oMain);
-            }
-            for (int i = 1; i <= 2; i++)
-            {
-                Model.ClsSc_WorkBillAutoSortBillSub oLine = (Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS");
-                oLine.HEntryID = i;
-                oAuto.DetailColl.Add(oLine);
+                for (int i = 1; i <= 2; i++)
+                {
+                    Model.ClsSc_WorkBillAutoSortBillSub oLine = (Model.ClsSc_WorkBillAutoSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillAutoSortBillSub(), "AS");
+                    oLine.HInterID = oMain.HInterID;
+                    oLine.HEntryID = i;
+                    oAuto.DetailColl.Add(oLine);
+                }
             }
             Assert.True(oAuto.AddBill(lDept, oAuto.MainColl[0].HInterID, ref s), s);
             return oAuto;
@@ -570,6 +573,15 @@ namespace DAL.Tests
             Assert.True(oLoad.ShowBill(lBatch, ref s), s);
             Assert.Equal(lDept + 1, oLoad.MainColl.Single().HICMOInterID);
             Assert.Equal(2, oLoad.DetailColl.Count);
+        }
+
+        // Each main row of a saved schedule gets only its own two day lines.
+        [Fact]
+        public void AutoScheduleSavesEachLineUnderItsOwnRow()
+        {
+            long lDept = 400000 + Environment.TickCount % 100000;
+            ClsSc_WorkBillAutoSortBill oAuto = Schedule(lDept, 7, (lDept, 1, false), (lDept, 2, false));
+            Assert.Equal(4L, Convert.ToInt64(TestDb.Value("select count(*) from Sc_WorkBillAutoSortBillSub where HRelationInterID=@p0", oAuto.MainColl[0].HInterID)));
         }
 
         // A WIP stock change bill's quantities, header and line, are loaded with their fractions.
