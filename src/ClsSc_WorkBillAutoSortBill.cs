@@ -162,9 +162,10 @@ namespace DAL
                     sReturn = "单据未找到！";
                     return false;
                 }
-                // MainColl is cleared only after the query has found rows. A batch that is not
-                // found leaves the previous contents of MainColl in place.
+                // MainColl and DetailColl are cleared only after the query has found rows. A batch
+                // that is not found leaves their previous contents in place.
                 this.MainColl.Clear();
+                DetailColl.Clear();
 
                 // Plain row-by-row copy from the view. Columns are converted through ClsPub
                 // helpers, so the view must expose every column named here, or the lookup throws
@@ -245,14 +246,10 @@ namespace DAL
                     omodel.HSplitNO = ClsPub.isStrNull(ua.Tables[0].Rows[i]["HSplitNO"]);
                     omodel.HLocked = ClsPub.isBool(ua.Tables[0].Rows[i]["HLocked"]);
 
-                    // Plan lines are read per main row in HEntryID order. DetailColl is emptied
-                    // again for each main row, so after the loop it holds only the lines of the
-                    // last main row read.
+                    // Plan lines are read per main row in HEntryID order and added to DetailColl,
+                    // so after the loop it holds the lines of every main row of the batch.
                     DataSet uaSub = oCn.RunProcReturn("Select * from Sc_WorkBillAutoSortBillSub Where HInterID=" + omodel.HInterID + " order by HEntryID ", "Sc_WorkBillAutoSortBillSub");
 
-                    // Emptied inside the outer loop. A caller that reads DetailColl after this
-                    // method returns sees only one main row's lines.
-                    DetailColl.Clear();
                     for (int j = 0; j <= uaSub.Tables[0].Rows.Count - 1; ++j)
                     {
                         ClsSc_WorkBillAutoSortBillSub omodelSub = new ClsSc_WorkBillAutoSortBillSub();
@@ -306,6 +303,7 @@ namespace DAL
                     return false;
                 }
                 this.MainColl.Clear();
+                DetailColl.Clear();
                 for (int i = 0; i < ua.Tables[0].Rows.Count; i++)
                 {
                     ClsSc_WorkBillAutoSortBillMain omodel = new ClsSc_WorkBillAutoSortBillMain();
@@ -385,7 +383,6 @@ namespace DAL
                     // single HInterID, this gives the same order as ShowBill.
                     DataSet uaSub = oCn.RunProcReturn("Select * from Sc_WorkBillAutoSortBillSub Where HInterID=" + omodel.HInterID + " order by hinterid,hentryid", "Sc_WorkBillAutoSortBillSub");
 
-                    DetailColl.Clear();
                     for (int j = 0; j <= uaSub.Tables[0].Rows.Count - 1; ++j)
                     {
                         ClsSc_WorkBillAutoSortBillSub omodelSub = new ClsSc_WorkBillAutoSortBillSub();
@@ -580,7 +577,7 @@ namespace DAL
                 }
                 this.MainColl.Clear();
                 // DetailColl is cleared once before the loop and then added to for every main row.
-                // Here it ends up holding the lines of the whole batch, unlike in ShowBill.
+                // Here it ends up holding the lines of the whole batch, as in ShowBill.
                 DetailColl.Clear();
                 for (int i = 0; i < ua.Tables[0].Rows.Count; i++)
                 {
