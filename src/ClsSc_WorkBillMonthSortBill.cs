@@ -1,6 +1,7 @@
 using Pub_Class;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
@@ -130,10 +131,8 @@ namespace DAL
                      + "" + omodel.HSplitPlanQty.ToString() + "," + omodel.HSplitRelationQty.ToString() + ",'" + SqlText(omodel.HSplitNO) + "'"
                      + "," + Convert.ToString(omodel.HLocked == true ? 1 : 0) + "," + omodel.HSourceQty.ToString()
                       + ") ");
-                    // Every line in DetailColl is written under every header in MainColl, keyed by
-                    // that header's HInterID. With two headers and three lines, six detail rows
-                    // are inserted, three per header. The detail set is not filtered per header.
-                    foreach (Model.ClsSc_WorkBillMonthSortBillSub sModel in DetailColl)
+                    // Only the lines whose HInterID is this header's HInterID are written under it.
+                    foreach (Model.ClsSc_WorkBillMonthSortBillSub sModel in DetailColl.Where(d => d.HInterID == omodel.HInterID))
                     {
                         oCn.RunProc("Insert into Sc_WorkBillMonthSortBillSub  (HInterID,HEntryID,HLocked,"
                             + "HMasterDate,HDate,"
@@ -179,9 +178,8 @@ namespace DAL
                     sReturn = "单据未找到！";
                     return false;
                 }
-                // Only MainColl is cleared here. DetailColl is reset further down, and only when a
-                // locked header is found.
-                MainColl.Clear();
+                // Both collections are cleared here; the lines of every locked header are then added.
+                MainColl.Clear(); DetailColl.Clear();
 
                 for (int i = 0; i < odata.Tables[0].Rows.Count; i++)
                 {
@@ -259,16 +257,14 @@ namespace DAL
                     myModel.HSplitNO = ClsPub.isStrNull(odata.Tables[0].Rows[i]["HSplitNO"]);
                     myModel.HLocked = ClsPub.isBool(odata.Tables[0].Rows[i]["HLocked"]);
 
-                    // Detail lines are read only for locked headers. DetailColl is cleared on each
-                    // locked header, so after the loop it holds only the lines of the last locked
-                    // header. If no header is locked, it keeps whatever it held before the call.
+                    // Detail lines are read only for locked headers, so after the loop DetailColl
+                    // holds the lines of every locked header.
                     if (myModel.HLocked == true)
                     {
 
                         // Ordering by HEntryID keeps the lines in entry order. This read does not
                         // fill HBTimes or HETimes.
                         DataSet sdata = oCn.RunProcReturn("Select * from Sc_WorkBillMonthSortBillSub Where HInterID=" + myModel.HInterID.ToString() + " order by HEntryID ", "Sc_WorkBillMonthSortBillSub");
-                        DetailColl.Clear();
                         for (int J = 0; J < sdata.Tables[0].Rows.Count; J++)
                         {
                             Model.ClsSc_WorkBillMonthSortBillSub sModel = new Model.ClsSc_WorkBillMonthSortBillSub();
@@ -325,7 +321,7 @@ namespace DAL
                     sReturn = "单据未找到！";
                     return false;
                 }
-                MainColl.Clear();
+                MainColl.Clear(); DetailColl.Clear();
 
                 for (int i = 0; i < odata.Tables[0].Rows.Count; i++)
                 {
@@ -405,10 +401,8 @@ namespace DAL
                     if (myModel.HLocked == true)
                     {
 
-                        // As in ShowBill, DetailColl ends up with only the last locked header's
-                        // lines.
+                        // As in ShowBill, DetailColl ends up with the lines of every locked header.
                         DataSet sdata = oCn.RunProcReturn("Select * from Sc_WorkBillMonthSortBillSub Where HInterID=" + myModel.HInterID.ToString() + " order by HEntryID ", "Sc_WorkBillMonthSortBillSub");
-                        DetailColl.Clear();
                         for (int J = 0; J < sdata.Tables[0].Rows.Count; J++)
                         {
                             Model.ClsSc_WorkBillMonthSortBillSub sModel = new Model.ClsSc_WorkBillMonthSortBillSub();
@@ -474,7 +468,7 @@ namespace DAL
                     sReturn = "单据未找到！";
                     return false;
                 }
-                MainColl.Clear();
+                MainColl.Clear(); DetailColl.Clear();
 
                 for (int i = 0; i < odata.Tables[0].Rows.Count; i++)
                 {
@@ -506,15 +500,14 @@ namespace DAL
                     myModel.Horderlev = ClsPub.isStrNull(odata.Tables[0].Rows[i]["Horderlev"]);
 
                     // HInterID is read from the grouped query above, so the detail query below
-                    // filters on that header's id. The same last-header-wins rule as ShowBill
-                    // applies to DetailColl.
+                    // filters on that header's id. As in ShowBill, DetailColl gets the lines of
+                    // every locked header.
                     if (myModel.HLocked == true)
                     {
 
                         // There is no ORDER BY here, so the order of the lines is up to SQL
                         // Server. This read fills HBTimes and HETimes as well.
                         DataSet sdata = oCn.RunProcReturn("Select * from Sc_WorkBillMonthSortBillSub Where HInterID=" + myModel.HInterID.ToString(), "Sc_WorkBillMonthSortBillSub");
-                        DetailColl.Clear();
                         for (int J = 0; J < sdata.Tables[0].Rows.Count; J++)
                         {
                             Model.ClsSc_WorkBillMonthSortBillSub sModel = new Model.ClsSc_WorkBillMonthSortBillSub();
@@ -555,9 +548,8 @@ namespace DAL
 
         }
         /// <summary>
-        /// Like ShowBillByProc, but without distinct and with HInterID selected. It reads the
-        /// detail lines of every header, locked or not. It clears DetailColl once at the start, so
-        /// all headers' lines are gathered into one list.
+        /// Like ShowBillByProc, but with a row for each header. It reads the detail lines of every
+        /// header, locked or not, gathered into one list.
         /// </summary>
         public bool ShowBillByProc_t(long lngBillKey, ref string sReturn)
         {

@@ -513,6 +513,7 @@ namespace DAL.Tests
             for (int i = 1; i <= 2; i++)
             {
                 Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "ML");
+                oLine.HInterID = oMain.HInterID;
                 oLine.HEntryID = i;
                 oMonth.DetailColl.Add(oLine);
             }
@@ -523,6 +524,32 @@ namespace DAL.Tests
             Assert.Equal(new[] { oMain.HInterID + ":1", oMain.HInterID + ":2" }, oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
             TestDb.Rows("delete from Sc_WorkBillMonthSortBillSub where HInterID=@p0", oMain.HInterID);
             TestDb.Rows("delete from Sc_WorkBillMonthSortBillMain where HInterID=@p0", oMain.HInterID);
+        }
+
+        // Two locked monthly schedule rows: each is saved with only its own day lines, and the batch is loaded with all of them.
+        [Fact]
+        public void MonthScheduleKeepsEachLockedRowsOwnLines()
+        {
+            string s = "";
+            ClsSc_WorkBillMonthSortBill oMonth = new ClsSc_WorkBillMonthSortBill();
+            for (int n = 0; n < 2; n++)
+            {
+                Model.ClsSc_WorkBillMonthSortBillMain oMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "MR");
+                oMain.HInterID = ClsPub.CreateBillID(oMonth.BillType, ref s);
+                oMain.HLocked = true;
+                oMonth.MainColl.Add(oMain);
+                for (int i = 1; i <= 2; i++)
+                {
+                    Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "MR");
+                    oLine.HInterID = oMain.HInterID;
+                    oLine.HEntryID = i;
+                    oMonth.DetailColl.Add(oLine);
+                }
+            }
+            Assert.True(oMonth.AddBill(0, oMonth.MainColl[0].HInterID, ref s), s);
+            ClsSc_WorkBillMonthSortBill oLoad = new ClsSc_WorkBillMonthSortBill();
+            Assert.True(oLoad.ShowBill(oMonth.MainColl[0].HInterID, ref s), s);
+            Assert.Equal(oMonth.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID), oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
         }
 
         // A department's schedule on resource lSource as the scheduling form saves it: a main row per
