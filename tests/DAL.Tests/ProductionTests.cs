@@ -164,6 +164,21 @@ namespace DAL.Tests
             oStopLoad.DeleteBill(lStop, ref s);
         }
 
+        // A pause record added with its begin and end times keeps their time of day.
+        [Fact]
+        public void PauseTimesKeepTheirTimeOfDay()
+        {
+            string s = "";
+            ClsSc_ICMOPauseBill oPause = new ClsSc_ICMOPauseBill();
+            Sweep.NewBill(oPause, "PA");
+            oPause.omodel.HBeginDate = new DateTime(2024, 5, 6, 8, 15, 0);
+            oPause.omodel.HEndDate = new DateTime(2024, 5, 6, 14, 30, 15);
+            Assert.True(oPause.AddBill(ref s), s);
+            ClsSc_ICMOPauseBill oLoad = new ClsSc_ICMOPauseBill();
+            Assert.True(oLoad.ShowBill(oPause.omodel.HInterID, ref s), s);
+            Assert.Equal(new[] { oPause.omodel.HBeginDate, oPause.omodel.HEndDate }, new[] { oLoad.omodel.HBeginDate, oLoad.omodel.HEndDate });
+        }
+
         [Fact]
         public void OutsourcedStationInIsCountedOnTheOutsourcingOrderToo()
         {
