@@ -227,6 +227,7 @@ namespace DAL
         {
             try
             {
+                oCn.BeginTran();
                 for (int i = 0; i < 2; i++)
                 {
                     long sHQty2 = 0;
@@ -246,16 +247,15 @@ namespace DAL
                     string HBillNo = "";
                     HInterID = ClsPub.CreateBillID(BillType, ref ClsPub.sExeReturnInfo);
                     HBillNo = ClsPub.CreateBillCode(BillType, ref ClsPub.sExeReturnInfo, true);
-                    oCn.BeginTran();
                     DataSet ods = oCn.RunProcReturn("exec h_p_Sc_CaiICMOReportBill '" + SqlStr(sHBarCode) + "'," + HInterID.ToString() + "," + sHQty2.ToString() + ", '" + Status + "','" + SqlStr(HBillNo) + "'," + HSoureInterID.ToString(), "h_p_Sc_CaiICMOReportBill");
                     if (i == 1)
                     {
                         oCn.RunProc(" UpDate a  set   a.HDeleteMan='admin'   ,a.HDeleteDate=getdate()   from Sc_ICMOReportBillMain a inner join Sc_ICMOReportBillSub b on a.HInterID=b.HInterID  where a.HInterID = " + HSoureInterID.ToString());
                         oCn.RunProc("update Gy_BarCodeBill set hbarcodestatus='汇报',HQty =case when HReadyQty=0 then  "+sHQty.ToString()+" else HQty + "+sHQty.ToString()+" end ,HReadyQty=    "+sHQty.ToString()+" where HBarCode = '" + SqlStr(sHBarCode) + "'");
                     }
-                    oCn.Commit();
 
                 }
+                oCn.Commit();
                 sReturn = "新增单据成功！";
                 return true;
             }
