@@ -105,10 +105,8 @@ namespace DAL
                 omodel.HAccCusID = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HAccCusID"]);
                 omodel.HSSID = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HSSID"]);
                 omodel.HCurID = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HCurID"]);
-                // Some money and rate fields go through isSingle (single precision) and others
-                // through isDoule. Each conversion must match the type of the model property it
-                // sets. Single precision keeps about 7 significant digits, so 12345678.9 reads
-                // back as roughly 12345679.
+                // The rates go through isSingle (single precision) and the money fields through
+                // isDoule. Each conversion must match the type of the model property it sets.
                 omodel.HExRate = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HExRate"]);
                 omodel.HDeptID = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HDeptID"]);
                 omodel.HEmpID = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HEmpID"]);
@@ -117,15 +115,15 @@ namespace DAL
                 omodel.HBankNo = Pub_Class.ClsPub.isStrNull(rsMain.Tables[0].Rows[0]["HBankNo"]);
                 omodel.HExplanation = Pub_Class.ClsPub.isStrNull(rsMain.Tables[0].Rows[0]["HExplanation"]);
                 omodel.HInnerBillNo = Pub_Class.ClsPub.isStrNull(rsMain.Tables[0].Rows[0]["HInnerBillNo"]);
-                omodel.HCheckMoney = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HCheckMoney"]);
-                omodel.HCheckMoneyFor = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HCheckMoneyFor"]);
-                omodel.HRemainMoney = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HRemainMoney"]);
+                omodel.HCheckMoney = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HCheckMoney"]);
+                omodel.HCheckMoneyFor = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HCheckMoneyFor"]);
+                omodel.HRemainMoney = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HRemainMoney"]);
                 omodel.HCheckStatus = Pub_Class.ClsPub.isLong(rsMain.Tables[0].Rows[0]["HCheckStatus"]);
                 omodel.HSSNum = Pub_Class.ClsPub.isStrNull(rsMain.Tables[0].Rows[0]["HSSNum"]);
                 omodel.HDiscountRate = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HDiscountRate"]);
-                omodel.HRelSumMoney = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HRelSumMoney"]);
-                omodel.HSumMoneyBB = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HSumMoneyBB"]);
-                omodel.HRelSumMoneyBB = Pub_Class.ClsPub.isSingle(rsMain.Tables[0].Rows[0]["HRelSumMoneyBB"]);
+                omodel.HRelSumMoney = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HRelSumMoney"]);
+                omodel.HSumMoneyBB = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HSumMoneyBB"]);
+                omodel.HRelSumMoneyBB = Pub_Class.ClsPub.isDoule(rsMain.Tables[0].Rows[0]["HRelSumMoneyBB"]);
 
                 #endregion
 
@@ -177,14 +175,14 @@ namespace DAL
                     omodelSub.HReceiveBillInterID = Pub_Class.ClsPub.isLong(rsDetail.Tables[0].Rows[i]["HReceiveBillInterID"]);
                     omodelSub.HReceiveBillEntryID = Pub_Class.ClsPub.isLong(rsDetail.Tables[0].Rows[i]["HReceiveBillEntryID"]);
                     omodelSub.HSourceDate = Pub_Class.ClsPub.isStrNull(rsDetail.Tables[0].Rows[i]["HSourceDate"]);
-                    // Source, checked and unchecked amounts are read in single precision, like the
-                    // header amounts read through isSingle.
-                    omodelSub.HSourceMoney = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HSourceMoney"]);
-                    omodelSub.HSourceMoneyBB = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HSourceMoneyBB"]);
-                    omodelSub.HReadyCheckMoney = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HReadyCheckMoney"]);
-                    omodelSub.HUnCheckMoney = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HUnCheckMoney"]);
-                    omodelSub.HCheckMoney = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HCheckMoney"]);
-                    omodelSub.HCheckMoneyBB = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HCheckMoneyBB"]);
+                    // Source, checked and unchecked amounts are read through isDoule, like the header
+                    // amounts; the invoice rate through isSingle.
+                    omodelSub.HSourceMoney = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HSourceMoney"]);
+                    omodelSub.HSourceMoneyBB = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HSourceMoneyBB"]);
+                    omodelSub.HReadyCheckMoney = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HReadyCheckMoney"]);
+                    omodelSub.HUnCheckMoney = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HUnCheckMoney"]);
+                    omodelSub.HCheckMoney = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HCheckMoney"]);
+                    omodelSub.HCheckMoneyBB = Pub_Class.ClsPub.isDoule(rsDetail.Tables[0].Rows[i]["HCheckMoneyBB"]);
                     omodelSub.HInovceExRate = Pub_Class.ClsPub.isSingle(rsDetail.Tables[0].Rows[i]["HInovceExRate"]);
                     omodelSub.HSourceRemark = Pub_Class.ClsPub.isStrNull(rsDetail.Tables[0].Rows[i]["HSourceRemark"]);
 

@@ -45,14 +45,14 @@ namespace Model
         public string HBankNo;
         public string HExplanation;
         public string HInnerBillNo;
-        public float HCheckMoney;
-        public float HCheckMoneyFor;
-        public float HRemainMoney;
+        public double HCheckMoney;
+        public double HCheckMoneyFor;
+        public double HRemainMoney;
         public long HCheckStatus;
         public string HSSNum;
         public float HDiscountRate;
-        public float HRelSumMoney;
-        public float HSumMoneyBB;
-        public float HRelSumMoneyBB;
+        public double HRelSumMoney;
+        public double HSumMoneyBB;
+        public double HRelSumMoneyBB;
     }
 }

@@ -40,12 +40,12 @@ namespace Model
         public long HReceiveBillInterID;
         public long HReceiveBillEntryID;
         public string HSourceDate;
-        public float HSourceMoney;
-        public float HSourceMoneyBB;
-        public float HReadyCheckMoney;
-        public float HUnCheckMoney;
-        public float HCheckMoney;
-        public float HCheckMoneyBB;
+        public double HSourceMoney;
+        public double HSourceMoneyBB;
+        public double HReadyCheckMoney;
+        public double HUnCheckMoney;
+        public double HCheckMoney;
+        public double HCheckMoneyBB;
         public float HInovceExRate;
         public string HSourceRemark;
     }

@@ -90,6 +90,19 @@ namespace DAL.Tests
             }
         }
 
+        // A receipt of 123456.78 loads its checked and remaining amounts, header and line, with their cents.
+        [Fact]
+        public void ReceiptAmountsAreLoadedWithTheirCents()
+        {
+            string s = "";
+            double d = 123456.78;
+            ClsYS_ReceiveBill oBill = new ClsYS_ReceiveBill();
+            long lID = Header(oBill.MvarItemKey, oBill.BillType, ",HCheckMoney,HRemainMoney", d, d);
+            TestDb.Rows("insert into YS_ReceiveBillSub(HInterID,HEntryID,HCheckMoney,HUnCheckMoney) values(@p0,1,@p1,@p1)", lID, d);
+            Assert.True(oBill.ShowBill(lID, ref s), s);
+            Assert.Equal(new double[] { d, d, d, d }, new double[] { oBill.omodel.HCheckMoney, oBill.omodel.HRemainMoney, oBill.DetailColl[0].HCheckMoney, oBill.DetailColl[0].HUnCheckMoney });
+        }
+
         // An expense bill drawn from delivery (or return) notice lines posts its quantities to them; deleting it takes them back.
         [Theory]
         [InlineData("发货通知单", "Xs_SeOutStockBillSub")]
