@@ -515,56 +515,38 @@ namespace DAL.Tests
             Assert.False(new ClsSc_WorkBillMonthSortBill().ShowBill(oMonthMain.HInterID, ref s));
         }
 
-        // Loaded by process (ShowBillByProc), a locked monthly schedule row comes with its own day lines.
+        // A monthly schedule of two locked rows: each row is saved with only its own day lines, and the batch is
+        // loaded with all of them, by process (ShowBillByProc) and as a whole (ShowBill).
         [Fact]
-        public void MonthScheduleByProcessBringsTheLockedRowsLines()
-        {
-            string s = "";
-            ClsSc_WorkBillMonthSortBill oMonth = new ClsSc_WorkBillMonthSortBill();
-            Model.ClsSc_WorkBillMonthSortBillMain oMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "ML");
-            oMain.HInterID = ClsPub.CreateBillID(oMonth.BillType, ref s);
-            oMain.HLocked = true;
-            oMonth.MainColl.Add(oMain);
-            for (int i = 1; i <= 2; i++)
-            {
-                Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "ML");
-                oLine.HInterID = oMain.HInterID;
-                oLine.HEntryID = i;
-                oMonth.DetailColl.Add(oLine);
-            }
-            Assert.True(oMonth.AddBill(0, oMain.HInterID, ref s), s);
-            ClsSc_WorkBillMonthSortBill oLoad = new ClsSc_WorkBillMonthSortBill();
-            Assert.True(oLoad.ShowBillByProc(oMain.HInterID, ref s), s);
-            Assert.Equal(oMain.HInterID, oLoad.MainColl.Single().HInterID);
-            Assert.Equal(new[] { oMain.HInterID + ":1", oMain.HInterID + ":2" }, oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
-            TestDb.Rows("delete from Sc_WorkBillMonthSortBillSub where HInterID=@p0", oMain.HInterID);
-            TestDb.Rows("delete from Sc_WorkBillMonthSortBillMain where HInterID=@p0", oMain.HInterID);
-        }
-
-        // Two locked monthly schedule rows: each is saved with only its own day lines, and the batch is loaded with all of them.
-        [Fact]
-        public void MonthScheduleKeepsEachLockedRowsOwnLines()
+        public void MonthScheduleBringsTheLockedRowsLines()
         {
             string s = "";
             ClsSc_WorkBillMonthSortBill oMonth = new ClsSc_WorkBillMonthSortBill();
             for (int n = 0; n < 2; n++)
             {
-                Model.ClsSc_WorkBillMonthSortBillMain oMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "MR");
+                Model.ClsSc_WorkBillMonthSortBillMain oMain = (Model.ClsSc_WorkBillMonthSortBillMain)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillMain(), "ML" + n);
                 oMain.HInterID = ClsPub.CreateBillID(oMonth.BillType, ref s);
                 oMain.HLocked = true;
                 oMonth.MainColl.Add(oMain);
                 for (int i = 1; i <= 2; i++)
                 {
-                    Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "MR");
+                    Model.ClsSc_WorkBillMonthSortBillSub oLine = (Model.ClsSc_WorkBillMonthSortBillSub)Sweep.Fill(new Model.ClsSc_WorkBillMonthSortBillSub(), "ML");
                     oLine.HInterID = oMain.HInterID;
                     oLine.HEntryID = i;
                     oMonth.DetailColl.Add(oLine);
                 }
             }
-            Assert.True(oMonth.AddBill(0, oMonth.MainColl[0].HInterID, ref s), s);
+            long lBatch = oMonth.MainColl[0].HInterID;
+            Assert.True(oMonth.AddBill(0, lBatch, ref s), s);
+            string[] sLines = oMonth.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).ToArray();
             ClsSc_WorkBillMonthSortBill oLoad = new ClsSc_WorkBillMonthSortBill();
-            Assert.True(oLoad.ShowBill(oMonth.MainColl[0].HInterID, ref s), s);
-            Assert.Equal(oMonth.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID), oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
+            Assert.True(oLoad.ShowBillByProc(lBatch, ref s), s);
+            Assert.Equal(oMonth.MainColl.Select(m => m.HInterID), oLoad.MainColl.Select(m => m.HInterID).OrderBy(l => l));
+            Assert.Equal(sLines, oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
+            Assert.True(oLoad.ShowBill(lBatch, ref s), s);
+            Assert.Equal(sLines, oLoad.DetailColl.Select(d => d.HInterID + ":" + d.HEntryID).OrderBy(x => x));
+            TestDb.Rows("delete from Sc_WorkBillMonthSortBillSub where HRelationInterID=@p0", lBatch);
+            TestDb.Rows("delete from Sc_WorkBillMonthSortBillMain where HRelationInterID=@p0", lBatch);
         }
 
         // A department's schedule on resource lSource as the scheduling form saves it: a main row per
