@@ -599,22 +599,14 @@ namespace DAL.Tests
             Assert.Equal(2, oLoad.DetailColl.Count);
         }
 
-        // Each main row of a saved schedule gets only its own two day lines.
+        // Each main row of a saved schedule gets only its own two day lines, and loading the batch brings the lines of every row.
         [Fact]
-        public void AutoScheduleSavesEachLineUnderItsOwnRow()
+        public void AutoScheduleKeepsEachRowsOwnLines()
         {
+            string s = "";
             long lDept = 400000 + Environment.TickCount % 100000;
             ClsSc_WorkBillAutoSortBill oAuto = Schedule(lDept, 7, (lDept, 1, false), (lDept, 2, false));
             Assert.Equal(4L, Convert.ToInt64(TestDb.Value("select count(*) from Sc_WorkBillAutoSortBillSub where HRelationInterID=@p0", oAuto.MainColl[0].HInterID)));
-        }
-
-        // Loading a batch of several main rows brings the day lines of every row.
-        [Fact]
-        public void AutoScheduleLoadsTheLinesOfEveryRow()
-        {
-            string s = "";
-            long lDept = 300000 + Environment.TickCount % 100000;
-            ClsSc_WorkBillAutoSortBill oAuto = Schedule(lDept, 7, (lDept, 1, false), (lDept, 2, false));
             ClsSc_WorkBillAutoSortBill oLoad = new ClsSc_WorkBillAutoSortBill();
             Assert.True(oLoad.ShowBill(oAuto.MainColl[0].HInterID, ref s), s);
             Assert.Equal(oAuto.MainColl.SelectMany(m => new[] { m.HInterID, m.HInterID }), oLoad.DetailColl.Select(d => d.HInterID).OrderBy(l => l));
